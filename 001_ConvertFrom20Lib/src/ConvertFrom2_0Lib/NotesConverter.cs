@@ -1,0 +1,35 @@
+using Common;
+using ZenreVex.DataModel;
+using ZenreVex.Database;
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace ConvertFrom2_0Lib
+{
+  public class NotesConverter
+  {
+    [MethodImpl]
+    public static void ConvertAllNotes()
+    {
+      string path = Environment.CurrentDirectory + "\\Notes";
+      // A missing Notes folder means there is nothing to convert.
+      if (!Directory.Exists(path))
+        return;
+      string[] files = Directory.GetFiles(path, "*.h2nnote", SearchOption.AllDirectories);
+      for (int i = 0; i < files.Length; i++)
+      {
+        string filename = files[i];
+        // Files that fail to load yield null and are skipped.
+        PlayerNotes objectFromFile = new SaveLoadObjectXML().TryLoadObject<PlayerNotes>(filename);
+        if (objectFromFile != null)
+        {
+          new PlayerNotesSaveLoad().SaveNotes(objectFromFile);
+        }
+        // Every note file is deleted, even when it could not be loaded, so unreadable notes are
+        // lost.
+        File.Delete(filename);
+      }
+    }
+  }
+}

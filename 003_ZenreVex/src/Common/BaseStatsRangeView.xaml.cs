@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Interaction logic for BaseStatsRangeView.xaml
+    /// </summary>
+    public class BaseStatsRangeView : UserControl
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenreVex.DataModel
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class HandP
+    {
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ZenreVex.Common;
+using ZenreVex.Database;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
+
+
+namespace ZenreVex.DataView
+{
+  /// <summary>
+  /// Hands are loaded one by one on demand; LoadedHandIndex starts at 0 and each load fetches the
+  /// id after it, so the first id is never loaded here.
+  /// </summary>
+  public class DelayedLoadingHandsCollection : ThreadSafeObservableCollection<HandInTabsData>
+  {
+    /// <summary>
+    /// Ids of all hands (results of the filtering)
+    /// </summary>
+    private readonly List<int> handIds;
+    private readonly IPlayersProvider playersProvider;
+    public int LoadedHandIndex { get; private set; }
+
+    public DelayedLoadingHandsCollection(List<int> handsIds, IPlayersProvider players)
+    {
+      this.handIds = handsIds;
+      this.playersProvider = players;
+    }
+
+    public async void LoadNextHandAsync()
+    {
+      if (handIds.Count > LoadedHandIndex + 1)
+      {
+        // The database read runs off the UI thread; the rest of the method resumes on the caller's
+        // context.
+        var hand = await Task.Factory.StartNew(ConstructNextHand);
+        // The hand is shown from the first known player in the same room who sat in it; if none
+        // matches, player is null.
+        var player = playersProvider.GetPlayers().FirstOrDefault(x => hand.Room == x.Room && hand.GetPlayer(x.Nickname) != null);
+        HandInTabsData data = new HandInTabsData(hand, player.Nickname);
+        Add(data);
+        // The index advances only after Add, so overlapping calls can read the same index and add
+        // one hand twice.
+        LoadedHandIndex = LoadedHandIndex + 1;
+      }
+    }
+
+    private Hand ConstructNextHand()
+    {
+      return HandsFromDatabaseProvider.GetHand(handIds[LoadedHandIndex + 1]);
+    }
+  }
+}

@@ -1,0 +1,42 @@
+using Common;
+using ZenreVex.Common;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Collections.Specialized;
+using System.Runtime.CompilerServices;
+
+namespace ZenreVex.DataView
+{
+    /// <summary>
+    /// Interaction logic for HandsDataGrid.xaml
+    /// </summary>
+    public partial class HandsDataGrid : UserControl
+    {
+        /// <summary>
+        /// Runs when the grid's binding target updates. It subscribes to the new source's changes
+        /// so the first column is re-laid out whenever rows change.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void RootDataGrid_TargetUpdated(object sender, DataTransferEventArgs e)
+        {
+            if (RootDataGrid.ItemsSource != null)
+            {
+                // The cast assumes the ItemsSource is an ObservableCollection of HandInTabsData.
+                ObjectExtentions.Cast<ObservableCollection<HandInTabsData>>(RootDataGrid.ItemsSource).CollectionChanged += UpdateLayout;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UpdateLayout(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // The first column is collapsed to zero width and laid out, then set back to star
+            // width. This forces the star column to recompute its width for the new rows.
+            RootDataGrid.Columns[0].Width = 0;
+            RootDataGrid.UpdateLayout();
+            RootDataGrid.Columns[0].Width = new DataGridLength(1, DataGridLengthUnitType.Star);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using ZenreVex.Common;
+
+namespace ZenreVex.FilterEditor
+{
+	/// <summary>
+	/// Interaction logic for FilterView.xaml
+	/// </summary>
+	public partial class FilterView : UserControl
+	{
+		public double SidePanelsDefaultWidth;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void ActionDetailsViewDragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
+		{
+			// Dragging left gives a negative change, which widens the panel; the cap grows with it
+			// but never drops below the default width.
+			ActionDetailsView.MaxWidth = Math.Max(SidePanelsDefaultWidth, ActionDetailsView.MaxWidth - e.HorizontalChange);
+
+			// A NaN width means automatic sizing, which is left untouched; otherwise the width is
+			// clamped between the default width and the cap.
+			if (!Double.IsNaN(ActionDetailsView.Width))
+			{
+				this.ActionDetailsView.Width = Math.Max(
+					SidePanelsDefaultWidth,
+					Math.Min(ActionDetailsView.MaxWidth, ActionDetailsView.Width - e.HorizontalChange));
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void ActionDetailsViewDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+		{
+			// The final width is saved to configuration only once the drag ends, not on every
+			// move.
+			ConfigFilterEditorWindow.I.ActionDetailsPanelWidth = ActionDetailsView.Width;
+			ConfigFilterEditorWindow.I.Save();
+		}
+	}
+}

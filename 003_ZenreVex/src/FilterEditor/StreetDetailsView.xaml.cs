@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace ZenreVex.FilterEditor
+{
+	/// <summary>
+	/// Логика взаимодействия для StreetDetailsView.xaml
+	/// </summary>
+	public partial class StreetDetailsView : UserControl
+	{
+	}
+}

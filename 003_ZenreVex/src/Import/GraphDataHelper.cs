@@ -1,0 +1,9 @@
+namespace ZenreVex.Import
+{
+    /// <summary>
+    /// An empty class that holds no state.
+    /// </summary>
+    public class GraphDataHelper
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZenreVex.PopupHudEditor
+{
+	/// <summary>
+	/// Interaction logic for EditorPropertiesView.xaml
+	/// </summary>
+	public partial class EditorPropertiesView
+	{
+	}
+}

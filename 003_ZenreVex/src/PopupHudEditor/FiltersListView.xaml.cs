@@ -1,0 +1,9 @@
+namespace ZenreVex.PopupHudEditor
+{
+	/// <summary>
+	/// Interaction logic for FiltersListView.xaml
+	/// </summary>
+	public partial class FiltersListView
+	{
+	}
+}
