@@ -5,6 +5,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
+using Common;
 
 namespace MaterialDalronexDesign
 {
@@ -319,7 +320,7 @@ namespace MaterialDalronexDesign
         public void MoveItem(int fromIndex, int toIndex, Rect finalSlotBounds)
         {
             _isMovingItem = true;
-            MoveItem(fromIndex, toIndex, finalSlotBounds);
+            ItemsControlExtensions.MoveItem(this, fromIndex, toIndex, finalSlotBounds);
             _isMovingItem = false;
         }
 

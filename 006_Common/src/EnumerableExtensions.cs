@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Common
+{
+    public static class EnumerableExtensions
+    {
+        public static string AggregateToStr<T>(this IEnumerable<T> items, string separator = ", ")
+        {
+            return string.Join(separator, items);
+        }
+
+        public static string AggregateToStr<T>(this IEnumerable<T> items, Func<T, string> toString, string separator = ", ")
+        {
+            return string.Join(separator, items.Select(toString));
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items.ToList())
+                action(item);
+        }
+
+        public static IEnumerable<T> NotEqual<T>(this IEnumerable<T> items, T value)
+        {
+            return items.Where(x => !EqualityComparer<T>.Default.Equals(x, value));
+        }
+
+        /// <summary>
+        /// Sorts the list in place by the key, ascending.
+        /// </summary>
+        public static void SortBy<T, TKey>(this List<T> list, Func<T, TKey> key)
+        {
+            list.Sort((a, b) => Comparer<TKey>.Default.Compare(key(a), key(b)));
+        }
+
+        public static void RemoveIfExists<T>(this ICollection<T> items, T item)
+        {
+            if (items.Contains(item))
+                items.Remove(item);
+        }
+
+        public static void AddOrSet<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            dictionary[key] = value;
+        }
+
+        /// <summary>
+        /// The value under the key, or default when there is none.
+        /// </summary>
+        public static TValue GetValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
+        {
+            return dictionary.TryGetValue(key, out var value) ? value : default(TValue);
+        }
+
+        /// <summary>
+        /// Removes the first entry that holds the value; tells whether one was found.
+        /// </summary>
+        public static bool RemoveFirstValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TValue value)
+        {
+            foreach (var pair in dictionary)
+            {
+                if (EqualityComparer<TValue>.Default.Equals(pair.Value, value))
+                    return dictionary.Remove(pair.Key);
+            }
+            return false;
+        }
+    }
+}

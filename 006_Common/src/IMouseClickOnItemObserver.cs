@@ -1,0 +1,7 @@
+namespace Common
+{
+    public interface IMouseClickOnItemObserver
+    {
+        void OnMouseClickOnItem(object item);
+    }
+}

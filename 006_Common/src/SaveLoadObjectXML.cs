@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace Common
+{
+    public class SaveLoadObjectXML : ISaveLoadObjectService
+    {
+        public T LoadObject<T>(string path)
+        {
+            using (var stream = File.OpenRead(path))
+                return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+        }
+
+        public T TryLoadObject<T>(string path)
+        {
+            try
+            {
+                return LoadObject<T>(path);
+            }
+            catch (Exception)
+            {
+                return default(T);
+            }
+        }
+
+        public void SaveObject<T>(string path, T obj)
+        {
+            DirectoryHelper.CreateIfNotExists(Path.GetDirectoryName(path));
+            using (var stream = File.Create(path))
+                new XmlSerializer(typeof(T)).Serialize(stream, obj);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Media;
+
+namespace Common
+{
+    public static class VisualTreeExtensions
+    {
+        /// <summary>
+        /// The nearest ancestor of type T in the visual tree, or in the logical tree where the
+        /// visual one ends; null when there is none.
+        /// </summary>
+        public static T FindParent<T>(this DependencyObject element) where T : DependencyObject
+        {
+            var parent = element is Visual ? VisualTreeHelper.GetParent(element) : null;
+            parent = parent ?? LogicalTreeHelper.GetParent(element);
+            while (parent != null && !(parent is T))
+                parent = (parent is Visual ? VisualTreeHelper.GetParent(parent) : null) ?? LogicalTreeHelper.GetParent(parent);
+            return parent as T;
+        }
+    }
+}
