@@ -1,6 +1,7 @@
 using ZenreVex.ParseAndProcess;
 using System;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 

@@ -22,6 +22,19 @@ namespace Common
                 action(item);
         }
 
+        public static List<TResult> ToList<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        {
+            return items.Select(selector).ToList();
+        }
+
+        /// <summary>
+        /// Removes every item that matches.
+        /// </summary>
+        public static void Remove<T>(this List<T> list, Predicate<T> match)
+        {
+            list.RemoveAll(match);
+        }
+
         public static IEnumerable<T> NotEqual<T>(this IEnumerable<T> items, T value)
         {
             return items.Where(x => !EqualityComparer<T>.Default.Equals(x, value));

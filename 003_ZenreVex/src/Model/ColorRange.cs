@@ -2,6 +2,7 @@ namespace ZenreVex.Model
 {
     using System;
     using ZenreVex.Common;
+    using Range = ZenreVex.Common.Range;
     using ProtoBuf;
 
     [Serializable]

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using Common;
 
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Common;
-using Common.Logging;
 using ZenreVex.Poker;
 
 namespace ZenreVex.ParseAndProcess

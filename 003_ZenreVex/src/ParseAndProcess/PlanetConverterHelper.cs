@@ -1,5 +1,4 @@
 using System;
-using Common.Logging;
 using ZenreVex.Poker;
 
 namespace ZenreVex.ParseAndProcess

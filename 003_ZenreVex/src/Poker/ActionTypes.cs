@@ -9,6 +9,7 @@ namespace ZenreVex.Poker
         Call = 1,
         Raise = 2,
         Check = 3,
-        Bet = 4
+        Bet = 4,
+        None = 5
     }
 }

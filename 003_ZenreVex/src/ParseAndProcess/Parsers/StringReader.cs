@@ -16,6 +16,11 @@ namespace ZenreVex.ParseAndProcess.Parsers {
         public int Index;
         public readonly HandParseResult HandParseResult;
 
+        public StringReader(string stroke, HandParseResult handParseResult = null) {
+            Stroke = stroke;
+            HandParseResult = handParseResult;
+        }
+
         public char Current {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => Stroke[Index];

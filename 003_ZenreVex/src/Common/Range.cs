@@ -1,0 +1,49 @@
+using System;
+using ProtoBuf;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// A closed interval of values; Right may be positive infinity.
+    /// </summary>
+    [Serializable]
+    [ProtoContract]
+    public class Range
+    {
+        [ProtoMember(1)]
+        public double Left;
+
+        [ProtoMember(2)]
+        public double Right;
+
+        public Range()
+        {
+        }
+
+        public Range(double left, double right)
+        {
+            Left = left;
+            Right = right;
+        }
+
+        public bool Contains(double value, double epsilon = 0)
+        {
+            return value >= Left - epsilon && value <= Right + epsilon;
+        }
+
+        public bool Intersect(Range other, double epsilon = 0)
+        {
+            return Left <= other.Right + epsilon && other.Left <= Right + epsilon;
+        }
+
+        public Range Divide(double divisor)
+        {
+            return new Range(Left / divisor, Right / divisor);
+        }
+
+        public Range Clone()
+        {
+            return new Range(Left, Right);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenreVex.Model
+{
+    /// <summary>
+    /// A kind of game that the user keeps statistics for apart from the others.
+    /// </summary>
+    public class GameTypeOption
+    {
+        public int Id;
+    }
+}

@@ -1,0 +1,472 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Common;
+using ZenreVex.Database;
+using ZenreVex.Model;
+using ZenreVex.ParseAndProcess.Interfaces;
+using ZenreVex.ParseAndProcess.Parsers;
+using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
+
+namespace ZenreVex.ParseAndProcess
+{
+    /// <summary>
+    /// A parsed hand. FromHandHistory reads it with the parser of its room and processes it:
+    /// positions, what every action faced, the action rows and the players' results.
+    /// </summary>
+    public class Hand
+    {
+        private static readonly IHHParser[] Parsers = { new PacificHHParser(), new WPNHHParser() };
+
+        private readonly List<PlayerParsedData> _parsedPlayers;
+
+        public string HH;
+        public Rooms Room;
+        public long GameNumber;
+        public DateTime DatePlayed;
+        public string TableName;
+        public int TableSize;
+        public int? ButtonSeatNmb;
+        public Currencies Currency;
+        public double SBAmount;
+        public double BBAmount;
+        public double Ante;
+        public double Rake;
+        public bool IsOmaha;
+        public bool IsLimit;
+        public bool IsPotLimit;
+        public bool IsZoom;
+        public bool IsCap;
+        /// <summary>Null for a cash game.</summary>
+        public TournamentInfo TournamentInfo;
+        public string Heroname;
+        public List<PlayerInHand> Players;
+        public List<StreetData> StreetDatas;
+        public GameTypeOption GameTypeOption;
+        public int IdInDatabase;
+        public bool IsDynamic;
+        /// <summary>The hand is cut short of its end, so it has no results.</summary>
+        public bool IsPartial;
+        public bool IsInInitialState;
+
+        public bool SomebodyPostedBbOutOfQueue;
+        /// <summary>The position of the first player to raise preflop; none when nobody did.</summary>
+        public Positions PositionOfFirstRaiser;
+        public double TotalPot;
+
+        private Hand(HandParseResult result, string hh)
+        {
+            HH = hh;
+            Room = result.Room;
+            GameNumber = result.GameNumber;
+            DatePlayed = result.DatePlayed ?? DateTime.MinValue;
+            TableName = result.TableName;
+            TableSize = result.TableSize ?? result.PlayersParseData.Count;
+            ButtonSeatNmb = result.ButtonSeatNmb;
+            Currency = result.Currency ?? (result.TournamentInfo != null ? Currencies.Chips : Currencies.Undefined);
+            SBAmount = result.SBAmount ?? 0;
+            BBAmount = result.BBAmount ?? 0;
+            Ante = result.Ante ?? 0;
+            Rake = result.Rake ?? 0;
+            IsOmaha = result.IsOmaha;
+            IsLimit = result.IsLimit;
+            IsPotLimit = result.IsPotLimit;
+            IsZoom = result.IsZoom;
+            IsCap = result.IsCap;
+            Heroname = result.HeroName;
+            StreetDatas = result.StreetDatas;
+            _parsedPlayers = result.PlayersParseData.OrderBy(x => x.SeatNmb).ToList();
+            if (result.TournamentInfo != null)
+            {
+                TournamentInfo = new TournamentInfo
+                {
+                    TournamentId = result.TournamentInfo.TournamentId ?? 0,
+                    Room = Room,
+                    Currency = result.TournamentInfo.Currency ?? Currencies.Chips,
+                    BuyIn = result.TournamentInfo.BuyIn,
+                    Rake = result.TournamentInfo.Rake,
+                    IsLimit = IsLimit,
+                    IsOmaha = IsOmaha,
+                    TableSize = TableSize
+                };
+            }
+            Players = _parsedPlayers.Select(x => new PlayerInHand
+            {
+                Nickname = x.Nickname,
+                SeatNmb = x.SeatNmb,
+                InitialStacksize = x.Stacksize,
+                PocketCards = x.PocketCards?.Count > 0 ? new PocketCards(x.PocketCards) : null,
+                IsHero = x.IsHero,
+                IsSittingOut = x.IsSittingOut,
+                PostedSmallBlind = x.PostedSmallBlind,
+                PostedBigBlind = x.PostedBigBlind,
+                TournamentInfo = x.TournamentInfo
+            }).ToList();
+        }
+
+        public bool IsTourney => TournamentInfo != null;
+
+        public PlayerInHand HeroPlayer => Players.FirstOrDefault(x => x.IsHero);
+
+        /// <summary>What one orbit costs: the blinds and every player's ante.</summary>
+        public double M => SBAmount + BBAmount + Ante * Players.Count(x => !x.IsSittingOut);
+
+        public List<Card> BoardCards => StreetDatas.SelectMany(x => x.Cards).ToList();
+
+        public PlayerInHand GetPlayer(string nickname)
+        {
+            return Players.FirstOrDefault(x => x.Nickname == nickname);
+        }
+
+        public PlayerInHand GetPlayer(Positions position)
+        {
+            return Players.FirstOrDefault(x => x.Position == position);
+        }
+
+        public StreetData GetStreetData(Streets street)
+        {
+            return StreetDatas.FirstOrDefault(x => x.Street == street);
+        }
+
+        public IEnumerable<ActionInHand> GetAllActions()
+        {
+            return StreetDatas.SelectMany(x => x.Actions);
+        }
+
+        /// <summary>
+        /// The players still in the hand when the street began; null when the hand never got
+        /// there.
+        /// </summary>
+        public List<PlayerInHand> GetPlayersOnStreet(Streets street)
+        {
+            if (GetStreetData(street) == null) return null;
+            var folded = GetAllActions().Where(x => x.Street < street && x.Type == ActionTypes.Fold).Select(x => x.Nickname).ToList();
+            return Players.Where(x => !x.IsSittingOut && !folded.Contains(x.Nickname)).ToList();
+        }
+
+        public void RemoveAllStreetDatas()
+        {
+            StreetDatas.Clear();
+            IsPartial = true;
+        }
+
+        public void RemoveAllStreetDatasUntil(Streets street)
+        {
+            StreetDatas.RemoveAll(x => x.Street > street);
+            IsPartial = true;
+        }
+
+        /// <summary>
+        /// Drops every action after the given one.
+        /// </summary>
+        public void RemoveActionUntil(ActionInHand action)
+        {
+            var streetData = StreetDatas.First(x => x.Actions.Contains(action));
+            streetData.Actions.RemoveRange(streetData.Actions.IndexOf(action) + 1, streetData.Actions.Count - streetData.Actions.IndexOf(action) - 1);
+            StreetDatas.RemoveAll(x => x.Street > streetData.Street);
+            IsPartial = true;
+        }
+
+        public static Hand FromHandHistory(string hh, List<string> strokes = null, IRegHelper regHelper = null, Rooms? room = null,
+            bool isPartial = false, bool throwOnError = false)
+        {
+            return FromHandHistory(new StringBuilder(hh), strokes, regHelper, room, isPartial, throwOnError);
+        }
+
+        /// <summary>
+        /// The processed hand, or null when no parser takes the text (or none of the given
+        /// room) or, unless throwOnError, when reading it fails.
+        /// </summary>
+        public static Hand FromHandHistory(StringBuilder hh, List<string> strokes = null, IRegHelper regHelper = null, Rooms? room = null,
+            bool isPartial = false, bool throwOnError = false)
+        {
+            var hand = Parse(hh, strokes, room, throwOnError);
+            if (hand == null) return null;
+            hand.IsPartial = isPartial;
+            hand.Process(regHelper);
+            return hand;
+        }
+
+        public static Hand FromHandHistoryUnprocessed(string hh)
+        {
+            return Parse(new StringBuilder(hh), null, null, false);
+        }
+
+        private static Hand Parse(StringBuilder hh, List<string> strokes, Rooms? room, bool throwOnError)
+        {
+            var text = hh.ToString();
+            strokes = strokes ?? text.GetStrokes();
+            var parser = Parsers.FirstOrDefault(x => x.CanParse(hh, strokes));
+            if (parser == null) return null;
+            try
+            {
+                var result = parser.Clone().Parse(hh, strokes);
+                if (room != null && result.Room != room || result.PlayersParseData.Count == 0) return null;
+                return new Hand(result, text);
+            }
+            catch (Exception) when (!throwOnError)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Works out everything that follows from the players and the actions: positions, what
+        /// each action faced, the action rows and, unless the hand is partial, the results.
+        /// </summary>
+        public void Process(IRegHelper regHelper)
+        {
+            var active = Players.Where(x => !x.IsSittingOut).ToList();
+            SetPositions(active);
+            foreach (var player in Players)
+                player.IsReg = regHelper?.IsReg(player.Nickname, Room, GameTypeOption) ?? false;
+            SomebodyPostedBbOutOfQueue = Players.Any(x => x.PostedBigBlind && x.Position != Positions.BB);
+            PositionOfFirstRaiser = 0;
+
+            var stacks = active.ToDictionary(x => x, x => x.InitialStacksize);
+            var invested = active.ToDictionary(x => x, x => 0d);
+            var streetBets = active.ToDictionary(x => x, x => 0d);
+            var rows = active.ToDictionary(x => x, x => new Dictionary<Streets, string>());
+            var folded = new HashSet<PlayerInHand>();
+            foreach (var player in active)
+            {
+                var parsed = Parsed(player);
+                stacks[player] -= parsed.PostedBlind + parsed.PostedAnte;
+                invested[player] = parsed.PostedBlind + parsed.PostedAnte;
+                streetBets[player] = parsed.PostedBlind;
+                player.AlmostAllinStreet = null;
+                player.LastActionStreet = Streets.Preflop;
+            }
+
+            foreach (var streetData in StreetDatas)
+            {
+                if (streetData.Street != Streets.Preflop)
+                    foreach (var player in active) streetBets[player] = 0;
+                var maxBet = streetBets.Values.DefaultIfEmpty().Max();
+                var lastRaise = streetData.Street == Streets.Preflop ? BBAmount : 0;
+                ActionInHand previousNonFold = null;
+                var raises = 0;
+                var calls = 0;
+
+                foreach (var action in streetData.Actions)
+                {
+                    var player = GetPlayer(action.Nickname);
+                    action.Player = player;
+                    action.Street = streetData.Street;
+                    var stack = stacks[player];
+                    var pot = invested.Values.Sum();
+                    var opponents = active.Where(x => x != player && !folded.Contains(x)).ToList();
+                    action.PreviousNonFoldAction = previousNonFold;
+                    action.PotBeforeAction = pot;
+                    action.Stacksize = stack;
+                    action.AmountToCall = Math.Min(Math.Max(maxBet - streetBets[player], 0), stack);
+                    action.EffStacksize = Math.Min(stack, opponents.Select(x => stacks[x]).DefaultIfEmpty().Max());
+                    action.EffStacksizeInBB = Divide(action.EffStacksize, BBAmount);
+                    action.EffStacksizeInM = Divide(action.EffStacksize, M);
+                    action.EffStacksizeToPrevAction = Divide(action.EffStacksize, previousNonFold?.Amount ?? 0);
+                    action.AmountToPot = Divide(action.Amount, pot);
+                    action.AmountEffInBB = Divide(Math.Min(action.Amount, action.EffStacksize), BBAmount);
+                    action.AmountEffInM = Divide(Math.Min(action.Amount, action.EffStacksize), M);
+                    action.AmountToPrevAction = Divide(action.Amount, previousNonFold?.Amount ?? 0);
+                    action.IsAlmostAllin = action.IsAllin || stack > 0 && action.Amount >= 0.9 * stack;
+                    action.IsRaisePossible = stack > action.AmountToCall && opponents.Any(x => stacks[x] > 0);
+                    action.PossibleBetAmountRange = BetRange(streetData.Street, stack, pot);
+                    action.PossibleRaiseAmountRange = RaiseRange(streetData.Street, stack, pot, action.AmountToCall, lastRaise);
+
+                    if (streetData.Street == Streets.Preflop && !rows[player].ContainsKey(Streets.Preflop))
+                        player.PreflopActionFacing = GetPreflopActionFacing(raises, calls);
+                    rows[player][streetData.Street] = (rows[player].TryGetValue(streetData.Street, out var row) ? row : "") + ToLetter(action.Type);
+                    player.LastActionStreet = streetData.Street;
+                    if (action.IsAlmostAllin && player.AlmostAllinStreet == null)
+                        player.AlmostAllinStreet = streetData.Street;
+
+                    stacks[player] -= action.Amount;
+                    invested[player] += action.Amount;
+                    streetBets[player] += action.Amount;
+                    if (action.Type == ActionTypes.Fold)
+                        folded.Add(player);
+                    else
+                        previousNonFold = action;
+                    if (action.Type == ActionTypes.Bet || action.Type == ActionTypes.Raise)
+                    {
+                        lastRaise = Math.Max(lastRaise, streetBets[player] - maxBet);
+                        maxBet = Math.Max(maxBet, streetBets[player]);
+                        raises++;
+                        calls = 0;
+                        if (streetData.Street == Streets.Preflop && PositionOfFirstRaiser == 0)
+                            PositionOfFirstRaiser = player.Position;
+                    }
+                    else if (action.Type == ActionTypes.Call)
+                        calls++;
+                }
+            }
+
+            foreach (var player in active)
+            {
+                player.PreflopActionRow = ToRow<PreflopActionRows>(rows[player], Streets.Preflop);
+                player.FlopActionRow = ToRow<PostflopActionRows>(rows[player], Streets.Flop);
+                player.TurnActionRow = ToRow<PostflopActionRows>(rows[player], Streets.Turn);
+                player.RiverActionRow = ToRow<PostflopActionRows>(rows[player], Streets.River);
+                player.Invested = invested[player];
+            }
+            SetPositionOnFlop(active);
+
+            TotalPot = invested.Values.Sum();
+            if (!IsPartial)
+                SetResults(active, invested, folded);
+        }
+
+        private PlayerParsedData Parsed(PlayerInHand player)
+        {
+            return _parsedPlayers.First(x => x.Nickname == player.Nickname);
+        }
+
+        /// <summary>
+        /// Positions count back from the big blind: the seat after the button is the small
+        /// blind, the next the big blind; heads-up the button is the small blind.
+        /// </summary>
+        private void SetPositions(List<PlayerInHand> active)
+        {
+            foreach (var player in Players) player.Position = 0;
+            var n = active.Count;
+            if (n < 2) return;
+            var button = ButtonSeatNmb ?? active.FirstOrDefault(x => x.PostedBigBlind)?.SeatNmb ?? active[0].SeatNmb;
+            var afterButton = active.Where(x => x.SeatNmb > button).Concat(active.Where(x => x.SeatNmb <= button)).ToList();
+            var smallBlindIndex = n >= 3 ? 1 : 0;
+            for (var k = 0; k < n; k++)
+                afterButton[k].Position = (Positions)(1 << (((smallBlindIndex - k) % n + n) % n));
+        }
+
+        /// <summary>
+        /// Of the players who saw the flop, the last to act after it is in position. Heads-up
+        /// that is the small blind, who holds the button.
+        /// </summary>
+        private void SetPositionOnFlop(List<PlayerInHand> active)
+        {
+            var onFlop = GetPlayersOnStreet(Streets.Flop) ?? new List<PlayerInHand>();
+            foreach (var player in active)
+            {
+                player.IsInPositionFlop = false;
+                player.IsOutOfPositionFlop = false;
+            }
+            if (onFlop.Count < 2) return;
+            var last = active.Count == 2
+                ? onFlop.FirstOrDefault(x => x.Position == Positions.SB)
+                : onFlop.OrderBy(x => PostflopOrder(x.Position)).Last();
+            foreach (var player in onFlop)
+            {
+                player.IsInPositionFlop = player == last;
+                player.IsOutOfPositionFlop = player != last;
+            }
+        }
+
+        /// <summary>
+        /// After the flop the small blind acts first, then the big blind, then the others from
+        /// the first seat after the blinds to the button.
+        /// </summary>
+        private static int PostflopOrder(Positions position)
+        {
+            var index = position.GetPositionIndex();
+            return index <= 1 ? 1 - index : 2 + (9 - index);
+        }
+
+        /// <summary>
+        /// The uncalled part of the largest bet goes back to its owner; then each player's result
+        /// is what he collected and got back less what he put in.
+        /// </summary>
+        private void SetResults(List<PlayerInHand> active, Dictionary<PlayerInHand, double> invested, HashSet<PlayerInHand> folded)
+        {
+            var returned = active.ToDictionary(x => x, x => Parsed(x).ReturnedBet);
+            if (active.Count > 1 && returned.Values.All(x => x == 0))
+            {
+                var ordered = active.OrderByDescending(x => invested[x]).ToList();
+                returned[ordered[0]] = invested[ordered[0]] - invested[ordered[1]];
+            }
+
+            foreach (var player in active)
+            {
+                var parsed = Parsed(player);
+                player.AmountWonInHand = parsed.PotWonAtSd + returned[player] - invested[player];
+                player.IsWinner = parsed.PotWonAtSd > 0;
+                player.WentToSd = parsed.ShowedCards && !folded.Contains(player);
+                player.AmountWonFromHero = 0;
+            }
+            TotalPot = invested.Values.Sum() - returned.Values.Sum();
+
+            var hero = HeroPlayer;
+            if (hero == null || hero.IsSittingOut) return;
+            var collected = active.Sum(x => Parsed(x).PotWonAtSd);
+            foreach (var player in active.Where(x => x != hero))
+            {
+                if (player.IsWinner && !hero.IsWinner && collected > 0)
+                    player.AmountWonFromHero = -hero.AmountWonInHand * Parsed(player).PotWonAtSd / collected;
+                else if (hero.IsWinner && !player.IsWinner && collected > 0)
+                    player.AmountWonFromHero = player.AmountWonInHand * Parsed(hero).PotWonAtSd / collected;
+            }
+        }
+
+        private Range BetRange(Streets street, double stack, double pot)
+        {
+            if (IsLimit)
+                return new Range(LimitBet(street), LimitBet(street));
+            return new Range(Math.Min(BBAmount, stack), IsPotLimit ? Math.Min(pot, stack) : stack);
+        }
+
+        private Range RaiseRange(Streets street, double stack, double pot, double toCall, double lastRaise)
+        {
+            if (IsLimit)
+                return new Range(toCall + LimitBet(street), toCall + LimitBet(street));
+            var max = IsPotLimit ? Math.Min(toCall + pot + toCall, stack) : stack;
+            return new Range(Math.Min(toCall + Math.Max(lastRaise, BBAmount), stack), max);
+        }
+
+        private double LimitBet(Streets street)
+        {
+            return street == Streets.Turn || street == Streets.River ? 2 * BBAmount : BBAmount;
+        }
+
+        private static PreflopActionFacing GetPreflopActionFacing(int raises, int calls)
+        {
+            if (raises == 0)
+                return calls == 0 ? PreflopActionFacing.Unopened : calls == 1 ? PreflopActionFacing.OneLimper : PreflopActionFacing.TwoOrMoreLimpers;
+            if (raises == 1)
+                return calls == 0 ? PreflopActionFacing.OneRaise : calls == 1 ? PreflopActionFacing.RaiseAndOneCall : PreflopActionFacing.RaiseAndTwoOrMoreCalls;
+            return raises == 2 && calls == 0 ? PreflopActionFacing.TwoRaises : PreflopActionFacing.Other;
+        }
+
+        private static string ToLetter(ActionTypes type)
+        {
+            switch (type)
+            {
+                case ActionTypes.Bet: return "B";
+                case ActionTypes.Call: return "C";
+                case ActionTypes.Raise: return "R";
+                case ActionTypes.Check: return "X";
+                default: return "F";
+            }
+        }
+
+        /// <summary>
+        /// The row of the player's first three actions on the street; None when he didn't act or
+        /// the rows have no such sequence.
+        /// </summary>
+        private static T ToRow<T>(Dictionary<Streets, string> rows, Streets street) where T : struct, Enum
+        {
+            if (!rows.TryGetValue(street, out var row)) return default(T);
+            row = row.Length > 3 ? row.Substring(0, 3) : row;
+            return Enum.TryParse(row, out T result) ? result : default(T);
+        }
+
+        private static double Divide(double value, double divisor)
+        {
+            return divisor > 0 ? value / divisor : 0;
+        }
+
+        public override string ToString()
+        {
+            return $"{Room} #{GameNumber}";
+        }
+    }
+}

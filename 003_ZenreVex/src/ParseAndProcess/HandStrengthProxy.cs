@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.ParseAndProcess
+{
+    public class HandStrengthProxy { }
+}

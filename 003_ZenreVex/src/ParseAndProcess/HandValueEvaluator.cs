@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.ParseAndProcess
+{
+    public static class HandValueEvaluator { }
+}

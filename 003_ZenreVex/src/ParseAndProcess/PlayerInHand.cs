@@ -1,0 +1,50 @@
+using ZenreVex.Poker;
+
+namespace ZenreVex.ParseAndProcess
+{
+    /// <summary>
+    /// A player of a processed hand: his seat and stack, and what the hand came to for him.
+    /// </summary>
+    public class PlayerInHand
+    {
+        public string Nickname;
+        public int SeatNmb;
+        public Positions Position;
+        public double InitialStacksize;
+        public PocketCards PocketCards;
+        public bool IsHero;
+        public bool IsReg;
+        public bool IsSittingOut;
+        public bool PostedSmallBlind;
+        public bool PostedBigBlind;
+        public TournamentInfo TournamentInfo;
+
+        /// <summary>What the player put into the pot, blinds and antes included.</summary>
+        public double Invested;
+        public double AmountWonInHand;
+        /// <summary>The part of the result that was won from the hero (lost to him when negative).</summary>
+        public double AmountWonFromHero;
+        /// <summary>The all-in equity correction; 0 as long as no all-in equity is worked out.</summary>
+        public double AllInEvDiff;
+        public bool WentToSd;
+        public bool IsWinner;
+
+        public PreflopActionRows PreflopActionRow;
+        public PostflopActionRows FlopActionRow;
+        public PostflopActionRows TurnActionRow;
+        public PostflopActionRows RiverActionRow;
+        public PreflopActionFacing PreflopActionFacing;
+        public Streets LastActionStreet;
+        /// <summary>The street where the player went all-in or nearly; null when he never did.</summary>
+        public Streets? AlmostAllinStreet;
+        public bool IsInPositionFlop;
+        public bool IsOutOfPositionFlop;
+
+        public bool IsCardsKnown => PocketCards != null;
+
+        public override string ToString()
+        {
+            return $"{Nickname} ({Position}, {InitialStacksize})";
+        }
+    }
+}

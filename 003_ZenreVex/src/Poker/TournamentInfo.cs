@@ -1,0 +1,40 @@
+namespace ZenreVex.Poker
+{
+    /// <summary>
+    /// A tournament as a hand shows it, and, on a player of the hand, how the tournament went for
+    /// him (place, prize, bounty, rebuy).
+    /// </summary>
+    public class TournamentInfo
+    {
+        public int TournamentId;
+        public Rooms Room;
+        public Currencies Currency;
+        /// <summary>The buy-in with the rake; null when the hand doesn't show it.</summary>
+        public double? BuyIn;
+        public double? Rake;
+        public double RebuyAmount;
+        public bool? IsMtt;
+        public bool IsDoubleOrNothing;
+        public bool HasBounty;
+        public bool IsLimit;
+        public bool IsOmaha;
+        public int TableSize;
+
+        public int? Place;
+        public bool LeftTournament;
+        public double Prize;
+        public double Bounty;
+
+        public double BuyInWithRake => BuyIn ?? 0;
+
+        public void AddPrize(double prize)
+        {
+            Prize += prize;
+        }
+
+        public void AddBounty(double bounty)
+        {
+            Bounty += bounty;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Common
+{
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// The text between the first occurrence of first and the next occurrence of next after
+        /// it; null when either is missing.
+        /// </summary>
+        public static string BetweenFirstAndNext(this string str, string first, string next)
+        {
+            var start = str.IndexOf(first, System.StringComparison.Ordinal);
+            if (start == -1) return null;
+            start += first.Length;
+            var end = str.IndexOf(next, start, System.StringComparison.Ordinal);
+            return end == -1 ? null : str.Substring(start, end - start);
+        }
+
+        public static string CutLastChar(this string str)
+        {
+            return str.Substring(0, str.Length - 1);
+        }
+
+        /// <summary>
+        /// The text's lines without their line breaks, empty lines left out.
+        /// </summary>
+        public static List<string> GetStrokes(this string str)
+        {
+            return str.Split('\n').Select(x => x.TrimEnd('\r')).Where(x => x.Length > 0).ToList();
+        }
+
+        public static string RemoveSpaces(this string str)
+        {
+            return str.Replace(" ", "");
+        }
+    }
+}
