@@ -120,7 +120,8 @@ namespace ZenreVex.ParseAndProcess.Parsers
         {
             var player = reader.ReadPlayer();
             if (player == null) return;
-            var current = reader.Current;
+            // The reader leaves the cursor on the nickname it found.
+            var current = reader.Current.Skip(player.Nickname.Length);
             var rest = reader.CurrentStroke.Substring(current.Index);
 
             if (rest.StartsWith(" has small blind", StringComparison.Ordinal))
