@@ -12,6 +12,37 @@ namespace ZenreVex
     {
         readonly Dictionary<string,HandHsMask> handMasks;
 
+        /// <summary>
+        /// Works out the mask of every player whose cards are known, for each street the board
+        /// reached.
+        /// </summary>
+        public HandAnylizerHs(Hand hand)
+        {
+            handMasks = new Dictionary<string, HandHsMask>();
+            var board = new Board(hand.BoardCards);
+
+            foreach (var p in hand.Players.Where(x => x.IsCardsKnown))
+            {
+                var handMask = new HandHsMask();
+                if (!board.IsEmptyOnStreet(Streets.Flop))
+                {
+                    handMask.FlopHandValueMask = GetHandValues(Streets.Flop, p, board);
+                    handMask.FlopBoardMask = BoardToMaskConverter.GetFlopMask(board);
+                }
+                if (!board.IsEmptyOnStreet(Streets.Turn))
+                {
+                    handMask.TurnHandValueMask = GetHandValues(Streets.Turn, p, board);
+                    handMask.TurnBoardMask = BoardToMaskConverter.GetTurnMask(board);
+                }
+                if (!board.IsEmptyOnStreet(Streets.River))
+                {
+                    handMask.RiverHandValueMask = GetHandValues(Streets.River, p, board);
+                    handMask.RiverBoardMask = BoardToMaskConverter.GetRiverMask(board);
+                }
+                handMasks[p.Nickname] = handMask;
+            }
+        }
+
         #region Hs Cell
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CaseOpp CheckHandForFilter(HandStrengthProxy hsProxy, string nickname)

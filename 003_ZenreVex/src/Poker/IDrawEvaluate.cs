@@ -1,5 +1,7 @@
-// SKELETON
 namespace ZenreVex.Poker
 {
-    public interface IDrawEvaluate { }
+    public interface IDrawEvaluate
+    {
+        DrawEvaluationResult Evaluate();
+    }
 }
