@@ -11,13 +11,13 @@ namespace ZenreVex.DataModel
     public class PlayerTournamentSummaries
     {
         [ProtoMember(1)]
-        public Dictionary<int, PlayerTournamentSummary> Summaries;
+        public Dictionary<int, PlayerTournamentSummary> Summaries = new Dictionary<int, PlayerTournamentSummary>();
 
         /// <summary>
         /// Guards every read and write of Summaries, so callers get copied lists rather than the
         /// live dictionary.
         /// </summary>
-        readonly object summariesLock;
+        readonly object summariesLock = new object();
 
         public PlayerTournamentSummary GetSummary(int tournamentId)
         {

@@ -71,6 +71,7 @@ namespace ZenreVex.DataModel
 
             // One row per hand: HandsCount is 1 and the tournament result counts only in the hand
             // where the player left.
+            result.TournamentsWinData = new TournamentsWinData();
             result.TournamentsWinData.HandsCount = 1;
             if (player.TournamentInfo.LeftTournament)
             {

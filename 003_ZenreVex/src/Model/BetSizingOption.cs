@@ -1,5 +1,42 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+using ZenreVex.Poker;
+
 namespace ZenreVex.Model
 {
-    public class BetSizingOption { }
+    /// <summary>
+    /// A bet sizing filter: an action on a hand stage whose amount and effective stack, in the unit
+    /// chosen by ToPot, InBB, InM or ToPrevAction (the first one set wins), fall in the given
+    /// ranges.
+    /// </summary>
+    [ProtoContract]
+    public class BetSizingOption
+    {
+        [ProtoMember(1)]
+        public ActionTypes ActionType;
+        [ProtoMember(2)]
+        public HandStage HandStage;
+        [ProtoMember(3)]
+        public Range AmountRange;
+        [ProtoMember(4)]
+        public Range StacksizeToXRange;
+        /// <summary>
+        /// Only almost all-in actions match.
+        /// </summary>
+        [ProtoMember(5)]
+        public bool IsAllin;
+        /// <summary>
+        /// Almost all-in actions never match.
+        /// </summary>
+        [ProtoMember(6)]
+        public bool NotAllin;
+        [ProtoMember(7)]
+        public bool ToPot;
+        [ProtoMember(8)]
+        public bool InBB;
+        [ProtoMember(9)]
+        public bool InM;
+        [ProtoMember(10)]
+        public bool ToPrevAction;
+    }
 }

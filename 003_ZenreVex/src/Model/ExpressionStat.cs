@@ -1,5 +1,12 @@
-// SKELETON
+using ProtoBuf;
+
 namespace ZenreVex.Model
 {
-    public class ExpressionStat { }
+    /// <summary>
+    /// A stat computed from an expression over filter stats. The stat packages only name the type.
+    /// </summary>
+    [ProtoContract]
+    public class ExpressionStat
+    {
+    }
 }

@@ -1,5 +1,30 @@
-// SKELETON
+using ProtoBuf;
+
 namespace ZenreVex.Model
 {
-    public class StatsTableCell { }
+    /// <summary>
+    /// A cell of a stats table at Column, Row. It holds text, or the stat of a filter or of an
+    /// expression stat, named by id.
+    /// </summary>
+    [ProtoContract]
+    public class StatsTableCell
+    {
+        [ProtoMember(1)]
+        public int Column;
+        [ProtoMember(2)]
+        public int Row;
+        [ProtoMember(3)]
+        public TextCellContent TextContent;
+        [ProtoMember(4)]
+        public int? ContentFilterId;
+        [ProtoMember(5)]
+        public int? ContentExpressionStatId;
+
+        public bool IsTextual => TextContent != null;
+
+        public override string ToString()
+        {
+            return $"{Column}; {Row}";
+        }
+    }
 }

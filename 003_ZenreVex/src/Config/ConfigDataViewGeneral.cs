@@ -1,0 +1,37 @@
+using System;
+using System.Runtime.CompilerServices;
+using ProtoBuf;
+
+namespace ZenreVex.Config
+{
+    /// <summary>
+    /// General settings of how stat values are shown. Stored as one file through protobuf.
+    /// </summary>
+    [ProtoContract]
+    [Serializable]
+    public class ConfigDataViewGeneral : global::Common.SingleFileObject<ConfigDataViewGeneral>
+    {
+        private static ConfigDataViewGeneral config;
+
+        public static ConfigDataViewGeneral I
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return config ?? (config = new ConfigDataViewGeneral().Load());
+            }
+        }
+
+        /// <summary>
+        /// Shows a value of 100 as "99", so a stat never takes three digits.
+        /// </summary>
+        [ProtoMember(1)]
+        public bool Display99InsteadOf100;
+
+        /// <summary>
+        /// Values up to this one are shown with one decimal, larger ones as whole numbers.
+        /// </summary>
+        [ProtoMember(2)]
+        public double MaxValueToDisplayOneDecimal = 10;
+    }
+}
