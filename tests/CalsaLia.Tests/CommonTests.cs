@@ -6,6 +6,9 @@ using Gurock.SmartInspect;
 using ProtoBuf;
 using Xunit;
 
+// Some tests move the working directory, where settings files live.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CalsaLia.Tests
 {
     [ProtoContract]

@@ -9,7 +9,7 @@ namespace CalsaLia.Tests
 {
     public class ParsingTests
     {
-        private static Hand Load(string name) => Hand.FromHandHistory(File.ReadAllText(Path.Combine("Data", name)));
+        private static Hand Load(string name) => Hand.FromHandHistory(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Data", name)));
 
         [Fact]
         public void PacificHandComesOutWithPlayersActionsAndResults()
@@ -69,7 +69,7 @@ namespace CalsaLia.Tests
         public void TextOfNoKnownRoomGivesNoHand()
         {
             Assert.Null(Hand.FromHandHistory("PokerStars Hand #1: Hold'em No Limit ($0.01/$0.02)\nSeat 1: a ($2 in chips)"));
-            Assert.Null(Hand.FromHandHistory(File.ReadAllText(Path.Combine("Data", "wpn_cash.txt")), room: Rooms.Pacific));
+            Assert.Null(Hand.FromHandHistory(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Data", "wpn_cash.txt")), room: Rooms.Pacific));
         }
 
         [Fact]

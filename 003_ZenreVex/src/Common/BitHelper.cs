@@ -34,13 +34,5 @@ namespace ZenreVex.Common
             var ones = System.Numerics.BitOperations.PopCount((uint)value);
             return bit ? ones : 32 - ones;
         }
-
-        /// <summary>
-        /// high shifted above the lowCount bits that hold low.
-        /// </summary>
-        public static int PushBits(int high, int low, int lowCount)
-        {
-            return (high << lowCount) | (low & ((1 << lowCount) - 1));
-        }
     }
 }

@@ -44,11 +44,10 @@ namespace ZenreVex.Common
         public static ushort IncrementDays(this ushort date, ushort daysToincrement)
         {
             int day, year;
-            // Reads the value as the year shifted left by 3 bits plus a 3-bit day field, which is
-            // a different layout from ToDateHash.
-            day = BitHelper.GetBits(date, 3, 0);
-            int tmp = date >> 3;
-            year = tmp;
+            // Reads the value in the ToDateHash layout: the year offset times 1000 plus the day of
+            // the year.
+            day = date % 1000;
+            year = date / 1000;
 
             day += daysToincrement;
             // Rolls into the next year only once and assumes 365-day years.
@@ -57,15 +56,15 @@ namespace ZenreVex.Common
                 day -= 365;
                 year++;
             }
-            return (ushort)BitHelper.PushBits(year, day, 3);
+            return (ushort)(year * 1000 + day);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime ToDateTime(this ushort date)
         {
-            // Uses the same year-above-3-bits layout as IncrementDays, adding the low bits as
-            // days.
-            return new DateTime(2010 + (date >> 3)) + new TimeSpan(BitHelper.GetBits(date, 3, 0), 0, 0, 0);
+            // The inverse of ToDateHash: the first of January of the year, plus the day of the
+            // year less one.
+            return new DateTime(2010 + date / 1000, 1, 1).AddDays(date % 1000 - 1);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
