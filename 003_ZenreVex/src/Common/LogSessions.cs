@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using ClientServerCommon.Models;
-using ClientServerCommon.Utils;
 using Common;
 using Gurock.SmartInspect;
 using ZenreVex.Config;

@@ -11,6 +11,7 @@ using ProtoBuf;
 using Common;
 using ZenreVex.DataView;
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 using ZenreVex.Poker;
 using ZenreVex.Properties;
 using ZenreVex.Model.DataAccess;

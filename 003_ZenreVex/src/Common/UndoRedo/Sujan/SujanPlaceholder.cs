@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Common.UndoRedo.Sujan
+{
+    public static class SujanPlaceholder { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Common.UndoRedo.Zenmenia
+{
+    public class UndoRedoManager { }
+}

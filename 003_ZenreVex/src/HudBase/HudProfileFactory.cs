@@ -1,0 +1,5 @@
+// SKELETON
+namespace HudBase
+{
+    public class HudProfileFactory { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex
+{
+    public interface IUpdateStartupHandler { }
+}

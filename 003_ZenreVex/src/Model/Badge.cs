@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Model
+{
+    public class Badge : global::ZenreVex.Common.MultiEntity { }
+}

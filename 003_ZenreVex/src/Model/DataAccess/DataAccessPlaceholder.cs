@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Model.DataAccess
+{
+    public static class DataAccessPlaceholder { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Model
+{
+    public class HandsContainer : global::ZenreVex.Common.ProtoObject { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Model
+{
+    public class StatCellContent : global::ZenreVex.Common.ProtoObject { }
+}

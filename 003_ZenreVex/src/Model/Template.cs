@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Model
+{
+    public class Template<T> : global::ZenreVex.Common.MultiEntity { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Poker
+{
+    public static class IdHelper { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.RangeResearch
+{
+    public class RangeReport : global::ZenreVex.Common.MultiEntity { }
+}

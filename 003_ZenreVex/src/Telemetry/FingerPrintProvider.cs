@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Telemetry
+{
+    public class FingerPrintProvider { }
+}

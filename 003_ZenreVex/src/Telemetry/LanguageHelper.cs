@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Telemetry
+{
+    public static class LanguageHelper { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace Common.ObjectCopier
+{
+    public class ObjectCopierProto { }
+}
