@@ -7,7 +7,7 @@ namespace ZenreVex.Common
     public class MemoryLogger
     {
         private Timer _memoryTimer;
-        private MemoryProvider _memoryProvider;
+        private MemoryProvider _memoryProvider = new MemoryProvider();
         private bool _started;
 
         public MemoryLogger Start()

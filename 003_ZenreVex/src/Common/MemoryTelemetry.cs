@@ -9,7 +9,7 @@ namespace ZenreVex.Common
     public class MemoryTelemetry
     {
         private Timer _memoryTimer;
-        private MemoryProvider _memoryProvider;
+        private MemoryProvider _memoryProvider = new MemoryProvider();
         private bool _isImporting;
 
         public MemoryTelemetry Start()

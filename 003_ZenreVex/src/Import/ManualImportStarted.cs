@@ -1,5 +1,11 @@
-// SKELETON
+using Microsoft.Practices.Prism.Events;
+
 namespace ZenreVex.Import
 {
-    public class ManualImportStarted { }
+    /// <summary>
+    /// Raised when the user's manual import starts; the payload is null.
+    /// </summary>
+    public class ManualImportStarted : CompositePresentationEvent<object>
+    {
+    }
 }

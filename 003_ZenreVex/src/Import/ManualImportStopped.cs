@@ -1,5 +1,11 @@
-// SKELETON
+using Microsoft.Practices.Prism.Events;
+
 namespace ZenreVex.Import
 {
-    public class ManualImportStopped { }
+    /// <summary>
+    /// Raised when the user's manual import stops; the payload is null.
+    /// </summary>
+    public class ManualImportStopped : CompositePresentationEvent<object>
+    {
+    }
 }

@@ -48,13 +48,13 @@ namespace ZenreVex.Telemetry
             SetContextProperty(TeleProperties.FingerPrint, new FingerPrintProvider().GetFingerPrint());
             // Sends the closing event and flushes straight away, because buffered telemetry would
             // otherwise be lost when the process exits.
-            Common.Workflow.EventAggregator.GetEvent<ApplicationClosing>().Subscribe(x =>
+            global::Common.Workflow.EventAggregator.GetEvent<ApplicationClosing>().Subscribe(x =>
             {
                 Main.TrackEvent(TeleEvents.ApplicationClosing, HudTelemetry.GetProperties());
                 Main.Flush();
             });
             // Only manual imports are reported through this subscription.
-            Common.Workflow.EventAggregator.GetEvent<ManualImportStarted>().Subscribe(x => Main.TrackEvent(TeleEvents.ImportStarted));
+            global::Common.Workflow.EventAggregator.GetEvent<ManualImportStarted>().Subscribe(x => Main.TrackEvent(TeleEvents.ImportStarted));
         }
 
         /// <summary>
