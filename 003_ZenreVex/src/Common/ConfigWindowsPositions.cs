@@ -31,7 +31,7 @@ namespace ZenreVex.Common
         /// load.
         /// </summary>
         [ProtoMember(1)]
-        public SerializableDictionary<string, string> Placements;
+        public SerializableDictionary<string, string> Placements = new SerializableDictionary<string, string>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetPlacement(string wndTitle)

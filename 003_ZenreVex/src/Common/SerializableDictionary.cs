@@ -1,5 +1,11 @@
-// SKELETON
+using System.Collections.Generic;
+
 namespace ZenreVex.Common
 {
-    public class SerializableDictionary<TKey, TValue> { }
+    /// <summary>
+    /// A dictionary that protobuf stores as a map of its pairs.
+    /// </summary>
+    public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using Common.ObjectCopier;
+using ZenreVex.Model;
+
 namespace HudBase
 {
-    public class HudProfileFactory { }
+    public class HudProfileFactory : FactoryWithDialogs<HudProfile>
+    {
+        public HudProfileFactory(ObjectCopierProto objectCopier, bool allowCreateBaseEntities)
+            : base(objectCopier, allowCreateBaseEntities)
+        {
+        }
+    }
 }

@@ -1,5 +1,6 @@
-// SKELETON
 namespace ZenreVex.Model
 {
-    public class FilterGroupProxyProvider { }
+    public class FilterGroupProxyProvider
+    {
+    }
 }

@@ -1,5 +1,14 @@
-// SKELETON
+using System;
+using ProtoBuf;
+
 namespace ZenreVex.Model
 {
-    public class FilterGroupsIdRepository { }
+    /// <summary>
+    /// Stored as one file through protobuf.
+    /// </summary>
+    [ProtoContract]
+    [Serializable]
+    public class FilterGroupsIdRepository : global::Common.SingleFileObject<FilterGroupsIdRepository>
+    {
+    }
 }

@@ -1,5 +1,14 @@
-// SKELETON
+using System;
+using ProtoBuf;
+
 namespace ZenreVex.Model
 {
-    public class FilterIdRepository { }
+    /// <summary>
+    /// Stored as one file through protobuf.
+    /// </summary>
+    [ProtoContract]
+    [Serializable]
+    public class FilterIdRepository : global::Common.SingleFileObject<FilterIdRepository>
+    {
+    }
 }

@@ -1,3 +1,5 @@
+using ZenreVex.Poker;
+
 namespace ZenreVex.Model
 {
     /// <summary>
@@ -6,5 +8,8 @@ namespace ZenreVex.Model
     public class GameTypeOption
     {
         public int Id;
+        public GameType GameType;
+        public int HudProfileId;
+        public int PopupProfileId;
     }
 }

@@ -1,5 +1,12 @@
-// SKELETON
+using Common.ObjectCopier;
+
 namespace ZenreVex.Model
 {
-    public class PopupProfileFactory { }
+    public class PopupProfileFactory : FactoryWithDialogs<PopupProfile>
+    {
+        public PopupProfileFactory(ObjectCopierProto objectCopier, bool allowCreateBaseEntities)
+            : base(objectCopier, allowCreateBaseEntities)
+        {
+        }
+    }
 }

@@ -1,5 +1,0 @@
-// SKELETON
-namespace ZenreVex.Common.UndoRedo.Sujan
-{
-    public static class SujanPlaceholder { }
-}

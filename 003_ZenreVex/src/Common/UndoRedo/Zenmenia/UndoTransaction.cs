@@ -1,0 +1,26 @@
+using System;
+
+namespace ZenreVex.Common.UndoRedo.Zenmenia
+{
+    /// <summary>
+    /// Groups the operations pushed until it is disposed into one step of the manager.
+    /// </summary>
+    public class UndoTransaction : IDisposable
+    {
+        private readonly UndoRedoManager _undoRedoManager;
+
+        public string Name { get; }
+
+        public UndoTransaction(UndoRedoManager undoRedoManager, string name = null)
+        {
+            _undoRedoManager = undoRedoManager;
+            Name = name;
+            _undoRedoManager.StartTransaction(this);
+        }
+
+        public void Dispose()
+        {
+            _undoRedoManager.EndTransaction(this);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using ProtoBuf;
+using ZenreVex.Model;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Config
+{
+    /// <summary>
+    /// The game types the user keeps apart, each with the HUD and popup profile chosen for it.
+    /// Stored as one file through protobuf.
+    /// </summary>
+    [ProtoContract]
+    [Serializable]
+    public class ConfigGameTypes : global::Common.SingleFileObject<ConfigGameTypes>
+    {
+        private static ConfigGameTypes config;
+
+        public static ConfigGameTypes I
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return config ?? (config = new ConfigGameTypes().Load());
+            }
+        }
+
+        [ProtoMember(1)]
+        public List<GameTypeOption> GameTypes = new List<GameTypeOption>();
+
+        /// <summary>
+        /// The HUD profile id of the option with this game type, or 0 when there is none.
+        /// </summary>
+        public int GetHudProfileId(GameType gameType)
+        {
+            return GetGameTypeOption(gameType)?.HudProfileId ?? 0;
+        }
+
+        public int GetPopupProfileId(GameType gameType)
+        {
+            return GetGameTypeOption(gameType)?.PopupProfileId ?? 0;
+        }
+
+        private GameTypeOption GetGameTypeOption(GameType gameType)
+        {
+            return GameTypes.FirstOrDefault(x => Equals(x.GameType, gameType));
+        }
+    }
+}
