@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 using ZenreVex.Poker;
 
@@ -9,11 +10,57 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class ActionInFilter
     {
+        public const Positions AllPositions = Positions.UTG | Positions.UTG1 | Positions.UTG2 | Positions.MP | Positions.MP1 | Positions.MP2 | Positions.CO | Positions.BTN | Positions.SB | Positions.BB;
+
         [ProtoMember(1)]
         public bool IsPlayersAction;
+        /// <summary>
+        /// Every seat until narrowed.
+        /// </summary>
         [ProtoMember(2)]
-        public Positions Positions;
+        public Positions Positions = AllPositions;
+        [ProtoMember(3)]
+        public ActionTypes Type;
+        [ProtoMember(4)]
+        public Dictionary<ActionParameters, double> Pars = new Dictionary<ActionParameters, double>();
+        /// <summary>
+        /// Actions with the same non-zero id are made by the same villain; zero leaves it open.
+        /// </summary>
+        [ProtoMember(5)]
+        public int PlayerId;
 
-        public bool IsVillainsAction => !IsPlayersAction;
+        public ActionInFilter()
+        {
+        }
+
+        public ActionInFilter(ActionTypes type)
+        {
+            Type = type;
+        }
+
+        public bool IsVillainsAction
+        {
+            get { return !IsPlayersAction; }
+            set { IsPlayersAction = !value; }
+        }
+
+        public void SetPar(ActionParameters par, double value)
+        {
+            Pars[par] = value;
+        }
+
+        public void RemovePar(ActionParameters par)
+        {
+            Pars.Remove(par);
+        }
+
+        /// <summary>
+        /// The amount of the action in big blinds, from left to right.
+        /// </summary>
+        public void SetBetSizing(double left, double right)
+        {
+            SetPar(ActionParameters.AmountInBBLeft, left);
+            SetPar(ActionParameters.AmountInBBRight, right);
+        }
     }
 }

@@ -168,9 +168,8 @@ namespace ZenreVex.Model
 
         private ExpressionBuilder AddValue(double value)
         {
-            // Formats with the current culture, so a fractional value may be written with a comma
-            // decimal separator.
-            _expressionString += string.Format(" {0}", value);
+            // Formats with the invariant culture, so a fractional value is written with a point.
+            _expressionString += string.Format(System.Globalization.CultureInfo.InvariantCulture, " {0}", value);
             return this;
         }
 

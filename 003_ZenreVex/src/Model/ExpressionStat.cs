@@ -1,12 +1,24 @@
 using ProtoBuf;
+using ZenreVex.Common;
 
 namespace ZenreVex.Model
 {
     /// <summary>
-    /// A stat computed from an expression over filter stats. The stat packages only name the type.
+    /// A stat computed from an expression over filter stats.
     /// </summary>
     [ProtoContract]
-    public class ExpressionStat
+    public class ExpressionStat : MultiEntity
     {
+        [ProtoMember(1)]
+        public StatisticalExpression Expression;
+
+        public ExpressionStat()
+        {
+        }
+
+        public ExpressionStat(StatisticalExpression expression)
+        {
+            Expression = expression;
+        }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common;
 using ProtoBuf;
+using ZenreVex.Common;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Model
@@ -11,10 +13,8 @@ namespace ZenreVex.Model
     /// its postflop diagram is split into.
     /// </summary>
     [ProtoContract]
-    public class Filter
+    public class Filter : MultiEntity
     {
-        [ProtoMember(1)]
-        public string Name { get; set; }
         [ProtoMember(2)]
         public List<StreetFilterOptions> Streets = new List<StreetFilterOptions>();
         [ProtoMember(3)]
@@ -30,6 +30,36 @@ namespace ZenreVex.Model
         /// </summary>
         [ProtoMember(5)]
         public bool BuildSecondDiagram;
+        [ProtoMember(6)]
+        public HandStrengthFilter HandStregth = new HandStrengthFilter();
+
+        public static StatBuilder Create(string name)
+        {
+            return StatBuilder.Create(name);
+        }
+
+        public static StatBuilder Clone(Filter filter)
+        {
+            return StatBuilder.Clone(filter);
+        }
+
+        /// <summary>
+        /// Clones the stored filter of that name.
+        /// </summary>
+        public static StatBuilder Clone(string name)
+        {
+            return StatBuilder.Clone(Workflow.GetOrThrow<Repository<Filter>>().FindOrThrow(name));
+        }
+
+        /// <summary>
+        /// The rows of every street, earliest street first.
+        /// </summary>
+        public IEnumerable<ActionRow> GetAllActionRows => Streets.OrderBy(x => x.Street).SelectMany(x => x.ActionRows);
+
+        public IEnumerable<ActionInFilter> GetAllActions()
+        {
+            return GetAllActionRows.SelectMany(x => x.Actions);
+        }
 
         /// <summary>
         /// Every action of every row on the street; none when the filter has no options for it.
@@ -37,6 +67,11 @@ namespace ZenreVex.Model
         public IEnumerable<ActionInFilter> GetAllActions(Streets street)
         {
             return Streets.Where(x => x.Street == street).SelectMany(x => x.ActionRows).SelectMany(x => x.Actions);
+        }
+
+        public IEnumerable<ActionInFilter> GetAllPlayerActions()
+        {
+            return GetAllActions().Where(x => x.IsPlayersAction);
         }
 
         public IEnumerable<ActionInFilter> GetAllPlayerActions(Streets street)
@@ -57,6 +92,64 @@ namespace ZenreVex.Model
         public List<int> GetPostflopGroupsIds()
         {
             return GroupsIds;
+        }
+
+        /// <summary>
+        /// Null when the filter has no options for the street.
+        /// </summary>
+        public StreetFilterOptions GetStreetOptions(Streets street)
+        {
+            return Streets.FirstOrDefault(x => x.Street == street);
+        }
+
+        public StreetFilterOptions GetOrCreateStreetOptions(Streets street)
+        {
+            var options = GetStreetOptions(street);
+            if (options == null)
+            {
+                options = new StreetFilterOptions { Street = street };
+                // Inserted after the earlier streets, so the list stays in street order.
+                Streets.Insert(Streets.Count(x => x.Street < street), options);
+            }
+            return options;
+        }
+
+        /// <summary>
+        /// The latest street that has an action; null when the filter has none.
+        /// </summary>
+        public Streets? GetLastActionsStreet()
+        {
+            return Streets.Where(x => x.ActionRows.Any(r => r.Actions.Count > 0)).Max(x => (Streets?)x.Street);
+        }
+
+        /// <summary>
+        /// The hand option PlayersPosition when it is set; otherwise the seats common to every
+        /// preflop player action.
+        /// </summary>
+        public Positions PlayersPositions()
+        {
+            if (HandOptions.TryGetValue(HandOptionParameters.PlayersPosition, out var positions))
+                return (Positions)positions;
+
+            return GetAllPlayerActions(Poker.Streets.Preflop).Aggregate(ActionInFilter.AllPositions, (all, x) => all & x.Positions);
+        }
+
+        /// <summary>
+        /// The seats of the last villain action in each preflop row, joined; every seat when no
+        /// row has a villain action.
+        /// </summary>
+        public Positions VillainsPositions()
+        {
+            var positions = Streets.Where(x => x.Street == Poker.Streets.Preflop).SelectMany(x => x.ActionRows)
+                .Select(x => x.Actions.LastOrDefault(a => a.IsVillainsAction)).Where(x => x != null)
+                .Aggregate((Positions)0, (all, x) => all | x.Positions);
+
+            return positions == 0 ? ActionInFilter.AllPositions : positions;
+        }
+
+        public bool IsLastPlayersActionCall()
+        {
+            return GetAllPlayerActions().LastOrDefault()?.Type == ActionTypes.Call;
         }
     }
 }

@@ -1,5 +1,10 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class FilterGroup : global::ZenreVex.Common.MultiEntity { }
+    [ProtoContract]
+    public class FilterGroup : MultiEntity
+    {
+    }
 }

@@ -1,5 +1,10 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class FilterStatRange { }
+    [ProtoContract]
+    public class FilterStatRange : ProtoObject
+    {
+    }
 }

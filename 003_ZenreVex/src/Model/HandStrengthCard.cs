@@ -1,5 +1,16 @@
-// SKELETON
+using System.Collections.Generic;
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class HandStrengthCard : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// A hand-strength expression: cells, operators and nested cards in reading order.
+    /// </summary>
+    [ProtoContract]
+    public class HandStrengthCard : ProtoObject
+    {
+        [ProtoMember(1)]
+        public List<ProtoObject> Items = new List<ProtoObject>();
+    }
 }

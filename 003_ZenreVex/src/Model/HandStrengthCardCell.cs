@@ -1,16 +1,26 @@
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
     /// <summary>
     /// One cell of a hand-strength filter: the hand values and board textures it asks for on each
     /// street. A mask of zero leaves that street free.
     /// </summary>
-    public class HandStrengthCardCell
+    [ProtoContract]
+    public class HandStrengthCardCell : ProtoObject
     {
+        [ProtoMember(1)]
         public HandValues FlopHandValueMask;
+        [ProtoMember(2)]
         public HandValues TurnHandValueMask;
+        [ProtoMember(3)]
         public HandValues RiverHandValueMask;
+        [ProtoMember(4)]
         public FlopBoard FlopBoardMask;
+        [ProtoMember(5)]
         public TurnBoard TurnBoardMask;
+        [ProtoMember(6)]
         public RiverBoard RiverBoardMask;
 
         /// <summary>The cell asks for a board texture on some street.</summary>

@@ -1,5 +1,10 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class HandStrengthCardOperator : global::ZenreVex.Common.ProtoObject { }
+    [ProtoContract]
+    public class HandStrengthCardOperator : ProtoObject
+    {
+    }
 }

@@ -1,5 +1,10 @@
-// SKELETON
 namespace ZenreVex.Model
 {
-    public interface IFilterContainer { }
+    /// <summary>
+    /// Content that shows the stat of one filter.
+    /// </summary>
+    public interface IFilterContainer
+    {
+        int FilterId { get; set; }
+    }
 }

@@ -1,5 +1,9 @@
 // SKELETON
 namespace ZenreVex.Model
 {
-    public class Repository<T> { }
+    public class Repository<T>
+    {
+        public T GetByName(string name) { throw new System.NotImplementedException(); }
+        public T FindOrThrow(string name) { throw new System.NotImplementedException(); }
+    }
 }

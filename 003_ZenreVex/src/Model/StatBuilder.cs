@@ -17,7 +17,7 @@ namespace ZenreVex.Model
 	public class StatBuilder
 	{
 
-		private Filter filter;
+		private Filter filter = new Filter();
         private Streets currentStreet;
         private ActionRow currentActionRow;
         private ActionInFilter currentAction;

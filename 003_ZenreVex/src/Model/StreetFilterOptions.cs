@@ -14,5 +14,25 @@ namespace ZenreVex.Model
         public Streets Street;
         [ProtoMember(2)]
         public List<ActionRow> ActionRows = new List<ActionRow>();
+        /// <summary>
+        /// Null when the street asks nothing of the players count or the pot.
+        /// </summary>
+        [ProtoMember(3)]
+        public StreetDetails StreetDetails;
+
+        public StreetDetails GetOrCreateStreetDetails()
+        {
+            return StreetDetails ?? (StreetDetails = new StreetDetails());
+        }
+
+        /// <summary>
+        /// Adds a new empty row after the others and returns it.
+        /// </summary>
+        public ActionRow CreateActionRow()
+        {
+            var row = new ActionRow();
+            ActionRows.Add(row);
+            return row;
+        }
     }
 }

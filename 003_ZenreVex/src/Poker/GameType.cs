@@ -1,5 +1,6 @@
-// SKELETON
 namespace ZenreVex.Poker
 {
-    public class GameType { }
+    public class GameType
+    {
+    }
 }

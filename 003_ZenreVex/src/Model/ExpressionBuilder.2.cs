@@ -1,0 +1,17 @@
+using System.Linq;
+
+namespace ZenreVex.Model
+{
+    public partial class ExpressionBuilder
+    {
+        /// <summary>
+        /// Goes on from the stat's formula and name.
+        /// </summary>
+        private ExpressionBuilder(ExpressionStat stat)
+        {
+            _expressionString = stat.Expression.Value;
+            _filtersIds = stat.Expression.FiltersIds.ToList();
+            _name = stat.Name;
+        }
+    }
+}
