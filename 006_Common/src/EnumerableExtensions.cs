@@ -35,6 +35,11 @@ namespace Common
             list.RemoveAll(match);
         }
 
+        public static IEnumerable<T> NotNull<T>(this IEnumerable<T> items)
+        {
+            return items.Where(x => x != null);
+        }
+
         public static IEnumerable<T> NotEqual<T>(this IEnumerable<T> items, T value)
         {
             return items.Where(x => !EqualityComparer<T>.Default.Equals(x, value));

@@ -12,6 +12,10 @@ namespace Common
 
     public class ViewModelBase<T> : ViewModelBase
     {
+        public ViewModelBase()
+        {
+        }
+
         /// <summary>
         /// With setModel the view model takes its state from the model at once through SetModel.
         /// </summary>

@@ -1,5 +1,22 @@
-// SKELETON
+using Common;
+
 namespace ZenreVex.Common
 {
-    public class ColorPickerViewModel { }
+    /// <summary>
+    /// A colour picker's state: the chosen colour as a string such as "#FF0000".
+    /// </summary>
+    public class ColorPickerViewModel : ObservableObject
+    {
+        private string _selectedColor;
+
+        public string SelectedColor
+        {
+            get { return _selectedColor; }
+            set
+            {
+                _selectedColor = value;
+                RaisePropertyChanged();
+            }
+        }
+    }
 }

@@ -1,5 +1,7 @@
-// SKELETON
 namespace ZenreVex.Common
 {
-    public interface IHasId { }
+    public interface IHasId
+    {
+        int Id { get; }
+    }
 }

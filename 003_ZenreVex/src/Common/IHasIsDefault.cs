@@ -1,5 +1,7 @@
-// SKELETON
 namespace ZenreVex.Common
 {
-    public interface IHasIsDefault { }
+    public interface IHasIsDefault
+    {
+        bool IsDefault();
+    }
 }

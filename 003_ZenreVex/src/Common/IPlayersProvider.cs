@@ -1,5 +1,10 @@
-// SKELETON
+using System.Collections.Generic;
+using ZenreVex.Poker;
+
 namespace ZenreVex.Common
 {
-    public interface IPlayersProvider { }
+    public interface IPlayersProvider
+    {
+        IEnumerable<NicknameRoom> GetPlayers();
+    }
 }

@@ -45,5 +45,19 @@ namespace ZenreVex.Common
         {
             return new Range(Left, Right);
         }
+
+        public bool IsZeroToInf => Left == 0 && double.IsPositiveInfinity(Right);
+
+        public bool IsFrom2To10 => Left == 2 && Right == 10;
+
+        public override bool Equals(object obj)
+        {
+            return obj is Range other && Left == other.Left && Right == other.Right;
+        }
+
+        public override int GetHashCode()
+        {
+            return HashCode.Combine(Left, Right);
+        }
     }
 }

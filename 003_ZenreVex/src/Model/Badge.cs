@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class Badge : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A badge shown for a player.
+    /// </summary>
+    [ProtoContract]
+    public class Badge : MultiEntity
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class BadgeCellContent : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// The content of a stats table cell that shows a badge.
+    /// </summary>
+    [ProtoContract]
+    public class BadgeCellContent : ProtoObject
+    {
+    }
 }

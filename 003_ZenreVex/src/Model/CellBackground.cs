@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Model
 {
-    public class CellBackground { }
+    /// <summary>
+    /// The background of a stats table cell.
+    /// </summary>
+    public class CellBackground
+    {
+    }
 }

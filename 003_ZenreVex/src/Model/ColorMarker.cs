@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Model
 {
-    public class ColorMarker { }
+    /// <summary>
+    /// A colour that marks a kind of player.
+    /// </summary>
+    public class ColorMarker
+    {
+    }
 }

@@ -1,5 +1,11 @@
-// SKELETON
+using System;
+
 namespace ZenreVex.Model
 {
-    public class DescriptionIgnoreAttribute : System.Attribute { }
+    /// <summary>
+    /// Leaves a display option out of the description.
+    /// </summary>
+    public class DescriptionIgnoreAttribute : Attribute
+    {
+    }
 }

@@ -30,31 +30,31 @@ namespace ZenreVex.Model
     {
         [Initial]
         [ProtoMember(1)]
-        public Range InitialPlayersRange;
+        public Range InitialPlayersRange = new Range(2, 10);
         [Initial]
         [ProtoMember(2)]
-        public Range BBRange;
+        public Range BBRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(3)]
-        public Range InitialStacksizeInMRange;
+        public Range InitialStacksizeInMRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(4)]
-        public Range EffInitialStacksizeInMRange;
+        public Range EffInitialStacksizeInMRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(5)]
-        public Range InitialStacksizeInBBRange;
+        public Range InitialStacksizeInBBRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(6)]
-        public Range EffInitialStacksizeInBBRange;
+        public Range EffInitialStacksizeInBBRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(7)]
-        public Range HandsRange;
+        public Range HandsRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(10, IsRequired = true)]
-        public Positions Position;
+        public Positions Position = Positions.UTG | Positions.UTG1 | Positions.UTG2 | Positions.MP | Positions.MP1 | Positions.MP2 | Positions.CO | Positions.BTN | Positions.SB | Positions.BB;
         [Initial]
         [ProtoMember(11, IsRequired = true)]
-        public Positions HerosPosition;
+        public Positions HerosPosition = Positions.UTG | Positions.UTG1 | Positions.UTG2 | Positions.MP | Positions.MP1 | Positions.MP2 | Positions.CO | Positions.BTN | Positions.SB | Positions.BB;
         [Initial]
         [ProtoMember(12)]
         public bool IsInPositionToHero;
@@ -70,25 +70,25 @@ namespace ZenreVex.Model
         [Dynamic]
         [ProtoMember(17, IsRequired = true)]
         [DescriptionIgnore]
-        public bool ShowOnPreflop;
+        public bool ShowOnPreflop = true;
         [Dynamic]
         [ProtoMember(18, IsRequired = true)]
         [DescriptionIgnore]
-        public bool ShowOnFlop;
+        public bool ShowOnFlop = true;
         [Dynamic]
         [ProtoMember(19, IsRequired = true)]
         [DescriptionIgnore]
-        public bool ShowOnTurn;
+        public bool ShowOnTurn = true;
         [Dynamic]
         [ProtoMember(20, IsRequired = true)]
         [DescriptionIgnore]
-        public bool ShowOnRiver;
+        public bool ShowOnRiver = true;
         [Initial]
         [ProtoMember(21)]
-        public Range HerosInitialStacksizeInBBRange;
+        public Range HerosInitialStacksizeInBBRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(22)]
-        public Range HerosInitialStacksizeInMRange;
+        public Range HerosInitialStacksizeInMRange = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(23)]
         public bool IsInPositionToHeroPreflop;
@@ -97,13 +97,13 @@ namespace ZenreVex.Model
         public bool IsOutOfPositionToHeroPreflop;
         [Dynamic]
         [ProtoMember(16)]
-        public List<int> FiltersToHit;
+        public List<int> FiltersToHit = new List<int>();
         [Dynamic]
         [ProtoMember(25)]
-        public List<int> ExcludingFilters;
+        public List<int> ExcludingFilters = new List<int>();
         [Dynamic]
         [ProtoMember(26)]
-        public Range PlayersLeftRange;
+        public Range PlayersLeftRange = new Range(2, 10);
         [Initial]
         [ProtoMember(27)]
         public bool IsZoom;
@@ -112,16 +112,16 @@ namespace ZenreVex.Model
         public bool IsPacific;
         [Initial]
         [ProtoMember(29)]
-        public Range Ante;
+        public Range Ante = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(30)]
-        public Range EffInitialStackVsHeroInBB;
+        public Range EffInitialStackVsHeroInBB = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(31)]
-        public Range EffInitialStackVsHeroInM;
+        public Range EffInitialStackVsHeroInM = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(32)]
-        public Range Chipsum;
+        public Range Chipsum = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(33)]
         public bool IsNotPacific;
@@ -137,7 +137,7 @@ namespace ZenreVex.Model
         public bool IsIncludingFiltersOR;
         [DescriptionIgnore]
         [ProtoMember(36, IsRequired = true)]
-        public bool IsExcludingFiltersOR;
+        public bool IsExcludingFiltersOR = true;
         [Dynamic]
         [ProtoMember(38)]
         public bool IsPlayerDidOpenRaise;
@@ -158,33 +158,33 @@ namespace ZenreVex.Model
         public bool IsIgnored;
         [Dynamic]
         [ProtoMember(44)]
-        public Range EffStackOnFirstActionRange;
+        public Range EffStackOnFirstActionRange = new Range(0, double.PositiveInfinity);
         [Dynamic]
         [ProtoMember(45)]
-        public Range EffStackOnFirstActionAmongVpipedRange;
+        public Range EffStackOnFirstActionAmongVpipedRange = new Range(0, double.PositiveInfinity);
         /// <summary>
         /// Left out of the field list because it only selects the unit of
         /// EffStackOnFirstActionRange.
         /// </summary>
         [DescriptionIgnore]
         [ProtoMember(47, IsRequired = true)]
-        public bool IsEffStackOnFirstActionInBB;
+        public bool IsEffStackOnFirstActionInBB = true;
         [DescriptionIgnore]
         [ProtoMember(48, IsRequired = true)]
-        public bool IsEffStackOnFirstActionAmongVpipedInBB;
+        public bool IsEffStackOnFirstActionAmongVpipedInBB = true;
         [Initial]
         [ProtoMember(49)]
-        public Range Opportunities;
+        public Range Opportunities = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(50)]
         [DescriptionIgnore]
         public int OpportuniesFilterId;
         [Initial]
         [ProtoMember(52)]
-        public Range EffInitialStackAmongNextPlayersInBB;
+        public Range EffInitialStackAmongNextPlayersInBB = new Range(0, double.PositiveInfinity);
         [Initial]
         [ProtoMember(53)]
-        public Range EffInitialStackAmongNextPlayersInM;
+        public Range EffInitialStackAmongNextPlayersInM = new Range(0, double.PositiveInfinity);
         [DescriptionIgnore]
         [Initial]
         [ProtoMember(54)]
@@ -200,17 +200,17 @@ namespace ZenreVex.Model
         /// </summary>
         public static DisplayOptions Default = new DisplayOptions();
 
-        public string PositionDescription => PopupHudEditor.PlayerPosition + ": " +
-                                             (Position == Positions.NONE
+        public string PositionDescription => Properties.PopupHudEditor.PlayerPosition + ": " +
+                                             (Position == 0
                                                  ? "NONE"
                                                  : Position.ToStringRepresentation());
 
-        public string HerosPositionDescription => PopupHudEditor.HerosPosition + ": " +
-                                                  (HerosPosition == Positions.NONE
+        public string HerosPositionDescription => Properties.PopupHudEditor.HerosPosition + ": " +
+                                                  (HerosPosition == 0
                                                       ? "NONE"
                                                       : HerosPosition.ToStringRepresentation());
 
-        public string IsIgnoredDescription => PopupHudEditor.DoNotShow;
+        public string IsIgnoredDescription => Properties.PopupHudEditor.DoNotShow;
 
         /// <summary>
         /// The filter name is added only when the id refers to an existing filter and was chosen
@@ -224,16 +224,16 @@ namespace ZenreVex.Model
                     : null), 2);
 
         public string FiltersToHitDescription => "\n" +
-                                                 $"{PopupHudEditor.ShowWhenPlayerHits} " +
+                                                 $"{Properties.PopupHudEditor.ShowWhenPlayerHits} " +
                                                  $"{(IsIncludingFiltersOR ? Properties.Common.AtLeastOne : Properties.Common.All)} " +
-                                                 PopupHudEditor.OfTheFollowingFilters + "\n" +
+                                                 Properties.PopupHudEditor.OfTheFollowingFilters + "\n" +
                                                  FiltersToHit.GetFilters().NotNull()
                                                      .AggregateToStr(x => ConfigFilterDescription.I.Indent + x.Name, "\n");
 
         public string ExcludingFiltersDescription => "\n" +
-                                                     $"{PopupHudEditor.DontShowWhenPlayerHits} " +
+                                                     $"{Properties.PopupHudEditor.DontShowWhenPlayerHits} " +
                                                      $"{(IsExcludingFiltersOR ? Properties.Common.AtLeastOne : Properties.Common.All)} " +
-                                                     PopupHudEditor.OfTheFollowingFilters + "\n" +
+                                                     Properties.PopupHudEditor.OfTheFollowingFilters + "\n" +
                                                      ExcludingFilters.GetFilters().NotNull()
                                                          .AggregateToStr(x => ConfigFilterDescription.I.Indent + x.Name, "\n");
 
@@ -469,7 +469,7 @@ namespace ZenreVex.Model
             {
                 CompareStaticProperties = false,
                 CompareStaticFields = false,
-                MembersToIgnore = new List<string>() { "IsIncludingFiltersOR", "IsExcludingFiltersOR" }
+                MembersToIgnore = new List<string>() { "IsIncludingFiltersOR", "IsExcludingFiltersOR", "FiltersToHitDescription", "ExcludingFiltersDescription" }
             });
             return compareLogic.Compare(this, anotherOptions).AreEqual;
         }
@@ -548,7 +548,7 @@ namespace ZenreVex.Model
         {
             if (ShowOnAllStreets)
                 return null;
-            var desc = $"{PopupHudEditor.ShowOn}";
+            var desc = $"{Properties.PopupHudEditor.ShowOn}";
             if (ShowOnPreflop)
                 desc += " Preflop,";
             if (ShowOnFlop)

@@ -1,5 +1,12 @@
-// SKELETON
+using System;
+
 namespace ZenreVex.Model
 {
-    public class DynamicAttribute : System.Attribute { }
+    /// <summary>
+    /// Marks a display option that changes while the hand is played; it is described in the
+    /// DYNAMIC section.
+    /// </summary>
+    public class DynamicAttribute : Attribute
+    {
+    }
 }

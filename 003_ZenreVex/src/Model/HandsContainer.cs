@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class HandsContainer : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// The place where a player's hands are shown.
+    /// </summary>
+    [ProtoContract]
+    public class HandsContainer : ProtoObject
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class HandsCounterCellContent : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// The content of a stats table cell that shows the hands count.
+    /// </summary>
+    [ProtoContract]
+    public class HandsCounterCellContent : ProtoObject
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class HudProfile : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A HUD layout: what is shown over the poker tables.
+    /// </summary>
+    [ProtoContract]
+    public class HudProfile : MultiEntity
+    {
+    }
 }

@@ -1,5 +1,7 @@
-// SKELETON
 namespace ZenreVex.Model
 {
-    public interface IHasEditableMode { }
+    public interface IHasEditableMode
+    {
+        bool IsInEditMode { get; set; }
+    }
 }

@@ -1,5 +1,11 @@
-// SKELETON
+using System;
+
 namespace ZenreVex.Model
 {
-    public class InitialAttribute : System.Attribute { }
+    /// <summary>
+    /// Marks a display option known when the hand starts; it is described in the INITIAL section.
+    /// </summary>
+    public class InitialAttribute : Attribute
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class NotesContainer : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// The place where a player's notes are shown.
+    /// </summary>
+    [ProtoContract]
+    public class NotesContainer : ProtoObject
+    {
+    }
 }

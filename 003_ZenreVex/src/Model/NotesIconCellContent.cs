@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class NotesIconCellContent : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// The content of a stats table cell that shows the notes icon.
+    /// </summary>
+    [ProtoContract]
+    public class NotesIconCellContent : ProtoObject
+    {
+    }
 }

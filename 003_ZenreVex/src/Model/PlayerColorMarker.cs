@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Model
 {
-    public class PlayerColorMarker { }
+    /// <summary>
+    /// The colour marker given to a player.
+    /// </summary>
+    public class PlayerColorMarker
+    {
+    }
 }

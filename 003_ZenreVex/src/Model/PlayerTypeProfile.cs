@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class PlayerTypeProfile : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A profile of a type of player.
+    /// </summary>
+    [ProtoContract]
+    public class PlayerTypeProfile : MultiEntity
+    {
+    }
 }

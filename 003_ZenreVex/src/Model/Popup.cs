@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class Popup : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// A popup of a popup profile.
+    /// </summary>
+    [ProtoContract]
+    public class Popup : ProtoObject
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class PopupProfile : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A popup layout: what is shown when a player's HUD is opened.
+    /// </summary>
+    [ProtoContract]
+    public class PopupProfile : MultiEntity
+    {
+    }
 }

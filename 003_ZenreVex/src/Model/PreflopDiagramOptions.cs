@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class PreflopDiagramOptions : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// Options of a preflop diagram.
+    /// </summary>
+    [ProtoContract]
+    public class PreflopDiagramOptions : ProtoObject
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class StatCellContent : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// The content of a stats table cell that shows a stat.
+    /// </summary>
+    [ProtoContract]
+    public class StatCellContent : ProtoObject
+    {
+    }
 }

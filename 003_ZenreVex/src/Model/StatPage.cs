@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class StatPage : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A page of stats.
+    /// </summary>
+    [ProtoContract]
+    public class StatPage : MultiEntity
+    {
+    }
 }

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class StatPageItem : global::ZenreVex.Common.ProtoObject { }
+    /// <summary>
+    /// An item placed on a stat page.
+    /// </summary>
+    [ProtoContract]
+    public class StatPageItem : ProtoObject
+    {
+    }
 }

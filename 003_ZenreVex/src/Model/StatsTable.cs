@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ProtoBuf;
+using ZenreVex.Common;
 using ZenreVex.Model.Helpers;
 
 namespace ZenreVex.Model
@@ -9,7 +10,7 @@ namespace ZenreVex.Model
     /// A grid of cells; a position may hold no cell.
     /// </summary>
     [ProtoContract]
-    public class StatsTable
+    public class StatsTable : ProtoObject
     {
         [ProtoMember(1)]
         public List<StatsTableCell> Cells = new List<StatsTableCell>();

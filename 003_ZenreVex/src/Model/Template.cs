@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class Template<T> : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A saved style template of options of type T.
+    /// </summary>
+    [ProtoContract]
+    public class Template<T> : MultiEntity
+    {
+    }
 }

@@ -1,5 +1,15 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class TemplatedBorder : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A saved border template.
+    /// </summary>
+    [ProtoContract]
+    public class TemplatedBorder : MultiEntity
+    {
+        [ProtoMember(1)]
+        public BorderOptions BorderOptions = new BorderOptions();
+    }
 }

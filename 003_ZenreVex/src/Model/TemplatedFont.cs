@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class TemplatedFont : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A saved font template.
+    /// </summary>
+    [ProtoContract]
+    public class TemplatedFont : MultiEntity
+    {
+    }
 }

@@ -1,4 +1,5 @@
 using ProtoBuf;
+using ZenreVex.Common;
 
 namespace ZenreVex.Model
 {
@@ -6,7 +7,7 @@ namespace ZenreVex.Model
     /// Text shown in a stats table cell.
     /// </summary>
     [ProtoContract]
-    public class TextCellContent
+    public class TextCellContent : ProtoObject
     {
         [ProtoMember(1)]
         public string Text;

@@ -1,5 +1,13 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.RangeResearch
 {
-    public class RangeReport : global::ZenreVex.Common.MultiEntity { }
+    /// <summary>
+    /// A saved range research report.
+    /// </summary>
+    [ProtoContract]
+    public class RangeReport : MultiEntity
+    {
+    }
 }

@@ -1,5 +1,0 @@
-// SKELETON
-namespace ZenreVex.Model.DataAccess
-{
-    public static class DataAccessPlaceholder { }
-}

@@ -1,5 +1,0 @@
-// SKELETON
-namespace ZenreVex.Model
-{
-    public class FontOptions { }
-}
