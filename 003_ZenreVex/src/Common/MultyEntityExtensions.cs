@@ -38,19 +38,11 @@ namespace ZenreVex.Common
         }
 
         /// <summary>
-        /// One filter per id, in order, with null where the id is unknown.
-        /// </summary>
-        public static IEnumerable<Filter> GetFilters(this IEnumerable<int> ids)
-        {
-            return ids.Select(x => x.GetFilter());
-        }
-
-        /// <summary>
         /// The filters of the known ids, in order; unknown ids are left out.
         /// </summary>
         public static IEnumerable<Filter> GetEntities(this IEnumerable<int> filterIds)
         {
-            return filterIds.GetFilters().Where(x => x != null);
+            return filterIds.Select(x => x.GetFilter()).Where(x => x != null);
         }
 
         /// <summary>

@@ -201,12 +201,12 @@ namespace ZenreVex.Model
         public static DisplayOptions Default = new DisplayOptions();
 
         public string PositionDescription => Properties.PopupHudEditor.PlayerPosition + ": " +
-                                             (Position == 0
+                                             (Position == Positions.NoPos
                                                  ? "NONE"
                                                  : Position.ToStringRepresentation());
 
         public string HerosPositionDescription => Properties.PopupHudEditor.HerosPosition + ": " +
-                                                  (HerosPosition == 0
+                                                  (HerosPosition == Positions.NoPos
                                                       ? "NONE"
                                                       : HerosPosition.ToStringRepresentation());
 

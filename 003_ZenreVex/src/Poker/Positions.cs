@@ -18,6 +18,8 @@ namespace ZenreVex.Poker
         CO = 8,
         BTN = 4,
         SB = 2,
-        BB = 1
+        BB = 1,
+        /// <summary>No position: an empty set.</summary>
+        NoPos = 0
     }
 }
