@@ -67,9 +67,9 @@ namespace LockConfig
                 filter.PackId = options.PackId;
                 filter.PackName = options.PackName;
                 if (options.MaxBb != null)
-                    filter.HandOptions.Add(HandOptionParameters.MaxBigBlind, options.MaxBb.Value);
+                    filter.HandOptions.Add(HandOptionParameters.BBHiddenRight, options.MaxBb.Value);
                 if (options.MaxBuyIn != null)
-                    filter.HandOptions.Add(HandOptionParameters.MaxBuyIn, options.MaxBuyIn.Value);
+                    filter.HandOptions.Add(HandOptionParameters.BuyInHiddenRight, options.MaxBuyIn.Value);
                 if (options.HideAutoDescriptions)
                     filter.IsAutoDescriptionHidden = true;
                 if (options.HideFiltersInEditor)

@@ -30,6 +30,9 @@ namespace ZenreVex.Model
         /// </summary>
         [ProtoMember(5)]
         public bool BuildSecondDiagram;
+        [ProtoMember(7)]
+        public bool IsAutoDescriptionHidden;
+
         [ProtoMember(6)]
         public HandStrengthFilter HandStregth = new HandStrengthFilter();
 

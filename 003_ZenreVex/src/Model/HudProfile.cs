@@ -9,5 +9,7 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class HudProfile : MultiEntity
     {
+        [ProtoMember(1)]
+        public Popup Popup = new Popup();
     }
 }

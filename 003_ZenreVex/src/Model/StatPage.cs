@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 using ZenreVex.Common;
 
@@ -9,5 +10,7 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class StatPage : MultiEntity
     {
+        [ProtoMember(1)]
+        public List<StatPageItem> Items = new List<StatPageItem>();
     }
 }

@@ -9,5 +9,11 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class StatPageItem : ProtoObject
     {
+        /// <summary>What the item shows: a stats table, a cell content, a popup of its own, ...</summary>
+        [ProtoMember(1)]
+        public ProtoObject Content;
+
+        [ProtoMember(2)]
+        public bool IsDisplayOptionsHidden;
     }
 }

@@ -20,6 +20,9 @@ namespace ZenreVex.Model
         [ProtoMember(5)]
         public int? ContentExpressionStatId;
 
+        [ProtoMember(6)]
+        public bool IsDisplayOptionsHidden;
+
         public bool IsTextual => TextContent != null;
 
         public override string ToString()
