@@ -1,3 +1,5 @@
+using System;
+
 namespace Common
 {
     /// <summary>
@@ -7,12 +9,25 @@ namespace Common
     {
         T LoadObject<T>(string path);
 
+        void SaveObject<T>(string path, T obj);
+    }
+
+    public static class SaveLoadObjectServiceExtensions
+    {
         /// <summary>
         /// Like LoadObject, but gives default instead of throwing when the file is missing or
         /// unreadable.
         /// </summary>
-        T TryLoadObject<T>(string path);
-
-        void SaveObject<T>(string path, T obj);
+        public static T TryLoadObject<T>(this ISaveLoadObjectService service, string path)
+        {
+            try
+            {
+                return service.LoadObject<T>(path);
+            }
+            catch (Exception)
+            {
+                return default(T);
+            }
+        }
     }
 }

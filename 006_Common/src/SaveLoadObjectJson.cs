@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 
 namespace Common
@@ -8,18 +7,6 @@ namespace Common
         public T LoadObject<T>(string path)
         {
             return JsonHelper.Deserialize<T>(File.ReadAllText(path));
-        }
-
-        public T TryLoadObject<T>(string path)
-        {
-            try
-            {
-                return LoadObject<T>(path);
-            }
-            catch (Exception)
-            {
-                return default(T);
-            }
         }
 
         public void SaveObject<T>(string path, T obj)

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using ProtoBuf.Meta;
 
@@ -20,18 +19,6 @@ namespace Common
         {
             using (var stream = File.OpenRead(path))
                 return _model.Deserialize<T>(stream);
-        }
-
-        public T TryLoadObject<T>(string path)
-        {
-            try
-            {
-                return LoadObject<T>(path);
-            }
-            catch (Exception)
-            {
-                return default(T);
-            }
         }
 
         public void SaveObject<T>(string path, T obj)

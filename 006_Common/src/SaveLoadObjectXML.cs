@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml.Serialization;
 
@@ -10,18 +9,6 @@ namespace Common
         {
             using (var stream = File.OpenRead(path))
                 return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
-        }
-
-        public T TryLoadObject<T>(string path)
-        {
-            try
-            {
-                return LoadObject<T>(path);
-            }
-            catch (Exception)
-            {
-                return default(T);
-            }
         }
 
         public void SaveObject<T>(string path, T obj)

@@ -58,6 +58,33 @@ namespace ZenreVex.ParseAndProcess
             return Current.ReadPlayer(PlayersSorted);
         }
 
+        /// <summary>
+        /// Reads a seat line, "Seat 1: Alice ( $10 )": the seat number, the nickname up to the
+        /// last stackStart and the stack after it.
+        /// </summary>
+        public void ReadSeat(string stackStart)
+        {
+            var line = CurrentStroke;
+            var seat = Current.ReadInt() ?? 0;
+            var nameStart = line.IndexOf(": ", StringComparison.Ordinal) + 2;
+            var nameEnd = line.LastIndexOf(stackStart, StringComparison.Ordinal);
+            if (nameEnd <= nameStart) return;
+            var stack = Current.SkipTo(nameEnd).ReadDouble();
+            AddPlayer(line.Substring(nameStart, nameEnd - nameStart), seat, stack);
+        }
+
+        /// <summary>
+        /// The cards in the last brackets of the line, as "[Jc 5h 2d]" or "[ Ah, Kd ]"; null when
+        /// the line has none.
+        /// </summary>
+        public static List<Card> ReadCardsInLastBrackets(string line)
+        {
+            var start = line.LastIndexOf('[');
+            var end = line.LastIndexOf(']');
+            if (start == -1 || end < start) return null;
+            return line.Substring(start + 1, end - start - 1).Replace(",", "").Replace(" ", "").GetCards();
+        }
+
         public PlayerParsedData AddPlayer(string nickname, int seatNmb, double stacksize)
         {
             var player = new PlayerParsedData { Nickname = nickname, SeatNmb = seatNmb, Stacksize = stacksize };

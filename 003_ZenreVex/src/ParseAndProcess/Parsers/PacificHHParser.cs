@@ -76,17 +76,17 @@ namespace ZenreVex.ParseAndProcess.Parsers
                 else if (line.StartsWith("Seat ", StringComparison.Ordinal) && line.EndsWith(" is the button", StringComparison.Ordinal))
                     result.ButtonSeatNmb = current.ReadInt();
                 else if (line.StartsWith("Seat ", StringComparison.Ordinal) && line.Contains(": "))
-                    ReadSeat(reader, line);
+                    reader.ReadSeat(" ( ");
                 else if (line.StartsWith("** Dealing down cards", StringComparison.Ordinal))
                     reader.StartStreet(Streets.Preflop);
                 else if (line.StartsWith("** Dealing flop", StringComparison.Ordinal))
-                    reader.StartStreet(Streets.Flop, ReadCards(line));
+                    reader.StartStreet(Streets.Flop, StrokesReader.ReadCardsInLastBrackets(line));
                 else if (line.StartsWith("** Dealing turn", StringComparison.Ordinal))
-                    reader.StartStreet(Streets.Turn, ReadCards(line));
+                    reader.StartStreet(Streets.Turn, StrokesReader.ReadCardsInLastBrackets(line));
                 else if (line.StartsWith("** Dealing river", StringComparison.Ordinal))
-                    reader.StartStreet(Streets.River, ReadCards(line));
+                    reader.StartStreet(Streets.River, StrokesReader.ReadCardsInLastBrackets(line));
                 else if (line.StartsWith("Dealt to ", StringComparison.Ordinal))
-                    current.Skip("Dealt to ".Length).ReadHeroPlayer(reader.PlayersSorted).PocketCards = ReadCards(line);
+                    current.Skip("Dealt to ".Length).ReadHeroPlayer(reader.PlayersSorted).PocketCards = StrokesReader.ReadCardsInLastBrackets(line);
                 else
                     ReadPlayerLine(reader);
             }
@@ -142,19 +142,6 @@ namespace ZenreVex.ParseAndProcess.Parsers
             result.TableSize = int.Parse(nameAndSize.Substring(sizeStart + 1));
         }
 
-        /// <summary>
-        /// "Seat 1: Alice ( $10 )"
-        /// </summary>
-        private static void ReadSeat(StrokesReader reader, string line)
-        {
-            var seat = reader.Current.ReadInt() ?? 0;
-            var nameStart = line.IndexOf(": ", StringComparison.Ordinal) + 2;
-            var nameEnd = line.LastIndexOf(" ( ", StringComparison.Ordinal);
-            if (nameEnd <= nameStart) return;
-            var stack = reader.Current.SkipTo(nameEnd).ReadDouble();
-            reader.AddPlayer(line.Substring(nameStart, nameEnd - nameStart), seat, stack);
-        }
-
         private static void ReadPlayerLine(PacificStrokesReader reader)
         {
             var player = reader.ReadPlayer();
@@ -166,7 +153,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
             else if (rest.StartsWith(" shows ", StringComparison.Ordinal) || rest.StartsWith(" mucks ", StringComparison.Ordinal))
             {
                 player.ShowedCards = true;
-                player.PocketCards = ReadCards(rest) ?? player.PocketCards;
+                player.PocketCards = StrokesReader.ReadCardsInLastBrackets(rest) ?? player.PocketCards;
             }
             else if (rest.StartsWith(" posts small blind", StringComparison.Ordinal))
                 reader.PostSmallBlind(player, reader.Current.ReadDouble());
@@ -186,17 +173,6 @@ namespace ZenreVex.ParseAndProcess.Parsers
                 reader.AddAction(player, ActionTypes.Raise, reader.Current.ReadDouble());
             else if (rest.StartsWith(" all-in ", StringComparison.Ordinal))
                 reader.AddAction(player, null, reader.Current.ReadDouble(), true);
-        }
-
-        /// <summary>
-        /// The cards in the last brackets of the line, as "[ Ah, Kd ]".
-        /// </summary>
-        private static List<Card> ReadCards(string line)
-        {
-            var start = line.LastIndexOf('[');
-            var end = line.LastIndexOf(']');
-            if (start == -1 || end < start) return null;
-            return line.Substring(start + 1, end - start - 1).Replace(",", " ").Replace(" ", "").GetCards();
         }
     }
 }

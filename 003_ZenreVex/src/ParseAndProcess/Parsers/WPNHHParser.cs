@@ -66,13 +66,13 @@ namespace ZenreVex.ParseAndProcess.Parsers
                 else if (line.StartsWith("Seat ", StringComparison.Ordinal) && line.EndsWith(" is the button", StringComparison.Ordinal))
                     result.ButtonSeatNmb = current.ReadInt();
                 else if (line.StartsWith("Seat ", StringComparison.Ordinal) && line.Contains(": "))
-                    ReadSeat(reader, line);
+                    reader.ReadSeat(" (");
                 else if (line.StartsWith("*** FLOP", StringComparison.Ordinal))
-                    reader.StartStreet(Streets.Flop, ReadLastCards(line));
+                    reader.StartStreet(Streets.Flop, StrokesReader.ReadCardsInLastBrackets(line));
                 else if (line.StartsWith("*** TURN", StringComparison.Ordinal))
-                    reader.StartStreet(Streets.Turn, ReadLastCards(line));
+                    reader.StartStreet(Streets.Turn, StrokesReader.ReadCardsInLastBrackets(line));
                 else if (line.StartsWith("*** RIVER", StringComparison.Ordinal))
-                    reader.StartStreet(Streets.River, ReadLastCards(line));
+                    reader.StartStreet(Streets.River, StrokesReader.ReadCardsInLastBrackets(line));
                 else if (line.StartsWith("Pot:", StringComparison.Ordinal))
                     current.ReadRakeAfter("Rake");
                 else if (line.StartsWith("Player ", StringComparison.Ordinal) || line.StartsWith("*Player ", StringComparison.Ordinal))
@@ -103,19 +103,6 @@ namespace ZenreVex.ParseAndProcess.Parsers
             result.IsOmaha = line.EndsWith("(Omaha)", StringComparison.Ordinal);
         }
 
-        /// <summary>
-        /// "Seat 1: player1 (2.14)."
-        /// </summary>
-        private static void ReadSeat(StrokesReader reader, string line)
-        {
-            var seat = reader.Current.ReadInt() ?? 0;
-            var nameStart = line.IndexOf(": ", StringComparison.Ordinal) + 2;
-            var nameEnd = line.LastIndexOf(" (", StringComparison.Ordinal);
-            if (nameEnd <= nameStart) return;
-            var stack = reader.Current.SkipTo(nameEnd).ReadDouble();
-            reader.AddPlayer(line.Substring(nameStart, nameEnd - nameStart), seat, stack);
-        }
-
         private static void ReadPlayerLine(WPNStrokesReader reader)
         {
             var player = reader.ReadPlayer();
@@ -138,7 +125,7 @@ namespace ZenreVex.ParseAndProcess.Parsers
                     reader.HandParseResult.HeroName = player.Nickname;
                     player.PocketCards = new List<Card>();
                 }
-                player.PocketCards.AddRange(ReadLastCards(rest));
+                player.PocketCards.AddRange(StrokesReader.ReadCardsInLastBrackets(rest));
             }
             else if (rest.StartsWith(" folds", StringComparison.Ordinal))
                 reader.AddAction(player, ActionTypes.Fold, 0);
@@ -159,21 +146,10 @@ namespace ZenreVex.ParseAndProcess.Parsers
                 if (rest.StartsWith(" shows", StringComparison.Ordinal) || rest.StartsWith(" mucks", StringComparison.Ordinal))
                 {
                     player.ShowedCards = true;
-                    player.PocketCards = ReadLastCards(rest) ?? player.PocketCards;
+                    player.PocketCards = StrokesReader.ReadCardsInLastBrackets(rest) ?? player.PocketCards;
                 }
                 player.PotWonAtSd += current.SkipAfter(" Collects: ").ReadDouble();
             }
-        }
-
-        /// <summary>
-        /// The cards in the last brackets of the line, as "[Jc 5h 2d]".
-        /// </summary>
-        private static List<Card> ReadLastCards(string line)
-        {
-            var start = line.LastIndexOf('[');
-            var end = line.LastIndexOf(']');
-            if (start == -1 || end < start) return null;
-            return line.Substring(start + 1, end - start - 1).Replace(" ", "").GetCards();
         }
     }
 }
