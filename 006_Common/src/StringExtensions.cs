@@ -35,5 +35,21 @@ namespace Common
         {
             return str.Replace(" ", "");
         }
+
+        /// <summary>
+        /// The text with every occurrence of value taken out.
+        /// </summary>
+        public static string Remove(this string str, string value)
+        {
+            return str.Replace(value, "");
+        }
+
+        /// <summary>
+        /// The text without its last count characters.
+        /// </summary>
+        public static string RemoveLast(this string str, int count)
+        {
+            return str.Substring(0, str.Length - count);
+        }
     }
 }

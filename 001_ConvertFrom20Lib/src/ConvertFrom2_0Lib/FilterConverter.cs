@@ -8,6 +8,7 @@ using ZenreVex.Model;
 using ZenreVex.Poker;
 using ZenreVex.Common;
 using ZenreVex.Config;
+using Range = ZenreVex.Common.Range;
 
 namespace ConvertFrom2_0Lib
 {
@@ -50,7 +51,7 @@ namespace ConvertFrom2_0Lib
                     relativePath = relativePath.Remove(oldFilter.Name + ".f");
                     relativePath = relativePath.Remove("%");
 
-                    relativePath.RemoveLast(1);
+                    relativePath = relativePath.RemoveLast(1);
 
                     // An empty remainder means the marker sat directly in FilterList, so the base
                     // directory is used unchanged.
@@ -168,15 +169,13 @@ namespace ConvertFrom2_0Lib
             switch (par)
             {
                 case ConvertFrom2_0Lib.Old.ActionParameters.IsFirstOnStreet:
-                    return ActionParameters.IsFirst;
+                    return ActionParameters.IsFirstNonFoldActionOnStreet;
                 case ConvertFrom2_0Lib.Old.ActionParameters.IsLastOnStreet:
-                    return ActionParameters.IsLast;
-                case ConvertFrom2_0Lib.Old.ActionParameters.IsLastInRoundOnStreet:
-                    return ActionParameters.IsLastInRound;
+                    return ActionParameters.IsLastNonFoldActionOnStreet;
                 case ConvertFrom2_0Lib.Old.ActionParameters.IsFirstHerosActionOnStreet:
-                    return ActionParameters.IsFirstPlayersAction;
+                    return ActionParameters.IsFirstPlayersActionOnStreet;
                 case ConvertFrom2_0Lib.Old.ActionParameters.IsLastHerosActionOnStreet:
-                    return ActionParameters.IsLastPlayersAction;
+                    return ActionParameters.IsLastPlayersActionOnStreet;
                 default:
                     // An old parameter that has neither a matching name nor a case here aborts the
                     // whole conversion.
@@ -451,14 +450,14 @@ namespace ConvertFrom2_0Lib
                 if (expression[i] == '|')
                 {
                     expression = expression.Insert(i + 1, "(");
-                    expression = expression.Insert(i - 1, ")");
+                    expression = expression.Insert(i, ")");
 
                     bool scopeNotClosed = false;
 
 
                     // scopeNotClosed tracks one level of an inner bracket, so a ')' that closes an
                     // inner '(' is not taken as the operand's end.
-                    for (int j = i + 2; j < expression.Length; j++)
+                    for (int j = i + 3; j < expression.Length; j++)
                     {
                         if (expression[j] == '(')
                         {
@@ -481,7 +480,7 @@ namespace ConvertFrom2_0Lib
                         // end of the string.
                         if (j == expression.Length - 1)
                         {
-                            expression = expression.Insert(j, ")");
+                            expression = expression.Insert(j + 1, ")");
                             break;
                         }
                     }
@@ -596,6 +595,7 @@ namespace ConvertFrom2_0Lib
                     mask |= HandValues.WorseTwoPair;
                     mask |= HandValues.MiddleTwoPair;
                     mask |= HandValues.BestTwoPair;
+                    mask |= HandValues.Trips;
                 }
                 else
                 {
@@ -634,11 +634,11 @@ namespace ConvertFrom2_0Lib
                     case ConvertFrom2_0Lib.Old.FlopBoard.HighCardT8:
                         mask |= FlopBoard.HighCardT;
                         mask |= FlopBoard.HighCard9;
-                        mask |= FlopBoard.HighCardLower;
+                        mask |= FlopBoard.HighCard8;
                         break;
                     case ConvertFrom2_0Lib.Old.FlopBoard.HighCard98:
                         mask |= FlopBoard.HighCard9;
-                        mask |= FlopBoard.HighCardLower;
+                        mask |= FlopBoard.HighCard8;
                         break;
                     case ConvertFrom2_0Lib.Old.FlopBoard.SecondCardQJ:
                         mask |= FlopBoard.SecondCardQ;
@@ -689,18 +689,18 @@ namespace ConvertFrom2_0Lib
                     // The old names differ from the new ones only by the "Card" prefix, or they
                     // cover several ranks.
                     case ConvertFrom2_0Lib.Old.TurnBoard.A:
-                        mask |= TurnBoard.CardA;
+                        mask |= TurnBoard.TurnCardA;
                         break;
                     case ConvertFrom2_0Lib.Old.TurnBoard.KJ:
-                        mask |= TurnBoard.CardK;
-                        mask |= TurnBoard.CardQ;
-                        mask |= TurnBoard.CardJ;
+                        mask |= TurnBoard.TurnCardK;
+                        mask |= TurnBoard.TurnCardQ;
+                        mask |= TurnBoard.TurnCardJ;
                         break;
                     case ConvertFrom2_0Lib.Old.TurnBoard.TLower:
-                        mask |= TurnBoard.CardT;
-                        mask |= TurnBoard.BetterThenT;
-                        mask |= TurnBoard.Card98;
-                        mask |= TurnBoard.Card87;
+                        mask |= TurnBoard.TurnCardT;
+                        mask |= TurnBoard.TurnCard9;
+                        mask |= TurnBoard.TurnCard8;
+                        mask |= TurnBoard.TurnCard72;
                         break;
                     default:
                         throw new NotImplementedException("Should convert " + val);
@@ -727,18 +727,18 @@ namespace ConvertFrom2_0Lib
                 switch (val)
                 {
                     case ConvertFrom2_0Lib.Old.RiverBoard.A:
-                        mask |= RiverBoard.CardA;
+                        mask |= RiverBoard.RiverCardA;
                         break;
                     case ConvertFrom2_0Lib.Old.RiverBoard.KJ:
-                        mask |= RiverBoard.CardK;
-                        mask |= RiverBoard.CardQ;
-                        mask |= RiverBoard.CardJ;
+                        mask |= RiverBoard.RiverCardK;
+                        mask |= RiverBoard.RiverCardQ;
+                        mask |= RiverBoard.RiverCardJ;
                         break;
                     case ConvertFrom2_0Lib.Old.RiverBoard.TLower:
-                        mask |= RiverBoard.CardT;
-                        mask |= RiverBoard.BetterThenT;
-                        mask |= RiverBoard.Card98;
-                        mask |= RiverBoard.Card87;
+                        mask |= RiverBoard.RiverCardT;
+                        mask |= RiverBoard.RiverCard9;
+                        mask |= RiverBoard.RiverCard8;
+                        mask |= RiverBoard.RiverCard72;
                         break;
                     default:
                         throw new NotImplementedException("Should convert " + val);

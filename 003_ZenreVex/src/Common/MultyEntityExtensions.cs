@@ -46,6 +46,14 @@ namespace ZenreVex.Common
         }
 
         /// <summary>
+        /// The name of the entity's file: its id and the extension of T.
+        /// </summary>
+        public static string GetFileName<T>(this T entity) where T : MultiEntity
+        {
+            return entity.Id + PathsProvider.GetExtension<T>();
+        }
+
+        /// <summary>
         /// Writes the entity through the repository of T and returns it.
         /// </summary>
         public static T SaveEntity<T>(this T entity) where T : MultiEntity

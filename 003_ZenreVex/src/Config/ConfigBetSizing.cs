@@ -1,5 +1,22 @@
-// SKELETON
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+using ZenreVex.Model;
+
 namespace ZenreVex.Config
 {
-    public class ConfigBetSizing { }
+    /// <summary>
+    /// The bet sizing options the stats are split by. Stored as one file through protobuf, and as
+    /// a part of each filter that has bet sizing of its own.
+    /// </summary>
+    [ProtoContract]
+    [Serializable]
+    public class ConfigBetSizing : global::Common.SingleFileObject<ConfigBetSizing>
+    {
+        [ProtoMember(1)]
+        public bool DoNotCalculateBetSizingStats;
+
+        [ProtoMember(2)]
+        public List<BetSizingOption> BetSizingOptions = new List<BetSizingOption>();
+    }
 }

@@ -28,6 +28,16 @@ namespace ZenreVex.Model
         /// </summary>
         [ProtoMember(5)]
         public int PlayerId;
+        /// <summary>
+        /// Ranges of other filters' stats that the acting player has to fall in.
+        /// </summary>
+        [ProtoMember(6)]
+        public List<FilterStatRange> StatRanges = new List<FilterStatRange>();
+        /// <summary>
+        /// The stat ranges are asked of the villains left in the hand rather than of the actor.
+        /// </summary>
+        [ProtoMember(7)]
+        public bool IsStatRangesAppliedToLeftVillains;
 
         public ActionInFilter()
         {

@@ -32,6 +32,16 @@ namespace ZenreVex.Model
         public bool BuildSecondDiagram;
         [ProtoMember(6)]
         public HandStrengthFilter HandStregth = new HandStrengthFilter();
+        /// <summary>
+        /// Ids of the board groups of ConfigBoardGroups.
+        /// </summary>
+        [ProtoMember(7)]
+        public List<int> BoardGroupsIds = new List<int>();
+        /// <summary>
+        /// The filter's own bet sizing options.
+        /// </summary>
+        [ProtoMember(8)]
+        public Config.ConfigBetSizing BetSizing = new Config.ConfigBetSizing();
 
         public static StatBuilder Create(string name)
         {

@@ -6,5 +6,19 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class FilterGroup : MultiEntity
     {
+        /// <summary>
+        /// The filter a hand has to pass to fall into the group.
+        /// </summary>
+        [ProtoMember(1)]
+        public int FilterId;
+        [ProtoMember(2)]
+        public string Abbreviation;
+        /// <summary>
+        /// A colour such as "#FF2C2C2C".
+        /// </summary>
+        [ProtoMember(3)]
+        public string Color;
+        [ProtoMember(4)]
+        public bool IsWeak;
     }
 }

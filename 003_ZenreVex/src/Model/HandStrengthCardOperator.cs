@@ -6,5 +6,7 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class HandStrengthCardOperator : ProtoObject
     {
+        [ProtoMember(1)]
+        public HandStrengthOperators Operator;
     }
 }

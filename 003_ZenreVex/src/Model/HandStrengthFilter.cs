@@ -10,5 +10,15 @@ namespace ZenreVex.Model
     {
         [ProtoMember(1)]
         public HandStrengthCard Card;
+        /// <summary>
+        /// The starting hands asked for, one per preflop cell (169).
+        /// </summary>
+        [ProtoMember(2)]
+        public bool[] PreflopRange;
+        /// <summary>
+        /// Every starting hand is in PreflopRange.
+        /// </summary>
+        [ProtoMember(3)]
+        public bool IsFullPreflopRange;
     }
 }

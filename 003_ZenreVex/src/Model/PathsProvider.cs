@@ -33,6 +33,7 @@ namespace ZenreVex.Model
             { typeof(Template<BorderOptions>), ("TemplatedBorders", ".border") },
             { typeof(PlayerColorMarker), ("PlayerColorMarkers", ".marker") },
             { typeof(PlayerQuickNotes), ("QuickNotes", ".qnotes") },
+            { typeof(DataModel.PlayerNotes), ("PlayerNotes", ".notes") },
         };
 
         /// <summary>

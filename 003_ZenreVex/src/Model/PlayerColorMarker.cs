@@ -1,3 +1,5 @@
+using ZenreVex.Poker;
+
 namespace ZenreVex.Model
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace ZenreVex.Model
     /// </summary>
     public class PlayerColorMarker
     {
+        public NicknameRoom Player;
+        public ColorMarker ColorMarker;
     }
 }

@@ -9,5 +9,7 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class Template<T> : MultiEntity
     {
+        [ProtoMember(1)]
+        public T Value;
     }
 }

@@ -10,6 +10,14 @@ namespace ZenreVex.Poker
 
         public static int RoomsCount => AllRooms.Count;
 
+        /// <summary>
+        /// The room's Abbreviation attribute, e.g. "PS", or its identifier when it has none.
+        /// </summary>
+        public static string ToAbbreviation(this Rooms room)
+        {
+            return EnumExtensions.ToAbbreviation(room);
+        }
+
         public static bool IsRoomAbbreviation(string abbreviation)
         {
             return AllRooms.Any(x => x.ToAbbreviation() == abbreviation);
