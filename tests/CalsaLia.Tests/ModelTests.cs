@@ -59,6 +59,37 @@ namespace CalsaLia.Tests
             Assert.Single(new Repository<Filter>(new SaveLoadObjectProto(), PathsProvider.GetAbsoluteDir<Filter>(), PathsProvider.GetExtension<Filter>(), PathsProvider.BinDirectory).Load().ListObjects);
         }
 
+        private class CountingHandler : ZenreVex.IUpdateStartupHandler
+        {
+            public int Runs;
+            public string Version => "3.1.17";
+            public void OnUpdatedFirstRun() => Runs++;
+        }
+
+        // The first run of a version logs through LogSessions, which needs WPF; the migration and
+        // the record of the versions that ran are tested under it.
+        [Fact]
+        public void SettingsMigrationCarriesTheOldFlagsAndRunsOncePerVersion()
+        {
+            using var dir = new TempDirectory();
+            var preflop = ZenreVex.Config.ConfigPreflopDiagram.I;
+            preflop.DoNotDisplaySecondDiagramAtAll = false;
+            preflop.DoNotDisplayDoubleDiagramInHUD = true;
+            preflop.DoNotDisplaySecondDiagramInMainPopup = false;
+            preflop.DisplaySecondDiagramSeparateInStatsPopup = true;
+
+            new ZenreVex.Update3_1_17().OnUpdatedFirstRun();
+            ConfigUpdates.I.OnRunned("3.1.17");
+            var handler = new CountingHandler();
+            ZenreVex.UpdateFirstRunner.Run(handler);
+
+            var saved = new ZenreVex.Config.ConfigPreflopDiagram().Load();
+            Assert.Equal((false, true, true, true), (saved.DisplayAlternativeRangeInHUD, saved.DisplayAlternativeRangeInPopups,
+                saved.DisplayAlternativeRangeInStatInfo, saved.SeparateAlternativeRangeInStatInfo));
+            Assert.Equal(0, handler.Runs);
+            Assert.True(new ConfigUpdates().Load().IsRunned("3.1.17"));
+        }
+
         [Fact]
         public void PathsGiveEachEntityItsFolderAndALockedExtension()
         {

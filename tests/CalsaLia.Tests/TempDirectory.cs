@@ -24,6 +24,12 @@ namespace CalsaLia.Tests
         {
             Environment.CurrentDirectory = _previous;
             Directory.Delete(Path, true);
+            // Paths joined with "\\" are single names on Linux, beside the directory.
+            var parent = System.IO.Path.GetDirectoryName(Path);
+            foreach (var sibling in Directory.GetDirectories(parent, System.IO.Path.GetFileName(Path) + "\\*"))
+                Directory.Delete(sibling, true);
+            foreach (var sibling in Directory.GetFiles(parent, System.IO.Path.GetFileName(Path) + "\\*"))
+                File.Delete(sibling);
         }
     }
 }

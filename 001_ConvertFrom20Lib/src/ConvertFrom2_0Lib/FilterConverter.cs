@@ -595,7 +595,6 @@ namespace ConvertFrom2_0Lib
                     mask |= HandValues.WorseTwoPair;
                     mask |= HandValues.MiddleTwoPair;
                     mask |= HandValues.BestTwoPair;
-                    mask |= HandValues.Trips;
                 }
                 else
                 {

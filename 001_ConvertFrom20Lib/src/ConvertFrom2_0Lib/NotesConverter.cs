@@ -25,8 +25,10 @@ namespace ConvertFrom2_0Lib
         if (objectFromFile != null)
         {
           new PlayerNotesSaveLoad().SaveNotes(objectFromFile);
-          File.Delete(filename);
         }
+        // Every note file is deleted, even when it could not be loaded, so unreadable notes are
+        // lost.
+        File.Delete(filename);
       }
     }
   }

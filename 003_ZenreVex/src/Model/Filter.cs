@@ -30,7 +30,7 @@ namespace ZenreVex.Model
         /// </summary>
         [ProtoMember(5)]
         public bool BuildSecondDiagram;
-        [ProtoMember(7)]
+        [ProtoMember(9)]
         public bool IsAutoDescriptionHidden;
 
         [ProtoMember(6)]
