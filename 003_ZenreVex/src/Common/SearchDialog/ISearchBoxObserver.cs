@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Common.SearchDialog
+{
+    public interface ISearchBoxObserver { }
+}

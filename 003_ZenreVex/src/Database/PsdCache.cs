@@ -1,0 +1,13 @@
+// SKELETON
+using ZenreVex.DataModel;
+using ZenreVex.Poker;
+
+namespace ZenreVex.Database
+{
+    public class PsdCache
+    {
+        public virtual PlayersStatisticsData LoadItem(NicknameRoom player) { return null; }
+        public virtual void SavePsd(PlayersStatisticsData psd) { }
+        public virtual void FlushAllItems() { }
+    }
+}

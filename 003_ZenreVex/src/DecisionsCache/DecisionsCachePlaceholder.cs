@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.DecisionsCache
+{
+    public static class DecisionsCachePlaceholder { }
+}

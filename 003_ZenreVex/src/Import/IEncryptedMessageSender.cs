@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Import
+{
+    public interface IEncryptedMessageSender { }
+}

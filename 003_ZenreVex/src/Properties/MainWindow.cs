@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Properties
+{
+    public static class MainWindow { }
+}

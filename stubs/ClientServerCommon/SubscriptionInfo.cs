@@ -1,0 +1,5 @@
+// SKELETON
+namespace ClientServerCommon
+{
+    public class SubscriptionInfo { }
+}
