@@ -1,5 +1,15 @@
 // SKELETON
+using ProtoBuf;
+using ZenreVex.Poker;
+
 namespace ZenreVex.DataModel
 {
-    public class PlayersStatisticsData { }
+    [ProtoContract]
+    public class PlayersStatisticsData
+    {
+        public NicknameRoom Player;
+        public bool IsPartial;
+        public bool IsChangedByAutoImport;
+        public PlayerWinningsSummary WinnningsSummary;
+    }
 }

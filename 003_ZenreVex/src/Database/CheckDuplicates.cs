@@ -25,6 +25,14 @@ namespace ZenreVex.Database
 
         #endregion
 
+        public CheckDuplicates()
+        {
+            gamenumDb = new GamenumbersDatabaseProvider();
+            cashedGamenumbers = new Dictionary<Rooms, HashNumbers>();
+            lockObject = new object();
+            InitRooms();
+        }
+
         #region Private Methods
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -120,9 +128,8 @@ namespace ZenreVex.Database
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ClearCache()
         {
-            // Leaves no room entries until Reset is called; lookups in between throw and so report
-            // every hand as existing.
             cashedGamenumbers.Clear();
+            InitRooms();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

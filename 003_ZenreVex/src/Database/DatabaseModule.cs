@@ -1,5 +1,26 @@
-// SKELETON
+using System.Threading.Tasks;
+using Common;
+
 namespace ZenreVex.Database
 {
-    public class DatabaseModule { }
+    public class DatabaseModule
+    {
+        /// <summary>
+        /// Registers the shared statistics cache and repositories, and starts loading the players
+        /// and their base stats in the background.
+        /// </summary>
+        public void Initialize()
+        {
+            var playersRepository = new PlayersRepository();
+            var playersBaseStatsRepository = new PlayersBaseStatsRepository();
+
+            Workflow.RegisterInstance(new PsdCache());
+            Workflow.RegisterInstance(playersRepository);
+            Workflow.RegisterInstance(playersBaseStatsRepository);
+            Workflow.RegisterInstance(new TournamentInfoRepository());
+
+            Task.Run(playersRepository.Load);
+            playersBaseStatsRepository.StartLoading();
+        }
+    }
 }

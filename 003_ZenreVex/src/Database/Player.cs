@@ -1,5 +1,14 @@
-// SKELETON
+using ZenreVex.Poker;
+
 namespace ZenreVex.Database
 {
-    public class Player { }
+    /// <summary>
+    /// A row of the players table: a nickname in a room with its base stats.
+    /// </summary>
+    public class Player
+    {
+        public Rooms Room;
+        public string Nickname;
+        public PlayerBaseStats BaseStats;
+    }
 }

@@ -1,5 +1,12 @@
 // SKELETON
+using ZenreVex.DataModel;
+using ZenreVex.Poker;
+
 namespace ZenreVex.Database
 {
-    public class PlayerHandsData { }
+    public class PlayerHandsData
+    {
+        public NicknameRoom Player;
+        public PlayerWinningsSummary WinningsSummary;
+    }
 }

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
-using ZenreVex.DecisionsCache;
 using ZenreVex.Import;
 using ZenreVex.Poker;
 

@@ -1,5 +1,0 @@
-// SKELETON
-namespace ZenreVex.Database
-{
-    public static class PgBundledServerHelper { }
-}

@@ -1,5 +1,0 @@
-// SKELETON
-namespace ZenreVex.DecisionsCache
-{
-    public static class DecisionsCachePlaceholder { }
-}

@@ -1,0 +1,10 @@
+namespace ZenreVex
+{
+    /// <summary>
+    /// Shows the user what the start-up is doing.
+    /// </summary>
+    public interface ILoadStatusObserver
+    {
+        void OnStatusChanged(string status);
+    }
+}
