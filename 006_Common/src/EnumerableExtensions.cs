@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace Common
@@ -51,6 +52,11 @@ namespace Common
         public static void SortBy<T, TKey>(this List<T> list, Func<T, TKey> key)
         {
             list.Sort((a, b) => Comparer<TKey>.Default.Compare(key(a), key(b)));
+        }
+
+        public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> items)
+        {
+            return new ObservableCollection<T>(items);
         }
 
         public static void RemoveIfExists<T>(this ICollection<T> items, T item)

@@ -1,5 +1,8 @@
 // SKELETON
 namespace ZenreVex.DataModel
 {
-    public class PlayersStatisticsData { }
+    public class PlayersStatisticsData
+    {
+        public Model.GameTypeOption GetMajorGameType(bool isTourney) { return null; }
+    }
 }

@@ -1,5 +1,10 @@
-// SKELETON
 namespace ZenreVex.DataView
 {
-    public class StatisticsViewContext { }
+    /// <summary>
+    /// Where a statistics view is shown from, which the view takes into account.
+    /// </summary>
+    public class StatisticsViewContext
+    {
+        public bool IsOpenedFromPlayersList;
+    }
 }

@@ -1,5 +1,6 @@
-// SKELETON
 namespace ZenreVex.Database
 {
-    public class PlayerNotesProvider { }
+    public class PlayerNotesProvider
+    {
+    }
 }

@@ -11,6 +11,8 @@ namespace ZenreVex.Database
     {
         private readonly ConcurrentDictionary<(string Nickname, Rooms Room), PlayerBaseStats> _stats = new ConcurrentDictionary<(string Nickname, Rooms Room), PlayerBaseStats>();
 
+        public bool IsLoaded { get; set; }
+
         /// <summary>
         /// Stats of the player, or null when none are kept for him.
         /// </summary>

@@ -160,6 +160,28 @@ namespace ZenreVex.Database
             set { _toSortInUIThread = value; RaisePropertyChanged(nameof(ToSortInUIThread)); }
         }
 
+        public PlayersListViewModel()
+        {
+            _playersRepository = Workflow.Get<PlayersRepository>();
+            _playersStatsRepository = Workflow.Get<PlayersBaseStatsRepository>();
+            _notesProvider = Workflow.Get<PlayerNotesProvider>();
+            _updatePlayersSemaphore = new SemaphoreSlim(1, 1);
+            _isExpanded = ConfigPlayersList.I.IsExpanded;
+
+            SearchBox = new SearchBoxViewModel(this);
+            CashFilter = new PlayersCashFilterViewModel(ConfigPlayersList.I.PlayersCashFilter, OnCashFilterUpdated);
+            TournamentsFiter = new PlayersTournamentsFilterViewModel(ConfigPlayersList.I.PlayersTournamentsFilter, OnTournamentsFilterUpdated);
+
+            OpenPlayersPopupCommand = OpenMainPopupCommand;
+            RefreshCommand = new RelayCommand(OnSearchingCleared);
+
+            Workflow.EventAggregator.GetEvent<PlayersLoaded>().Subscribe(OnPlayersLoaded);
+            Workflow.EventAggregator.GetEvent<PlayersAdded>().Subscribe(OnPlayersAdded);
+            Workflow.EventAggregator.GetEvent<PlayersListSortingByRequired>().Subscribe(OnPlayersListSortingByRequired);
+            Workflow.EventAggregator.GetEvent<PlayerStatisticsChanged>().Subscribe(OnPlayerStatisticsChanged);
+            Workflow.EventAggregator.GetEvent<StatisticsEventStreamCleared>().Subscribe(OnStatisticsEventStreamCleared);
+        }
+
         public ICommand OpenPlayersPopupCommand { get; set; }
 
         public ICommand RefreshCommand { get; set; }

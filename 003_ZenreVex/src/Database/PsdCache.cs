@@ -9,5 +9,6 @@ namespace ZenreVex.Database
         public virtual PlayersStatisticsData LoadItem(NicknameRoom player) { return null; }
         public virtual void SavePsd(PlayersStatisticsData psd) { }
         public virtual void FlushAllItems() { }
+        public PlayersStatisticsData GetPsd(NicknameRoom player) { return LoadItem(player); }
     }
 }

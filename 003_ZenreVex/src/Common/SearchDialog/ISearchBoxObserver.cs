@@ -1,5 +1,14 @@
-// SKELETON
 namespace ZenreVex.Common.SearchDialog
 {
-    public interface ISearchBoxObserver { }
+	/// <summary>
+	/// Told by a SearchBoxViewModel when a search starts, when its text changes and when it ends.
+	/// </summary>
+	public interface ISearchBoxObserver
+	{
+		void OnSearchStarted();
+
+		void OnSearchCompleted();
+
+		void OnSearchedTextChanged(string searchedText);
+	}
 }

@@ -10,6 +10,11 @@ namespace ZenreVex.Common.SearchDialog
 		private bool _isSearching;
 		private string _searchedText;
 
+		public SearchBoxViewModel(ISearchBoxObserver observer)
+		{
+			_observer = observer;
+		}
+
 		public event Action<string> SearchTextChanged
 		{
 			add => _onTextChanged += value;
@@ -76,9 +81,7 @@ namespace ZenreVex.Common.SearchDialog
 			if (IsSearching)
 			{
 				_observer.OnSearchedTextChanged(searchedText);
-				// Throws if no SearchTextChanged handler is attached, since the delegate is
-				// invoked without a null check.
-				_onTextChanged(searchedText);
+				_onTextChanged?.Invoke(searchedText);
 			}
 		}
 	}
