@@ -1,3 +1,5 @@
+using System;
+
 namespace Common
 {
     public static class ObjectExtensions
@@ -5,6 +7,15 @@ namespace Common
         public static T Cast<T>(this object obj)
         {
             return (T)obj;
+        }
+
+        /// <summary>
+        /// Applies the action to the object and returns the object.
+        /// </summary>
+        public static T Do<T>(this T obj, Action<T> action)
+        {
+            action(obj);
+            return obj;
         }
     }
 }

@@ -1,5 +1,7 @@
-// SKELETON
 namespace ZenreVex.DataModel
 {
-    public interface IConverter<TFrom, TTo> { }
+    public interface IConverter<TFrom, TTo>
+    {
+        TTo Convert(TFrom from);
+    }
 }

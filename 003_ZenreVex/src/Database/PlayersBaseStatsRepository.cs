@@ -27,5 +27,13 @@ namespace ZenreVex.Database
         {
             _stats[(nickname, room)] = stats;
         }
+
+        /// <summary>
+        /// Blocks until the players' stats are loaded. They are set one by one as they are read,
+        /// with no loading running in the background, so there is nothing to wait for.
+        /// </summary>
+        public void WaitLoadingPlayers()
+        {
+        }
     }
 }

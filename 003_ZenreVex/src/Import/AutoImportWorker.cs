@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Import
 {
-    public class AutoImportWorker { }
+    /// <summary>
+    /// The worker of the auto-import. ImportModule registers it; nothing calls it yet.
+    /// </summary>
+    public class AutoImportWorker
+    {
+    }
 }

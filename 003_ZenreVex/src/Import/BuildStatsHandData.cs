@@ -1,5 +1,12 @@
-// SKELETON
+using System.Collections.Generic;
+
 namespace ZenreVex.Import
 {
-    public class BuildStatsHandData { }
+    /// <summary>
+    /// What one hand gives each player who played it.
+    /// </summary>
+    public class BuildStatsHandData
+    {
+        public List<PlayerCheckData> PlayerDatas = new List<PlayerCheckData>();
+    }
 }

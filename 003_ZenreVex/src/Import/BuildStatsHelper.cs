@@ -39,6 +39,16 @@ namespace ZenreVex.Import
         public int HandsBuiltCount = 0;
         private static readonly object HandleHandLockObject = new object();
 
+        public BuildStatsHelper(PsdCache psdCache)
+        {
+            PsdCache = psdCache;
+            _unbuiltHandsProvider = Workflow.Get<IUnbuiltHandsProvider>();
+            _buildStatsDataHelper = new BuildStatsDataHelper();
+            _preparedFiltersRepository = Workflow.Get<PreparedFiltersRepository>();
+            _playersBaseStatsRepository = Workflow.Get<PlayersBaseStatsRepository>();
+            _tournamentInfoRepository = Workflow.Get<TournamentInfoRepository>();
+        }
+
 	    /// <summary>
 	    /// Any failure is wrapped in a HandHandlingException carrying the hand, logged and
 	    /// rethrown, so the caller always learns which hand failed.
@@ -144,7 +154,7 @@ namespace ZenreVex.Import
                                         // Buy-ins paid in points count as zero cost, so only the
                                         // prize is added for them.
                                         psd.WinnningsSummary.TournamentsWinData.OnFinishedTournament(playerInHand.TournamentInfo.Prize, hand.TournamentInfo.Currency == Currencies.Points ? 0 : hand.TournamentInfo.BuyInWithRake);
-                                        psd.TournamentSummaries.UpdateSummary(hand.TournamentInfo.TournamentId, playerInHand.TournamentInfo.Prize, playerInHand.TournamentInfo.Place, 0);
+                                        psd.TournamentSummaries.UpdateSummary(hand.TournamentInfo.TournamentId, playerInHand.TournamentInfo.Prize, playerInHand.TournamentInfo.Place ?? 0, 0);
                                     }
 
                                     psd.TournamentSummaries.UpdateHandsCountAndDates(hand);
@@ -219,7 +229,7 @@ namespace ZenreVex.Import
 	    {
 	        // The trial and subscription answers are decrypted only on the first call; a null
 	        // answer stays null and is decrypted again on the next call.
-	        var decryptor = Workflow.Get<IEncryptedMessageSender>().Decryptor;
+	        var decryptor = Workflow.Get<IEncryptedMessageSender>()?.Decryptor;
 
 	        return LicenseProvider.Hits(hand,
 	            _trialInfoAnswer ?? (_trialInfoAnswer = LicenseProvider.TrialInfoAnswer?.TrialInfo(decryptor)),

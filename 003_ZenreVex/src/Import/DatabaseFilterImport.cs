@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Import
 {
-    public class DatabaseFilterImport { }
+    /// <summary>
+    /// Tells the database dialog that it picks a database to import hands from.
+    /// </summary>
+    public class DatabaseFilterImport
+    {
+    }
 }

@@ -1,5 +1,16 @@
-// SKELETON
+using ZenreVex.Model;
+
 namespace ZenreVex.Import
 {
-    public class FilterCheckProxy { }
+    /// <summary>
+    /// A filter as the statistics build checks it; shared by everything that refers to the
+    /// filter's id.
+    /// </summary>
+    public class FilterCheckProxy
+    {
+        /// <summary>
+        /// Null while no filter of the id is loaded.
+        /// </summary>
+        public Filter BaseFilter;
+    }
 }

@@ -1,5 +1,15 @@
-// SKELETON
+using ZenreVex.Model;
+
 namespace ZenreVex.Import
 {
-    public class FilterGroupProxy { }
+    /// <summary>
+    /// A postflop diagram group as the statistics build checks it: the group, the id its hands
+    /// are kept under, and the filter a hand has to pass to fall into it.
+    /// </summary>
+    public class FilterGroupProxy
+    {
+        public FilterGroup FilterGroup;
+        public short ShortId;
+        public FilterCheckProxy FilterCheckProxy;
+    }
 }

@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Import
 {
-    public class HandsCounterDataProvider { }
+    /// <summary>
+    /// The hand counters of the HUD. ImportModule registers it; nothing calls it yet.
+    /// </summary>
+    public class HandsCounterDataProvider
+    {
+    }
 }

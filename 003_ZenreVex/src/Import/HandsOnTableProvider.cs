@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Import
 {
-    public class HandsOnTableProvider { }
+    /// <summary>
+    /// The hands of the tables the HUD is on. ImportModule registers it; nothing calls it yet.
+    /// </summary>
+    public class HandsOnTableProvider : IHandsOnTableProvider
+    {
+    }
 }

@@ -1,5 +1,12 @@
-// SKELETON
+using ZenreVex.ParseAndProcess;
+
 namespace ZenreVex.Import
 {
-    public interface IBuildStatsWorkerObserver { }
+    /// <summary>
+    /// Also told of the hands whose statistics could not be built.
+    /// </summary>
+    public interface IBuildStatsWorkerObserver : IEnumerationWorkerObserver<Hand>
+    {
+        void OnErrorInHand(Hand hand);
+    }
 }

@@ -1,5 +1,10 @@
-// SKELETON
 namespace ZenreVex.Import
 {
-    public interface IEnumerationWorkerObserver<T> { }
+    /// <summary>
+    /// Also told of every item an EnumerationWorker has handled.
+    /// </summary>
+    public interface IEnumerationWorkerObserver<T> : IWorkerObserver
+    {
+        void OnItemHandled(T item);
+    }
 }

@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Import
 {
-    public interface IHandsOnTableProvider { }
+    /// <summary>
+    /// The hands of the tables the HUD is on. ImportModule registers it; nothing calls it yet.
+    /// </summary>
+    public interface IHandsOnTableProvider
+    {
+    }
 }

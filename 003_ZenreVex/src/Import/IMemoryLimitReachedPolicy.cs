@@ -1,5 +1,10 @@
-// SKELETON
 namespace ZenreVex.Import
 {
-    public interface IMemoryLimitReachedPolicy { }
+    /// <summary>
+    /// Decides when the memory the process uses is too much for what is left, in MB.
+    /// </summary>
+    public interface IMemoryLimitReachedPolicy
+    {
+        bool IsOutOfMemoryLimit(float availableMemoryMb, float usedMemoryMb);
+    }
 }

@@ -1,5 +1,132 @@
-// SKELETON
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Common;
+using Npgsql;
+using NpgsqlTypes;
+using ZenreVex.Database;
+using ZenreVex.ParseAndProcess;
+
 namespace ZenreVex.Import
 {
-    public static class ImportHelper { }
+    /// <summary>
+    /// The light import, which puts hand histories into the database, and the statistics build.
+    /// </summary>
+    public static class ImportHelper
+    {
+        /// <summary>
+        /// Imports the hands of the files. Returns the number of hands put into the database.
+        /// </summary>
+        public static int ImportLightFromFiles(IEnumerable<string> files, CancellationToken cancellationToken,
+            LightImportObserver observer, DateTime minDatePlayed)
+        {
+            return ImportLightFromHh(ReadFiles(files, observer), cancellationToken, observer, minDatePlayed);
+        }
+
+        /// <summary>
+        /// Imports the hand histories: a hand played before the date or that no parser reads is
+        /// passed over, one the database holds is counted as a duplicate, any other is inserted.
+        /// Returns the number of hands put into the database.
+        /// </summary>
+        public static int ImportLightFromHh(IEnumerable<string> handHistories, CancellationToken cancellationToken,
+            LightImportObserver observer, DateTime minDatePlayed)
+        {
+            var importedCount = 0;
+            var checkDuplicates = new CheckDuplicates();
+
+            using (var connection = ConnectionProvider.GetConnection())
+            using (var command = new NpgsqlCommand("INSERT INTO hands (room_id, gamenumber, date_played, hh) VALUES (@roomId, @gamenumber, @datePlayed, @hh)", connection))
+            {
+                var roomId = command.Parameters.Add("roomId", NpgsqlDbType.Integer);
+                var gamenumber = command.Parameters.Add("gamenumber", NpgsqlDbType.Bigint);
+                var datePlayed = command.Parameters.Add("datePlayed", NpgsqlDbType.Timestamp);
+                var hh = command.Parameters.Add("hh", NpgsqlDbType.Text);
+
+                foreach (var handHistory in handHistories)
+                {
+                    if (cancellationToken.IsCancellationRequested) break;
+
+                    var hand = Hand.FromHandHistoryUnprocessed(handHistory);
+                    if (hand == null || hand.DatePlayed < minDatePlayed) continue;
+
+                    if (checkDuplicates.DoesHandsExistsInDb(hand.Room, hand.GameNumber))
+                    {
+                        observer.OnDuplicateFound();
+                        continue;
+                    }
+
+                    roomId.Value = (int)hand.Room;
+                    gamenumber.Value = hand.GameNumber;
+                    datePlayed.Value = hand.DatePlayed;
+                    hh.Value = handHistory;
+                    command.ExecuteNonQuery();
+
+                    importedCount++;
+                    observer.OnHandImported();
+                }
+            }
+
+            if (cancellationToken.IsCancellationRequested)
+                observer.OnStopped();
+            else
+                observer.OnCompleted();
+
+            return importedCount;
+        }
+
+        /// <summary>
+        /// Builds the statistics of the hands on as many threads as there are processors, each
+        /// with its own BuildStatsHelper, and saves them; the hands up to the last one taken then
+        /// count as built. A cancel lets every thread finish its hand before the saving.
+        /// </summary>
+        public static void BuildStats(IEnumerable<Hand> hands, CancellationToken cancellationToken, BuildStatsWorkerObserver observer)
+        {
+            if (cancellationToken.IsCancellationRequested) return;
+
+            using (var buildStatsHelpers = new ThreadLocal<BuildStatsHelper>(() => new BuildStatsHelper(new PsdPartialCache()), true))
+            using (var savePlayersManager = new SavePlayersManager(buildStatsHelpers))
+            using (var enumerator = hands.GetEnumerator())
+            {
+                var controller = new BuildStatsWorkerObserversController(observer);
+                var workers = new List<BuildStatsWorker>();
+                for (var i = 0; i < Environment.ProcessorCount; i++)
+                {
+                    var workerObserver = new BuildStatsWorkerPararrelObserver();
+                    controller.Add(workerObserver);
+                    workers.Add(new BuildStatsWorker(enumerator, buildStatsHelpers, observer) { EnumerationWorkerObserver = workerObserver });
+                }
+
+                using (cancellationToken.Register(() => workers.ForEach(x => x.Stop())))
+                {
+                    Task.WaitAll(workers.Select(x => Task.Factory.StartNew(x.Start, TaskCreationOptions.LongRunning)).ToArray());
+                }
+
+                savePlayersManager.WaitUntillSavePlayersFininshed();
+                savePlayersManager.SavePlayers();
+
+                foreach (var buildStatsHelper in buildStatsHelpers.Values)
+                    buildStatsHelper.SaveProgress();
+
+                var maxHandId = buildStatsHelpers.Values.Select(x => x.MaxImportedHandId).DefaultIfEmpty().Max();
+                if (maxHandId > 0)
+                    Workflow.Get<IUnbuiltHandsProvider>().SetHandsBuilt(maxHandId);
+            }
+        }
+
+        /// <summary>
+        /// The hand histories of the files, telling the observer of each file read through.
+        /// </summary>
+        private static IEnumerable<string> ReadFiles(IEnumerable<string> files, LightImportObserver observer)
+        {
+            foreach (var file in files)
+            {
+                foreach (var handHistory in HandsFromFilesProvider.GetHandHistories(file))
+                    yield return handHistory;
+
+                observer.OnFileHandled();
+            }
+        }
+    }
 }

@@ -4,6 +4,11 @@ namespace ZenreVex.Import
 {
     public partial class ImportView
     {
+        public ImportView()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// The Button inside the MenuItem header handles the click, so the submenu is toggled by
         /// hand.

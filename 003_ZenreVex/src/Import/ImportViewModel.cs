@@ -242,6 +242,25 @@ namespace ZenreVex.Import
 
         #region Initializing methods
 
+        public ImportViewModel()
+        {
+            FirstLightImportStarted = delegate { };
+            NotFirstLightImportStarted = delegate { };
+            BuildStatsAfterLightImportStarted = delegate { };
+            BuildStatsWithoutLightImportStarted = delegate { };
+
+            InitCommands();
+
+            AvailableImportPeriods = new List<string> { MainWindow.AllTime, MainWindow.LastMonth };
+            AvailableImportPeriods.AddRange(Enumerable.Range(2, 11).Select(x => string.Format(MainWindow.LastMonths, x)));
+            isDefaultValuesLoading = true;
+            ImportPeriod = AvailableImportPeriods[ConfigImport.I.LastMonthsToImport];
+            isDefaultValuesLoading = false;
+
+            AllowStopCommand = true;
+            UpdateImportStatus();
+        }
+
         private void InitCommands()
         {
             ImportFromDirectoryCommand = new RelayCommand(ImportFromDirectoryExecute);

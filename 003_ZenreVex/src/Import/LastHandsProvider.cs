@@ -1,5 +1,77 @@
-// SKELETON
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using Npgsql;
+using ZenreVex.Database;
+using ZenreVex.Import.Entities;
+using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
+
 namespace ZenreVex.Import
 {
-    public class LastHandsProvider { }
+    /// <summary>
+    /// Finds a player's hands through the hand ids his built statistics keep, and reads them from
+    /// the hands table.
+    /// </summary>
+    public class LastHandsProvider : ILastHandsProvider
+    {
+        private const int BatchSize = 100;
+
+        public List<Hand> GetLastHands(NicknameRoom player, int count)
+        {
+            return GetHandsNewestFirst(player).Take(count).ToList();
+        }
+
+        public List<Hand> GetLastHandsKnownCards(NicknameRoom player, int count)
+        {
+            return GetHandsNewestFirst(player).Where(x => x.GetPlayer(player.Nickname)?.IsCardsKnown == true).Take(count).ToList();
+        }
+
+        /// <summary>
+        /// Read a batch at a time, as far as they are asked for. None when the player has no
+        /// built statistics.
+        /// </summary>
+        private static IEnumerable<Hand> GetHandsNewestFirst(NicknameRoom player)
+        {
+            var psd = Workflow.Get<PsdCache>().GetPsd(player);
+            if (psd == null)
+                yield break;
+
+            var handIds = psd.ReportHandDatas.OrderByDescending(x => x.Date).Select(x => x.HandId).ToList();
+
+            for (var i = 0; i < handIds.Count; i += BatchSize)
+            {
+                foreach (var hand in ReadHands(handIds.Skip(i).Take(BatchSize).ToArray()).OrderByDescending(x => x.DatePlayed))
+                    yield return hand;
+            }
+        }
+
+        private static List<Hand> ReadHands(int[] handIds)
+        {
+            var hands = new List<Hand>();
+
+            using (var connection = ConnectionProvider.GetConnection())
+            using (var command = new NpgsqlCommand("SELECT id, room_id, hh FROM hands WHERE id = ANY(@handIds)", connection))
+            {
+                command.Parameters.AddWithValue("handIds", handIds);
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var hand = UnbuiltHandsProvider.ToHand(new HandHistoryFromDb
+                        {
+                            HhDatabaseId = reader.GetInt32(0),
+                            Room = (Rooms)reader.GetInt32(1),
+                            Hh = reader.GetString(2)
+                        });
+
+                        if (hand != null)
+                            hands.Add(hand);
+                    }
+                }
+            }
+
+            return hands;
+        }
+    }
 }

@@ -20,5 +20,10 @@ namespace ZenreVex.Model
         public string Color;
         [ProtoMember(4)]
         public bool IsWeak;
+
+        /// <summary>
+        /// The id the group's hands are kept under in postflop diagrams.
+        /// </summary>
+        public short ShortId => (short)Id;
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using ClientServerCommon;
+using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Model
 {
@@ -10,9 +13,43 @@ namespace ZenreVex.Model
         /// </summary>
         private static readonly HashSet<string> _purchasedPacksIds = new HashSet<string>();
 
+        /// <summary>
+        /// The licence server's answer to the trial request; null until it has answered.
+        /// </summary>
+        public static TrialInfoAnswer TrialInfoAnswer;
+
+        /// <summary>
+        /// The licence server's answer to the licence request of a serial key; null until it has
+        /// answered.
+        /// </summary>
+        public static LicenseInfoAnswer LicenseInfoAnswer;
+
         public static bool IsPackPurchased(string packId)
         {
             return packId != null && _purchasedPacksIds.Contains(packId);
+        }
+
+        /// <summary>
+        /// Whether the licence covers the hand. An active trial covers every hand. Without an
+        /// active, unexpired subscription only the free stakes count: tournaments up to a $13
+        /// buy-in, limit big blinds up to 2.00 and no-limit big blinds up to 0.25; with one, the
+        /// subscription's own maximums. Amounts are compared in cents.
+        /// </summary>
+        public static bool Hits(Hand hand, TrialInfo trialInfo, SubscriptionInfo subscriptionInfo)
+        {
+            if (trialInfo?.IsActive == true)
+                return true;
+
+            if (subscriptionInfo == null || subscriptionInfo.IsActive == false || subscriptionInfo.DateEnds <= DateTime.Now)
+            {
+                return !(hand.IsTourney && hand.TournamentInfo.BuyIn * 100 > 1300 ||
+                         !hand.IsTourney && hand.IsLimit && hand.BBAmount * 100 > 200 ||
+                         !hand.IsTourney && !hand.IsLimit && hand.BBAmount * 100 > 25);
+            }
+
+            return !(hand.IsTourney && hand.TournamentInfo.BuyIn * 100 > subscriptionInfo.MaxBuyIn ||
+                     !hand.IsTourney && hand.IsLimit && hand.BBAmount * 100 > subscriptionInfo.LimCashMaxBb ||
+                     !hand.IsTourney && !hand.IsLimit && hand.BBAmount * 100 > subscriptionInfo.NlCashMaxBb);
         }
     }
 }

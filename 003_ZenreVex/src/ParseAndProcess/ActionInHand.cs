@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ZenreVex.Common;
 using ZenreVex.Poker;
 
@@ -21,6 +22,8 @@ namespace ZenreVex.ParseAndProcess
         public PlayerInHand Player;
         /// <summary>The last action on the street before this one that was not a fold.</summary>
         public ActionInHand PreviousNonFoldAction;
+        /// <summary>The other players who have not folded before the action.</summary>
+        public List<string> VillainsLeftInHand;
         public double AmountToCall;
         public double PotBeforeAction;
         /// <summary>The player's stack before the action.</summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Common;
 using ZenreVex.Database;
+using ZenreVex.Import;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess.Interfaces;
 using ZenreVex.ParseAndProcess.Parsers;
@@ -109,6 +110,17 @@ namespace ZenreVex.ParseAndProcess
         public bool IsTourney => TournamentInfo != null;
 
         public PlayerInHand HeroPlayer => Players.FirstOrDefault(x => x.IsHero);
+
+        /// <summary>The player named as the user's nickname in the hand's room; null when none
+        /// is.</summary>
+        public PlayerInHand HeroPlayerByConfig => GetPlayer(ConfigHeronames.I.GetHeroname(Room));
+
+        /// <summary>The game type the hand is kept under; null until it is given an option.</summary>
+        public GameType GameType => GameTypeOption?.GameType;
+
+        public string HHString => HH;
+
+        public double FinalPotSizeInBB => BBAmount == 0 ? 0 : TotalPot / BBAmount;
 
         /// <summary>What one orbit costs: the blinds and every player's ante.</summary>
         public double M => SBAmount + BBAmount + Ante * Players.Count(x => !x.IsSittingOut);
@@ -259,6 +271,7 @@ namespace ZenreVex.ParseAndProcess
                     var pot = invested.Values.Sum();
                     var opponents = active.Where(x => x != player && !folded.Contains(x)).ToList();
                     action.PreviousNonFoldAction = previousNonFold;
+                    action.VillainsLeftInHand = opponents.Select(x => x.Nickname).ToList();
                     action.PotBeforeAction = pot;
                     action.Stacksize = stack;
                     action.AmountToCall = Math.Min(Math.Max(maxBet - streetBets[player], 0), stack);

@@ -13,6 +13,8 @@ namespace ZenreVex.Poker
         public double? BuyIn;
         public double? Rake;
         public double RebuyAmount;
+        /// <summary>On a player of the hand: the rebuys he made in it.</summary>
+        public int RebuysCount;
         public bool? IsMtt;
         public bool IsDoubleOrNothing;
         public bool HasBounty;
@@ -26,6 +28,8 @@ namespace ZenreVex.Poker
         public double Bounty;
 
         public double BuyInWithRake => BuyIn ?? 0;
+
+        public bool DidRebuy => RebuysCount > 0;
 
         public void AddPrize(double prize)
         {

@@ -1,5 +1,0 @@
-// SKELETON
-namespace ZenreVex.Import
-{
-    public interface IDatabaseDialogService { }
-}
