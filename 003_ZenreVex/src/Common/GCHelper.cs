@@ -3,10 +3,6 @@ using System.Runtime.CompilerServices;
 
 namespace ZenreVex.Common
 {
-    /// <summary>
-    /// The class of the first commit's Common/ApplicationSupport.cs, which stays out of the build
-    /// until its other types exist; delete this file when that file comes in.
-    /// </summary>
     public class GCHelper
     {
         [MethodImpl(MethodImplOptions.NoInlining)]

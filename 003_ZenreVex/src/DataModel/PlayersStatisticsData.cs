@@ -1,7 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using Common;
 using ProtoBuf;
+using ZenreVex.Config;
 using ZenreVex.Import;
+using ZenreVex.Model;
 using ZenreVex.Poker;
 
 namespace ZenreVex.DataModel
@@ -67,6 +70,18 @@ namespace ZenreVex.DataModel
         /// <summary>
         /// Null when the player has no hands in the game type.
         /// </summary>
+        /// <summary>
+        /// The configured game type of the mode (tournament or cash) in which the player has the
+        /// most hands; null when he has none there.
+        /// </summary>
+        public GameTypeOption GetMajorGameType(bool isTourney)
+        {
+            return ConfigGameTypes.I.GameTypes
+                .Where(x => x.GameType.IsTourney == isTourney && GameTypeDatas.ContainsKey(x.Id))
+                .OrderByDescending(x => GameTypeDatas[x.Id].HandsCount)
+                .FirstOrDefault();
+        }
+
         public GameTypeData GetGameTypeData(int gameTypeId)
         {
             return GameTypeDatas.GetValue(gameTypeId);

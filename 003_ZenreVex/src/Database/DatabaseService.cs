@@ -156,7 +156,7 @@ INSERT INTO key_values (key, value) VALUES
         /// <summary>
         /// Adds the number to the value of the key; a missing key starts from 0.
         /// </summary>
-        public static void IncrementValue(string key, int value)
+        public static void IncrementValue(string key, long value)
         {
             using (var connection = ConnectionProvider.OpenConnection())
             using (var command = new NpgsqlCommand(

@@ -16,8 +16,6 @@ namespace ZenreVex.Database
 
         public bool IsLoaded { get; private set; }
 
-        public bool IsLoaded { get; set; }
-
         /// <summary>
         /// Stats of the player, or null when none are kept for him.
         /// </summary>

@@ -111,6 +111,20 @@ ON CONFLICT (room_id, nickname) DO UPDATE SET data = EXCLUDED.data, winnings = E
             }
         }
 
+        /// <summary>
+        /// Forgets the cached statistics and deletes the stored ones.
+        /// </summary>
+        public void Clear()
+        {
+            lock (CachedItems)
+            {
+                CachedItems.Clear();
+                using (var connection = ConnectionProvider.OpenConnection())
+                using (var command = new NpgsqlCommand("DELETE FROM player_statistics; DELETE FROM player_statistics_partial", connection))
+                    command.ExecuteNonQuery();
+            }
+        }
+
         private static PlayersStatisticsData ReadPsd(NicknameRoom player)
         {
             using (var connection = ConnectionProvider.OpenConnection())

@@ -36,8 +36,8 @@ namespace ZenreVex.Import
             var importedCount = 0;
             var checkDuplicates = new CheckDuplicates();
 
-            using (var connection = ConnectionProvider.GetConnection())
-            using (var command = new NpgsqlCommand("INSERT INTO hands (room_id, gamenumber, date_played, hh) VALUES (@roomId, @gamenumber, @datePlayed, @hh)", connection))
+            using (var connection = ConnectionProvider.OpenConnection())
+            using (var command = new NpgsqlCommand("INSERT INTO hands (room_id, game_number, date_played, hand_history) VALUES (@roomId, @gamenumber, @datePlayed, @hh)", connection))
             {
                 var roomId = command.Parameters.Add("roomId", NpgsqlDbType.Integer);
                 var gamenumber = command.Parameters.Add("gamenumber", NpgsqlDbType.Bigint);

@@ -50,8 +50,8 @@ namespace ZenreVex.Import
         {
             var hands = new List<Hand>();
 
-            using (var connection = ConnectionProvider.GetConnection())
-            using (var command = new NpgsqlCommand("SELECT id, room_id, hh FROM hands WHERE id = ANY(@handIds)", connection))
+            using (var connection = ConnectionProvider.OpenConnection())
+            using (var command = new NpgsqlCommand("SELECT id, room_id, hand_history FROM hands WHERE id = ANY(@handIds)", connection))
             {
                 command.Parameters.AddWithValue("handIds", handIds);
                 using (var reader = command.ExecuteReader())

@@ -23,7 +23,7 @@ namespace ZenreVex.Import
         /// </summary>
         public static ISideTrackerDbService GetSideTrackerService(ServerConnection serverConnection, string databaseName)
         {
-            var connectionString = GetConnectionString(serverConnection, databaseName);
+            var connectionString = serverConnection.GetConnectionString(databaseName);
             var databaseType = DatabaseTypesHelper.GetDatabaseType(connectionString)
                                ?? throw new InvalidOperationException($"{databaseName} is not a database of Holdem Manager or PokerTracker 4");
 
@@ -37,18 +37,6 @@ namespace ZenreVex.Import
         public static string GetSideTracker(ISideTrackerDbService sideTrackerDbService)
         {
             return sideTrackerDbService.DatabaseType.ToString();
-        }
-
-        private static string GetConnectionString(ServerConnection serverConnection, string databaseName)
-        {
-            return new NpgsqlConnectionStringBuilder
-            {
-                Host = serverConnection.Host,
-                Port = serverConnection.Port,
-                Username = serverConnection.UserName,
-                Password = serverConnection.Password,
-                Database = databaseName
-            }.ConnectionString;
         }
     }
 }

@@ -34,12 +34,12 @@ namespace ZenreVex.Import
 
         public IEnumerable<Hand> GetUnbuiltHands()
         {
-            return ReadHands("SELECT id, room_id, hh FROM hands WHERE NOT is_built ORDER BY id", null);
+            return ReadHands("SELECT id, room_id, hand_history FROM hands WHERE NOT is_built ORDER BY id", null);
         }
 
         public IEnumerable<Hand> GetUnbuiltHands(DateTime minDatePlayed)
         {
-            return ReadHands("SELECT id, room_id, hh FROM hands WHERE NOT is_built AND date_played >= @minDatePlayed ORDER BY id", minDatePlayed);
+            return ReadHands("SELECT id, room_id, hand_history FROM hands WHERE NOT is_built AND date_played >= @minDatePlayed ORDER BY id", minDatePlayed);
         }
 
         public bool HasUnbuiltHands()
@@ -54,7 +54,7 @@ namespace ZenreVex.Import
 
         public void SetHandsBuilt(int maxHandId)
         {
-            using (var connection = ConnectionProvider.GetConnection())
+            using (var connection = ConnectionProvider.OpenConnection())
             using (var command = new NpgsqlCommand("UPDATE hands SET is_built = true WHERE id <= @maxHandId AND NOT is_built", connection))
             {
                 command.Parameters.AddWithValue("maxHandId", maxHandId);
@@ -67,7 +67,7 @@ namespace ZenreVex.Import
         /// </summary>
         public static void ClearAllStatistics()
         {
-            using (var connection = ConnectionProvider.GetConnection())
+            using (var connection = ConnectionProvider.OpenConnection())
             using (var command = new NpgsqlCommand("UPDATE hands SET is_built = false WHERE is_built", connection))
                 command.ExecuteNonQuery();
 
@@ -93,7 +93,7 @@ namespace ZenreVex.Import
 
         private static IEnumerable<Hand> ReadHands(string sql, DateTime? minDatePlayed)
         {
-            using (var connection = ConnectionProvider.GetConnection())
+            using (var connection = ConnectionProvider.OpenConnection())
             using (var command = new NpgsqlCommand(sql, connection))
             {
                 if (minDatePlayed != null)
@@ -119,7 +119,7 @@ namespace ZenreVex.Import
 
         private static object ExecuteScalar(string sql, DateTime? minDatePlayed)
         {
-            using (var connection = ConnectionProvider.GetConnection())
+            using (var connection = ConnectionProvider.OpenConnection())
             using (var command = new NpgsqlCommand(sql, connection))
             {
                 if (minDatePlayed != null)

@@ -1,3 +1,4 @@
+using ProtoBuf;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Model
@@ -5,11 +6,16 @@ namespace ZenreVex.Model
     /// <summary>
     /// A kind of game that the user keeps statistics for apart from the others.
     /// </summary>
+    [ProtoContract]
     public class GameTypeOption
     {
+        [ProtoMember(1)]
         public int Id;
-        public GameType GameType;
+        [ProtoMember(2)]
+        public GameType GameType = new GameType();
+        [ProtoMember(3)]
         public int HudProfileId;
+        [ProtoMember(4)]
         public int PopupProfileId;
     }
 }

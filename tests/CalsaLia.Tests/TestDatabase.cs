@@ -1,0 +1,44 @@
+using System;
+using Npgsql;
+using ZenreVex.Config;
+using ZenreVex.Database;
+
+namespace CalsaLia.Tests
+{
+    /// <summary>
+    /// A database of its own for a test on the PostgreSQL server that .ci/run starts on this
+    /// machine; the program's settings point at it while the test runs.
+    /// </summary>
+    internal sealed class TestDatabase : IDisposable
+    {
+        public static readonly ServerConnection Server = new ServerConnection { Server = "127.0.0.1", Port = 5432, User = "calsalia", Password = "calsalia" };
+
+        public TestDatabase(bool prepare = true)
+        {
+            Name = "calsalia_test_" + Guid.NewGuid().ToString("N");
+            var config = ConfigDbServer.I;
+            config.IsUsingCustomServer = true;
+            (config.Server, config.Port, config.User, config.Password, config.DatabaseName) = (Server.Server, Server.Port, Server.User, Server.Password, Name);
+            ConnectionProvider.IConnectionProvider = config;
+            if (prepare)
+            {
+                PgDatabaseHelper.CreateDatabase(Server, Name);
+                DatabaseService.UpdateDatabase();
+            }
+        }
+
+        public string Name { get; }
+
+        public long Count(string sql)
+        {
+            using var connection = ConnectionProvider.OpenConnection();
+            return Convert.ToInt64(new NpgsqlCommand(sql, connection).ExecuteScalar());
+        }
+
+        public void Dispose()
+        {
+            if (PgDatabaseHelper.DatabaseExists(Name, Server))
+                PgDatabaseHelper.DropDatabase(Server, Name);
+        }
+    }
+}
