@@ -1,6 +1,6 @@
 using Common;
 using ClientServerCommon;
-using ZenreVex.Common.LogSessions;
+using static ZenreVex.Common.LogSessions;
 using ZenreVex.Config;
 using ZenreVex.Hud;
 using ZenreVex.Model;

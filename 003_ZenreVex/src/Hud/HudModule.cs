@@ -5,7 +5,6 @@ using ZenreVex.Import;
 using ZenreVex.Poker;
 using ZenreVex.DataView;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.Filter;
 using ZenreVex.Replayer;
 using ZenreVex.Common;
 using ZenreVex.AdvancedFilter;

@@ -10,4 +10,7 @@ namespace ZenreVex.Model
     public class StatCellContent : ProtoObject
     {
     }
+
+    // SKELETON: the generic content of one entity, as the editors create it
+    public class StatCellContent<T> : StatCellContent { }
 }

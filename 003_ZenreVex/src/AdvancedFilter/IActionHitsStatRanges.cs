@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.AdvancedFilter
+{
+    public interface IActionHitsStatRanges { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace Common
+{
+    public static class ActionDelayHelper { }
+}

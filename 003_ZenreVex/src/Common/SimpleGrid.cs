@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Common
+{
+    public class SimpleGrid { }
+}

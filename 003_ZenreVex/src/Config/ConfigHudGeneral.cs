@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Config
+{
+    public class ConfigHudGeneral { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.DataModel
+{
+    public class GameTypeStatData { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.DataView
+{
+    public class DrawnElementMouseEvents { public delegate void DrawnElementRoutedEventHandler(object sender, DrawnElementEventArgs e); }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.DataView
+{
+    public static class PreflopDiagramSizeManager { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Database
+{
+    public static class HandsFromDatabaseProvider { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ZenreVex.Hud
+{
+    public class ZoomTablesProvider { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace HudBase.GlobalFilter
+{
+    public static class GlobalFilterApi { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace Common
+{
+    public interface ICloneable<T> { }
+}
