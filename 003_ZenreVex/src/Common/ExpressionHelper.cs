@@ -21,6 +21,24 @@ namespace ZenreVex.Common
             return new Parser(expression.Value, filterId => new StatData()).Evaluate();
         }
 
+        /// <summary>
+        /// Evaluates over the stats of the game type (empty ones for filters it has none of);
+        /// null when the formula is missing or faulty.
+        /// </summary>
+        public static object TryEvaluate(StatisticalExpression expression, GameTypeStatData gameTypeStatData)
+        {
+            if (expression == null)
+                return null;
+            try
+            {
+                return new Parser(expression.Value, filterId => gameTypeStatData?.GetStatData(filterId) ?? new StatData()).Evaluate();
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
+        }
+
         private class Parser
         {
             private readonly string _expression;

@@ -12,5 +12,19 @@ namespace ZenreVex.Common
         public double FontSize = 12;
         [ProtoMember(2)]
         public string Foreground;
+        [ProtoMember(3)]
+        public bool IsUnderlined;
+
+        private static readonly FontOptions defaultFont = new FontOptions { Foreground = "#FFFFFFFF" };
+
+        /// <summary>
+        /// The font of texts that have none of their own; clone it before changing it.
+        /// </summary>
+        public static FontOptions Default => defaultFont;
+
+        public FontOptions Clone()
+        {
+            return (FontOptions)MemberwiseClone();
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 
@@ -13,7 +15,21 @@ namespace ZenreVex.Common
             run.FontSize = font.FontSize;
             if (font.Foreground != null)
                 run.Foreground = (Brush)new BrushConverter().ConvertFromString(font.Foreground);
+            if (font.IsUnderlined)
+                run.TextDecorations = TextDecorations.Underline;
             return run;
+        }
+
+        /// <summary>
+        /// Applies the font to the text block and returns the text block.
+        /// </summary>
+        public static TextBlock WithFontOptions(this TextBlock textBlock, FontOptions font)
+        {
+            textBlock.FontSize = font.FontSize;
+            if (font.Foreground != null)
+                textBlock.Foreground = (Brush)new BrushConverter().ConvertFromString(font.Foreground);
+            textBlock.TextDecorations = font.IsUnderlined ? TextDecorations.Underline : null;
+            return textBlock;
         }
     }
 }

@@ -33,5 +33,32 @@ namespace ZenreVex.Config
         /// </summary>
         [ProtoMember(2)]
         public double MaxValueToDisplayOneDecimal = 10;
+
+        /// <summary>
+        /// Opportunity counts up to this one are shown beside the value.
+        /// </summary>
+        [ProtoMember(3)]
+        public int MaxOppsToShowOpps = 30;
+
+        /// <summary>
+        /// Shows the opportunity count in brackets.
+        /// </summary>
+        [ProtoMember(4)]
+        public bool IsOpportunitiesInScopes;
+
+        [ProtoMember(5)]
+        public double OppsFontSize = 8;
+
+        [ProtoMember(6)]
+        public string OppsForegroundBrush = "#FF9E9E9E";
+
+        /// <summary>
+        /// Stats with fewer opportunities are faded to StatOpacityInCaseOfSmallSample.
+        /// </summary>
+        [ProtoMember(7)]
+        public int MaxOppsToEnableStatOpacity = 10;
+
+        [ProtoMember(8)]
+        public double StatOpacityInCaseOfSmallSample = 0.6;
     }
 }

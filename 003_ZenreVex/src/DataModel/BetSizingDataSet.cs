@@ -58,6 +58,19 @@ namespace ZenreVex.DataModel
             return this;
         }
 
+        /// <summary>The stat of the option; no cases nor opportunities when it has none.</summary>
+        public DataView.StatValue GetStatValue(short id)
+        {
+            var data = Items.FirstOrDefault(x => x.Id == id);
+            return DataView.StatValueHelper.GetStatValue(data?.Cases ?? 0, data?.Opps ?? 0);
+        }
+
+        /// <summary>The hero's next actions of the option; null when it has none.</summary>
+        public NextHerosActionsStatData GetNexHerosAction(short id)
+        {
+            return Items.FirstOrDefault(x => x.Id == id)?.NextHerosActions;
+        }
+
         public BetSizingDataSet Clone()
         {
             return new BetSizingDataSet().AddData(this);

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using ProtoBuf;
+using ZenreVex.Model;
 
 namespace ZenreVex.DataModel
 {
@@ -17,6 +19,19 @@ namespace ZenreVex.DataModel
         /// </summary>
         [ProtoMember(3)]
         public double AmountWon;
+
+        /// <summary>
+        /// The stats the HUD needs whatever its layout, by RequiredStats value.
+        /// </summary>
+        [ProtoMember(4)]
+        public Dictionary<int, StatData> RequiredStatDatas = new Dictionary<int, StatData>();
+
+        /// <summary>Null when the stat was not built.</summary>
+        public StatData GetRequiredStatData(RequiredStats stat)
+        {
+            StatData statData;
+            return RequiredStatDatas.TryGetValue((int)stat, out statData) ? statData : null;
+        }
 
         public GameTypeData IncrementHandsCount()
         {

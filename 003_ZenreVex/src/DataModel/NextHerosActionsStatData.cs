@@ -31,6 +31,12 @@ namespace ZenreVex.DataModel
         [ProtoMember(10)]
         public int BetOpps;
 
+        public DataView.StatValue HeroFoldsValue => DataView.StatValueHelper.GetStatValue(FoldCases, FoldOpps);
+        public DataView.StatValue HeroCallsValue => DataView.StatValueHelper.GetStatValue(CallCases, CallOpps);
+        public DataView.StatValue HeroRaisesValue => DataView.StatValueHelper.GetStatValue(RaiseCases, RaiseOpps);
+        public DataView.StatValue HeroChecksValue => DataView.StatValueHelper.GetStatValue(CheckCases, CheckOpps);
+        public DataView.StatValue HeroBetsValue => DataView.StatValueHelper.GetStatValue(BetCases, BetOpps);
+
         /// <summary>
         /// Counts a case and/or an opportunity of the action type. ActionTypes.None has no counter
         /// and changes nothing.

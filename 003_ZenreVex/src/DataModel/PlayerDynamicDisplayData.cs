@@ -1,5 +1,9 @@
 // SKELETON
 namespace ZenreVex.DataModel
 {
-    public class PlayerDynamicDisplayData { }
+    public class PlayerDynamicDisplayData
+    {
+        public Poker.NicknameRoom Player;
+        public bool IsFolded;
+    }
 }

@@ -68,6 +68,32 @@ namespace ZenreVex.DataModel
         }
 
         /// <summary>
+        /// The hands by cell. isInverted swaps raises and calls; a preflopActionId other than 0
+        /// keeps the hands of that bet sizing option only; vs-hero hands are kept when
+        /// includeVsHeroHands is set; inDiagramActionIds, when given, says whether calls (index 0)
+        /// and raises (index 1) are kept.
+        /// </summary>
+        public PreflopDiagramDataProxy GetDataProxy(bool isInverted, int preflopActionId, bool includeVsHeroHands, bool[] inDiagramActionIds)
+        {
+            var proxy = new PreflopDiagramDataProxy();
+            foreach (var cell in PreflopCellDatas)
+            {
+                if (preflopActionId != 0 && cell.BetSizingId != preflopActionId || !includeVsHeroHands && cell.IsVsHero)
+                    continue;
+                var isRaise = cell.IsRaise != isInverted;
+                if (inDiagramActionIds != null && !inDiagramActionIds[isRaise ? 1 : 0])
+                    continue;
+
+                var hands = isRaise ? proxy.RaiseHands : proxy.CallHands;
+                List<int> list;
+                if (!hands.TryGetValue((byte)cell.CellNmb, out list))
+                    hands.Add((byte)cell.CellNmb, list = new List<int>());
+                list.Add(cell.HandId);
+            }
+            return proxy;
+        }
+
+        /// <summary>
         /// True when no hand is on the diagram.
         /// </summary>
         public bool IsEmpty()

@@ -1,5 +1,8 @@
 // SKELETON
 namespace ZenreVex.DataView
 {
-    public static class ApplicationBase { }
+    public static class ApplicationBase
+    {
+        public static bool IsInHelpMode;
+    }
 }

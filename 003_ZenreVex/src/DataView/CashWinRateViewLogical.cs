@@ -12,6 +12,22 @@ namespace ZenreVex.DataView
 
         const double IndicatorThreshold = 10;
 
+        public CashWinRateViewLogical(CashWinRateCellContent content, StatisticsViewData data, StatisticsViewContext context)
+            : base(content, data, context)
+        {
+            PositiveColor = content.PositiveColor;
+            NegativeColor = content.NegativeColor;
+            var gameTypeData = data.Psd?.GetGameTypeData(data.GameTypeOption.Id);
+            if (gameTypeData == null || gameTypeData.HandsCount == 0)
+            {
+                Text = "--";
+                return;
+            }
+            var winRate = gameTypeData.AmountWon * 100 / gameTypeData.HandsCount;
+            Text = System.Math.Round(winRate, 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            FontOptions.Foreground = (winRate >= 0 ? PositiveColor : NegativeColor) ?? FontOptions.Foreground;
+        }
+
         /// <summary>
         /// Sets the tooltip on the root element built by the base class.
         /// </summary>

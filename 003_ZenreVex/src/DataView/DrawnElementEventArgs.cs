@@ -1,5 +1,14 @@
-// SKELETON
+using System.Windows;
+
 namespace ZenreVex.DataView
 {
-    public class DrawnElementEventArgs { }
+    public class DrawnElementEventArgs : RoutedEventArgs
+    {
+        public object DrawnElement;
+
+        public DrawnElementEventArgs(RoutedEvent routedEvent, object drawnElement) : base(routedEvent)
+        {
+            DrawnElement = drawnElement;
+        }
+    }
 }

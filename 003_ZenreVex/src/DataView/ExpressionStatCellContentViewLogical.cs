@@ -27,6 +27,7 @@ namespace ZenreVex.DataView
             _statCell = statCell;
             _data = data;
             _context = context;
+            Update();
         }
 
         /// <summary>

@@ -32,10 +32,16 @@ namespace ZenreVex.DataView
     private StatCellContent _statCellContent;
     private StatisticsViewData _data;
     private StatisticsViewContext _context;
-    private double Opacity;
-    private double VsHeroOpacity;
+    private double Opacity = 1;
+    private double VsHeroOpacity = 1;
 
     private bool _isLocked;
+
+    public FilterCellContentViewLogical(StatCellContent statCellContent, StatisticsViewData data, StatisticsViewContext context, int column, int row, int columnSpan, int rowSpan)
+    {
+      _filter = statCellContent.EntityId.GetEntity<Filter>();
+      Update(statCellContent, data, context);
+    }
 
     /// <summary>
     /// Recolours by the dependency stat without rebuilding the cell. It returns early when no range

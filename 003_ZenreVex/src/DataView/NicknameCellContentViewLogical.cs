@@ -1,5 +1,16 @@
-// SKELETON
+using ZenreVex.Model;
+
 namespace ZenreVex.DataView
 {
-    public class NicknameCellContentViewLogical { }
+    /// <summary>
+    /// The nickname of the player, in the cell's font.
+    /// </summary>
+    public class NicknameCellContentViewLogical : TextBlockLogical
+    {
+        public NicknameCellContentViewLogical(NicknameCellContent content, StatisticsViewData data, StatisticsViewContext context)
+        {
+            Text = data.Nickname;
+            FontOptions = (content.FontOptions ?? ZenreVex.Common.FontOptions.Default).Clone();
+        }
+    }
 }

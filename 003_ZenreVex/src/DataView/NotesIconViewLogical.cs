@@ -1,5 +1,39 @@
-// SKELETON
+using System.Windows;
+using System.Windows.Controls;
+
 namespace ZenreVex.DataView
 {
-    public class NotesIconViewLogical { }
+    /// <summary>
+    /// A notes icon, bright when the player has notes and dim when he has none; its tooltip
+    /// lists the notes.
+    /// </summary>
+    public class NotesIconViewLogical : FrameworkElementLogical
+    {
+        private readonly StatisticsViewData data;
+
+        public NotesIconViewLogical(StatisticsViewData data, StatisticsViewContext context)
+        {
+            this.data = data;
+            VerticalAlignment = VerticalAlignment.Center;
+            HorizontalAlignment = HorizontalAlignment.Left;
+        }
+
+        public override FrameworkElement GetRootView()
+        {
+            var notes = data.PlayerNotes?.Notes;
+            var hasNotes = notes != null && notes.Count > 0;
+            return SetProperties(new TextBlock
+            {
+                Text = "\u270E",
+                FontSize = 12,
+                Foreground = (hasNotes ? "#FFFFC107" : "#FF757575").ToBrush(),
+                ToolTip = hasNotes ? string.Join("\n", notes) : null
+            });
+        }
+
+        public override string ToString()
+        {
+            return "[Notes]";
+        }
+    }
 }

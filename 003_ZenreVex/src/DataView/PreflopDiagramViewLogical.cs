@@ -54,6 +54,7 @@ namespace ZenreVex.DataView
 			this.isInverted = isInverted;
 			this.preflopActionId = preflopActionId;
 			this.inDiagramActionIds = inDiagramActionIds;
+			RecreateCellsRenderData2();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

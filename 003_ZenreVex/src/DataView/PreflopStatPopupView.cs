@@ -4,12 +4,20 @@ using System.Windows.Controls;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Config;
+using ZenreVex.DataModel;
 using ZenreVex.Model;
 
 namespace ZenreVex.DataView
 {
     public class PreflopStatPopupView : StatPopupView
     {
+        public PreflopStatPopupView(StatCellContent statCellContent, StatisticsViewData data, StatisticsViewContext context)
+            : base(statCellContent, data, context)
+        {
+            ves();
+            AddBetSizing();
+        }
+
         private void ves()
         {
             var options = new PreflopDiagramOptions
@@ -27,8 +35,8 @@ namespace ZenreVex.DataView
                 this
                     .AddHorizontalStackPanel()
                     .WithChildren(
-                        new PreflopDiagramViewLogical(options, Data, Context, false, 0, true).GetRootView().PackIntoClippingBorder(),
-                        new PreflopDiagramViewLogical(options, Data, Context, false, 0, false).GetRootView().PackIntoClippingBorder().WithMargin(16, 0, 0, 0)
+                        new PreflopDiagramViewLogical(options, Data, Context, false, 0, new[] { false, true }).GetRootView().PackIntoClippingBorder(),
+                        new PreflopDiagramViewLogical(options, Data, Context, false, 0, new[] { true, false }).GetRootView().PackIntoClippingBorder().WithMargin(16, 0, 0, 0)
                     )
                     .AlignToLeft()
                     .WithMargin(0, 8, 0, 0);
@@ -36,7 +44,7 @@ namespace ZenreVex.DataView
             else
             {
                 this
-                    .AddChild(new PreflopDiagramViewLogical(options, Data, Context).GetRootView().PackIntoClippingBorder())
+                    .AddChild(new PreflopDiagramViewLogical(options, Data, Context, false, 0, null).GetRootView().PackIntoClippingBorder())
                     .AlignToLeft()
                     .WithMargin(0, 8, 0, 0);
             }

@@ -27,6 +27,31 @@ namespace ZenreVex.DataView
         public int SeatNmbInHud { get; set; }
         public NicknameRoom Player { get; set; }
 
+        public StatPageItemViewLogical(StatPageItem statPageItem, StatisticsViewData data, StatisticsViewContext viewContext)
+        {
+            StatPageItem = statPageItem;
+            Data = data;
+            this.viewContext = viewContext;
+
+            if (viewContext.IsHud && !viewContext.IsInnerPopup)
+            {
+                // Held weakly, so the item of a HUD that was replaced is not kept alive by the
+                // event and stops listening once collected.
+                var weakThis = new WeakReference<StatPageItemViewLogical>(this);
+                var movedEvent = Workflow.EventAggregator.GetEvent<StatPageItemMovedInHud>();
+                Action<StatPageItemMovedInHudEventArgs> handler = null;
+                handler = x =>
+                {
+                    StatPageItemViewLogical item;
+                    if (weakThis.TryGetTarget(out item))
+                        item.OnStatPageItemMovedInHud(x);
+                    else
+                        movedEvent.Unsubscribe(handler);
+                };
+                movedEvent.Subscribe(handler);
+            }
+        }
+
         public override FrameworkElement GetRootView()
         {
             var result = base.GetRootView();

@@ -32,6 +32,33 @@ namespace ZenreVex.DataView
         public Dictionary<StatsTableCell, FrameworkElementLogical> ShownCells;
         public List<StatsTableCell> NotShownCells;
 
+        public StatsTableViewLogical(StatsTable statTable, StatisticsViewData data, StatisticsViewContext context)
+        {
+            vuu = statTable;
+            vus = data;
+            vut = context;
+            ShownCells = new Dictionary<StatsTableCell, FrameworkElementLogical>();
+            NotShownCells = new List<StatsTableCell>();
+            for (var i = 0; i < statTable.ColumnCount; i++)
+                Columns.Add(GridLength.Auto);
+            for (var i = 0; i < statTable.RowCount; i++)
+                Rows.Add(GridLength.Auto);
+
+            ProcessCellsToShow(statTable.Cells, statTable, x =>
+            {
+                if (x.DisplayOptions == null || data.CurrentHand == null
+                    || DisplayOptionsHelper.HitsInitialOptions(data.CurrentHand, data.PlayerInHand, data.CurrentHand.HeroPlayer, x.DisplayOptions,
+                        data.HandsCount, !data.IsReg, data.GameTypeStatData, x.ContentFilterId ?? 0)
+                    && (data.PlayerDynamicDisplayData == null || DisplayOptionsHelper.HitsDynamicOptions(x.DisplayOptions, data.PlayerDynamicDisplayData)))
+                    AddCellView(x);
+                else
+                    NotShownCells.Add(x);
+            }, x => NotShownCells.Add(x));
+
+            if (context.IsHud)
+                Workflow.Get<DisplayDataChangedEventAggregator>()?.Subscribe(data.Player, UpdateDynamicCells);
+        }
+
         private Grid GetPanel()
         {
             // A HUD without table mode uses StackingGrid; the minimum sizes of 15 and 10 apply
@@ -264,7 +291,7 @@ namespace ZenreVex.DataView
                     Margin = GetPadding(cell)
                 }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
             if (cell.Content is StatCellContent<ExpressionStat>)
-                return new ExpressionStatCellContentViewLogical(cell.Content as StatCellContent<ExpressionStat>, data, context)
+                return new ExpressionStatCellContentViewLogical(cell.Content as StatCellContent<ExpressionStat>, data, context, context.IsHud)
                 {
                     Margin = GetPadding(cell)
                 }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);

@@ -1,5 +1,5 @@
 // SKELETON
 namespace ZenreVex.Hud
 {
-    public class HandSources { }
+    public enum HandSources { Dynamic, Replayer }
 }

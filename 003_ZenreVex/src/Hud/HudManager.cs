@@ -1,5 +1,8 @@
 // SKELETON
 namespace ZenreVex.Hud
 {
-    public class HudManager { }
+    public class HudManager
+    {
+        public static bool IsPopupsDisabled;
+    }
 }

@@ -1,5 +1,11 @@
-// SKELETON
+using ZenreVex.DataView;
+
 namespace ZenreVex.Hud
 {
-    public class HudMenuLogical { }
+    /// <summary>
+    /// The menu of a HUD on a table; HudMenuMoved tells how far it was dragged.
+    /// </summary>
+    public class HudMenuLogical : FrameworkElementLogical
+    {
+    }
 }

@@ -9,5 +9,7 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class BadgeCellContent : ProtoObject
     {
+        [ProtoMember(1)]
+        public int BadgeId;
     }
 }

@@ -38,5 +38,13 @@ namespace ZenreVex.Model
         public bool InM;
         [ProtoMember(10)]
         public bool ToPrevAction;
+        /// <summary>Names the option in the bet sizing stats.</summary>
+        [ProtoMember(11)]
+        public short IdShort;
+
+        /// <summary>Such as "Raise Preflop 2-3 BB".</summary>
+        public string Description => ActionType + " " + HandStage + " " + AmountRange?.Left + "-" + AmountRange?.Right
+            + (ToPot ? " to pot" : InBB ? " BB" : InM ? " M" : ToPrevAction ? " to previous action" : null)
+            + (IsAllin ? ", all-in" : NotAllin ? ", not all-in" : null);
     }
 }

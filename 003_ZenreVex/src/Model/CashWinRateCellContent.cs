@@ -1,5 +1,17 @@
-// SKELETON
+using ProtoBuf;
+
 namespace ZenreVex.Model
 {
-    public class CashWinRateCellContent { }
+    /// <summary>
+    /// The content of a stats table cell that shows the player's cash win rate in bb/100, in one
+    /// colour when it is positive and another when it is negative.
+    /// </summary>
+    [ProtoContract]
+    public class CashWinRateCellContent : TextCellContent
+    {
+        [ProtoMember(1)]
+        public string PositiveColor = "#FF4CAF50";
+        [ProtoMember(2)]
+        public string NegativeColor = "#FFF44336";
+    }
 }

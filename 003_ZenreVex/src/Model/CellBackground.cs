@@ -5,5 +5,7 @@ namespace ZenreVex.Model
     /// </summary>
     public class CellBackground
     {
+        /// <summary>A colour such as "#2C2C2C".</summary>
+        public string Background;
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using ProtoBuf;
 using ZenreVex.Common;
 
@@ -11,6 +12,16 @@ namespace ZenreVex.Model
     {
         [ProtoMember(1)]
         public StatisticalExpression Expression;
+
+        public bool DependsOnBoard()
+        {
+            return Expression != null && Expression.FiltersIds.GetEntities().Any(x => x.DependsOnBoard());
+        }
+
+        public bool DependsOnHoleCardsPs()
+        {
+            return Expression != null && Expression.FiltersIds.GetEntities().Any(x => x.DependsOnHoleCardsPs());
+        }
 
         public ExpressionStat()
         {

@@ -164,5 +164,31 @@ namespace ZenreVex.Model
         {
             return GetAllPlayerActions().LastOrDefault()?.Type == ActionTypes.Call;
         }
+
+        public bool IsLastPlayersActionRaise()
+        {
+            return GetAllPlayerActions().LastOrDefault()?.Type == ActionTypes.Raise;
+        }
+
+        /// <summary>
+        /// The filter names board groups, so it tells about the board.
+        /// </summary>
+        public bool DependsOnBoard()
+        {
+            return BoardGroupsIds.Count > 0;
+        }
+
+        /// <summary>
+        /// The filter names hole cards: a hand strength or a part of the preflop range.
+        /// </summary>
+        public bool DependsOnHoleCardsPs()
+        {
+            return HandStregth.Card != null || HandStregth.PreflopRange != null && !HandStregth.IsFullPreflopRange;
+        }
+
+        public List<BetSizingOption> GetBetSizingOptions()
+        {
+            return BetSizing.BetSizingOptions;
+        }
     }
 }

@@ -1,5 +1,15 @@
-// SKELETON
+using ProtoBuf;
+using ZenreVex.Common;
+
 namespace ZenreVex.Model
 {
-    public class NicknameCellContent { }
+    /// <summary>
+    /// The content of a stats table cell that shows the player's nickname.
+    /// </summary>
+    [ProtoContract]
+    public class NicknameCellContent : ProtoObject
+    {
+        [ProtoMember(1)]
+        public FontOptions FontOptions;
+    }
 }

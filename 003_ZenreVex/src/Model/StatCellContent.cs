@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Windows;
 using ProtoBuf;
 using ZenreVex.Common;
 
@@ -9,6 +11,28 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class StatCellContent : ProtoObject
     {
+        /// <summary>The id of the filter or expression stat shown.</summary>
+        [ProtoMember(1)]
+        public int EntityId;
+        [ProtoMember(2)]
+        public FontOptions FontOptions;
+        [ProtoMember(3)]
+        public List<ColorRange> ColorRanges;
+        /// <summary>The filter whose value picks the colour; 0 for the stat itself.</summary>
+        [ProtoMember(4)]
+        public int ColorRangesDependancyId;
+        [ProtoMember(5)]
+        public VerticalAlignment VerticalAlignment = VerticalAlignment.Center;
+        [ProtoMember(6)]
+        public HorizontalAlignment HorizontalAlignment = HorizontalAlignment.Left;
+        [ProtoMember(7)]
+        public bool DoNotSubstituteByVsHeroStat;
+        [ProtoMember(8)]
+        public bool DoNotShowVsHeroStatInScopes;
+        [ProtoMember(9)]
+        public bool IsPopupAssigned;
+        [ProtoMember(10)]
+        public int AssignedPopupId;
     }
 
     // SKELETON: the generic content of one entity, as the editors create it

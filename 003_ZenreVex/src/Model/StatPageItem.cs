@@ -1,3 +1,4 @@
+using System;
 using ProtoBuf;
 using ZenreVex.Common;
 
@@ -15,5 +16,9 @@ namespace ZenreVex.Model
 
         [ProtoMember(2)]
         public bool IsDisplayOptionsHidden;
+
+        /// <summary>Names the item in the saved HUD positions.</summary>
+        [ProtoMember(3)]
+        public Guid Guid = Guid.NewGuid();
     }
 }

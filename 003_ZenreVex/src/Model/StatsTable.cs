@@ -18,6 +18,9 @@ namespace ZenreVex.Model
         public int RowCount;
         [ProtoMember(3)]
         public int ColumnCount;
+        /// <summary>In the HUD, keeps the grid shape with its empty cells instead of stacking the shown ones.</summary>
+        [ProtoMember(4)]
+        public bool DisplayAsTableInHud;
 
         /// <summary>
         /// Textual cells in reading order: by row, then by column.

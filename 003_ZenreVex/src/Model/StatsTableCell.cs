@@ -1,4 +1,6 @@
+using System.Windows;
 using ProtoBuf;
+using ZenreVex.Common;
 
 namespace ZenreVex.Model
 {
@@ -23,7 +25,48 @@ namespace ZenreVex.Model
         [ProtoMember(6)]
         public bool IsDisplayOptionsHidden;
 
+        [ProtoMember(7)]
+        public ProtoObject Content;
+        [ProtoMember(8)]
+        public int ColumnSpan = 1;
+        [ProtoMember(9)]
+        public int RowSpan = 1;
+        [ProtoMember(10)]
+        public Templatable<CellBackground> Background;
+        [ProtoMember(11)]
+        public Templatable<BorderOptions> Border;
+        [ProtoMember(12)]
+        public SerializableThickness BorderThickness = new SerializableThickness();
+        [ProtoMember(13)]
+        public SerializableThickness Padding = new SerializableThickness();
+        [ProtoMember(14)]
+        public VerticalAlignment VerticalAlignment = VerticalAlignment.Stretch;
+        [ProtoMember(15)]
+        public HorizontalAlignment HorizontalAlignment = HorizontalAlignment.Stretch;
+        [ProtoMember(16)]
+        public DisplayOptions DisplayOptions;
+
         public bool IsTextual => TextContent != null;
+
+        /// <summary>
+        /// No content, blank text or content that reports itself default.
+        /// </summary>
+        public bool IsContentDefault()
+        {
+            if (Content == null)
+                return true;
+            if (Content is TextCellContent)
+                return string.IsNullOrWhiteSpace(((TextCellContent)Content).Text);
+            return Content is IHasIsDefault && ((IHasIsDefault)Content).IsDefault();
+        }
+
+        /// <summary>
+        /// Default content with no background, border or display options.
+        /// </summary>
+        public bool IsDefault()
+        {
+            return IsContentDefault() && Background == null && Border == null && BorderThickness.IsDefault() && DisplayOptions == null;
+        }
 
         public override string ToString()
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 using ZenreVex.Common;
 
@@ -11,5 +12,12 @@ namespace ZenreVex.Model
     {
         [ProtoMember(1)]
         public string Text;
+        [ProtoMember(2)]
+        public FontOptions FontOptions;
+        [ProtoMember(3)]
+        public List<ColorRange> ColorRanges;
+        /// <summary>The filter whose value picks the colour of the text; 0 for none.</summary>
+        [ProtoMember(4)]
+        public int ColorRangesDependancyId;
     }
 }

@@ -14,6 +14,26 @@ namespace ZenreVex.Poker
         [ProtoMember(2)]
         public Rooms Room { get; set; }
 
+        public static bool operator ==(NicknameRoom a, NicknameRoom b)
+        {
+            return a.Equals(b);
+        }
+
+        public static bool operator !=(NicknameRoom a, NicknameRoom b)
+        {
+            return !a.Equals(b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is NicknameRoom && ((NicknameRoom)obj).Nickname == Nickname && ((NicknameRoom)obj).Room == Room;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Nickname?.GetHashCode() ?? 0) ^ Room.GetHashCode();
+        }
+
         public override string ToString()
         {
             return Nickname + "," + Room;
