@@ -37,7 +37,7 @@ namespace ZenreVex.Config
         /// <summary>
         /// Opportunity counts up to this one are shown beside the value.
         /// </summary>
-        [ProtoMember(3)]
+        [ProtoMember(3, IsRequired = true)]
         public int MaxOppsToShowOpps = 30;
 
         /// <summary>
@@ -46,19 +46,19 @@ namespace ZenreVex.Config
         [ProtoMember(4)]
         public bool IsOpportunitiesInScopes;
 
-        [ProtoMember(5)]
+        [ProtoMember(5, IsRequired = true)]
         public double OppsFontSize = 8;
 
-        [ProtoMember(6)]
+        [ProtoMember(6, IsRequired = true)]
         public string OppsForegroundBrush = "#FF9E9E9E";
 
         /// <summary>
         /// Stats with fewer opportunities are faded to StatOpacityInCaseOfSmallSample.
         /// </summary>
-        [ProtoMember(7)]
+        [ProtoMember(7, IsRequired = true)]
         public int MaxOppsToEnableStatOpacity = 10;
 
-        [ProtoMember(8)]
+        [ProtoMember(8, IsRequired = true)]
         public double StatOpacityInCaseOfSmallSample = 0.6;
     }
 }

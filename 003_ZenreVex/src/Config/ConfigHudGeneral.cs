@@ -38,10 +38,10 @@ namespace ZenreVex.Config
         /// How far, in pixels, the HUD area reaches beyond the table's client area on the left and
         /// right, and on the top and bottom.
         /// </summary>
-        [ProtoMember(3)]
+        [ProtoMember(3, IsRequired = true)]
         public int HudAreaGapX = 20;
 
-        [ProtoMember(4)]
+        [ProtoMember(4, IsRequired = true)]
         public int HudAreaGapY = 20;
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace ZenreVex.Config
         [ProtoMember(7)]
         public bool CustomGapBetweenStats;
 
-        [ProtoMember(8)]
+        [ProtoMember(8, IsRequired = true)]
         public double GapBetweenStatsY = 3;
     }
 }

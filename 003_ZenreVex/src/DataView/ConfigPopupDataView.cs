@@ -28,10 +28,10 @@ namespace ZenreVex.DataView
         [ProtoMember(1, IsRequired = true)]
         public bool ShowAutoVsHero = true;
 
-        [ProtoMember(2)]
+        [ProtoMember(2, IsRequired = true)]
         public int MinOppsToShowAutoVsHero = 5;
 
-        [ProtoMember(3)]
+        [ProtoMember(3, IsRequired = true)]
         public int MinOppsToSubstituteByAutoVsHero = 30;
     }
 }

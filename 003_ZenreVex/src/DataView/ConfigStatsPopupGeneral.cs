@@ -37,10 +37,10 @@ namespace ZenreVex.DataView
         /// <summary>
         /// How long, in milliseconds, the mouse has to rest on a stat before its popup opens.
         /// </summary>
-        [ProtoMember(3)]
+        [ProtoMember(3, IsRequired = true)]
         public int HudHoverDelayMs = 300;
 
-        [ProtoMember(4)]
+        [ProtoMember(4, IsRequired = true)]
         public int PopupHoverDelayMs = 300;
 
         public static int HoverDelay(bool isHud)

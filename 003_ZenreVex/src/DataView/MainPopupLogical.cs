@@ -65,7 +65,7 @@ namespace ZenreVex.DataView
 
         public override FrameworkElement GetRootView()
         {
-            return new TabControl();
+            return new TabControl { Background = "#FF2C2C2C".ToBrush(), BorderThickness = new Thickness(0) };
         }
 
         public override void AddChild(FrameworkElement rootView, FrameworkElement child)

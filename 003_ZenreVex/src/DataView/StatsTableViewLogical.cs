@@ -2,7 +2,6 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.DataModel;
-using ZenreVex.Infrastructures;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Telemetry;

@@ -28,10 +28,13 @@ namespace ZenreVex.DataView
         }
 
         /// <summary>
-        /// Gives the run's foreground the opacity; returns the run.
+        /// Gives the run's foreground the opacity; returns the run. A full opacity leaves the
+        /// foreground as it is.
         /// </summary>
         public static Run WithForegroundOpacity(this Run run, double opacity)
         {
+            if (opacity >= 1)
+                return run;
             var brush = run.Foreground.CloneCurrentValue();
             brush.Opacity = opacity;
             run.Foreground = brush;

@@ -34,10 +34,10 @@ namespace ZenreVex.Hud
         [ProtoMember(2, IsRequired = true)]
         public bool ShowAutoVsHero = true;
 
-        [ProtoMember(3)]
+        [ProtoMember(3, IsRequired = true)]
         public int MinOppsToShowAutoVsHero = 5;
 
-        [ProtoMember(4)]
+        [ProtoMember(4, IsRequired = true)]
         public int MinOppsToSubstituteByAutoVsHero = 30;
     }
 }

@@ -9,9 +9,9 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class CashWinRateCellContent : TextCellContent
     {
-        [ProtoMember(1)]
+        [ProtoMember(1, IsRequired = true)]
         public string PositiveColor = "#FF4CAF50";
-        [ProtoMember(2)]
+        [ProtoMember(2, IsRequired = true)]
         public string NegativeColor = "#FFF44336";
     }
 }

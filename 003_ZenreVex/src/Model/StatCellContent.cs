@@ -21,7 +21,7 @@ namespace ZenreVex.Model
         /// <summary>The filter whose value picks the colour; 0 for the stat itself.</summary>
         [ProtoMember(4)]
         public int ColorRangesDependancyId;
-        [ProtoMember(5)]
+        [ProtoMember(5, IsRequired = true)]
         public VerticalAlignment VerticalAlignment = VerticalAlignment.Center;
         [ProtoMember(6)]
         public HorizontalAlignment HorizontalAlignment = HorizontalAlignment.Left;

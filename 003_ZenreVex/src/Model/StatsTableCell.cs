@@ -27,9 +27,9 @@ namespace ZenreVex.Model
 
         [ProtoMember(7)]
         public ProtoObject Content;
-        [ProtoMember(8)]
+        [ProtoMember(8, IsRequired = true)]
         public int ColumnSpan = 1;
-        [ProtoMember(9)]
+        [ProtoMember(9, IsRequired = true)]
         public int RowSpan = 1;
         [ProtoMember(10)]
         public Templatable<CellBackground> Background;
@@ -39,9 +39,9 @@ namespace ZenreVex.Model
         public SerializableThickness BorderThickness = new SerializableThickness();
         [ProtoMember(13)]
         public SerializableThickness Padding = new SerializableThickness();
-        [ProtoMember(14)]
+        [ProtoMember(14, IsRequired = true)]
         public VerticalAlignment VerticalAlignment = VerticalAlignment.Stretch;
-        [ProtoMember(15)]
+        [ProtoMember(15, IsRequired = true)]
         public HorizontalAlignment HorizontalAlignment = HorizontalAlignment.Stretch;
         [ProtoMember(16)]
         public DisplayOptions DisplayOptions;
