@@ -1,5 +1,10 @@
-// SKELETON
 namespace Common
 {
-    public interface ICloneable<T> { }
+    /// <summary>
+    /// A type that makes copies of itself typed as itself.
+    /// </summary>
+    public interface ICloneable<T>
+    {
+        T Clone();
+    }
 }

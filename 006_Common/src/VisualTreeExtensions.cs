@@ -17,5 +17,13 @@ namespace Common
                 parent = (parent is Visual ? VisualTreeHelper.GetParent(parent) : null) ?? LogicalTreeHelper.GetParent(parent);
             return parent as T;
         }
+
+        /// <summary>
+        /// The window the element is shown in; null when it is in none.
+        /// </summary>
+        public static Window FindParentWindow(this DependencyObject element)
+        {
+            return Window.GetWindow(element);
+        }
     }
 }

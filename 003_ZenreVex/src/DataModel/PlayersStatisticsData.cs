@@ -87,6 +87,14 @@ namespace ZenreVex.DataModel
             return GameTypeDatas.GetValue(gameTypeId);
         }
 
+        /// <summary>
+        /// The statistics of the player in the game type, read from these as they are when asked.
+        /// </summary>
+        public GameTypeStatData GetGameTypeStatData(int gameTypeId)
+        {
+            return new GameTypeStatData { Psd = this, GameTypeId = gameTypeId };
+        }
+
         public GameTypeData GetGameTypeDateOrCreate(int gameTypeId)
         {
             return GetOrCreate(GameTypeDatas, gameTypeId);

@@ -16,6 +16,11 @@ namespace ZenreVex.DataView
             DependencyProperty.Register("IsDescriptionVisible", typeof (bool), typeof (PopupWithDescriptionWindow),
                 new PropertyMetadata(true));
 
+        public PopupWithDescriptionWindow()
+        {
+            InitializeComponent();
+        }
+
         public bool IsDescriptionVisible
         {
             get { return (bool) GetValue(IsDescriptionVisibleProperty); }

@@ -9,6 +9,7 @@ using ZenreVex.Model;
 using ZenreVex.ParseAndProcess.Interfaces;
 using ZenreVex.ParseAndProcess.Parsers;
 using ZenreVex.Poker;
+using ZenreVex.Common;
 using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.ParseAndProcess
@@ -127,6 +128,18 @@ namespace ZenreVex.ParseAndProcess
 
         public List<Card> BoardCards => StreetDatas.SelectMany(x => x.Cards).ToList();
 
+        /// <summary>The players dealt in.</summary>
+        public int ActivePlayersCount => Players.Count(x => !x.IsSittingOut);
+
+        /// <summary>The chips on the table when the hand began.</summary>
+        public double Chipsum => Players.Sum(x => x.InitialStacksize);
+
+        /// <summary>The players dealt in who have not folded so far.</summary>
+        public int PlayersLeftCount => ActivePlayersCount - GetAllActions().Where(x => x.Type == ActionTypes.Fold).Select(x => x.Nickname).Distinct().Count();
+
+        /// <summary>The players dealt in who keep chips for the next hand.</summary>
+        public int EstimatedActivePlayersCountInNextHand => Players.Count(x => !x.IsSittingOut && x.EstimatedInitialStackInNextHand > 0);
+
         public PlayerInHand GetPlayer(string nickname)
         {
             return Players.FirstOrDefault(x => x.Nickname == nickname);
@@ -232,6 +245,7 @@ namespace ZenreVex.ParseAndProcess
         {
             var active = Players.Where(x => !x.IsSittingOut).ToList();
             SetPositions(active);
+            SetStacksizes(active);
             foreach (var player in Players)
                 player.IsReg = regHelper?.IsReg(player.Nickname, Room, GameTypeOption) ?? false;
             SomebodyPostedBbOutOfQueue = Players.Any(x => x.PostedBigBlind && x.Position != Positions.BB);
@@ -329,6 +343,58 @@ namespace ZenreVex.ParseAndProcess
             TotalPot = invested.Values.Sum();
             if (!IsPartial)
                 SetResults(active, invested, folded);
+            SetEstimatedNextHand(active);
+        }
+
+        /// <summary>
+        /// The initial stacks in big blinds and in M, effective ones, and who acts first preflop:
+        /// the highest position, as preflop the positions act from the highest to the big blind.
+        /// </summary>
+        private void SetStacksizes(List<PlayerInHand> active)
+        {
+            var first = active.Where(x => x.Position != 0).OrderByDescending(x => x.Position).FirstOrDefault();
+            foreach (var player in active)
+            {
+                var eff = Math.Min(player.InitialStacksize, active.Where(x => x != player).Select(x => x.InitialStacksize).DefaultIfEmpty().Max());
+                var effAmongNext = Math.Min(player.InitialStacksize, active.Where(x => x.Position != 0 && x.Position < player.Position).Select(x => x.InitialStacksize).DefaultIfEmpty().Max());
+                player.InitialStacksizeInBB = Divide(player.InitialStacksize, BBAmount).RoundDeviation();
+                player.InitialStacksizeInM = Divide(player.InitialStacksize, M).RoundDeviation();
+                player.EffInitialStacksizeInBB = Divide(eff, BBAmount).RoundDeviation();
+                player.EffInitialStacksizeInM = Divide(eff, M).RoundDeviation();
+                player.EffStackAmongNextPlayersInBB = Divide(effAmongNext, BBAmount).RoundDeviation();
+                player.EffStackAmongNextPlayersInM = Divide(effAmongNext, M).RoundDeviation();
+                player.IsFirstToActInHand = player == first;
+            }
+        }
+
+        /// <summary>
+        /// What the next hand is expected to be for each player: his stack after this one, and his
+        /// position when the button moves to the first player after it who keeps chips.
+        /// </summary>
+        private void SetEstimatedNextHand(List<PlayerInHand> active)
+        {
+            foreach (var player in Players)
+            {
+                player.EstimatedInitialStackInNextHand = player.InitialStacksize + player.AmountWonInHand;
+                player.EstimatedEffInitialStackInNextHand = 0;
+                player.EstimatedPositionInNextHand = 0;
+            }
+
+            if (active.Count == 0) return;
+            var button = ButtonSeatNmb ?? active.FirstOrDefault(x => x.PostedBigBlind)?.SeatNmb ?? active[0].SeatNmb;
+            var next = active.Where(x => x.SeatNmb > button).Concat(active.Where(x => x.SeatNmb <= button))
+                .Where(x => x.EstimatedInitialStackInNextHand > 0).ToList();
+            foreach (var player in next)
+                player.EstimatedEffInitialStackInNextHand = Math.Min(player.EstimatedInitialStackInNextHand,
+                    next.Where(x => x != player).Select(x => x.EstimatedInitialStackInNextHand).DefaultIfEmpty().Max());
+
+            var n = next.Count;
+            if (n < 2) return;
+            // next[0] gets the button; the seats after it count as in SetPositions.
+            var afterButton = next.Skip(1).Concat(next.Take(1)).ToList();
+            var smallBlindIndex = n >= 3 ? 1 : 0;
+            for (var k = 0; k < n; k++)
+                afterButton[k].EstimatedPositionInNextHand = (Positions)(1 << (((smallBlindIndex - k) % n + n) % n));
         }
 
         private PlayerParsedData Parsed(PlayerInHand player)

@@ -40,6 +40,27 @@ namespace ZenreVex.ParseAndProcess
         public bool IsInPositionFlop;
         public bool IsOutOfPositionFlop;
 
+        /// <summary>The initial stack in big blinds and in M.</summary>
+        public double InitialStacksizeInBB;
+        public double InitialStacksizeInM;
+        /// <summary>The initial stack, at most the biggest one of the other players dealt in.</summary>
+        public double EffInitialStacksizeInBB;
+        public double EffInitialStacksizeInM;
+        /// <summary>The initial stack, at most the biggest one of the players acting after him
+        /// preflop; 0 when nobody does.</summary>
+        public double EffStackAmongNextPlayersInBB;
+        public double EffStackAmongNextPlayersInM;
+        /// <summary>He acts first preflop.</summary>
+        public bool IsFirstToActInHand;
+        /// <summary>His stack when the hand is over: the initial one and his result, which a
+        /// partial hand doesn't have.</summary>
+        public double EstimatedInitialStackInNextHand;
+        /// <summary>As the effective initial stack, among the players expected in the next hand.</summary>
+        public double EstimatedEffInitialStackInNextHand;
+        /// <summary>His position when the button moves on to the next player with chips; none
+        /// when he is out of chips or sits out.</summary>
+        public Positions EstimatedPositionInNextHand;
+
         public bool IsCardsKnown => PocketCards != null;
 
         public override string ToString()
