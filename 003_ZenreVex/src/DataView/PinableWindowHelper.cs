@@ -12,7 +12,7 @@ namespace ZenreVex.DataView
         public static readonly DependencyProperty IsPinnedProperty =
             DependencyProperty.RegisterAttached("IsPinned", typeof(bool), typeof(PinableWindowHelper), new PropertyMetadata(false));
 
-        public static bool GetIsPinned(DependencyObject obj)
+        public static bool GetIsPinned(this DependencyObject obj)
         {
             return (bool)obj.GetValue(IsPinnedProperty);
         }
