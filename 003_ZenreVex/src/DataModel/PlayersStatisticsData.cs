@@ -157,5 +157,45 @@ namespace ZenreVex.DataModel
                 datas.Add(key, data = new FilterStatData { FilterId = filterId, GameTypeId = gameTypeId });
             return data;
         }
+
+        /// <summary>
+        /// Adds the statistics of another record of the same player, e.g. the part a build saved
+        /// apart, into this one.
+        /// </summary>
+        public PlayersStatisticsData AddData(PlayersStatisticsData other)
+        {
+            TotalHandsCount += other.TotalHandsCount;
+            AddFilterStats(FilterStatDatas, other.FilterStatDatas);
+            AddFilterStats(HerosFilterStatDatas, other.HerosFilterStatDatas);
+            AddGameTypeDatas(GameTypeDatas, other.GameTypeDatas);
+            AddGameTypeDatas(HerosGameTypeDatas, other.HerosGameTypeDatas);
+            ReportHandDatas.AddRange(other.ReportHandDatas);
+            WinnningsSummary.CashWinData.Add(other.WinnningsSummary.CashWinData);
+            WinnningsSummary.TournamentsWinData.Add(other.WinnningsSummary.TournamentsWinData);
+            TournamentSummaries.Add(other.TournamentSummaries);
+            return this;
+        }
+
+        private static void AddFilterStats(Dictionary<long, FilterStatData> to, Dictionary<long, FilterStatData> from)
+        {
+            foreach (var pair in from)
+            {
+                if (to.TryGetValue(pair.Key, out var data))
+                    data.StatData.AddData(pair.Value.StatData);
+                else
+                    to.Add(pair.Key, pair.Value);
+            }
+        }
+
+        private static void AddGameTypeDatas(Dictionary<int, GameTypeData> to, Dictionary<int, GameTypeData> from)
+        {
+            foreach (var pair in from)
+            {
+                if (!to.TryGetValue(pair.Key, out var data))
+                    to.Add(pair.Key, data = new GameTypeData { GameTypeId = pair.Key });
+                data.HandsCount += pair.Value.HandsCount;
+                data.AmountWon += pair.Value.AmountWon;
+            }
+        }
     }
 }

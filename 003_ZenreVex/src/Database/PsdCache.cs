@@ -74,14 +74,16 @@ namespace ZenreVex.Database
         }
 
         /// <summary>
-        /// Stores the statistics in place of the player's stored ones.
+        /// Stores the statistics in place of the player's stored ones, the parts saved apart
+        /// included, since they were read into it.
         /// </summary>
         public virtual void SavePsd(PlayersStatisticsData psd)
         {
             using (var connection = ConnectionProvider.OpenConnection())
             using (var command = new NpgsqlCommand(
                        @"INSERT INTO player_statistics (room_id, nickname, data, winnings) VALUES (@room, @nickname, @data, @winnings)
-ON CONFLICT (room_id, nickname) DO UPDATE SET data = EXCLUDED.data, winnings = EXCLUDED.winnings", connection))
+ON CONFLICT (room_id, nickname) DO UPDATE SET data = EXCLUDED.data, winnings = EXCLUDED.winnings;
+DELETE FROM player_statistics_partial WHERE room_id = @room AND nickname = @nickname", connection))
             {
                 command.Parameters.Add(new NpgsqlParameter<int>("room", (int)psd.Player.Room));
                 command.Parameters.Add(new NpgsqlParameter<string>("nickname", psd.Player.Nickname));
@@ -125,19 +127,33 @@ ON CONFLICT (room_id, nickname) DO UPDATE SET data = EXCLUDED.data, winnings = E
             }
         }
 
+        /// <summary>
+        /// The stored statistics of the player: the full record with the parts that builds saved
+        /// apart added to it; null when there are none.
+        /// </summary>
         private static PlayersStatisticsData ReadPsd(NicknameRoom player)
         {
             using (var connection = ConnectionProvider.OpenConnection())
-            using (var command = new NpgsqlCommand("SELECT data FROM player_statistics WHERE room_id = @room AND nickname = @nickname", connection))
+            using (var command = new NpgsqlCommand(
+                       @"SELECT data FROM player_statistics WHERE room_id = @room AND nickname = @nickname
+UNION ALL SELECT data FROM player_statistics_partial WHERE room_id = @room AND nickname = @nickname", connection))
             {
                 command.Parameters.Add(new NpgsqlParameter<int>("room", (int)player.Room));
                 command.Parameters.Add(new NpgsqlParameter<string>("nickname", player.Nickname));
-                var data = (byte[])command.ExecuteScalar();
-                if (data == null)
-                    return null;
+                PlayersStatisticsData psd = null;
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        var part = ProtoHelper.Deserialize<PlayersStatisticsData>((byte[])reader[0]);
+                        psd = psd == null ? part : psd.AddData(part);
+                    }
+                }
 
-                var psd = ProtoHelper.Deserialize<PlayersStatisticsData>(data);
+                if (psd == null)
+                    return null;
                 psd.Player = player;
+                psd.IsPartial = false;
                 return psd;
             }
         }
