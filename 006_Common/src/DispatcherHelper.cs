@@ -16,20 +16,27 @@ namespace Common
             return Dispatcher.CheckAccess();
         }
 
-        public static void Invoke(Action action, DispatcherPriority priority = DispatcherPriority.Normal)
+        /// <summary>
+        /// Queues the action on the main thread; the operation tells when it has run, and holds
+        /// what it threw.
+        /// </summary>
+        public static DispatcherOperation Invoke(Action action, DispatcherPriority priority = DispatcherPriority.Normal)
         {
-            Dispatcher.Invoke(action, priority);
+            return Dispatcher.InvokeAsync(action, priority);
         }
 
         /// <summary>
-        /// Runs the action at once on the main thread, and through the dispatcher from any other.
+        /// Runs the action at once on the main thread, returning null, and queues it from any
+        /// other.
         /// </summary>
-        public static void InvokeIfNotSTA(Action action, DispatcherPriority priority = DispatcherPriority.Normal)
+        public static DispatcherOperation InvokeIfNotSTA(Action action, DispatcherPriority priority = DispatcherPriority.Normal)
         {
             if (IsMainThread())
+            {
                 action();
-            else
-                Invoke(action, priority);
+                return null;
+            }
+            return Invoke(action, priority);
         }
     }
 }

@@ -59,6 +59,18 @@ namespace Common
             return new ObservableCollection<T>(items);
         }
 
+        /// <summary>
+        /// Puts the item at the index, taking any equal item out of the rest of the list, so the
+        /// item stands in it once.
+        /// </summary>
+        public static void InsertAndRefresh<T>(this List<T> list, int index, T item)
+        {
+            list.Insert(index, item);
+            for (var i = list.Count - 1; i >= 0; i--)
+                if (i != index && EqualityComparer<T>.Default.Equals(list[i], item))
+                    list.RemoveAt(i);
+        }
+
         public static void RemoveIfExists<T>(this ICollection<T> items, T item)
         {
             if (items.Contains(item))
@@ -68,6 +80,16 @@ namespace Common
         public static void AddOrSet<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
         {
             dictionary[key] = value;
+        }
+
+        /// <summary>
+        /// Adds the value to the list under the key, starting the list when there is none.
+        /// </summary>
+        public static void AddOrAddToList<TKey, TValue>(this IDictionary<TKey, List<TValue>> dictionary, TKey key, TValue value)
+        {
+            if (!dictionary.TryGetValue(key, out var list))
+                dictionary.Add(key, list = new List<TValue>());
+            list.Add(value);
         }
 
         /// <summary>

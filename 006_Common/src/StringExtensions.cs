@@ -18,6 +18,24 @@ namespace Common
             return end == -1 ? null : str.Substring(start, end - start);
         }
 
+        /// <summary>
+        /// The text after the first occurrence of separator; the whole text when it is missing.
+        /// </summary>
+        public static string FromFirstToEnd(this string str, string separator)
+        {
+            var index = str.IndexOf(separator, System.StringComparison.Ordinal);
+            return index == -1 ? str : str.Substring(index + separator.Length);
+        }
+
+        /// <summary>
+        /// The text after the last occurrence of separator; the whole text when it is missing.
+        /// </summary>
+        public static string FromLastToEnd(this string str, string separator)
+        {
+            var index = str.LastIndexOf(separator, System.StringComparison.Ordinal);
+            return index == -1 ? str : str.Substring(index + separator.Length);
+        }
+
         public static string CutLastChar(this string str)
         {
             return str.Substring(0, str.Length - 1);
@@ -29,6 +47,14 @@ namespace Common
         public static List<string> GetStrokes(this string str)
         {
             return str.Split('\n').Select(x => x.TrimEnd('\r')).Where(x => x.Length > 0).ToList();
+        }
+
+        /// <summary>
+        /// The integer the text writes, e.g. "-1"; throws when it writes none.
+        /// </summary>
+        public static int ToInt(this string str)
+        {
+            return int.Parse(str, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static string RemoveSpaces(this string str)

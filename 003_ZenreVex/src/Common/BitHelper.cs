@@ -10,6 +10,11 @@ namespace ZenreVex.Common
             return (int)((data >> offset) & ((1L << count) - 1));
         }
 
+        public static int GetBits(this int data, int count, int offset)
+        {
+            return GetBits((long)data, count, offset);
+        }
+
         public static long SetBits(long data, int value, int count, int offset)
         {
             var mask = ((1L << count) - 1) << offset;

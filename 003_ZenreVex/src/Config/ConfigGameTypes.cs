@@ -31,6 +31,18 @@ namespace ZenreVex.Config
         public List<GameTypeOption> GameTypes = new List<GameTypeOption>();
 
         /// <summary>
+        /// The game types last chosen for a HUD, the latest first.
+        /// </summary>
+        [ProtoMember(2)]
+        public List<GameTypeOption> PreviousGameTypesInHud = new List<GameTypeOption>();
+
+        /// <summary>
+        /// Set once the user has switched the HUD profile of a table.
+        /// </summary>
+        [ProtoMember(3)]
+        public bool RequiresProfilesDialog;
+
+        /// <summary>
         /// The HUD profile id of the option with this game type, or 0 when there is none.
         /// </summary>
         public int GetHudProfileId(GameType gameType)

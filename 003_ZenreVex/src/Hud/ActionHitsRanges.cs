@@ -1,5 +1,11 @@
-// SKELETON
+using ZenreVex.AdvancedFilter;
+
 namespace ZenreVex.Hud
 {
-    public class ActionHitsRanges { }
+    /// <summary>
+    /// The stat ranges of filter actions as the HUD checks them.
+    /// </summary>
+    public class ActionHitsRanges : IActionHitsStatRanges
+    {
+    }
 }

@@ -21,6 +21,14 @@ namespace ZenreVex.Hud
 
         private IRegHelper regHelper;
 
+        public DynamicHandHelperPartyCaption(IRegHelper regHelper)
+        {
+            this.regHelper = regHelper;
+            heronameProvider = HeronameProviderFactory.GetHeronameProvider(Rooms.PartyPoker);
+            locker = new object();
+            alreadyReceivedDynamicHands = new ExpirableHashSet<long>(TimeSpan.FromHours(1));
+        }
+
         /// <summary>
         /// Turns one raw message into a hand. Returns null for messages without dealt cards, for
         /// unparsable hands, for hands without both blinds posted, and on any exception. The lock

@@ -32,7 +32,7 @@ namespace ZenreVex.Hud
     public class DealMessageData : IDynamicMessageData
     {
         public Streets Street;
-        public List<Card> NewBoardCards;
+        public List<Card> NewBoardCards = new List<Card>();
 
 #region IDynamicMessageData Members
 
@@ -302,7 +302,7 @@ namespace ZenreVex.Hud
         public double Ante;
         public int TableSize;
         public string Heroname;
-        public List<PlayerMessageData> Players;
+        public List<PlayerMessageData> Players = new List<PlayerMessageData>();
 
 #region IDynamicMessageData Members
 

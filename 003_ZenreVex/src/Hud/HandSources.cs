@@ -1,5 +1,13 @@
-// SKELETON
 namespace ZenreVex.Hud
 {
-    public class HandSources { }
+    /// <summary>
+    /// Where the hand a HUD shows comes from: side software messages, the replayer, or the
+    /// auto-import of hand history files.
+    /// </summary>
+    public enum HandSources
+    {
+        Dynamic,
+        Replayer,
+        AutoImport
+    }
 }

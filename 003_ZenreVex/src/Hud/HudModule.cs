@@ -1,6 +1,5 @@
 using System.Windows;
 using ZenreVex.Hud;
-using ZenreVex.GUI.Hud;
 using ZenreVex.Import;
 using ZenreVex.Poker;
 using ZenreVex.DataView;

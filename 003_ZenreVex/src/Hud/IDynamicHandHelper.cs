@@ -1,5 +1,13 @@
-// SKELETON
+using ZenreVex.ParseAndProcess;
+
 namespace ZenreVex.Hud
 {
-    public interface IDynamicHandHelper { }
+    /// <summary>
+    /// Turns a message that carries a whole hand history into the hand; null when the message
+    /// gives no hand.
+    /// </summary>
+    public interface IDynamicHandHelper
+    {
+        Hand OnReceived(string msg);
+    }
 }

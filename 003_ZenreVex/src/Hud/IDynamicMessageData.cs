@@ -1,5 +1,15 @@
-// SKELETON
+using System;
+
 namespace ZenreVex.Hud
 {
-    public interface IDynamicMessageData { }
+    /// <summary>
+    /// One message of a side software about a hand on a table.
+    /// </summary>
+    public interface IDynamicMessageData
+    {
+        DynamicMessageTypes Type { get; set; }
+        long GameNumber { get; set; }
+        IntPtr TableHwnd { get; set; }
+        string OriginalMessage { get; set; }
+    }
 }

@@ -1,5 +1,10 @@
-// SKELETON
 namespace ZenreVex.Hud
 {
-    public interface ITableTitleDataHelper { }
+    /// <summary>
+    /// Reads the title of a room's table window.
+    /// </summary>
+    public interface ITableTitleDataHelper
+    {
+        TableTitleData GetData(string tableTitle);
+    }
 }

@@ -11,7 +11,6 @@ using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.ParseAndProcess;
-using ZenreVex.Performance;
 using ZenreVex.Poker;
 using MaterialDalronexDesign;
 using Npgsql;
@@ -41,6 +40,15 @@ namespace ZenreVex.Hud
     public bool IsHudCreated = false;
     private readonly Dictionary<SideSoftware, HandFromMessageManager> _prvDict = new Dictionary<SideSoftware, HandFromMessageManager>();
     public SessionAdvanced Log;
+
+    public TableHudManager(IntPtr tableHwnd, Rooms room, IRegHelper regHelper)
+    {
+      TableHwnd = tableHwnd;
+      Room = room;
+      _regHelper = regHelper;
+      _tableDynamicHandsFlow = new TableDynamicHandsFlow();
+      Log = LogSessions.GetTableSession(tableHwnd);
+    }
 
     public void HandleDynamicMsg(DynamicMessagesSequence msg)
     {

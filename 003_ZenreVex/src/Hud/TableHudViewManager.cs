@@ -38,6 +38,11 @@ namespace ZenreVex.Hud
         public HudBaseController HudBaseController;
         #endregion
 
+        public TableHudViewManager()
+        {
+            HudBaseController = Workflow.Get<HudBaseController>();
+        }
+
         #region Public methods
 
         public void Create(HudViewLogical hudViewLogical, HudData hudData, SessionAdvanced log)
@@ -120,8 +125,7 @@ namespace ZenreVex.Hud
             }
             catch (Exception ex)
             {
-                // The message labels the value as gamenumber but logs the game type.
-                _log.LogException("in TableHudView.OnNewHandReceived, tableHwnd=" + hudData.TableHwnd + ", gamenumber=" + hudData.Hand.GameType, ex);
+                _log.LogException("in TableHudView.OnNewHandReceived, tableHwnd=" + hudData.TableHwnd + ", gamenumber=" + hudData.Hand.GameNumber, ex);
             }
 
             timerSw.Stop();

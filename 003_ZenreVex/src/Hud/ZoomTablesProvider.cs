@@ -1,5 +1,9 @@
-// SKELETON
 namespace ZenreVex.Hud
 {
-    public class ZoomTablesProvider { }
+    /// <summary>
+    /// The zoom tables of the HUD; HudModule registers it, and nothing asks it anything yet.
+    /// </summary>
+    public class ZoomTablesProvider
+    {
+    }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using ClientServerCommon;
+using Common;
+using ZenreVex.Import;
 using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Model
@@ -23,6 +25,11 @@ namespace ZenreVex.Model
         /// answered.
         /// </summary>
         public static LicenseInfoAnswer LicenseInfoAnswer;
+
+        /// <summary>
+        /// Decrypts the answers; null until the connection to the licence server is registered.
+        /// </summary>
+        public static Decryptor Decryptor => Workflow.Get<IEncryptedMessageSender>()?.Decryptor;
 
         public static bool IsPackPurchased(string packId)
         {

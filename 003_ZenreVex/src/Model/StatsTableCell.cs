@@ -23,6 +23,9 @@ namespace ZenreVex.Model
         [ProtoMember(6)]
         public bool IsDisplayOptionsHidden;
 
+        [ProtoMember(16)]
+        public DisplayOptions DisplayOptions;
+
         public bool IsTextual => TextContent != null;
 
         public override string ToString()

@@ -43,6 +43,8 @@ namespace ZenreVex.ParseAndProcess
         public bool IsRaisePossible;
         public Range PossibleBetAmountRange;
         public Range PossibleRaiseAmountRange;
+        /// <summary>Who acts after this action; null when nobody does.</summary>
+        public PlayerInHand NextPlayerToAct;
 
         public override string ToString()
         {

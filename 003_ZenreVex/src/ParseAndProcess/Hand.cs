@@ -57,7 +57,18 @@ namespace ZenreVex.ParseAndProcess
         public Positions PositionOfFirstRaiser;
         public double TotalPot;
 
-        private Hand(HandParseResult result, string hh)
+        /// <summary>The table window the hand is played in; zero for a hand not played live.</summary>
+        public IntPtr TableHwnd;
+        /// <summary>The title of the table window; null when it was not read.</summary>
+        public string TableTitle;
+        /// <summary>The side software message the hand was last built from; null for a hand read
+        /// from a hand history alone.</summary>
+        public Hud.DynamicMessagesSequence DynamicMessage;
+        public Hud.SideSoftware SideSoftware;
+        /// <summary>The first hand received live with its game number.</summary>
+        public bool IsStartupDynamicHand;
+
+        internal Hand(HandParseResult result, string hh)
         {
             HH = hh;
             Room = result.Room;
@@ -119,6 +130,20 @@ namespace ZenreVex.ParseAndProcess
         public GameType GameType => GameTypeOption?.GameType;
 
         public string HHString => HH;
+
+        /// <summary>The hero when he sits the hand out.</summary>
+        public PlayerInHand HeroPlayerSitOuted => Players.FirstOrDefault(x => x.IsHero && x.IsSittingOut);
+
+        /// <summary>The player who acts first preflop: the highest position dealt in.</summary>
+        public PlayerInHand FirstPlayerToAct => Players.Where(x => !x.IsSittingOut && x.Position != 0).OrderByDescending(x => x.Position).FirstOrDefault();
+
+        public ActionInHand LastAction => GetAllActions().LastOrDefault();
+
+        public bool IsLastActionHerosFold()
+        {
+            var lastAction = LastAction;
+            return lastAction != null && lastAction.Type == ActionTypes.Fold && lastAction.Nickname == HeroPlayer?.Nickname;
+        }
 
         public double FinalPotSizeInBB => BBAmount == 0 ? 0 : TotalPot / BBAmount;
 
@@ -325,6 +350,7 @@ namespace ZenreVex.ParseAndProcess
                 player.Invested = invested[player];
             }
             SetPositionOnFlop(active);
+            SetTurns(active);
 
             TotalPot = invested.Values.Sum();
             if (!IsPartial)
@@ -383,6 +409,65 @@ namespace ZenreVex.ParseAndProcess
         {
             var index = position.GetPositionIndex();
             return index <= 1 ? 1 - index : 2 + (9 - index);
+        }
+
+        /// <summary>
+        /// Who has folded, and after each action who acts next: the next player in turn who has
+        /// neither folded nor gone all-in and has yet to act since the last bet or to match it;
+        /// when the round is over, the first to act on the next street. Nobody when the hand is
+        /// over or nobody is left to bet against.
+        /// </summary>
+        private void SetTurns(List<PlayerInHand> active)
+        {
+            foreach (var player in Players)
+                player.IsFolded = false;
+
+            var stacks = active.ToDictionary(x => x, x => x.InitialStacksize - Parsed(x).PostedBlind - Parsed(x).PostedAnte);
+            var streetBets = active.ToDictionary(x => x, x => Parsed(x).PostedBlind);
+            var folded = new HashSet<PlayerInHand>();
+            // Heads-up the big blind acts first after the flop.
+            var postflopOrder = active.Count == 2
+                ? active.OrderBy(x => x.Position == Positions.BB ? 0 : 1).ToList()
+                : active.OrderBy(x => PostflopOrder(x.Position)).ToList();
+
+            foreach (var streetData in StreetDatas)
+            {
+                if (streetData.Street != Streets.Preflop)
+                    foreach (var player in active) streetBets[player] = 0;
+                var order = streetData.Street == Streets.Preflop ? active.OrderByDescending(x => x.Position).ToList() : postflopOrder;
+                var maxBet = streetBets.Values.DefaultIfEmpty().Max();
+                var actedSinceBet = new HashSet<PlayerInHand>();
+
+                foreach (var action in streetData.Actions)
+                {
+                    var player = GetPlayer(action.Nickname);
+                    stacks[player] -= action.Amount;
+                    streetBets[player] += action.Amount;
+                    if (action.Type == ActionTypes.Fold)
+                    {
+                        folded.Add(player);
+                        player.IsFolded = true;
+                    }
+                    if (action.Type == ActionTypes.Bet || action.Type == ActionTypes.Raise)
+                    {
+                        maxBet = Math.Max(maxBet, streetBets[player]);
+                        actedSinceBet.Clear();
+                    }
+                    actedSinceBet.Add(player);
+
+                    var inHand = order.Where(x => !folded.Contains(x)).ToList();
+                    var canAct = inHand.Where(x => stacks[x] > 0).ToList();
+                    var toAct = canAct.Where(x => !actedSinceBet.Contains(x) || streetBets[x] < maxBet).ToList();
+                    if (inHand.Count < 2)
+                        action.NextPlayerToAct = null;
+                    else if (toAct.Count > 0)
+                        action.NextPlayerToAct = order.Skip(order.IndexOf(player) + 1).Concat(order).First(x => toAct.Contains(x));
+                    else if (streetData.Street == Streets.River || canAct.Count < 2)
+                        action.NextPlayerToAct = null;
+                    else
+                        action.NextPlayerToAct = postflopOrder.First(x => canAct.Contains(x));
+                }
+            }
         }
 
         /// <summary>

@@ -18,6 +18,8 @@ namespace ZenreVex.ParseAndProcess
         public bool PostedSmallBlind;
         public bool PostedBigBlind;
         public TournamentInfo TournamentInfo;
+        /// <summary>The player folded in the hand so far.</summary>
+        public bool IsFolded;
 
         /// <summary>What the player put into the pot, blinds and antes included.</summary>
         public double Invested;
@@ -41,6 +43,12 @@ namespace ZenreVex.ParseAndProcess
         public bool IsOutOfPositionFlop;
 
         public bool IsCardsKnown => PocketCards != null;
+
+        /// <summary>He posted the small blind from the small blind's seat, not out of turn.</summary>
+        public bool PostedSmallBlindFirst => PostedSmallBlind && Position == Positions.SB;
+
+        /// <summary>He posted the big blind from the big blind's seat, not out of turn.</summary>
+        public bool PostedBigBlindFirst => PostedBigBlind && Position == Positions.BB;
 
         public override string ToString()
         {

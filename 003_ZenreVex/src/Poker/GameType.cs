@@ -10,5 +10,18 @@ namespace ZenreVex.Poker
     {
         [ProtoMember(1)]
         public bool IsTourney;
+
+        /// <summary>
+        /// Game types are equal when they ask the same of a hand.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return obj is GameType other && other.IsTourney == IsTourney;
+        }
+
+        public override int GetHashCode()
+        {
+            return IsTourney.GetHashCode();
+        }
     }
 }
