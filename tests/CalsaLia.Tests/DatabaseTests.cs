@@ -117,6 +117,21 @@ namespace CalsaLia.Tests
         }
 
         [Fact]
+        public void StatisticsABuildSavedApartAreAddedToThePlayersRecord()
+        {
+            using var db = new TestDatabase();
+            var player = "Bob".ToNicknameRoom(Rooms.Pacific);
+            new PsdCache().SavePsd(new ZenreVex.DataModel.PlayersStatisticsData { Player = player, TotalHandsCount = 2 });
+            using (var copy = new SavePsdCachePartialCopyIn())
+                copy.Write(new ZenreVex.DataModel.PlayersStatisticsData { Player = player, TotalHandsCount = 3, IsPartial = true });
+
+            var cache = new PsdCache();
+            Assert.Equal(5, cache.GetPsd(player).TotalHandsCount);
+            cache.SavePsd(cache.GetPsd(player));
+            Assert.Equal(5, new PsdCache().GetPsd(player).TotalHandsCount);
+        }
+
+        [Fact]
         public void WithoutALicenceOnlyTheFreeStakesAreCovered()
         {
             var hand = Hand.FromHandHistory(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "pacific_cash.txt")));

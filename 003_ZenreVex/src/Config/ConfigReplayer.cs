@@ -1,10 +1,12 @@
-// SKELETON
 using System;
 using System.Runtime.CompilerServices;
 using ProtoBuf;
 
 namespace ZenreVex.Config
 {
+    /// <summary>
+    /// Replayer settings. Stored as one file through protobuf.
+    /// </summary>
     [ProtoContract]
     [Serializable]
     public class ConfigReplayer : global::Common.SingleFileObject<ConfigReplayer>
@@ -20,6 +22,10 @@ namespace ZenreVex.Config
             }
         }
 
+        /// <summary>
+        /// The HUD on the replayer takes the places the user gave the HUD items at the live
+        /// tables, and moving an item on either moves it on both.
+        /// </summary>
         [ProtoMember(1)]
         public bool SynscronizeHUDWithRealGame;
     }
