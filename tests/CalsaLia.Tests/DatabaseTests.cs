@@ -132,6 +132,41 @@ namespace CalsaLia.Tests
         }
 
         [Fact]
+        public void AHandWrittenIntoAWatchedFolderIsImportedBuiltAndAnnounced()
+        {
+            using var db = new TestDatabase();
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "calsalia-auto-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                Workflow.RegisterInstance<IUnbuiltHandsProvider>(new UnbuiltHandsProvider());
+                Workflow.RegisterInstance(new ImportStateProvider());
+                Workflow.RegisterInstance(new PlayersBaseStatsRepository());
+                Workflow.RegisterInstance(new TournamentInfoRepository());
+                Workflow.RegisterInstance(new PreparedFiltersRepository());
+                Workflow.RegisterInstance(new FilterCheckProxyProvider());
+                Workflow.RegisterInstance(new Repository<Filter>(new SaveLoadObjectProto(), "", ".flt", ""));
+                Workflow.RegisterInstance(new Repository<FilterGroup>(new SaveLoadObjectProto(), "", ".fgr", ""));
+                Workflow.RegisterInstance(new PsdCache());
+                ZenreVex.Config.ConfigAutoImport.I.AutoImportFolders = new System.Collections.Generic.List<string> { dir };
+                var announced = new System.Collections.Concurrent.ConcurrentBag<Hand>();
+                Workflow.EventAggregator.GetEvent<HandAutoImported>().Subscribe(announced.Add);
+
+                var worker = new AutoImportWorker();
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "wpn_cash.txt"), Path.Combine(dir, "table.txt"));
+
+                for (var i = 0; i < 100 && announced.IsEmpty; i++)
+                    Thread.Sleep(100);
+                Assert.Equal(396049478, Assert.Single(announced).GameNumber);
+                Assert.Equal(1, db.Count("SELECT count(*) FROM hands WHERE is_built"));
+                GC.KeepAlive(worker);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void WithoutALicenceOnlyTheFreeStakesAreCovered()
         {
             var hand = Hand.FromHandHistory(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "pacific_cash.txt")));

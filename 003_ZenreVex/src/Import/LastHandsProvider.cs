@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Common;
-using Npgsql;
 using ZenreVex.Database;
-using ZenreVex.Import.Entities;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 
@@ -41,37 +39,9 @@ namespace ZenreVex.Import
 
             for (var i = 0; i < handIds.Count; i += BatchSize)
             {
-                foreach (var hand in ReadHands(handIds.Skip(i).Take(BatchSize).ToArray()).OrderByDescending(x => x.DatePlayed))
+                foreach (var hand in HandsFromDatabaseProvider.ToHandsFromDatabase(handIds.Skip(i).Take(BatchSize), true, false))
                     yield return hand;
             }
-        }
-
-        private static List<Hand> ReadHands(int[] handIds)
-        {
-            var hands = new List<Hand>();
-
-            using (var connection = ConnectionProvider.OpenConnection())
-            using (var command = new NpgsqlCommand("SELECT id, room_id, hand_history FROM hands WHERE id = ANY(@handIds)", connection))
-            {
-                command.Parameters.AddWithValue("handIds", handIds);
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        var hand = UnbuiltHandsProvider.ToHand(new HandHistoryFromDb
-                        {
-                            HhDatabaseId = reader.GetInt32(0),
-                            Room = (Rooms)reader.GetInt32(1),
-                            Hh = reader.GetString(2)
-                        });
-
-                        if (hand != null)
-                            hands.Add(hand);
-                    }
-                }
-            }
-
-            return hands;
         }
     }
 }

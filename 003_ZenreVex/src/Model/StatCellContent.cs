@@ -21,10 +21,12 @@ namespace ZenreVex.Model
         /// <summary>The filter whose value picks the colour; 0 for the stat itself.</summary>
         [ProtoMember(4)]
         public int ColorRangesDependancyId;
+        // The alignments are stored as their numbers and read as WPF alignments through
+        // AlignmentExtensions, so the stored model names no WPF type.
         [ProtoMember(5, IsRequired = true)]
-        public VerticalAlignment VerticalAlignment = VerticalAlignment.Center;
+        internal int _verticalAlignment = (int)VerticalAlignment.Center;
         [ProtoMember(6)]
-        public HorizontalAlignment HorizontalAlignment = HorizontalAlignment.Left;
+        internal int _horizontalAlignment = (int)HorizontalAlignment.Left;
         [ProtoMember(7)]
         public bool DoNotSubstituteByVsHeroStat;
         [ProtoMember(8)]

@@ -39,10 +39,12 @@ namespace ZenreVex.Model
         public SerializableThickness BorderThickness = new SerializableThickness();
         [ProtoMember(13)]
         public SerializableThickness Padding = new SerializableThickness();
+        // The alignments are stored as their numbers and read as WPF alignments through
+        // AlignmentExtensions, so the stored model names no WPF type.
         [ProtoMember(14, IsRequired = true)]
-        public VerticalAlignment VerticalAlignment = VerticalAlignment.Stretch;
+        internal int _verticalAlignment = (int)VerticalAlignment.Stretch;
         [ProtoMember(15, IsRequired = true)]
-        public HorizontalAlignment HorizontalAlignment = HorizontalAlignment.Stretch;
+        internal int _horizontalAlignment = (int)HorizontalAlignment.Stretch;
         [ProtoMember(16)]
         public DisplayOptions DisplayOptions;
 

@@ -1,5 +1,0 @@
-// SKELETON: replace with the types the files importing this namespace use, or mend the using line
-namespace ZenreVex.Utils
-{
-    public static class UtilsPlaceholder { }
-}
