@@ -1,5 +1,6 @@
 using ZenreVex.Common;
 using System;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {
