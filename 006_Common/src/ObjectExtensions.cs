@@ -4,11 +4,6 @@ namespace Common
 {
     public static class ObjectExtensions
     {
-        public static T Cast<T>(this object obj)
-        {
-            return (T)obj;
-        }
-
         /// <summary>
         /// Applies the action to the object and returns the object.
         /// </summary>

@@ -2,6 +2,11 @@ namespace Common
 {
     public static class ObjectExtentions
     {
+        public static T Cast<T>(this object obj)
+        {
+            return (T)obj;
+        }
+
         /// <summary>
         /// A deep copy made by writing the object with protobuf and reading it back.
         /// </summary>

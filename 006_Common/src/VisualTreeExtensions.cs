@@ -25,5 +25,27 @@ namespace Common
         {
             return Window.GetWindow(element);
         }
+
+        /// <summary>
+        /// The first descendant of type T in the visual tree, searched breadth-first; null when
+        /// there is none.
+        /// </summary>
+        public static T FindChild<T>(this DependencyObject element) where T : DependencyObject
+        {
+            var queue = new System.Collections.Generic.Queue<DependencyObject>();
+            queue.Enqueue(element);
+            while (queue.Count > 0)
+            {
+                var current = queue.Dequeue();
+                for (var i = 0; i < VisualTreeHelper.GetChildrenCount(current); i++)
+                {
+                    var child = VisualTreeHelper.GetChild(current, i);
+                    if (child is T found)
+                        return found;
+                    queue.Enqueue(child);
+                }
+            }
+            return null;
+        }
     }
 }

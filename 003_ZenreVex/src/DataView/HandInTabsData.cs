@@ -18,6 +18,18 @@ namespace ZenreVex.DataView
         private double _evNetWon;
         private string _heroname;
 
+        /// <summary>
+        /// The hand's row for the player named: his result and his result corrected by all-in
+        /// equity.
+        /// </summary>
+        public HandInTabsData(ZenreVex.ParseAndProcess.Hand hand, string heroname)
+        {
+            var player = hand.GetPlayer(heroname);
+            _hand = hand;
+            _heroname = heroname;
+            _netWon = player.AmountWonInHand;
+            _evNetWon = player.AmountWonInHand + player.AllInEvDiff;
+        }
 
         public ZenreVex.ParseAndProcess.Hand Hand
         {

@@ -5,6 +5,15 @@ namespace ZenreVex.DataView
 {
     public class LastHandsDialogViewModel : ObservableObject
     {
+        /// <summary>
+        /// Starts from the saved showdown-only choice and saves each change of it.
+        /// </summary>
+        public LastHandsDialogViewModel()
+        {
+            _showdownsOnly = Config.ConfigNotesIcon.I.ToShowOnlyWithShowdown;
+            PropertyChanged += LastHandsDialogViewModel_PropertyChanged;
+        }
+
         private bool _showdownsOnly;
 
         public bool ShowdownsOnly

@@ -14,6 +14,14 @@ namespace ZenreVex.Database
     public static class HandsFromDatabaseProvider
     {
         /// <summary>
+        /// The hand of the id; null when it is not in the database or can't be parsed.
+        /// </summary>
+        public static Hand GetHand(int handId)
+        {
+            return ToHandsFromDatabase(new[] { handId }, false, false).FirstOrDefault();
+        }
+
+        /// <summary>
         /// The hands of the ids that are in the database and can be parsed; ids of 0 (hands not
         /// kept) are left out. newestFirst orders them by date, the newest first; distinct reads a
         /// hand named twice only once.

@@ -24,5 +24,9 @@ namespace ZenreVex.Properties
         public static string Stacksize => "Stack size";
         public static string BuyIn => "Buy-in";
         public static string TournamentType => "Tournament type";
+        public static string Player => "Player";
+        public static string Date => "Date";
+        public static string NetWon => "Net won";
+        public static string EvNetWon => "EV net won";
     }
 }
