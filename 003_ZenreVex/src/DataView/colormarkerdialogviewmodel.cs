@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Common;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.Model;
 using ZenreVex.Poker;
@@ -33,6 +34,17 @@ namespace ZenreVex.DataView
 
         private IColorMarkersProvider _provider;
         private ColorMarker _oldColorMarker;
+
+        public ColorMarkerDialogViewModel(NicknameRoom player, GameTypeOption gameType, IColorMarkersProvider provider)
+        {
+            _player = player;
+            _gameType = gameType;
+            _provider = provider;
+            _availableColorMarkers = ConfigColorMarkers.I.ColorMarkers;
+            _oldColorMarker = provider.GetMarker(player);
+            _colorMarker = _oldColorMarker;
+            PropertyChanged += _colorMarker_PropertyChanged;
+        }
 
         private ColorMarker _colorMarker;
 

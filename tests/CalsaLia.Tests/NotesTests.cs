@@ -1,0 +1,42 @@
+using System;
+using ZenreVex.Database;
+using ZenreVex.DataView;
+using ZenreVex.Model;
+using ZenreVex.Poker;
+using Xunit;
+
+namespace CalsaLia.Tests
+{
+    public class NotesTests
+    {
+        [Fact]
+        public void ColorMarkerChosenInTheDialogIsSavedWhenItClosesAndShowsAgainWhenReopened()
+        {
+            using var dir = new TempDirectory();
+            var player = new NicknameRoom { Nickname = "fish:1", Room = Rooms.Pacific };
+            var fish = new ColorMarker { Id = Guid.NewGuid(), Color = "#FF0000", Description = "fish" };
+            var dialog = new ColorMarkerDialogViewModel(player, new GameTypeOption(), new ColorMarkersProvider());
+            dialog.ColorMarker = fish;
+
+            dialog.OnParentWindowClosing();
+
+            var reopened = new ColorMarkerDialogViewModel(player, new GameTypeOption(), new ColorMarkersProvider());
+            Assert.Equal((fish.Id, "#FF0000", "fish"), (reopened.ColorMarker.Id, reopened.ColorMarker.Color, reopened.ColorMarker.Description));
+        }
+
+        [Fact]
+        public void ColorMarkerClearedInTheDialogKeepsTheSavedOne()
+        {
+            using var dir = new TempDirectory();
+            var player = new NicknameRoom { Nickname = "reg", Room = Rooms.Pacific };
+            var reg = new ColorMarker { Id = Guid.NewGuid(), Color = "#00FF00", IsReg = true };
+            new ColorMarkersProvider().SetMarker(player, reg);
+            var dialog = new ColorMarkerDialogViewModel(player, new GameTypeOption(), new ColorMarkersProvider());
+            dialog.ColorMarker = null;
+
+            dialog.OnParentWindowClosing();
+
+            Assert.Equal(reg.Id, new ColorMarkersProvider().GetMarker(player).Id);
+        }
+    }
+}
