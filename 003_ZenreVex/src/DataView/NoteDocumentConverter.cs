@@ -15,6 +15,11 @@ namespace ZenreVex.DataView
 	{
 		private readonly string _heroName;
 
+		public NoteDocumentConverter(string heroName)
+		{
+			this._heroName = heroName;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public FlowDocument Convert(NoteBoxData data)
 		{

@@ -6,6 +6,7 @@ namespace ZenreVex.Properties
     public static class Poker
     {
         public static string UnknownBuyin => "Unknown buy-in";
+        public static string Board => "Board";
         public static string Opportunities => "Opportunities";
         public static string Rooms => "Rooms";
         public static string Positions => "Positions";
