@@ -21,6 +21,16 @@ namespace ZenreVex.DataView
 
 		public event Action<NoteBox> IsEmptyChanged;
 
+		public NoteBox()
+		{
+			AllowDrop = true;
+			KeyDown += HandleKeyDown;
+			KeyUp += HandleKeyUp;
+			PreviewMouseDown += HandleMouseDown;
+			PreviewDragOver += HandleDragOver;
+			PreviewDrop += HandleDrop;
+		}
+
 		public bool IsEmpty
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,0 +1,18 @@
+using System.Windows;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Reads what was dropped.
+    /// </summary>
+    public static class DragEventArgsExtensions
+    {
+        /// <summary>
+        /// The dropped object of type T, or null when the drop holds none.
+        /// </summary>
+        public static T GetDragData<T>(this DragEventArgs e) where T : class
+        {
+            return e.Data.GetData(typeof(T)) as T;
+        }
+    }
+}
