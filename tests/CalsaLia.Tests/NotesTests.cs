@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using Common;
+using ConvertFrom2_0Lib;
+using ZenreVex.DataModel;
 using ZenreVex.Database;
 using ZenreVex.DataView;
 using ZenreVex.Model;
@@ -9,6 +13,21 @@ namespace CalsaLia.Tests
 {
     public class NotesTests
     {
+        [Fact]
+        public void NotesOfAPlayerAreSavedAndReadBack()
+        {
+            using var dir = new TempDirectory();
+            var player = new NicknameRoom { Nickname = "villain", Room = Rooms.Pacific };
+            // An old 2.0 note file: the conversion saves its notes in the current layout.
+            new SaveLoadObjectXML().SaveObject(Path.Combine(Directory.CreateDirectory(dir.Path + "\\Notes").FullName, "villain.h2nnote"),
+                new PlayerNotes { Player = player, Notes = { "calls too wide", "never bluffs river" } });
+
+            NotesConverter.ConvertAllNotes();
+
+            var notes = new PlayerNotesSaveLoad().LoadNotes(player);
+            Assert.Equal(new[] { "calls too wide", "never bluffs river" }, notes.Notes);
+        }
+
         [Fact]
         public void ColorMarkerChosenInTheDialogIsSavedWhenItClosesAndShowsAgainWhenReopened()
         {

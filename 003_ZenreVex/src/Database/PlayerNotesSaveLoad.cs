@@ -3,6 +3,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Model;
+using ZenreVex.Poker;
 
 namespace ZenreVex.Database
 {
@@ -17,8 +18,21 @@ namespace ZenreVex.Database
         /// </summary>
         public void SaveNotes(PlayerNotes notes)
         {
-            var fileName = FileHelper.ReplaceRestrictedCharsInFileName(notes.Player.Nickname) + "," + notes.Player.Room.ToAbbreviation() + PathsProvider.GetExtension<PlayerNotes>();
-            new SaveLoadObjectProto().SaveObject(Path.Combine(PathsProvider.GetAbsoluteDir<PlayerNotes>(), fileName), notes);
+            new SaveLoadObjectProto().SaveObject(GetPath(notes.Player), notes);
+        }
+
+        /// <summary>
+        /// The player's notes, or null when none were saved or their file can't be read.
+        /// </summary>
+        public PlayerNotes LoadNotes(NicknameRoom player)
+        {
+            return new SaveLoadObjectProto().TryLoadObject<PlayerNotes>(GetPath(player));
+        }
+
+        private static string GetPath(NicknameRoom player)
+        {
+            var fileName = FileHelper.ReplaceRestrictedCharsInFileName(player.Nickname) + "," + player.Room.ToAbbreviation() + PathsProvider.GetExtension<PlayerNotes>();
+            return Path.Combine(PathsProvider.GetAbsoluteDir<PlayerNotes>(), fileName);
         }
     }
 }
