@@ -36,6 +36,18 @@ namespace ZenreVex.Common
             return Left <= other.Right + epsilon && other.Left <= Right + epsilon;
         }
 
+        /// <summary>
+        /// True when this range covers the whole of the other, within epsilon at each end.
+        /// </summary>
+        public bool Overlaps(Range other, double epsilon = 0.0001)
+        {
+            return Left <= other.Left + epsilon && Right >= other.Right - epsilon;
+        }
+
+        public static Range ZeroTo100 => new Range(0, 100);
+
+        public static Range ZeroToInf => new Range(0, double.PositiveInfinity);
+
         public Range Divide(double divisor)
         {
             return new Range(Left / divisor, Right / divisor);

@@ -4,6 +4,7 @@ using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.Poker;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 using System.Runtime.CompilerServices;
 
 namespace ZenreVex.DataView
@@ -12,26 +13,26 @@ namespace ZenreVex.DataView
   public class ReportHandDataFilter : IEquatable<ReportHandDataFilter>
   {
     [ProtoMember(1)] public Rooms? Room;
-    [ProtoMember(2)] public Range FishCount;
-    [ProtoMember(3)] public Range BbAmount;
+    [ProtoMember(2)] public Range FishCount = new Range(0, 10);
+    [ProtoMember(3)] public Range BbAmount = Range.ZeroToInf;
     [ProtoMember(4)] public bool IsZoom;
     [ProtoMember(5)] public bool IsCap;
     [ProtoMember(6)] public bool IsLimit;
     [ProtoMember(7)] public bool IsPotLimit;
-    [ProtoMember(8)] public Range PlayersInHand;
-    [ProtoMember(9)] public Range TableSize;
-    [ProtoMember(10)] public Range InitialStacksize;
+    [ProtoMember(8)] public Range PlayersInHand = new Range(2, 10);
+    [ProtoMember(9)] public Range TableSize = new Range(2, 10);
+    [ProtoMember(10)] public Range InitialStacksize = Range.ZeroToInf;
     [ProtoMember(11)] public bool? WentToShowdown;
     [ProtoMember(12)] public int? DistanceToFish;
-    [ProtoMember(13)] public Range MaxFishVpip;
+    [ProtoMember(13)] public Range MaxFishVpip = Range.ZeroTo100;
     [ProtoMember(14)] public bool IsNoLimit;
     [ProtoMember(15)] public bool IsHoldem;
     [ProtoMember(16)] public bool IsOmaha;
-    [ProtoMember(17)] public Range CurrentSessionLengthMinutes;
+    [ProtoMember(17)] public Range CurrentSessionLengthMinutes = Range.ZeroToInf;
     [ProtoMember(18)] public bool[] PreflopRange;
     [ProtoMember(19)] public bool WonHand;
     [ProtoMember(20)] public bool SomeonePostedBlindsOutOfQueue;
-    [ProtoMember(21)] public ReportHandDataActionFilter ActionFilter;
+    [ProtoMember(21)] public ReportHandDataActionFilter ActionFilter = new ReportHandDataActionFilter();
     [ProtoMember(22)] public Positions PlayerPositions;
     [ProtoMember(23)] public Positions PositionsOfFirstRaiser;
     [ProtoMember(24)] public bool IsInPositionFlop = false;

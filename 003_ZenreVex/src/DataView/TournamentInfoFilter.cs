@@ -2,6 +2,7 @@ using System;
 using ZenreVex.Common;
 using ZenreVex.Poker;
 using ProtoBuf;
+using Range = ZenreVex.Common.Range;
 using System.Runtime.CompilerServices;
 
 namespace ZenreVex.DataView
@@ -9,12 +10,12 @@ namespace ZenreVex.DataView
   [ProtoContract]
   public class TournamentInfoFilter : IEquatable<TournamentInfoFilter>
   {
-    [ProtoMember(1)] public Range BuyIn;
-    [ProtoMember(2)] public Range InitialStacksizeInBb;
+    [ProtoMember(1)] public Range BuyIn = Range.ZeroToInf;
+    [ProtoMember(2)] public Range InitialStacksizeInBb = Range.ZeroToInf;
     [ProtoMember(3)] public bool HasBounty;
     [ProtoMember(4)] public Rooms? Room;
-    [ProtoMember(5)] public Range TableSize;
-    [ProtoMember(6)] public Range TotalPlayers;
+    [ProtoMember(5)] public Range TableSize = new Range(2, 10);
+    [ProtoMember(6)] public Range TotalPlayers = Range.ZeroToInf;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool HitsAllHands()

@@ -21,6 +21,10 @@ namespace ZenreVex.Poker
         public bool IsLimit;
         public bool IsOmaha;
         public int TableSize;
+        /// <summary>The starting stack measured in big blinds of the first level.</summary>
+        public double InitialStacksizeInBb;
+        /// <summary>How many players entered the tournament.</summary>
+        public int TotalPlayers;
 
         public int? Place;
         public bool LeftTournament;
