@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Common;
@@ -24,6 +25,13 @@ namespace ZenreVex.DataView
         private bool rangeApplying;
 
         public event Action<ReportDateRange> DateRangeChanged;
+
+        public ReportDateRangeViewModel()
+        {
+            AvailableHours = Enumerable.Range(1, 24).ToList();
+            AvailableDays = Enumerable.Range(1, 31).ToList();
+            PropertyChanged += OnPropertyChanged;
+        }
 
         public void SetModel(ReportDateRange model)
         {
