@@ -10,10 +10,14 @@ namespace ZenreVex.Common
     [ProtoContract]
     public class Range
     {
-        [ProtoMember(1)]
+        /// <summary>
+        /// Both ends are written even when zero, so a range read into an object whose initialiser
+        /// set other ends comes back as saved.
+        /// </summary>
+        [ProtoMember(1, IsRequired = true)]
         public double Left;
 
-        [ProtoMember(2)]
+        [ProtoMember(2, IsRequired = true)]
         public double Right;
 
         public Range()
@@ -47,6 +51,15 @@ namespace ZenreVex.Common
         public static Range ZeroTo100 => new Range(0, 100);
 
         public static Range ZeroToInf => new Range(0, double.PositiveInfinity);
+
+        /// <summary>
+        /// Both ends rounded to two decimals, an infinite right end shown as ∞, e.g. "0.5 - ∞".
+        /// </summary>
+        public string ToStringRounded()
+        {
+            string right = double.IsPositiveInfinity(Right) ? "∞" : Math.Round(Right, 2).ToString();
+            return $"{Math.Round(Left, 2)} - {right}";
+        }
 
         public Range Divide(double divisor)
         {

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Common;
+using ZenreVex.Common;
 using ZenreVex.Poker;
 using Microsoft.Practices.Prism;
 
@@ -21,6 +22,19 @@ namespace ZenreVex.DataView
         private ObservableCollection<ReportFilterCellViewModel> _filterCells;
         private bool _isPopupOpened;
         private RelayCommand<ReportFilterCellViewModel> _removeFilterCell;
+
+        /// <summary>
+        /// The dialog's filter view model reports to no one; edits reach the observer when the
+        /// filter is applied.
+        /// </summary>
+        public ReportFilterDialogViewModel(IReportFilterChangedObserver reportFilterChangedObserver, ReportFilter filter)
+        {
+            _reportFilterChangedObserver = reportFilterChangedObserver;
+            _initialFilter = filter.CloneByProto();
+            ReportFilter = new ReportFilterViewModel(filter, null);
+            FilterCells = new ObservableCollection<ReportFilterCellViewModel>(GetFilterCells(filter));
+            RemoveFilterCellCommand = new RelayCommand<ReportFilterCellViewModel>(RemoveFilterCell);
+        }
         
         public ReportFilterViewModel ReportFilter
         {

@@ -1,9 +1,6 @@
 using Common;
 using ZenreVex;
 using ZenreVex.DataView;
-using ZenreVex.Hud.Model;
-using ZenreVex.Model.Gui;
-using ZenreVex.View;
 using System;
 
 namespace ZenreVex.DataView
@@ -22,6 +19,11 @@ namespace ZenreVex.DataView
         private ReportHandDataFilterViewModel reportHandDataFilter;
         private TournamentInfoFilterViewModel tournamentInfoFilter;
         private ZenreVex.Common.RangeViewModel rebuysRange;
+
+        public ReportFilterViewModel(ReportFilter model, IReportFilterChangedObserver observer) : base(model)
+        {
+            this.observer = observer;
+        }
 
         public override void SetModel(ReportFilter model)
         {

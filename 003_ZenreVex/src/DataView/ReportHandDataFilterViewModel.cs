@@ -6,6 +6,7 @@ using ZenreVex.Common;
 using ZenreVex.FilterEditor;
 using ZenreVex.PopupHudEditor;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.DataView
 {
@@ -24,6 +25,12 @@ namespace ZenreVex.DataView
 		/// that loading does not report one change per field.
 		/// </summary>
 		private bool setting;
+
+		public ReportHandDataFilterViewModel(ReportHandDataFilter model, IReportHandDataFilterChangedObserver observer, bool setModel, object parent)
+			: base(model, setModel, parent)
+		{
+			this.observer = observer;
+		}
 
 		#region Properties
 

@@ -23,6 +23,14 @@ namespace ZenreVex.PopupHudEditor
 		private bool _IsUTG;
 		private bool _IsAllPositionsSelected;
 
+		public PositionsDialogViewModel(Positions model) : base(model)
+		{
+			CheckAllCommand = new RelayCommand(CheckAllCommandHandler);
+			UncheckAllCommand = new RelayCommand(UncheckAllCommandHandler);
+			PropertyChanged += OnCheckedChanged;
+			OnCheckedChanged(this, new PropertyChangedEventArgs(null));
+		}
+
 		public bool IsBB
 		{
 			get => _IsBB;

@@ -12,5 +12,6 @@ namespace ZenreVex.Properties
         public static string DontShowWhenPlayerHits => "Don't show when the player hits";
         public static string OfTheFollowingFilters => "of the following filters:";
         public static string ShowOn => "Show on";
+        public static string InitialStacksize => "Starting stack, BB";
     }
 }

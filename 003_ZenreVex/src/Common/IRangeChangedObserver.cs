@@ -1,0 +1,10 @@
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// Told when the user edits a range.
+    /// </summary>
+    public interface IRangeChangedObserver
+    {
+        void OnRangeChanged(Range range);
+    }
+}
