@@ -1,4 +1,5 @@
 using System;
+using Common;
 using ZenreVex.Common;
 using ZenreVex.DataModel;
 using ZenreVex.DataView;
@@ -56,6 +57,25 @@ namespace CalsaLia.Tests
 
             // The stack range is in big blinds: 2000 chips at 20 a big blind is 100.
             Assert.False(new ReportHandDataFilter { InitialStacksize = new Range(0, 50) }.Hits(headsUpShowdown));
+
+            headsUpShowdown.FlopActionRow = PostflopActionRows.XC;
+            var checkCalls = new ReportHandDataFilter { ActionFilter = new ReportHandDataActionFilter { FlopActionRows = new[] { PostflopActionRows.XC } } };
+            Assert.True(checkCalls.Hits(headsUpShowdown));
+            Assert.False(checkCalls.Hits(sixMaxHand));
+        }
+
+        [Fact]
+        public void SavedReportFilterComesBackEqualEvenWithZeroEnds()
+        {
+            var filter = new ReportFilter { RebuysRange = new Range(0, 0) };
+            filter.ReportHandDataFilter.PlayersInHand = new Range(2, 3);
+            filter.TournamentInfoFilter.HasBounty = true;
+
+            var loaded = filter.CloneByProto();
+
+            Assert.True(loaded.Equals(filter));
+            Assert.False(loaded.HitsAllHands());
+            Assert.True(new ReportFilter().CloneByProto().HitsAllHands());
         }
 
         [Fact]
