@@ -16,6 +16,13 @@ namespace ZenreVex.Common.SearchDialog
 		private readonly ISearchHitPolicy _searchHitPolicy;
 		private readonly ISearchableFolder _rootFolder;
 
+		public SearchController(ISearchableItemsProvider searchableItemsProvider, ISearchHitPolicy searchHitPolicy, ISearchableFolder rootFolder)
+		{
+			_searchableItemsProvider = searchableItemsProvider;
+			_searchHitPolicy = searchHitPolicy;
+			_rootFolder = rootFolder;
+		}
+
 		#region ISearchBoxObserver members
 
 		public void OnSearchStarted()
