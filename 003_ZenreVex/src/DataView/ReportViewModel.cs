@@ -16,6 +16,20 @@ namespace ZenreVex.DataView
         private bool isUpdating;
         private bool isUpdated;
 
+        /// <summary>
+        /// Gives the report its dialogs, loaded with the date range and filter saved for its type.
+        /// </summary>
+        protected ReportViewModel(ReportTypes type, bool isTourney)
+        {
+            Type = type;
+            IsTourney = isTourney;
+            Name = type.GetName();
+            DateRangeDialog = new ReportDateRangeViewModel { LastAppliedDateRange = ConfigReports.I.GetDateRange(type, isTourney) };
+            DateRangeDialog.SetModel(DateRangeDialog.LastAppliedDateRange);
+            DateRangeDialog.DateRangeChanged += OnDateChanged;
+            FilterDialog = new ReportFilterDialogViewModel(this, ConfigReports.I.GetReportFilter(type, isTourney));
+        }
+
         public abstract void Update();
 
         public ReportTypes Type { get; set; }
