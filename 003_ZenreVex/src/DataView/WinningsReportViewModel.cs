@@ -18,6 +18,11 @@ namespace ZenreVex.DataView
 
         public IReportGroupPolicy GroupPolicy { get; }
 
+        /// <summary>
+        /// The report's hands that were big pots won or lost, by the tournament or cash policy.
+        /// </summary>
+        public List<ReportHandData> BigPots { get; private set; } = new List<ReportHandData>();
+
         public ICustomSorter Sorter { get; }
 
         public List<WinningsReportRow> Rows
@@ -35,6 +40,30 @@ namespace ZenreVex.DataView
         {
             GroupPolicy = groupPolicy;
             Sorter = sorter;
+        }
+
+        /// <summary>
+        /// The report of a type that groups hands by a policy, with its sorter where it has one;
+        /// null for the types that do not (multi-table, stack sizes, graphs and tournament lists).
+        /// </summary>
+        public static WinningsReportViewModel Create(ReportTypes type, bool isTourney)
+        {
+            switch (type)
+            {
+                case ReportTypes.Results:
+                    return new WinningsReportViewModel(type, isTourney, new ResultsReportPolicy(), new ResultsReportSorter());
+                case ReportTypes.Positions:
+                    return new WinningsReportViewModel(type, isTourney, new PositionsReportPolicy(), new PositionsReportSorter());
+                case ReportTypes.PositionsFullRing:
+                    return new WinningsReportViewModel(type, isTourney, new PositionsFullRingReportPolicy(), new PositionsReportSorter());
+                case ReportTypes.Rooms:
+                    return new WinningsReportViewModel(type, isTourney, new RoomsReportPolicy(), null);
+                case ReportTypes.BbAmount:
+                    return new WinningsReportViewModel(type, isTourney, new BbAmountReportPolicy(), null);
+                case ReportTypes.FishCount:
+                    return new WinningsReportViewModel(type, isTourney, new FishCountReportPolicy(), new FishCountReportSorter());
+            }
+            return null;
         }
 
         /// <summary>
@@ -56,6 +85,9 @@ namespace ZenreVex.DataView
             {
                 var rows = GetRows(hands, IsTourney, GroupPolicy, Sorter, dateRange, filter, cts.Token);
                 if (cts.IsCancellationRequested) return;
+                IBigPotPolicy bigPotPolicy = IsTourney ? new BigPotPolicyTournaments() : new BitPotPolicyByPotSize();
+                BigPots = rows.SelectMany(x => x.ReportHandDatas).Where(x => bigPotPolicy.IsBigWin(x) || bigPotPolicy.IsBigLoss(x)).ToList();
+                RaisePropertyChanged(nameof(BigPots));
                 Rows = rows;
                 IsUpdating = false;
                 IsUpdated = true;
