@@ -10,8 +10,8 @@ using ZenreVex.Poker;
 namespace ZenreVex.DataView
 {
   /// <summary>
-  /// Hands are loaded one by one on demand; LoadedHandIndex starts at 0 and each load fetches the
-  /// id after it, so the first id is never loaded here.
+  /// Hands are loaded one by one on demand; LoadedHandIndex is the index of the last hand loaded
+  /// (-1 before the first) and each load fetches the id after it.
   /// </summary>
   public class DelayedLoadingHandsCollection : ThreadSafeObservableCollection<HandInTabsData>
   {
@@ -26,6 +26,7 @@ namespace ZenreVex.DataView
     {
       this.handIds = handsIds;
       this.playersProvider = players;
+      LoadedHandIndex = -1;
     }
 
     public async void LoadNextHandAsync()

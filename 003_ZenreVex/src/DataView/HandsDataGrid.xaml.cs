@@ -15,6 +15,11 @@ namespace ZenreVex.DataView
     /// </summary>
     public partial class HandsDataGrid : UserControl
     {
+        public HandsDataGrid()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Runs when the grid's binding target updates. It subscribes to the new source's changes
         /// so the first column is re-laid out whenever rows change.

@@ -7,5 +7,9 @@ namespace ZenreVex.DataView
     /// </summary>
     public partial class HandsTabsWindow
     {
+        public HandsTabsWindow()
+        {
+            InitializeComponent();
+        }
     }
 }
