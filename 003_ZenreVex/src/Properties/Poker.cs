@@ -21,6 +21,14 @@ namespace ZenreVex.Properties
         public static string LastTournaments => "Last tournaments";
         public static string Position => "Position";
         public static string Room => "Room";
+        public static string Players => "Players";
+        public static string Cash => "Cash";
+        public static string Tournaments => "Tournaments";
+        public static string MinHands => "Min. hands";
+        public static string MinVpip => "Min. VPIP";
+        public static string MaxVpip => "Max. VPIP";
+        public static string SearchPlayer => "Search player";
+        public static string Refresh => "Refresh";
         public static string GameType => "Game type";
         public static string Stacksize => "Stack size";
         public static string BuyIn => "Buy-in";
