@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using Common;
 using ZenreVex.Model;
-using ZenreVex.Common.UndoRedo.Sujan;
+using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo;
 using ZenreVex.Poker;

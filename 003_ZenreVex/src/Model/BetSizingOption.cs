@@ -42,8 +42,18 @@ namespace ZenreVex.Model
         [ProtoMember(11)]
         public short IdShort;
 
-        /// <summary>Such as "Raise Preflop 2-3 BB".</summary>
-        public string Description => ActionType + " " + HandStage + " " + AmountRange?.Left + "-" + AmountRange?.Right
+        /// <summary>The name the user gave the option in the filter editor, if any.</summary>
+        [ProtoMember(12)]
+        public string UserDescription;
+
+        /// <summary>The user's name for the option, else one such as "Raise Preflop 2-3 BB".</summary>
+        public string Description
+        {
+            get { return UserDescription ?? DefaultDescription; }
+            set { UserDescription = value == DefaultDescription ? null : value; }
+        }
+
+        private string DefaultDescription => ActionType + " " + HandStage + " " + AmountRange?.Left + "-" + AmountRange?.Right
             + (ToPot ? " to pot" : InBB ? " BB" : InM ? " M" : ToPrevAction ? " to previous action" : null)
             + (IsAllin ? ", all-in" : NotAllin ? ", not all-in" : null);
     }

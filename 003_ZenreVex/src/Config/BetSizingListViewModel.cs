@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Common;
+using ZenreVex.Common.UndoRedo.Zenmenia;
+using ZenreVex.FilterEditor;
+using ZenreVex.Model;
+
+namespace ZenreVex.Config
+{
+    /// <summary>
+    /// The editable list of bet sizing options of a filter.
+    /// </summary>
+    public class BetSizingListViewModel : ListViewModel<BetSizingOption, BetSizingOptionViewModel>
+    {
+        public BetSizingListViewModel(List<BetSizingOption> options, UndoRedoManager undoRedoManager)
+            : base(options, undoRedoManager, Create)
+        {
+        }
+
+        public override void OnAddNewItemExecute()
+        {
+            AddItem(Create(new BetSizingOption()));
+        }
+
+        private static BetSizingOptionViewModel Create(BetSizingOption option)
+        {
+            var viewModel = new BetSizingOptionViewModel { Model = option };
+            viewModel.SetModel(option);
+            return viewModel;
+        }
+    }
+}
