@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
+using Range = ZenreVex.Common.Range;
 using ZenreVex.FilterEditor;
 using ZenreVex.Model;
 
@@ -16,9 +17,12 @@ namespace ZenreVex.Config
         {
         }
 
+        /// <summary>
+        /// Adds an option whose amount and stack ranges do not restrict yet.
+        /// </summary>
         public override void OnAddNewItemExecute()
         {
-            AddItem(Create(new BetSizingOption()));
+            AddItem(Create(new BetSizingOption { AmountRange = Range.ZeroToInf, StacksizeToXRange = Range.ZeroToInf }));
         }
 
         private static BetSizingOptionViewModel Create(BetSizingOption option)
