@@ -36,6 +36,38 @@ namespace Common
             list.RemoveAll(match);
         }
 
+        /// <summary>
+        /// Removes every item that matches.
+        /// </summary>
+        public static void Remove<T>(this Collection<T> collection, Func<T, bool> match)
+        {
+            collection.Where(match).ToList().ForEach(a => collection.Remove(a));
+        }
+
+        /// <summary>
+        /// The item before the last one.
+        /// </summary>
+        public static T PrevLast<T>(this IList<T> items)
+        {
+            return items[items.Count - 2];
+        }
+
+        /// <summary>
+        /// The largest value, or the default when there are no items.
+        /// </summary>
+        public static TResult MaxOrDefault<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        {
+            return items.Any() ? items.Max(selector) : default(TResult);
+        }
+
+        /// <summary>
+        /// At least count items match; stops counting once there are enough.
+        /// </summary>
+        public static bool CountAtLeast<T>(this IEnumerable<T> items, int count, Func<T, bool> match)
+        {
+            return items.Where(match).Take(count).Count() == count;
+        }
+
         public static IEnumerable<T> NotNull<T>(this IEnumerable<T> items)
         {
             return items.Where(x => x != null);

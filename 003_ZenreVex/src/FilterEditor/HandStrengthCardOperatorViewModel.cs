@@ -19,6 +19,12 @@ namespace ZenreVex.FilterEditor
     private List<HandStrengthOperators> availableOperators;
     private bool isSelected;
 
+    public HandStrengthCardOperatorViewModel(HandStrengthCardOperator model, UndoRedoManager undoRedoManager, object parent)
+      : base(model, true, parent)
+    {
+      this.undoRedoManager = undoRedoManager;
+    }
+
     #region override functions implementation
     /// <summary>
     /// Setting through the property, not the field, raises change notification so a bound selector

@@ -24,6 +24,24 @@ namespace ZenreVex.FilterEditor
 
         private int maxCardsTreeLevel;
 
+        public HandStrengthExpressionPanelViewModel(HandStrengthCard model, UndoRedoManager undoRedo, bool setModel, object parent)
+            : base(model, false, parent)
+        {
+            this.undoRedo = undoRedo;
+            Cards = new ObservableCollection<HandStrengthCardViewModel>();
+            Cards.CollectionChanged += Cards_CollectionChanged;
+            Cards.CollectionChanged += (s, e) => e.NewItems?.Cast<HandStrengthCardViewModel>().ForEach(a =>
+            {
+                a.CardChanged += Card_CardChanged;
+                a.NestingChanged += Card_NestingChanged;
+            });
+            CreateCommands();
+            if (setModel)
+            {
+                SetModel(model);
+            }
+        }
+
         public override void SetModel(HandStrengthCard model)
         {
             // A card needs at least one cell, because the lines below select the first cell.

@@ -12,5 +12,8 @@ namespace ZenreVex.Model
     {
         [ProtoMember(1)]
         public List<ProtoObject> Items = new List<ProtoObject>();
+
+        /// <summary>No cell or nested card asks for anything; operators alone count as empty.</summary>
+        public bool IsEmpty => Items.TrueForAll(a => a is HandStrengthCardOperator || (a as HandStrengthCardCell)?.IsEmpty == true || (a as HandStrengthCard)?.IsEmpty == true);
     }
 }

@@ -23,6 +23,9 @@ namespace ZenreVex.Model
         [ProtoMember(6)]
         public RiverBoard RiverBoardMask;
 
+        /// <summary>The cell leaves every street free.</summary>
+        public bool IsEmpty => FlopHandValueMask == 0 && TurnHandValueMask == 0 && RiverHandValueMask == 0 && !RequiresBoardHit;
+
         /// <summary>The cell asks for a board texture on some street.</summary>
         public bool RequiresBoardHit => FlopBoardMask != 0 || TurnBoardMask != 0 || RiverBoardMask != 0;
     }
