@@ -1,7 +1,7 @@
-namespace ZenreVex.FilterEditor
+namespace ZenreVex.Common
 {
     /// <summary>
-    /// A part of the filter editor (tab, row, operator) that the user can select.
+    /// An editor item that can be selected.
     /// </summary>
     public interface ISelectable
     {
