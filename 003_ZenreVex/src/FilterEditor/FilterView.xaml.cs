@@ -14,6 +14,15 @@ namespace ZenreVex.FilterEditor
 	{
 		public double SidePanelsDefaultWidth;
 
+		public FilterView()
+		{
+			InitializeComponent();
+			// The markup's width is the default; the width the user last dragged to comes back.
+			SidePanelsDefaultWidth = ActionDetailsView.Width;
+			if (ConfigFilterEditorWindow.I.ActionDetailsPanelWidth > 0)
+				ActionDetailsView.Width = ConfigFilterEditorWindow.I.ActionDetailsPanelWidth;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ActionDetailsViewDragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
 		{
