@@ -17,6 +17,12 @@ namespace ZenreVex.FilterEditor
 	{
 		public UndoRedoManager UndoRedoManager;
 
+		public FilterViewModel(Filter model)
+			: base(model)
+		{
+			SaveCommandSetup();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void SetModel(Filter model)
 		{
