@@ -53,6 +53,11 @@ namespace ZenreVex.Common
         public static Range ZeroToInf => new Range(0, double.PositiveInfinity);
 
         /// <summary>
+        /// One shared 0 to infinity range, for defaults that are only compared, never changed.
+        /// </summary>
+        public static readonly Range ZeroToInfInstance = new Range(0, double.PositiveInfinity);
+
+        /// <summary>
         /// Both ends rounded to two decimals, an infinite right end shown as ∞, e.g. "0.5 - ∞".
         /// </summary>
         public string ToStringRounded()

@@ -5,6 +5,7 @@ using Common;
 using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.PopupHudEditor;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.FilterEditor
 {
@@ -17,6 +18,11 @@ namespace ZenreVex.FilterEditor
     /// Flag which signal that we are setting the model.
     /// </summary>
     private bool setModel_ = false;
+
+    public ActionInFilterViewModel(ActionInFilter model, bool setModel, object parent)
+      : base(model, setModel, parent)
+    {
+    }
 
     /// <summary>
     /// Represents a type of action of this action group. We use FilterActionTypes instead of ActionType,

@@ -4,8 +4,8 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using Common;
-using Common.Workflow;
 using ZenreVex.Common;
+using static Common.Workflow;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
 
@@ -23,6 +23,18 @@ namespace ZenreVex.FilterEditor
         private bool m_IsFirstInList;
         private RelayCommand<FilterActionTypes> m_AddNewActionCommand;
         private RelayCommand<ActionInFilterViewModel> m_RemoveActionCommand;
+
+        public ActionRowViewModel(ActionRow model, UndoRedoManager undoRedoManager, object parent)
+        {
+            m_UndoRedoManager = undoRedoManager;
+            Model = model;
+            Parent = parent;
+            m_Actions = new ObservableCollection<ActionInFilterViewModel>();
+            SetModel(model);
+            m_Actions.CollectionChanged += OnActionsCollectionChanged;
+            m_AddNewActionCommand = new RelayCommand<FilterActionTypes>(AddNewActionHandler);
+            m_RemoveActionCommand = new RelayCommand<ActionInFilterViewModel>(RemoveAction);
+        }
 
         /// <inheritdoc />
         public override void SetModel(ActionRow model)

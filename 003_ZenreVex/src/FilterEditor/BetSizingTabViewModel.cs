@@ -18,6 +18,19 @@ namespace ZenreVex.FilterEditor
 	{
 		#region Methods
 
+		public BetSizingTabViewModel()
+		{
+		}
+
+		public BetSizingTabViewModel(Filter model, UndoRedoManager undoRedoManager, object parent)
+		{
+			UndoRedoManager = undoRedoManager;
+			Model = model;
+			Parent = parent;
+			SetModel(model);
+		}
+
+
 		#region SetModel
 		public override void SetModel(Filter model)
 		{

@@ -34,6 +34,16 @@ namespace ZenreVex.FilterEditor
         private StreetFilterOptionsViewModel _selectedStreet;
         #endregion
 
+
+        public FilterActionTabViewModel(Filter model, UndoRedoManager undoRedoManager, bool setModel, object parent)
+        {
+            _undoRedoManager = undoRedoManager;
+            Model = model;
+            Parent = parent;
+            if (setModel)
+                SetModel(model);
+        }
+
         #region public variables
 
         /// <summary>

@@ -18,6 +18,19 @@ namespace ZenreVex.FilterEditor
 
 		public UndoRedoManager UndoRedoManager { get; set; }
 
+		public HandStrengthTabViewModel()
+		{
+		}
+
+		public HandStrengthTabViewModel(Filter model, UndoRedoManager undoRedoManager, bool setModel, object parent)
+		{
+			UndoRedoManager = undoRedoManager;
+			Model = model;
+			Parent = parent;
+			if (setModel)
+				SetModel(model);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void SetModel(Filter model)
 		{

@@ -48,6 +48,20 @@ namespace ZenreVex.Model
             Type = type;
         }
 
+        public ActionInFilter(ActionTypes type, bool isPlayersAction)
+        {
+            Type = type;
+            IsPlayersAction = isPlayersAction;
+        }
+
+        /// <summary>
+        /// True when the action sets nothing beyond its type: all positions, no parameters and no stat ranges.
+        /// </summary>
+        public bool IsDefault()
+        {
+            return Positions == AllPositions && Pars.Count == 0 && StatRanges.Count == 0;
+        }
+
         public bool IsVillainsAction
         {
             get { return !IsPlayersAction; }

@@ -32,6 +32,11 @@ namespace ZenreVex.Model
         public bool BuildSecondDiagram;
         [ProtoMember(9)]
         public bool IsAutoDescriptionHidden;
+        /// <summary>
+        /// The streets are joined with OR instead of AND.
+        /// </summary>
+        [ProtoMember(10)]
+        public bool IsStreetsOR;
 
         [ProtoMember(6)]
         public HandStrengthFilter HandStregth = new HandStrengthFilter();

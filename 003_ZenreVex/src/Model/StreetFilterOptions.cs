@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using ProtoBuf;
 using ZenreVex.Poker;
@@ -28,6 +29,15 @@ namespace ZenreVex.Model
         /// <summary>
         /// Adds a new empty row after the others and returns it.
         /// </summary>
+        /// <summary>
+        /// True when the street has no actions and no street details.
+        /// </summary>
+        public bool IsDefault()
+        {
+            return ActionRows.All(x => x.Actions.Count == 0)
+                && (StreetDetails == null || StreetDetails.InitialPlayersCountRange == null && StreetDetails.InitialPotRange == null);
+        }
+
         public ActionRow CreateActionRow()
         {
             var row = new ActionRow();
