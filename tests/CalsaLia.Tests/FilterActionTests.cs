@@ -80,5 +80,28 @@ namespace CalsaLia.Tests
             viewModel.GetModel(option);
             Assert.Equal("Big open", option.Description);
         }
+
+        [Fact]
+        public void ActionAddedToAStreetRowReachesTheFilterAndUndoTakesItBack()
+        {
+            var filter = new Filter();
+            var undoRedo = new UndoRedoManager();
+            var tab = new FilterActionTabViewModel(filter, undoRedo, true, null);
+            Assert.True(tab.IsDefault);
+
+            tab.FlopOptions.ActionRows[0].AddNewActionCommand.Execute(FilterActionTypes.VillainBets);
+            Assert.False(tab.IsDefault);
+            Assert.Equal(2, tab.FlopOptions.ActionRows.Count);
+            tab.GetModel(filter);
+
+            ActionInFilter action = Assert.Single(filter.GetAllActions(Streets.Flop));
+            Assert.Equal(ActionTypes.Bet, action.Type);
+            Assert.False(action.IsPlayersAction);
+
+            undoRedo.Undo();
+            Assert.True(tab.IsDefault);
+            tab.GetModel(filter);
+            Assert.Empty(filter.Streets);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System.IO;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
+using ZenreVex.FilterEditor;
 using ZenreVex.Model;
 using Xunit;
 
@@ -45,6 +46,13 @@ namespace CalsaLia.Tests
 
             Assert.NotEqual(before, File.ReadAllBytes(file));
             Assert.Equal(new[] { 1, 2 }, NewRepository().Load().GetById(4).GroupsIds);
+        }
+
+        [Fact]
+        public void LockedFilterHiddenInEditorIsBlockedFromEditing()
+        {
+            Assert.True(new FilterViewModel(new Filter { PackId = "pack", IsHiddenInEditor = true }).IsEditingBlocked);
+            Assert.False(new FilterViewModel(new Filter { IsHiddenInEditor = true }).IsEditingBlocked);
         }
     }
 }

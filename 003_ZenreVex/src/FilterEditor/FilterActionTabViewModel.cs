@@ -40,6 +40,11 @@ namespace ZenreVex.FilterEditor
             _undoRedoManager = undoRedoManager;
             Model = model;
             Parent = parent;
+            Workflow.EventAggregator.GetEvent<ActionRowSelected>().Subscribe(OnSelectedActionRowChanged);
+            Workflow.EventAggregator.GetEvent<ActionInFilterSelected>().Subscribe(OnSelectedActionChanged);
+            Workflow.EventAggregator.GetEvent<ActionAdded>().Subscribe(OnRowActionAdded);
+            Workflow.EventAggregator.GetEvent<ActionRemoved>().Subscribe(OnRowActionRemoved);
+            Workflow.EventAggregator.GetEvent<ActionRemoved>().Subscribe(OnRowActionRemoved2);
             if (setModel)
                 SetModel(model);
         }
