@@ -8,11 +8,11 @@ namespace ZenreVex.Common
     public static class DragEventArgsExtensions
     {
         /// <summary>
-        /// The dropped object of type T, or null when the drop holds none.
+        /// The object of type T in the dropped DragInfo, or null when the drop holds none.
         /// </summary>
         public static T GetDragData<T>(this DragEventArgs e) where T : class
         {
-            return e.Data.GetData(typeof(T)) as T;
+            return (e.Data.GetData(typeof(DragInfo)) as DragInfo)?.GetData<T>();
         }
     }
 }
