@@ -85,12 +85,7 @@ namespace CalsaLia.Tests
                 Import(dir);
                 var unbuilt = new UnbuiltHandsProvider();
                 Workflow.RegisterInstance<IUnbuiltHandsProvider>(unbuilt);
-                Workflow.RegisterInstance(new PlayersBaseStatsRepository());
-                Workflow.RegisterInstance(new TournamentInfoRepository());
-                Workflow.RegisterInstance(new PreparedFiltersRepository());
-                Workflow.RegisterInstance(new FilterCheckProxyProvider());
-                Workflow.RegisterInstance(new Repository<Filter>(new SaveLoadObjectProto(), "", ".flt", ""));
-                Workflow.RegisterInstance(new Repository<FilterGroup>(new SaveLoadObjectProto(), "", ".fgr", ""));
+                TestDatabase.RegisterStatsBuildServices();
                 var cache = new PsdCache();
                 Workflow.RegisterInstance(cache);
                 var helper = new BuildStatsHelper(cache);
@@ -140,12 +135,7 @@ namespace CalsaLia.Tests
             {
                 Workflow.RegisterInstance<IUnbuiltHandsProvider>(new UnbuiltHandsProvider());
                 Workflow.RegisterInstance(new ImportStateProvider());
-                Workflow.RegisterInstance(new PlayersBaseStatsRepository());
-                Workflow.RegisterInstance(new TournamentInfoRepository());
-                Workflow.RegisterInstance(new PreparedFiltersRepository());
-                Workflow.RegisterInstance(new FilterCheckProxyProvider());
-                Workflow.RegisterInstance(new Repository<Filter>(new SaveLoadObjectProto(), "", ".flt", ""));
-                Workflow.RegisterInstance(new Repository<FilterGroup>(new SaveLoadObjectProto(), "", ".fgr", ""));
+                TestDatabase.RegisterStatsBuildServices();
                 Workflow.RegisterInstance(new PsdCache());
                 ZenreVex.Config.ConfigAutoImport.I.AutoImportFolders = new System.Collections.Generic.List<string> { dir };
                 var announced = new System.Collections.Concurrent.ConcurrentBag<Hand>();

@@ -1,7 +1,10 @@
 using System;
+using Common;
 using Npgsql;
 using ZenreVex.Config;
 using ZenreVex.Database;
+using ZenreVex.Import;
+using ZenreVex.Model;
 
 namespace CalsaLia.Tests
 {
@@ -28,6 +31,20 @@ namespace CalsaLia.Tests
         }
 
         public string Name { get; }
+
+        /// <summary>
+        /// Registers what building statistics reads: base stats, tournament infos, filters and
+        /// filter groups.
+        /// </summary>
+        public static void RegisterStatsBuildServices()
+        {
+            Workflow.RegisterInstance(new PlayersBaseStatsRepository());
+            Workflow.RegisterInstance(new TournamentInfoRepository());
+            Workflow.RegisterInstance(new PreparedFiltersRepository());
+            Workflow.RegisterInstance(new FilterCheckProxyProvider());
+            Workflow.RegisterInstance(new Repository<Filter>(new SaveLoadObjectProto(), "", ".flt", ""));
+            Workflow.RegisterInstance(new Repository<FilterGroup>(new SaveLoadObjectProto(), "", ".fgr", ""));
+        }
 
         public long Count(string sql)
         {
