@@ -1,0 +1,17 @@
+using global::Common;
+
+namespace ZenreVex.Common
+{
+    /// <summary>
+    /// The navigation menu of a window, headed by the window's title.
+    /// </summary>
+    public class NavigationMenuViewModel : ObservableObject
+    {
+        public NavigationMenuViewModel(string title)
+        {
+            Title = title;
+        }
+
+        public string Title { get; }
+    }
+}
