@@ -166,6 +166,22 @@ namespace ZenreVex.Common
         [ProtoBuf.ProtoMember(4)] public double WidthValue;
         [ProtoBuf.ProtoMember(5)] public DataGridLengthUnitType WidthType;
 
+        public ColumnInfo()
+        {
+        }
+
+        /// <summary>
+        /// The snapshot of what the user can change on the column, under its ColumnInfoId.
+        /// </summary>
+        public ColumnInfo(DataGridColumn column)
+        {
+            ColumnId = SavableDataGrid.GetColumnInfoId(column);
+            SortDirection = column.SortDirection;
+            DisplayIndex = column.DisplayIndex;
+            WidthValue = column.Width.Value;
+            WidthType = column.Width.UnitType;
+        }
+
         /// <summary>
         /// Restores only what the column lets the user change; locked properties keep their
         /// declared values.

@@ -7,7 +7,6 @@ using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 using ZenreVex.DataModel;
 using ZenreVex.Common;
-using ZenreVex.Utils;
 
 namespace ZenreVex.DataView
 {

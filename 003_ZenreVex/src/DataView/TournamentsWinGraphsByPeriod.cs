@@ -31,6 +31,15 @@ namespace ZenreVex.DataView
 
         #endregion
 
+        /// <summary>
+        /// Sorts the summaries into periods in the background, then builds the tabs.
+        /// </summary>
+        public TournamentsWinGraphsByPeriod(PlayerTournamentSummaries playerTournamentSummaries)
+        {
+            ManualPopupStyle = new Lazy<Style>(() => (Style)TryFindResource(typeof(MaterialTabControl)));
+            Task.Run(() => FillSummariesLists(playerTournamentSummaries)).ContinueWith(TaskDone);
+        }
+
         #region Methods
 
         /// <summary>

@@ -17,10 +17,12 @@ namespace ZenreVex.Database
             Workflow.RegisterInstance(new PsdCache());
             Workflow.RegisterInstance(playersRepository);
             Workflow.RegisterInstance(playersBaseStatsRepository);
-            Workflow.RegisterInstance(new TournamentInfoRepository());
+            var tournamentInfoRepository = new TournamentInfoRepository();
+            Workflow.RegisterInstance(tournamentInfoRepository);
 
             Task.Run(playersRepository.Load);
             playersBaseStatsRepository.StartLoading();
+            tournamentInfoRepository.StartLoading();
         }
     }
 }

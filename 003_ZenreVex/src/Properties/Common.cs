@@ -10,5 +10,13 @@ namespace ZenreVex.Properties
         public static string Not => "Not";
         public static string Initial => "Initial";
         public static string Dynamic => "Dynamic";
+        public static string Reports => "Reports";
+        public static string AllTime => "All time";
+        public static string SixMonths => "6 months";
+        public static string ThreeMonths => "3 months";
+        public static string LastMonth => "Last month";
+        public static string Active => "Active";
+        public static string HoursAbbreviation => "h";
+        public static string MinutesAbbreviation => "m";
     }
 }

@@ -1,10 +1,35 @@
+using ZenreVex.Poker;
+
 namespace ZenreVex.Properties
 {
     /// <summary>
-    /// Poker texts shown to the user.
+    /// Poker texts shown to the user. Default is the instance that resource converters look texts
+    /// up on.
     /// </summary>
-    public static class Poker
+    public class Poker
     {
+        public static readonly Poker Default = new Poker();
+
+        /// <summary>
+        /// The title of what a player faced preflop, e.g. "Raise and one call".
+        /// </summary>
+        public static string GetPFLTitleFacingString(PreflopActionFacing facing)
+        {
+            switch (facing)
+            {
+                case PreflopActionFacing.Unopened: return "Unopened";
+                case PreflopActionFacing.OneLimper: return "One limper";
+                case PreflopActionFacing.TwoOrMoreLimpers: return "Two or more limpers";
+                case PreflopActionFacing.AllFoldedToBB: return "All folded to BB";
+                case PreflopActionFacing.BlindPostersOutOfQueue: return BlindPostersOutOfQueue;
+                case PreflopActionFacing.OneRaise: return "One raise";
+                case PreflopActionFacing.RaiseAndOneCall: return "Raise and one call";
+                case PreflopActionFacing.RaiseAndTwoOrMoreCalls: return "Raise and two or more calls";
+                case PreflopActionFacing.TwoRaises: return "Two raises";
+                default: return "Other";
+            }
+        }
+
         public static string UnknownBuyin => "Unknown buy-in";
         public static string Board => "Board";
         public static string Opportunities => "Opportunities";
