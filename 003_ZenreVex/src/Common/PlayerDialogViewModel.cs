@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Common;
+using Common.CompositeEvents;
 using ZenreVex.Common.SearchDialog;
 using ZenreVex.Config;
 using ZenreVex.Database;
@@ -28,6 +29,23 @@ namespace ZenreVex.Common
         private object _selectedObject;
         private bool _openState;
         private ImportStateProvider _importStateProvider;
+
+        /// <summary>
+        /// Lists the aliases and the players picked last, and keeps the recent list up to date
+        /// as the settings are saved and the players loaded or cleared.
+        /// </summary>
+        public PlayerDialogViewModel(IPlayerDialogObserver observer)
+        {
+            _observer = observer;
+            _playersRepository = Workflow.Get<PlayersRepository>();
+            _importStateProvider = Workflow.Get<ImportStateProvider>();
+            Aliases = (Workflow.Get<Repository<PlayerAlias>>()?.ListObjects ?? new List<PlayerAlias>()).Select(x => new PlayerAliasViewModel(x)).ToObservableCollection();
+            FillLastSelectedPlayers();
+
+            Workflow.EventAggregator.GetEvent<SingletonChanged<ConfigPlayerDialog>>().Subscribe(ConfigOnInitEvent);
+            Workflow.EventAggregator.GetEvent<PlayersLoaded>().Subscribe(LastPlayerChanged);
+            Workflow.EventAggregator.GetEvent<StatisticsEventStreamCleared>().Subscribe(LastPlayerSaved);
+        }
 
         public ObservableCollection<PlayerAliasViewModel> Aliases
         {

@@ -12,6 +12,7 @@ using System.Linq;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ZenreVex.Model;
+using ZenreVex.Import;
 
 namespace ZenreVex.DataView
 {
@@ -39,6 +40,40 @@ namespace ZenreVex.DataView
 
         private bool _isLoading;
         private PlayerReportData _playerReportData;
+
+        /// <summary>
+        /// Builds the cash and tournament report lists, restores the list shown and the player or
+        /// alias picked last, and marks the reports stale as hands of the player are imported.
+        /// </summary>
+        public ReportsWindowViewModel()
+        {
+            _tournamentInfoRepository = Workflow.Get<TournamentInfoRepository>();
+            _playersRepository = Workflow.Get<PlayersRepository>();
+            PlayerDialog = new PlayerDialogViewModel(this);
+            var types = (ReportTypes[])System.Enum.GetValues(typeof(ReportTypes));
+            CashReports = types.Select(x => (ReportViewModel)WinningsReportViewModel.Create(x, false)).Where(x => x != null).ToObservableCollection();
+            TournamentReports = types.Select(x => (ReportViewModel)WinningsReportViewModel.Create(x, true)).Where(x => x != null).ToObservableCollection();
+            _selectedCashReport = CashReports.FirstOrDefault();
+            _selectedTournamentReport = TournamentReports.FirstOrDefault();
+            _isCashReportsSelected = ConfigReports.I.IsCashReportsSelected;
+            SelectedReport = _isCashReportsSelected ? _selectedCashReport : _selectedTournamentReport;
+            RefreshCommand = new RelayCommand(ExecuteRefreshCommand, CanExecuteRefreshCommand);
+
+            var alias = ConfigReports.I.LastSelectedAliasId != 0 ? ConfigReports.I.LastSelectedAliasId.GetEntity<PlayerAlias>() : null;
+            if (alias != null)
+            {
+                PlayerDialog.SelectedObject = PlayerDialog.Aliases.FirstOrDefault(x => x.Model.Id == alias.Id);
+                OnSelectedPlayersChanged(alias.GetPlayers());
+            }
+            else if (ConfigReports.I.LastSelectedPlayer.HasValue)
+            {
+                PlayerDialog.SelectedObject = ConfigReports.I.LastSelectedPlayer.Value;
+                OnSelectedPlayersChanged(ConfigReports.I.LastSelectedPlayer.Value.GetPlayers());
+            }
+
+            Workflow.EventAggregator.GetEvent<HandAutoImported>().Subscribe(OnHandImported);
+            Workflow.EventAggregator.GetEvent<ManualImportStopped>().Subscribe(OnApplicationExit);
+        }
 
         public PlayerDialogViewModel PlayerDialog
         {
@@ -252,7 +287,7 @@ namespace ZenreVex.DataView
         {
             // Only hands from the same room that include a tracked nickname mark the reports
             // stale; others are ignored.
-            if (PlayerDialog.SelectedPlayersProvider.GetPlayers().Any(x => x.Room == hand.Room && hand.GetPlayer(x.Nickname) != null))
+            if (PlayerDialog.SelectedPlayersProvider?.GetPlayers().Any(x => x.Room == hand.Room && hand.GetPlayer(x.Nickname) != null) == true)
             {
                 IsRefreshRequired = true;
             }

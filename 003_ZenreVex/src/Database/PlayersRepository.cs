@@ -29,6 +29,11 @@ namespace ZenreVex.Database
             return _players;
         }
 
+        public bool ContainsPlayer(NicknameRoom player)
+        {
+            return _players.Any(x => x.Player == player);
+        }
+
         /// <summary>
         /// The number of players with statistics in the database now, loaded or not.
         /// </summary>

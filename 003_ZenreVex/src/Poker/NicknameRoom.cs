@@ -1,12 +1,15 @@
+using System.Collections.Generic;
 using ProtoBuf;
+using ZenreVex.Common;
 
 namespace ZenreVex.Poker
 {
     /// <summary>
-    /// A player as the tracker knows him: a nickname in a room.
+    /// A player as the tracker knows him: a nickname in a room. As a players provider it gives
+    /// just himself.
     /// </summary>
     [ProtoContract]
-    public struct NicknameRoom
+    public struct NicknameRoom : IPlayersProvider
     {
         [ProtoMember(1)]
         public string Nickname { get; set; }
@@ -37,6 +40,11 @@ namespace ZenreVex.Poker
         public override string ToString()
         {
             return Nickname + "," + Room;
+        }
+
+        public IEnumerable<NicknameRoom> GetPlayers()
+        {
+            return new[] { this };
         }
     }
 }

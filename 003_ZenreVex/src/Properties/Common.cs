@@ -18,5 +18,17 @@ namespace ZenreVex.Properties
         public static string Active => "Active";
         public static string HoursAbbreviation => "h";
         public static string MinutesAbbreviation => "m";
+        public static string EditAliases => "Edit aliases";
+        public static string Today => "Today";
+        public static string ThisWeek => "This week";
+        public static string ThisMonth => "This month";
+        public static string ThisYear => "This year";
+        public static string Apply => "Apply";
+        public static string Reset => "Reset";
+        public static string Loading => "Loading...";
+        public static string BigPots => "Big pots";
+        public static string Hands => "Hands";
+        public static string WinRate => "BB/100";
+        public static string EvWinRate => "EV BB/100";
     }
 }
