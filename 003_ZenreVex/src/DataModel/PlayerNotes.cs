@@ -15,5 +15,12 @@ namespace ZenreVex.DataModel
 
         [ProtoMember(2)]
         public List<string> Notes = new List<string>();
+
+        /// <summary>
+        /// The rich note with its hands, as written in the notes window; null for notes that only
+        /// have their lines.
+        /// </summary>
+        [ProtoMember(3)]
+        public NoteBoxData NoteBoxData;
     }
 }
