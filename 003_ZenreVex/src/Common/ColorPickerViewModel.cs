@@ -9,6 +9,15 @@ namespace ZenreVex.Common
     {
         private string _selectedColor;
 
+        public ColorPickerViewModel()
+        {
+        }
+
+        public ColorPickerViewModel(string selectedColor)
+        {
+            _selectedColor = selectedColor;
+        }
+
         public string SelectedColor
         {
             get { return _selectedColor; }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows.Input;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 
 namespace Common
@@ -26,6 +27,8 @@ namespace Common
         public ObservableCollection<TViewModel> Items { get; } = new ObservableCollection<TViewModel>();
 
         public UndoRedoManager UndoRedoManager { get; set; }
+
+        public ICommand AddNewItemCommand => new RelayCommand(OnAddNewItemExecute);
 
         public virtual void OnAddNewItemExecute()
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using ProtoBuf;
+using ZenreVex.Import;
 
 namespace ZenreVex.Config
 {
@@ -35,5 +36,40 @@ namespace ZenreVex.Config
         /// </summary>
         [ProtoMember(2)]
         public List<string> AutoImportFolders = new List<string>();
+
+        /// <summary>
+        /// Where imported hand history files are moved when EnableArchive is set.
+        /// </summary>
+        [ProtoMember(3)]
+        public string ArchiveDirectory;
+
+        [ProtoMember(4)]
+        public bool EnableArchive;
+
+        /// <summary>
+        /// Hands are also read from the other tracker's database SideDatabaseName on
+        /// SideServerConnection.
+        /// </summary>
+        [ProtoMember(5)]
+        public bool EnableImportFromSideTracker;
+
+        [ProtoMember(6)]
+        public string SideDatabaseName;
+
+        private ISideTrackerDbService _sideTrackerService;
+
+        /// <summary>
+        /// The service reading the other tracker's database, made on first use from the current
+        /// settings.
+        /// </summary>
+        public ISideTrackerDbService SideTrackerService => _sideTrackerService ?? (_sideTrackerService = SideTrackersHelper.GetSideTrackerService(SideServerConnection, SideDatabaseName));
+
+        /// <summary>
+        /// Drops the service, so the next use reads the changed database settings.
+        /// </summary>
+        public void ResetSideTrackerService()
+        {
+            _sideTrackerService = null;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using ProtoBuf;
 using ZenreVex.Model;
 
@@ -13,6 +14,17 @@ namespace ZenreVex.Config
     [Serializable]
     public class ConfigBetSizing : global::Common.SingleFileObject<ConfigBetSizing>
     {
+        private static ConfigBetSizing config;
+
+        public static ConfigBetSizing I
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return config ?? (config = new ConfigBetSizing().Load());
+            }
+        }
+
         [ProtoMember(1)]
         public bool DoNotCalculateBetSizingStats;
 

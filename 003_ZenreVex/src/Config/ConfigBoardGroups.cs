@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using ProtoBuf;
 
 namespace ZenreVex.Config
@@ -11,6 +12,17 @@ namespace ZenreVex.Config
     [Serializable]
     public class ConfigBoardGroups : global::Common.SingleFileObject<ConfigBoardGroups>
     {
+        private static ConfigBoardGroups config;
+
+        public static ConfigBoardGroups I
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return config ?? (config = new ConfigBoardGroups().Load());
+            }
+        }
+
         [ProtoMember(1)]
         public List<BoardGroup> BoardGroups = new List<BoardGroup>();
     }

@@ -62,5 +62,24 @@ namespace ZenreVex.Config
 
         [ProtoMember(8, IsRequired = true)]
         public double GapBetweenStatsY = 3;
+
+        /// <summary>
+        /// The horizontal counterpart of GapBetweenStatsY.
+        /// </summary>
+        [ProtoMember(9, IsRequired = true)]
+        public double GapBetweenStatsX = 1;
+
+        /// <summary>
+        /// The HUD is hidden once hero has folded his hand.
+        /// </summary>
+        [ProtoMember(10)]
+        public bool HideHudIfHeroFolded;
+
+        /// <summary>
+        /// The HUD is also shown for tables whose hand histories are converted from another
+        /// format.
+        /// </summary>
+        [ProtoMember(11)]
+        public bool EnableHudBasedOnConvertedHh;
     }
 }

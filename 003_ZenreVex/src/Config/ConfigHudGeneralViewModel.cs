@@ -49,8 +49,8 @@ namespace ZenreVex.Config
         /// </summary>
         public override ConfigHudGeneral GetModel(ConfigHudGeneral model)
         {
-            model.HudAreaGapX = HudAreaGapX;
-            model.HudAreaGapY = HudAreaGapY;
+            model.HudAreaGapX = (int)HudAreaGapX;
+            model.HudAreaGapY = (int)HudAreaGapY;
             model.HideHudIfFolded = HideHudIfFolded;
             model.IsHudLocked = IsHudLocked;
             model.CustomGapBetweenStats = CustomGapBetweenStats;

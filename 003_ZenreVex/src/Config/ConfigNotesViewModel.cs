@@ -121,6 +121,10 @@ namespace ZenreVex.Config
 
         #region Methods
 
+        public ConfigNotesViewModel(ConfigNotes model, bool setModel = true, object parent = null) : base(model, setModel, parent)
+        {
+        }
+
         /// <summary>
         /// Each call builds fresh colour pickers from the model's colours, which replaces any
         /// picker the view was bound to.

@@ -48,6 +48,42 @@ namespace ZenreVex.Config
         bool _isSelected;
         #endregion
 
+        /// <summary>
+        /// Each section loads from its settings file; SaveCommand saves the changed ones.
+        /// </summary>
+        public ConfigViewModel()
+        {
+            ConfigHandView = new ConfigHandViewViewModel();
+            ConfigNotes = new ConfigNotesViewModel(global::ZenreVex.Config.ConfigNotes.I);
+            ConfigGameTypes = new ConfigGameTypesViewModel(global::ZenreVex.Config.ConfigGameTypes.I);
+            Maintainance = new ConfigMaintainanceViewModel { FiltersMaintainance = new FiltersMaintainaceViewModel() };
+            DataViewGeneral = new ConfigDataViewGeneralViewModel(ConfigDataViewGeneral.I);
+            PopupDataView = new ConfigPopupDataViewViewModel(ZenreVex.DataView.ConfigPopupDataView.I);
+            HudDataView = new ConfigHudDataViewViewModel(ZenreVex.Hud.ConfigHudDataView.I);
+            PreflopDiagram = new ConfigPreflopDiagramViewModel(ConfigPreflopDiagram.I);
+            PostflopDiagram = new Postflop_Diagram.ConfigPostflopDiagramViewModel(ConfigPostflopDiagram.I);
+            AutoImport = new ConfigAutoImportViewModel(ConfigAutoImport.I);
+            HudGeneral = new ConfigHudGeneralViewModel(ConfigHudGeneral.I);
+            NotesIcon = new ConfigNotesIconViewModel(ConfigNotesIcon.I);
+            StatsPopupGeneral = new ConfigStatsPopupGeneralViewModel(ZenreVex.DataView.ConfigStatsPopupGeneral.I);
+            BoardGroups = new ConfigBoardGroupsViewModel(ConfigBoardGroups.I);
+            BetSizings = new ConfigBetSizingViewModel(ConfigBetSizing.I);
+            Rooms = new ConfigRoomsViewModel(ZenreVex.Import.ConfigHeronames.I);
+            ColorMarkers = new ConfigColorMarkersViewModel(ConfigColorMarkers.I);
+            Database = new ConfigDatabaseViewModel(ConfigDbServer.I);
+            ManualImport = new ConfigStatsBuildingViewModel(ConfigStatsBuilding.I);
+            Replayer = new ConfigReplayerViewModel(ConfigReplayer.I);
+            NavigationMenu = new NavigationMenuViewModel(ZenreVex.Properties.Config.Settings);
+            Logging = new ConfigLogginViewModel(ConfigLogging.I);
+            RegistrationDialog = new RegistrationDialogViewModel();
+            Aliases = new ConfigPlayerAliasesViewModel();
+            Currencies = new ConfigCurrenciesViewModel(ConfigCurrencies.I);
+            Databases = new ConfigDatabasesViewModel();
+            Languages = new ConfigLanguagesViewModel(ConfigLanguage.I);
+
+            SaveCommand = new RelayCommand(SaveIfChanged);
+        }
+
         #region Properties
         public ConfigHandViewViewModel ConfigHandView
         {

@@ -20,5 +20,14 @@ namespace ZenreVex.Config
         public ConfigWindow() : this((ConfigViewModel)null)
         {
         }    
+
+        /// <summary>
+        /// Shows the given settings, or freshly loaded ones when it is null.
+        /// </summary>
+        public ConfigWindow(ConfigViewModel viewModel)
+        {
+            InitializeComponent();
+            DataContext = viewModel ?? new ConfigViewModel();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using ProtoBuf;
+using ZenreVex.Common;
 
 namespace ZenreVex.Poker
 {
@@ -11,12 +12,48 @@ namespace ZenreVex.Poker
         [ProtoMember(1)]
         public bool IsTourney;
 
+        [ProtoMember(2)]
+        public bool IsCash;
+
+        [ProtoMember(3)]
+        public bool IsNoLimit;
+
+        [ProtoMember(4)]
+        public bool IsLimit;
+
+        [ProtoMember(5)]
+        public bool IsPotLimit;
+
+        [ProtoMember(6)]
+        public bool IsNoLimitOrPotLimit;
+
+        [ProtoMember(7)]
+        public bool IsZoom;
+
+        [ProtoMember(8)]
+        public bool IsCap;
+
+        /// <summary>
+        /// How many players were dealt in.
+        /// </summary>
+        [ProtoMember(9)]
+        public Range PlayersInHandRange = Range.ZeroToInf;
+
+        /// <summary>
+        /// The size of the big blind.
+        /// </summary>
+        [ProtoMember(10)]
+        public Range BBAmountRange = Range.ZeroToInf;
+
         /// <summary>
         /// Game types are equal when they ask the same of a hand.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return obj is GameType other && other.IsTourney == IsTourney;
+            return obj is GameType other && other.IsTourney == IsTourney && other.IsCash == IsCash &&
+                   other.IsNoLimit == IsNoLimit && other.IsLimit == IsLimit && other.IsPotLimit == IsPotLimit &&
+                   other.IsNoLimitOrPotLimit == IsNoLimitOrPotLimit && other.IsZoom == IsZoom && other.IsCap == IsCap &&
+                   Equals(other.PlayersInHandRange, PlayersInHandRange) && Equals(other.BBAmountRange, BBAmountRange);
         }
 
         public override int GetHashCode()

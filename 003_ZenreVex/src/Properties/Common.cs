@@ -6,6 +6,7 @@ namespace ZenreVex.Properties
     public static class Common
     {
         public static string AtLeastOne => "at least one";
+        public static string AreYouSure => "Are you sure?";
         public static string All => "all";
         public static string Not => "Not";
         public static string Initial => "Initial";

@@ -11,6 +11,11 @@ namespace ZenreVex.Common.Controls.CustomControls.PlayerAliases
 
 	public class ConfigAliasesView : UserControl, IComponentConnector
 	{
+		public ConfigAliasesView()
+		{
+			InitializeComponent();
+		}
+
 		[DebuggerNonUserCode]
 		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
 		public void InitializeComponent()

@@ -9,6 +9,11 @@ namespace ZenreVex.Common.Controls.CustomControls.Dialogs.RoomsDialog
 {
 	public class RoomsDialogView : UserControl, System.Windows.Markup.IComponentConnector
 	{
+		public RoomsDialogView()
+		{
+			InitializeComponent();
+		}
+
 		[DebuggerNonUserCode]
 		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
 		public void InitializeComponent()
