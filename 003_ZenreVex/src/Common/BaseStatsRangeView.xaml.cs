@@ -5,7 +5,11 @@ namespace ZenreVex.Common
     /// <summary>
     /// Interaction logic for BaseStatsRangeView.xaml
     /// </summary>
-    public class BaseStatsRangeView : UserControl
+    public partial class BaseStatsRangeView : UserControl
     {
+        public BaseStatsRangeView()
+        {
+            InitializeComponent();
+        }
     }
 }

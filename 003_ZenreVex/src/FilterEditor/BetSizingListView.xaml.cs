@@ -7,9 +7,13 @@ using ZenreVex.Model;
 namespace ZenreVex.FilterEditor
 {
 	/// <summary>
-	/// Empty control class with no members of its own.
+	/// Shows the bet sizing options of a filter for editing.
 	/// </summary>
-	public class BetSizingListView : UserControl
+	public partial class BetSizingListView : UserControl
 	{
+		public BetSizingListView()
+		{
+			InitializeComponent();
+		}
 	}
 }

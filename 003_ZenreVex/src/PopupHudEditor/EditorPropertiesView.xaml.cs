@@ -5,5 +5,9 @@ namespace ZenreVex.PopupHudEditor
 	/// </summary>
 	public partial class EditorPropertiesView
 	{
+		public EditorPropertiesView()
+		{
+			InitializeComponent();
+		}
 	}
 }

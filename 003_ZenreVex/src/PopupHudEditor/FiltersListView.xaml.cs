@@ -5,5 +5,9 @@ namespace ZenreVex.PopupHudEditor
 	/// </summary>
 	public partial class FiltersListView
 	{
+		public FiltersListView()
+		{
+			InitializeComponent();
+		}
 	}
 }

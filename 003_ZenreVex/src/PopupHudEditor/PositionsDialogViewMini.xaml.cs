@@ -7,5 +7,9 @@ namespace ZenreVex.PopupHudEditor
 	/// </summary>
 	public partial class PositionsDialogViewMini
 	{
+		public PositionsDialogViewMini()
+		{
+			InitializeComponent();
+		}
 	}
 }

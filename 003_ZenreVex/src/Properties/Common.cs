@@ -10,5 +10,10 @@ namespace ZenreVex.Properties
         public static string Not => "Not";
         public static string Initial => "Initial";
         public static string Dynamic => "Dynamic";
+        public static string Vpip => "VPIP";
+        public static string Pfr => "PFR";
+        public static string VpipPfrDifference => "VPIP-PFR";
+        public static string Limp => "Limp";
+        public static string Hands => "Hands";
     }
 }

@@ -15,5 +15,13 @@ namespace ZenreVex.Properties
         public static string VillainChecks => "Villain checks";
         public static string VillainFolds => "Villain folds";
         public static string VillainRaises => "Villain raises";
+        public static string StreetsOr => "A hand matches when any street matches";
+        public static string Description => "Description";
+        public static string BetAmount => "Bet size";
+        public static string ToPot => "to pot";
+        public static string ToPrevAction => "to previous action";
+        public static string EffectiveStack => "Effective stack";
+        public static string AllIn => "All-in only";
+        public static string NotAllIn => "Not all-in";
     }
 }
