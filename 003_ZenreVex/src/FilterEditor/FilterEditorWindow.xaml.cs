@@ -9,5 +9,15 @@ namespace ZenreVex.FilterEditor
 		{
 			InitializeComponent();
 		}
+
+		private void UndoClick(object sender, System.Windows.RoutedEventArgs e)
+		{
+			((FilterViewModel)DataContext).UndoExecute();
+		}
+
+		private void RedoClick(object sender, System.Windows.RoutedEventArgs e)
+		{
+			((FilterViewModel)DataContext).RedoExecute();
+		}
 	}
 }

@@ -23,5 +23,8 @@ namespace ZenreVex.Properties
         public static string EffectiveStack => "Effective stack";
         public static string AllIn => "All-in only";
         public static string NotAllIn => "Not all-in";
+        public static string Actions => "Actions";
+        public static string Undo => "Undo";
+        public static string Redo => "Redo";
     }
 }
