@@ -59,11 +59,11 @@ namespace ZenreVex.Common
         /// </summary>
         public bool IsDefault()
         {
-            return Vpip.Equals(Range.ZeroTo100Instance) &&
-                   Pfr.Equals(Range.ZeroTo100Instance) &&
-                   VpipPfrDifference.Equals(Range.ZeroTo100Instance) &&
-                   Limp.Equals(Range.ZeroTo100Instance) &&
-                   Hands.Equals(Range.ZeroToInfInstance);
+            return Vpip.GetModel().Equals(Range.ZeroTo100Instance) &&
+                   Pfr.GetModel().Equals(Range.ZeroTo100Instance) &&
+                   VpipPfrDifference.GetModel().Equals(Range.ZeroTo100Instance) &&
+                   Limp.GetModel().Equals(Range.ZeroTo100Instance) &&
+                   Hands.GetModel().Equals(Range.ZeroToInfInstance);
         }
 
         public RangeViewModel Vpip

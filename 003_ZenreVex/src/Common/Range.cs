@@ -53,6 +53,12 @@ namespace ZenreVex.Common
         public static Range ZeroToInf => new Range(0, double.PositiveInfinity);
 
         /// <summary>
+        /// One shared 0 to 100 range, for percentage defaults that are only compared, never
+        /// changed.
+        /// </summary>
+        public static readonly Range ZeroTo100Instance = new Range(0, 100);
+
+        /// <summary>
         /// One shared 0 to infinity range, for defaults that are only compared, never changed.
         /// </summary>
         public static readonly Range ZeroToInfInstance = new Range(0, double.PositiveInfinity);

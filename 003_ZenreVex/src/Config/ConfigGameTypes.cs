@@ -55,6 +55,14 @@ namespace ZenreVex.Config
             return GetGameTypeOption(gameType)?.PopupProfileId ?? 0;
         }
 
+        /// <summary>
+        /// The option with the id, or null when there is none.
+        /// </summary>
+        public GameTypeOption GetGameType(int id)
+        {
+            return GameTypes.FirstOrDefault(x => x.Id == id);
+        }
+
         private GameTypeOption GetGameTypeOption(GameType gameType)
         {
             return GameTypes.FirstOrDefault(x => Equals(x.GameType, gameType));

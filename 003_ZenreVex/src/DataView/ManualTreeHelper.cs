@@ -36,6 +36,19 @@ namespace ZenreVex.DataView
         }
 
         /// <summary>
+        /// Makes the given element the element of the logic and builds the elements of its
+        /// children into it.
+        /// </summary>
+        public static void SetLogicalView(FrameworkElement rootView, FrameworkElementLogical logical)
+        {
+            logical.RootView = rootView;
+            logical.RequiresUpdate = false;
+            logical.Children.Removed.Clear();
+            foreach (var child in logical.Children.ToList())
+                logical.AddChild(rootView, BuildVisualTree(null, child, null));
+        }
+
+        /// <summary>
         /// Remakes the elements whose logic requires it, takes out the elements of removed
         /// children and makes those of added ones. When toCancel says so, the rest is left for a
         /// later update.

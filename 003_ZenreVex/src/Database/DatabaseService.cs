@@ -82,6 +82,22 @@ INSERT INTO key_values (key, value) VALUES
     ('BuiltHandsCount', 0),
     ('HandHistoryConsistent', 1),
     ('PlayersPdiConsistent', 1);
+",
+            @"
+CREATE TABLE range_reports (
+    report_id integer PRIMARY KEY,
+    players_found integer NOT NULL,
+    players_processed integer NOT NULL,
+    players_loaded integer NOT NULL
+);
+
+CREATE TABLE range_report_players (
+    report_id integer NOT NULL,
+    room_id integer NOT NULL,
+    nickname text NOT NULL
+);
+
+CREATE INDEX range_report_players_report_id ON range_report_players (report_id);
 "
         };
 

@@ -18,6 +18,12 @@ namespace ZenreVex.Poker
 		[Supported]
 		[Abbreviation("Unrecognized")]
 		Unrecognized = 0,
+		/// <summary>
+		/// Every room at once, for a choice that may name one room or all of them.
+		/// </summary>
+		[Name("Any")]
+		[Abbreviation("ANY")]
+		ANY = -1,
 		[ClassName("PokerStarsTableFrameClass")]
 		[Abbreviation("PS")]
 		[Name("PokerStars")]

@@ -6,7 +6,7 @@ namespace ZenreVex.RangeResearch
     /// Protobuf-serialized settings; field numbers must stay stable for saved files to load.
     /// </summary>
     [ProtoContract]
-    public class ConfigRangeResearch : Common.SingleFileObject<ConfigRangeResearch>
+    public class ConfigRangeResearch : global::Common.SingleFileObject<ConfigRangeResearch>
     {
         private static ConfigRangeResearch _I;
         public static ConfigRangeResearch I
