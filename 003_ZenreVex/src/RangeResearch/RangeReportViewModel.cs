@@ -57,6 +57,26 @@ namespace ZenreVex.RangeResearch
         private CancellationTokenSource cancellationTokenSource;
 
         /// <summary>
+        /// The service is set before the model, because SetModel reads the saved header through
+        /// it; the filters save the report on change only once the model is set.
+        /// </summary>
+        public RangeReportViewModel(RangeReport model)
+            : base(model, false)
+        {
+            rangeResearchDbService = Workflow.Get<IRangeResearchDbService>();
+            AvailableGameTypes = ConfigGameTypes.I.GameTypes;
+            AvailableRooms = RoomsHelper.AllRooms.Where(x => x != Rooms.Unrecognized).ToList();
+            InitPopupProfiles();
+            SetModel(model);
+            InitAvailableColorMarkers();
+            HasReportResult = rangeResearchDbService.GetReportHeader(model.Id) != null;
+
+            PropertyChanged += PropertyChangedHandler;
+            BaseStatsRange.Changed += BaseStatsRangeOnChange;
+            Expression.PropertyChanged += ExpressionChangedHandler;
+        }
+
+        /// <summary>
         /// Null or zero ids on the model fall back to defaults, so after this call GameType is the
         /// first configured game type whenever one exists and Room is never null.
         /// </summary>
@@ -311,6 +331,8 @@ namespace ZenreVex.RangeResearch
         public ICommand RebuildReportCommand => new RelayCommand(RebuildReportAsync, CanRebuildReport);
 
         public ICommand StopCommand => new RelayCommand(StopBuildingReport, CanStopBuildingReport);
+
+        public ICommand OpenReportCommand => new RelayCommand(OpenReportAsync, () => HasReportResult && !IsOpeningReport);
 
         /// <summary>
         /// async void, so exceptions thrown after the first await are not returned to a caller; the
