@@ -6,6 +6,7 @@ namespace ZenreVex.Properties
     public static class Common
     {
         public static string AtLeastOne => "at least one";
+        public static string AreYouSure => "Are you sure?";
         public static string All => "all";
         public static string Not => "Not";
         public static string Initial => "Initial";
@@ -27,8 +28,12 @@ namespace ZenreVex.Properties
         public static string Reset => "Reset";
         public static string Loading => "Loading...";
         public static string BigPots => "Big pots";
-        public static string Hands => "Hands";
         public static string WinRate => "BB/100";
         public static string EvWinRate => "EV BB/100";
+        public static string Vpip => "VPIP";
+        public static string Pfr => "PFR";
+        public static string VpipPfrDifference => "VPIP-PFR";
+        public static string Limp => "Limp";
+        public static string Hands => "Hands";
     }
 }
