@@ -3,13 +3,14 @@ using System.Windows;
 namespace ZenreVex.DataView
 {
     /// <summary>
-    /// The player reports; its DataContext is a ReportsWindowViewModel.
+    /// The player reports, shown by a ReportsWindowViewModel of its own.
     /// </summary>
     public partial class ReportsWindow
     {
         public ReportsWindow()
         {
             InitializeComponent();
+            DataContext = new ReportsWindowViewModel();
         }
 
         /// <summary>
