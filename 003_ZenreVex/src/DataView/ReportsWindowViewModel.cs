@@ -72,7 +72,7 @@ namespace ZenreVex.DataView
             }
 
             Workflow.EventAggregator.GetEvent<HandAutoImported>().Subscribe(OnHandImported);
-            Workflow.EventAggregator.GetEvent<ManualImportStopped>().Subscribe(OnApplicationExit);
+            Workflow.EventAggregator.GetEvent<global::Common.CompositeEvents.ApplicationClosing>().Subscribe(OnApplicationExit);
         }
 
         public PlayerDialogViewModel PlayerDialog
