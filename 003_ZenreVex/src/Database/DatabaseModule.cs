@@ -7,7 +7,7 @@ namespace ZenreVex.Database
     {
         /// <summary>
         /// Registers the shared statistics cache and repositories, and starts loading the players
-        /// and their base stats in the background.
+        /// and their base stats in the background, announcing PlayersLoaded when both are in.
         /// </summary>
         public void Initialize()
         {
@@ -20,9 +20,14 @@ namespace ZenreVex.Database
             var tournamentInfoRepository = new TournamentInfoRepository();
             Workflow.RegisterInstance(tournamentInfoRepository);
 
-            Task.Run(playersRepository.Load);
             playersBaseStatsRepository.StartLoading();
             tournamentInfoRepository.StartLoading();
+            Task.Run(() =>
+            {
+                playersRepository.Load();
+                playersBaseStatsRepository.WaitLoadingPlayers();
+                Workflow.EventAggregator.GetEvent<PlayersLoaded>().Publish(null);
+            });
         }
     }
 }
