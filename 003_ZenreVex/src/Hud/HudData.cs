@@ -48,6 +48,11 @@ namespace ZenreVex.Hud
         public bool IsInitialHandState;
 
         /// <summary>
+        /// The HUD is the HUD editor's preview on the replayer.
+        /// </summary>
+        public bool IsEditorsPreview;
+
+        /// <summary>
         /// The side software message the hand was built from; null for other hands.
         /// </summary>
         public DynamicMessagesSequence DynamicMessage;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ZenreVex.Database;
 using ZenreVex.Model;
 using ZenreVex.Hud;
@@ -24,8 +25,29 @@ namespace ZenreVex.Hud
             ProfileForGametypeProvider = profileForGametypeProvider;
             IActionHitsStatRanges = actionHitsStatRanges;
 
-            _hudProfileProxyProvider = new HudProfileProxyProvider(profileForGametypeProvider, regHelper);
+            _hudProfileProxyProvider = new HudProfileProxyProvider();
             _filterCheckProxyProvider = new FilterCheckProxyProvider();
+        }
+
+        /// <summary>
+        /// The HUD over the replayer window of the handle, following the hands the replayer shows.
+        /// </summary>
+        public ReplayerHudController(IntPtr tableHandle, ReplayerViewModel replayerViewModel)
+            : this(RegHelperProvider.Current, Workflow.Get<IProfileForGametypeProvider>(), Workflow.Get<IActionHitsStatRanges>())
+        {
+            TableHndle = tableHandle;
+            Name = "Replayer";
+            _lockObject = new object();
+            _SessionAdvanced = LogSessions.Replayer;
+            _tableHudManager = new TableHudManager(tableHandle, replayerViewModel.CurrentHand?.Hand.Room ?? default(Rooms), IRegHelper) { IsReplayer = true };
+            _replayerViewModel = replayerViewModel;
+
+            // The window starts the HUD for the hand shown at load; its steps and later hands are
+            // followed from here.
+            _currentReplayerHandViewModel = replayerViewModel.CurrentHand;
+            if (_currentReplayerHandViewModel != null)
+                _currentReplayerHandViewModel.HandStateChanged += CurrentHandStateChanged;
+            replayerViewModel.CurrentHandChanged += CurrentReplayingHandChanged;
         }
 
         public ReplayerViewModel ReplayerViewModel
@@ -105,7 +127,7 @@ namespace ZenreVex.Hud
                     }
 
                     Hand partialHand = lastAction != null
-                        ? HandHelper.GetPartialHandProcessed(hand, hand.GetAllActions().IndexOf(lastAction), lastStreet)
+                        ? HandHelper.GetPartialHandProcessed(hand, hand.GetAllActions().ToList().IndexOf(lastAction), lastStreet)
                         : ZenreVex.ParseAndProcess.HandHelper.GetHandInInitialStateProcessed(hand);
 
                     partialHand.TableName = Name;

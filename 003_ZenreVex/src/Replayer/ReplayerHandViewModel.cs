@@ -389,6 +389,27 @@ namespace ZenreVex.Replayer
         #region Initialization
 
         /// <summary>
+        /// Replays the hand from its first state, on the skin chosen for its room.
+        /// </summary>
+        /// <param name="hand">Hand to replay</param>
+        /// <param name="nicknameOnPrefferedSeat">Player seated at the bottom; null for the hero</param>
+        public ReplayerHandViewModel(Hand hand, string nicknameOnPrefferedSeat)
+        {
+            _hand = hand;
+            _nicknameOnPrefferedSeat = nicknameOnPrefferedSeat;
+            TableSize = hand.TableSize;
+            ReplayerProfile = Workflow.Get<ReplayerProfilesProvider>()?.GetProfile(hand.Room) ?? new ReplayerProfile();
+            if (ReplayerProfile.TableImagePath != null)
+                TableImage = new BitmapImage(new Uri(ReplayerProfile.TableImagePath));
+            _replayerSize = new Size(ConfigReplayer.I.ReplayerWidth, ConfigReplayer.I.ReplayerWidth / ReplayerProfile.AspectRatio);
+            HandStates = ReplayerHandStatesBuilder.Build(hand);
+
+            CreateCommands();
+            SetHandState(HandStates[0], false);
+            OnReplayerSizeChanged();
+        }
+
+        /// <summary>
         /// Each command's CanExecute reads the current index and autoplay flag, so they depend on
         /// HandStates being set before the UI queries them.
         /// </summary>

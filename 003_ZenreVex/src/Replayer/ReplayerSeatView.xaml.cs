@@ -243,7 +243,7 @@ namespace ZenreVex.Replayer
 			{
 				// Fading to zero eases in and fading up eases out; keepOpacity false lets the
 				// opacity fall back to its base value once the fade ends.
-				view.AnimateOpacity(opacityTo, ChipsAnimationDurationMs, new ExponentialEase { EasingMode = DoubleExtensions.IsAlmostZero(opacityTo) ? EasingMode.EaseIn : EasingMode.EaseOut }, keepOpacity ? FillBehavior.HoldEnd : FillBehavior.Stop, null, delayMs);
+				view.AnimateOpacity(opacityTo, ChipsAnimationDurationMs, new ExponentialEase { EasingMode = MathExtensions.IsAlmostZero(opacityTo) ? EasingMode.EaseIn : EasingMode.EaseOut }, keepOpacity ? FillBehavior.HoldEnd : FillBehavior.Stop, null, delayMs);
 			}
 		}
 		
