@@ -7,6 +7,17 @@ namespace ZenreVex.Properties
     {
         public static string UnknownBuyin => "Unknown buy-in";
         public static string Board => "Board";
+        public static string ReplayerPreviousAction => "◀";
+        public static string ReplayerNextAction => "▶";
+        public static string ReplayerPlay => "Play";
+        public static string ReplayerStop => "Stop";
+        public static string ReplayerRestart => "Restart";
+        public static string ReplayerPreviousHand => "Previous hand";
+        public static string ReplayerNextHand => "Next hand";
+        public static string ReplayerSetHand => "Set hand";
+        public static string ReplayerShowHerosCards => "Hero's cards";
+        public static string ReplayerShowOpponentsCards => "Opponents' cards";
+        public static string ReplayerSkin => "Skin";
         public static string Opportunities => "Opportunities";
         public static string Rooms => "Rooms";
         public static string Positions => "Positions";

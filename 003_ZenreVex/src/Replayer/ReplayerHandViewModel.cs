@@ -575,9 +575,7 @@ namespace ZenreVex.Replayer
                         }
                     }
                 }
-                // Invoked without a null check; with no subscriber the resulting exception lands
-                // in the catch below.
-                _handStateChangedEvent(this, handState);
+                _handStateChangedEvent?.Invoke(this, handState);
             }
             catch (Exception ex)
             {

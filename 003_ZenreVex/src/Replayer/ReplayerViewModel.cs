@@ -121,6 +121,23 @@ namespace ZenreVex.Replayer
 
         public ReplayerProfile CurrentReplayerProfile { get; set; }
 
+        /// <summary>
+        /// Replays the hands of the list, starting with the one at currentHandIndex.
+        /// </summary>
+        public ReplayerViewModel(List<Hand> hands, int currentHandIndex)
+        {
+            showHerosCards = ConfigReplayer.I.ShowHerosCards;
+            showOpponentsCards = ConfigReplayer.I.ShowOpponentsCards;
+            var profilesProvider = Workflow.Get<ReplayerProfilesProvider>();
+            AvailableProfiles = profilesProvider.Profiles;
+            CurrentReplayerProfile = profilesProvider.GetProfile(hands[currentHandIndex].Room);
+
+            Hands = hands;
+            CurrentHandIndex = currentHandIndex;
+            InitCommands();
+            CurrentHand = new ReplayerHandViewModel(hands[currentHandIndex], supportURL);
+        }
+
         public void OnReplayerClosed()
         {
             if (CurrentHand != null && CurrentHand.StopCommand.CanExecute(null))

@@ -12,7 +12,7 @@ namespace ZenreVex.Replayer
     public partial class ReplayerWindow
     {
         private readonly bool isPopupReplayer;
-        private ReplayerViewModel replayerViewModel;
+        private ReplayerViewModel replayerViewModel => DataContext as ReplayerViewModel;
 
         private double relativeWidth;
         private double relativeHeight;
@@ -49,7 +49,10 @@ namespace ZenreVex.Replayer
         {
             // When the width changes, the width is recomputed from the height; otherwise the
             // height is derived from the width. With ratio 1.6, chrome 40 and margin 10, a height
-            // of 500 gives a width of 460*1.6+20 = 756.
+            // of 500 gives a width of 460*1.6+20 = 756. The ratio is known only once the window is
+            // loaded, and the first layout comes before that.
+            if (!IsLoaded)
+                return;
             if (sizeInfo.WidthChanged)
                 Width = (sizeInfo.NewSize.Height - relativeHeight) * relativeWidth + relativeLeft * 2;
             else
