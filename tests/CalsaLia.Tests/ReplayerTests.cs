@@ -78,6 +78,30 @@ namespace CalsaLia.Tests
         }
 
         [Fact]
+        public void AntesGoIntoThePotAndBlindsLieInFrontOfTheSeats()
+        {
+            var states = ReplayerHandStatesBuilder.Build(Hand.FromHandHistory(string.Join("\n",
+                "Game started at: 2026/1/5 9:07:33",
+                "Game ID: 2 0.50/1 (PRR) Duo (Hold'em)",
+                "Seat 2 is the button",
+                "Seat 1: bb (100).",
+                "Seat 2: sb (100).",
+                "Player sb has ante (0.10)",
+                "Player bb has ante (0.10)",
+                "Player sb has small blind (0.50)",
+                "Player bb has big blind (1)",
+                "Player sb folds",
+                "------ Summary ------",
+                "*Player bb does not show cards.Bets: 1.10. Collects: 1.20. Wins: 0.60.")));
+
+            var first = states[0];
+            Assert.Equal((0.2, 1.7), (first.InitialPot, first.Pot));
+            Assert.Equal((98.9, 1.0), (Seat(first, "bb").Stacksize, Seat(first, "bb").BetAmount));
+            Assert.Equal((99.4, 0.5), (Seat(first, "sb").Stacksize, Seat(first, "sb").BetAmount));
+            Assert.Equal(new[] { 100.6, 99.4 }, states.Last().Seats.Select(x => x.Stacksize));
+        }
+
+        [Fact]
         public void PartialHandStopsAtItsLastActionWithoutPayingThePot()
         {
             var partial = HandHelper.GetPartialHandProcessed(Load("pacific_cash.txt"), 4, Streets.Flop);

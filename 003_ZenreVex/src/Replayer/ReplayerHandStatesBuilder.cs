@@ -20,26 +20,23 @@ namespace ZenreVex.Replayer
 			var actions = hand.GetAllActions().ToList();
 
 			// Blinds and antes are what each player put in besides his actions.
-			var seats = hand.Players.OrderBy(x => x.SeatNmb).Select(x =>
+			var forced = hand.Players.ToDictionary(x => x.Nickname,
+				x => x.IsSittingOut ? 0 : x.Invested - actions.Where(a => a.Nickname == x.Nickname).Sum(a => a.Amount));
+			var antes = forced.ToDictionary(x => x.Key, x => System.Math.Min(hand.Ante, x.Value));
+			var seats = hand.Players.OrderBy(x => x.SeatNmb).Select(x => new ReplayerSeatState
 			{
-				var forced = x.IsSittingOut ? 0 : x.Invested - actions.Where(a => a.Nickname == x.Nickname).Sum(a => a.Amount);
-				var ante = System.Math.Min(hand.Ante, forced);
-				return new ReplayerSeatState
-				{
-					Nickname = x.Nickname,
-					SeatNmb = x.SeatNmb,
-					IsHero = x.IsHero,
-					IsDealer = x.SeatNmb == hand.ButtonSeatNmb,
-					IsSittingOut = x.IsSittingOut,
-					Stacksize = (x.InitialStacksize - forced).Rounded(2),
-					BetAmount = (forced - ante).Rounded(2),
-					Cards = x.PocketCards?.ListCards,
-					IsActive = x.Nickname == actions.FirstOrDefault()?.Nickname
-				};
+				Nickname = x.Nickname,
+				SeatNmb = x.SeatNmb,
+				IsHero = x.IsHero,
+				IsDealer = x.SeatNmb == hand.ButtonSeatNmb,
+				IsSittingOut = x.IsSittingOut,
+				Stacksize = (x.InitialStacksize - forced[x.Nickname]).Rounded(2),
+				BetAmount = (forced[x.Nickname] - antes[x.Nickname]).Rounded(2),
+				Cards = x.PocketCards?.ListCards,
+				IsActive = x.Nickname == actions.FirstOrDefault()?.Nickname
 			}).ToList();
-			var antes = hand.Players.Where(x => !x.IsSittingOut).Sum(x => System.Math.Min(hand.Ante, x.Invested - actions.Where(a => a.Nickname == x.Nickname).Sum(a => a.Amount)));
 
-			var first = NewState(hand, states, seats, new List<Card>(), antes.Rounded(2), Streets.Preflop, null);
+			var first = NewState(hand, states, seats, new List<Card>(), antes.Values.Sum().Rounded(2), Streets.Preflop, null);
 			first.IsFirstState = true;
 			var board = new List<Card>();
 			ActionInHand lastAction = null;
