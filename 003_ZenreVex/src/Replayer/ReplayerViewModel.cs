@@ -243,6 +243,7 @@ namespace ZenreVex.Replayer
             // Assumes the rebuilt hand has at least as many states as before, which holds because
             // it is built from the same Hand.
             CurrentHand.SetHandState(CurrentHand.HandStates[index], false);
+            CurrentHand.CurrentHandStateIndex = index;
             CurrentHand.OnReplayerSizeChanged();
         }
 
