@@ -31,6 +31,10 @@ namespace CalsaLia
         {
             InitializeComponent();
 
+            _hudManager = Workflow.Get<HudManager>();
+            _regHelper = Workflow.Get<IRegHelper>();
+            _dynamicHandHelper = new DynamicHandHelperPartyCaption(_regHelper);
+
             Loaded += OnMainWindowLoaded;
             Closing += OnMainWindow_Closing;
 

@@ -6,6 +6,7 @@ using ClientServerCommon;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.Providers;
+using ZenreVex.Config;
 using ZenreVex.Database;
 using ZenreVex.Model;
 using ZenreVex.Properties;
@@ -153,7 +154,7 @@ namespace ZenreVex
 		{
 			LogSessions.Enable();
 			LogSessions.OnStart();
-			new CommonModule().Initialize();
+			new Common.CommonModule().Initialize();
 
 			if (!PgBundledServerHelper.IsServerActive(ConfigDbServer.I.DataDirectory, LogSessions.Database))
 			{

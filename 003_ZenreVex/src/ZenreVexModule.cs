@@ -6,7 +6,6 @@ namespace ZenreVex
     using System.Windows.Controls;
     using System.Windows.Documents;
     using System.Windows.Media;
-    using Clients;
     using Common;
     using global::Common;
     using Database;

@@ -18,6 +18,8 @@ namespace CalsaLia.Tests
         private class StatusObserver : ZenreVex.ILoadStatusObserver
         {
             public void OnStatusChanged(string status) { }
+            public void OnConnectionLost() { }
+            public void OnReconnected() { }
         }
 
         private static string HandsFolder()

@@ -10,8 +10,6 @@ using System.Windows.Threading;
 using Common;
 using Common.CompositeEvents;
 using ZenreVex.Database;
-using ZenreVex.Windows;
-using Microsoft.Practices.Prism.Regions;
 
 namespace ZenreVex.Common
 {

@@ -29,5 +29,12 @@ namespace ZenreVex.Config
         /// </summary>
         [ProtoMember(1, IsRequired = true)]
         public Language Language = LanguageHelper.GetDefaultLanguage();
+
+        /// <summary>
+        /// The language when it is not the system's; none when it is.
+        /// </summary>
+        public Languages? CustomLanguage => Language == LanguageHelper.GetDefaultLanguage()
+            ? (Languages?)null
+            : Language == Language.Russian ? Languages.Rus : Languages.Eng;
     }
 }

@@ -27,9 +27,10 @@ namespace ZenreVex.Model
         public static LicenseInfoAnswer LicenseInfoAnswer;
 
         /// <summary>
-        /// Decrypts the answers; null until the connection to the licence server is registered.
+        /// Decrypts the answers: the session key of the connection that received them, which the
+        /// loader stores with them; null until then.
         /// </summary>
-        public static Decryptor Decryptor => Workflow.Get<IEncryptedMessageSender>()?.Decryptor;
+        public static Decryptor Decryptor;
 
         public static bool IsPackPurchased(string packId)
         {

@@ -35,5 +35,6 @@ namespace ZenreVex.Properties
         public static string VpipPfrDifference => "VPIP-PFR";
         public static string Limp => "Limp";
         public static string Hands => "Hands";
+        public static string SavingStatisticsBeforeClosing => "Saving the statistics built since the last auto-import. The program closes when it is done...";
     }
 }

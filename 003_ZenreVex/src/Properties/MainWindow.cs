@@ -26,5 +26,15 @@ namespace ZenreVex.Properties
         public static string AllTime => "All time";
         public static string LastMonth => "Last month";
         public static string LastMonths => "Last {0} months";
+        public static string MenuReports => "Reports";
+        public static string MenuPlayersList => "Players";
+        public static string MenuFilterEditor => "Filter editor";
+        public static string MenuHudEditor => "HUD editor";
+        public static string MenuPopupEditor => "Popup editor";
+        public static string MenuRangeResearch => "Range research";
+        public static string MenuSettings => "Settings";
+        public static string MenuReplayer => "Replayer";
+        public static string ConnectingToLicenseServer => "Connecting to the licence server...";
+        public static string CriticalError => "A critical error occurred. The program will close.";
     }
 }

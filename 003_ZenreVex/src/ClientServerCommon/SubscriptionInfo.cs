@@ -1,9 +1,10 @@
-// Stand-in for the vendor's client/server library ClientServerCommon, which no registry serves:
-// the subscription a serial key holds, as the licence server tells it.
 using System;
 
 namespace ClientServerCommon
 {
+	/// <summary>
+	/// The subscription a serial key holds, as the licence server tells it.
+	/// </summary>
 	public class SubscriptionInfo
 	{
 		public bool IsActive { get; set; }

@@ -1,14 +1,18 @@
-// Stand-in for the vendor's client/server library ClientServerCommon, which no registry serves:
-// the licence server's answer to a licence request, encrypted with the session key.
 using System.Text.Json;
+using ProtoBuf;
 
 namespace ClientServerCommon
 {
+	/// <summary>
+	/// The licence server's answer to a licence request, encrypted with the session key.
+	/// </summary>
+	[ProtoContract]
 	public class LicenseInfoAnswer
 	{
 		/// <summary>
 		/// The subscription as JSON, encrypted.
 		/// </summary>
+		[ProtoMember(1)]
 		public byte[] EncryptedSubscriptionInfo { get; set; }
 
 		public SubscriptionInfo SubscriptionInfo(Decryptor decryptor)

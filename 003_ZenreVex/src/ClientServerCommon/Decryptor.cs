@@ -1,9 +1,11 @@
-// Stand-in for the vendor's client/server library ClientServerCommon, which no registry serves:
-// decrypts what the server sends with the session key agreed on connecting (AES).
 using System.Security.Cryptography;
 
 namespace ClientServerCommon
 {
+	/// <summary>
+	/// Decrypts what the licence server sends with the session key the client chose on connecting
+	/// (AES).
+	/// </summary>
 	public class Decryptor
 	{
 		private readonly byte[] _key;

@@ -1,7 +1,8 @@
-// Stand-in for the vendor's client/server library ClientServerCommon, which no registry serves:
-// the four numbers of a dotted version string.
 namespace ClientServerCommon
 {
+	/// <summary>
+	/// The four numbers of a dotted version string.
+	/// </summary>
 	public class CalsaLiaVersionInfo
 	{
 		public int FirstVersionNumber { get; set; }

@@ -1,14 +1,18 @@
-// Stand-in for the vendor's client/server library ClientServerCommon, which no registry serves:
-// the licence server's answer to a trial request, encrypted with the session key.
 using System.Text.Json;
+using ProtoBuf;
 
 namespace ClientServerCommon
 {
+	/// <summary>
+	/// The licence server's answer to a trial request, encrypted with the session key.
+	/// </summary>
+	[ProtoContract]
 	public class TrialInfoAnswer
 	{
 		/// <summary>
 		/// The trial as JSON, encrypted.
 		/// </summary>
+		[ProtoMember(1)]
 		public byte[] EncryptedTrialInfo { get; set; }
 
 		public TrialInfo TrialInfo(Decryptor decryptor)

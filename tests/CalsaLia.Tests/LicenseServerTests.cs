@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using ClientServerCommon;
+using Common;
+using LicenseServer;
+using ZenreVex;
+using ZenreVex.Common;
+using ZenreVex.Config;
+using Xunit;
+
+namespace CalsaLia.Tests
+{
+    /// <summary>
+    /// The client's exchange with the licence server stand-in, started in-process on 127.0.0.1 at
+    /// free ports written to the program's setting.
+    /// </summary>
+    public class LicenseServerTests : IDisposable
+    {
+        private readonly TempDirectory _directory = new TempDirectory();
+        private readonly StandInLicenseServer _server;
+        private readonly EncryptedMessageSender _sender = new EncryptedMessageSender();
+
+        private class StatusObserver : ILoadStatusObserver
+        {
+            public int ConnectionsLost;
+            public int Reconnections;
+            public void OnStatusChanged(string status) { }
+            public void OnConnectionLost() => ConnectionsLost++;
+            public void OnReconnected() => Reconnections++;
+        }
+
+        private class DownloadObserver : IDownloadProgressObserver
+        {
+            public int Size;
+            public int Received;
+            public void OnDownloadStarted() { }
+            public void OnDownloadSizeKnown(int bytesToDownloadCount) => Size = bytesToDownloadCount;
+            public void OnBytesReceived(int bytesCount) => Received += bytesCount;
+            public void OnDownloadCompleted() { }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public LicenseServerTests()
+        {
+            ConfigLicenseServer.I.ServerIp = "127.0.0.1";
+            ConfigLicenseServer.I.RequestPort = FreePort();
+            ConfigLicenseServer.I.FileRequestPort = FreePort();
+            _server = new StandInLicenseServer(ServersProvider.ServerInfo.ServerIp, ServersProvider.ServerInfo.RequestPort, ServersProvider.ServerInfo.FileRequestPort, _directory.Path);
+            _server.Start();
+            _sender.RequestKeyUntilConnectedAsync(new StatusObserver()).Wait();
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            _directory.Dispose();
+        }
+
+        [Fact]
+        public async Task VersionRequestAnswersTheClientsVersionWithNoUpdateRequired()
+        {
+            VersionInfo versionInfo = await _sender.RequestUntilConnectedAsync(new VersionInfoRequest { CurrentClientVersion = "3.1.17.0" }, new StatusObserver());
+
+            Assert.Equal("3.1.17.0", versionInfo.CurrentVersion);
+            Assert.False(versionInfo.IsRequired);
+        }
+
+        [Fact]
+        public async Task VersionProviderComparesWithTheAnsweredVersion()
+        {
+            VersionProvider.VersionInfo = await _sender.RequestAsync(new VersionInfoRequest { CurrentClientVersion = "3.1.17" });
+
+            Assert.Equal("3.1.17", VersionProvider.NewestVersion);
+            Assert.True(VersionProvider.IsHigherOrEqual(3, 1, 17, 0));
+            Assert.True(VersionProvider.IsHigherOrEqual(3, 0, 99, 9));
+            Assert.False(VersionProvider.IsHigherOrEqual(3, 1, 17, 1));
+            Assert.False(VersionProvider.IsHigherOrEqual(4, 0, 0, 0));
+        }
+
+        [Fact]
+        public async Task RequestsAreRepeatedUntilTheServerAnswers()
+        {
+            _server.Dispose();
+            var observer = new StatusObserver();
+
+            var request = _sender.RequestUntilConnectedAsync(new VersionInfoRequest { CurrentClientVersion = "3.1.17.0" }, observer);
+            await Task.Delay(500);
+            using (var server = new StandInLicenseServer(ServersProvider.ServerInfo.ServerIp, ServersProvider.ServerInfo.RequestPort, ServersProvider.ServerInfo.FileRequestPort, _directory.Path))
+            {
+                server.Start();
+                Assert.Equal("3.1.17.0", (await request).CurrentVersion);
+            }
+
+            Assert.Equal(1, observer.ConnectionsLost);
+            Assert.Equal(1, observer.Reconnections);
+        }
+
+        [Fact]
+        public async Task TrialRequestAnswersNoActiveTrial()
+        {
+            TrialInfoAnswer answer = await _sender.RequestAsync(new TrialInfoRequest());
+
+            Assert.False(answer.TrialInfo(_sender.Decryptor).IsActive);
+        }
+
+        [Fact]
+        public async Task LicenceRequestIsRefused()
+        {
+            LicenseInfoAnswer answer = await _sender.RequestAsync(new LicenseInfoRequest());
+
+            Assert.False(answer.SubscriptionInfo(_sender.Decryptor).IsActive);
+        }
+
+        [Fact]
+        public async Task UpdateHelperDownloadsTheServedUpdateFile()
+        {
+            var update = new byte[5000];
+            new Random(1).NextBytes(update);
+            File.WriteAllBytes(_server.UpdateFilePath, update);
+            Workflow.RegisterInstance(_sender);
+            var observer = new DownloadObserver();
+
+            await UpdateHelper.DownloadUpdateAsync(observer);
+
+            Assert.Equal(update, File.ReadAllBytes("update.zip"));
+            Assert.Equal(update.Length, observer.Received);
+        }
+    }
+}
