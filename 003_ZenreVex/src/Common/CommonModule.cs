@@ -1,10 +1,11 @@
 using Common;
 using ZenreVex.Config;
+using ZenreVex.Database;
 
 namespace ZenreVex.Common
 {
     /// <summary>
-    /// Registers the common dialog services: message boxes and the folder and file choosers.
+    /// Registers the common dialog services: message boxes, the folder and file choosers and the database picker.
     /// </summary>
     public class CommonModule
     {
@@ -12,6 +13,7 @@ namespace ZenreVex.Common
         {
             Workflow.RegisterInstance<IMessageDialogService>(new MessageDialogService());
             Workflow.RegisterInstance<IFileDialogs>(new FileDialogs());
+            Workflow.RegisterInstance<IDatabaseDialogService>(new DatabaseDialogService());
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Common;
-using Npgsql;
+using ZenreVex.Database;
 
 namespace ZenreVex.Config
 {
@@ -19,17 +19,7 @@ namespace ZenreVex.Config
         /// </summary>
         public async Task Load()
         {
-            var databases = new ObservableCollection<string>();
-            using (var connection = new NpgsqlConnection(ConfigDbServer.I.ServerConnection.GetConnectionString("postgres")))
-            {
-                await connection.OpenAsync();
-                using (var command = new NpgsqlCommand("SELECT datname FROM pg_database WHERE NOT datistemplate ORDER BY datname", connection))
-                using (var reader = await command.ExecuteReaderAsync())
-                {
-                    while (await reader.ReadAsync())
-                        databases.Add(reader.GetString(0));
-                }
-            }
+            var databases = new ObservableCollection<string>(await Task.Run(() => PgDatabaseHelper.GetDatabaseNames(ConfigDbServer.I.ServerConnection)));
             Databases = databases;
         }
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Npgsql;
 using ZenreVex.Config;
 
@@ -23,6 +24,26 @@ namespace ZenreVex.Database
                 connection.Open();
                 return (bool)command.ExecuteScalar();
             }
+        }
+
+        /// <summary>
+        /// The names of the server's databases, template databases left out.
+        /// </summary>
+        public static List<string> GetDatabaseNames(ServerConnection serverConnection)
+        {
+            var names = new List<string>();
+            using (var connection = new NpgsqlConnection(serverConnection.GetConnectionString(MaintenanceDatabase)))
+            using (var command = new NpgsqlCommand("SELECT datname FROM pg_database WHERE NOT datistemplate ORDER BY datname", connection))
+            {
+                connection.Open();
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        names.Add(reader.GetString(0));
+                }
+            }
+
+            return names;
         }
 
         public static void CreateDatabase(ServerConnection serverConnection, string databaseName)

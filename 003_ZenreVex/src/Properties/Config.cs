@@ -88,6 +88,11 @@ namespace ZenreVex.Properties
         public static string Server => "Server";
         public static string Port => "Port";
         public static string Databases => "Databases";
+        public static string User => "User";
+        public static string Password => "Password";
+        public static string Connect => "Connect";
+        public static string Ok => "OK";
+        public static string Cancel => "Cancel";
         public static string Import => "Import";
         public static string AutoHeroIsFishOr1RegLeft => "Take hero automatically when he is a fish or the only regular left";
         public static string AutoImportFolders => "Auto-import folders";
