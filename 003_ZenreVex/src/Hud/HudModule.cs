@@ -23,6 +23,7 @@ namespace ZenreVex.Hud
             WF.RegisterInstance<IFindTable>(findTablesBase);
             WF.RegisterInstance<ZoomTablesProvider>(new ZoomTablesProvider());
             WF.RegisterInstance<HudManager>(new HudManager(findTablesBase));
+            WF.RegisterInstance<IActionHitsStatRanges>(new ActionHitsRanges());
         }
     }
 }
