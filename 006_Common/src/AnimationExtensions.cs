@@ -1,5 +1,7 @@
 using System;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 using System.Windows.Media.Animation;
 
 namespace Common
@@ -31,6 +33,42 @@ namespace Common
                 FillBehavior = fillBehavior
             };
             element.BeginAnimation(UIElement.OpacityProperty, animation);
+        }
+
+        /// <summary>
+        /// Runs the timeline on the property; onCompleted runs when it ends. The animation starts
+        /// on the next dispatcher turn, so the caller may still subscribe to the returned
+        /// timeline's Completed.
+        /// </summary>
+        public static void Animate(this FrameworkElement element, DependencyProperty property, AnimationTimeline timeline,
+            Action onCompleted)
+        {
+            if (onCompleted != null) timeline.Completed += (s, e) => onCompleted();
+            element.Dispatcher.BeginInvoke(new Action(() => element.BeginAnimation(property, timeline)));
+        }
+
+        /// <summary>
+        /// Fades the background of a control, panel or border to the given brush; brushes that are
+        /// not both solid colours are swapped at once.
+        /// </summary>
+        public static void AnimateBackground(this UIElement element, Brush to, int durationMs)
+        {
+            DependencyProperty property = element is Control ? Control.BackgroundProperty
+                : element is Panel ? Panel.BackgroundProperty
+                : element is Border ? Border.BackgroundProperty
+                : null;
+            if (property == null) return;
+
+            if (element.GetValue(property) is SolidColorBrush from && to is SolidColorBrush toSolid)
+            {
+                var brush = new SolidColorBrush(from.Color);
+                element.SetValue(property, brush);
+                brush.BeginAnimation(SolidColorBrush.ColorProperty, new ColorAnimation(toSolid.Color, TimeSpan.FromMilliseconds(durationMs)));
+            }
+            else
+            {
+                element.SetValue(property, to);
+            }
         }
     }
 }
