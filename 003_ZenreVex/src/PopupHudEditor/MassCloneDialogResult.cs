@@ -1,4 +1,5 @@
 using ZenreVex.Common;
+using Range = ZenreVex.Common.Range;
 using ZenreVex.Model;
 using ZenreVex.Poker;
 using System;

@@ -13,5 +13,7 @@ namespace ZenreVex.Properties
         public static string OfTheFollowingFilters => "of the following filters:";
         public static string ShowOn => "Show on";
         public static string InitialStacksize => "Starting stack, BB";
+        public static string WrongNamingRules => "Set a prefix, a suffix, or a text to replace and its replacement";
+        public static string SelectFilterTemplate => "Select a filter template";
     }
 }

@@ -1,0 +1,79 @@
+using System.Linq;
+using Common;
+using Common.ObjectCopier;
+using ZenreVex.Common;
+using ZenreVex.Model;
+using ZenreVex.Poker;
+using ZenreVex.PopupHudEditor;
+using Xunit;
+
+namespace CalsaLia.Tests
+{
+    public class PopupHudEditorTests
+    {
+        private static Repository<Filter> RegisterFilters()
+        {
+            var repository = new Repository<Filter>(new SaveLoadObjectProto(), PathsProvider.GetAbsoluteDir<Filter>(), PathsProvider.GetExtension<Filter>(), PathsProvider.BinDirectory);
+            Workflow.RegisterInstance(repository);
+            Workflow.RegisterInstance(new Factory<Filter>(new ObjectCopierProto(), false));
+            return repository;
+        }
+
+        private static Filter OpenRaise()
+        {
+            var filter = new Filter { Id = 5, Name = "Open raise" };
+            filter.GetOrCreateStreetOptions(Streets.Preflop).CreateActionRow().Actions.Add(new ActionInFilter(ActionTypes.Raise, true) { Positions = Positions.CO });
+            return filter.SaveEntity();
+        }
+
+        // The mass-clone dialog's result, as MassCloneDialogViewModel.GetModel fills it, for a
+        // cell's stat cloned for the button. (Cells themselves are copied by protobuf, whose
+        // DisplayOptions contract needs WPF, so the cell step is checked by building.)
+        [Fact]
+        public void MassCloneByPositionStoresOneFilterForTheSeatAndLeavesTheSourceAsItWas()
+        {
+            using var dir = new TempDirectory();
+            var repository = RegisterFilters();
+            var source = OpenRaise();
+            var result = new MassCloneDialogResult
+            {
+                CloneByParameters = true,
+                PlayerPosition = Positions.BTN,
+                EffStackOnFirstActionRange = ZenreVex.Common.Range.ZeroToInf,
+                PlayersCount = new ZenreVex.Common.Range(2, 10),
+            };
+            var helper = new MassCloneHelper();
+
+            var clone = helper.CloneFilter(source, result);
+
+            Assert.Same(clone, helper.CloneFilter(source, result));
+            var stored = repository.Load().ListObjects.Single(x => x.Id != source.Id);
+            Assert.Equal(clone.Id, stored.Id);
+            Assert.Equal("Open raise BTN", stored.Name);
+            Assert.Equal((double)Positions.BTN, stored.HandOptions[HandOptionParameters.PlayersPosition]);
+            Assert.Equal(ActionInFilter.AllPositions, stored.GetAllPlayerActions().Single().Positions);
+            Assert.Equal(Positions.CO, repository.GetById(source.Id).GetAllPlayerActions().Single().Positions);
+        }
+
+        // StatisticalExpressionViewModel.VerifyCommand, which the expression stat and badge
+        // editors run on the formula written with filter names.
+        [Fact]
+        public void FormulaCheckAcceptsABooleanResultAndRejectsANumberWhereABooleanIsNeeded()
+        {
+            using var dir = new TempDirectory();
+            RegisterFilters();
+            OpenRaise();
+            var formula = new StatisticalExpressionViewModel(new StatisticalExpression("0", new int[0])) { ShouldBeBoolean = true };
+
+            formula.Value = "Cases(Open raise) > 2";
+            formula.VerifyCommand.Execute(null);
+            Assert.True(formula.IsVerified);
+            Assert.Equal(new[] { 5 }, formula.GetModel(new StatisticalExpression("", new int[0])).FiltersIds);
+
+            formula.Value = "Cases(Open raise) + 2";
+            formula.VerifyCommand.Execute(null);
+            Assert.False(formula.IsVerified);
+            Assert.Equal(ZenreVex.Properties.Config.ExpressionResultShouldBeBool, formula.Error);
+        }
+    }
+}
