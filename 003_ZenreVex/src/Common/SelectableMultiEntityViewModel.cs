@@ -7,9 +7,17 @@ namespace ZenreVex.Common
     /// </summary>
     public class SelectableMultiEntityViewModel<T> : ViewModelBase<T>
     {
-        public SelectableMultiEntityViewModel(T entity)
-            : base(entity, true, null)
+        public SelectableMultiEntityViewModel(T entity, bool setModel = true, object parent = null)
+            : base(entity, setModel, parent)
         {
+        }
+
+        /// <summary>
+        /// The id of the chosen entity, 0 when none is chosen.
+        /// </summary>
+        public int GetId()
+        {
+            return (GetModel() as MultiEntity)?.Id ?? 0;
         }
     }
 }

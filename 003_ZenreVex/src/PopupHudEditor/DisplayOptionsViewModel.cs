@@ -15,6 +15,7 @@ using ZenreVex.Model;
 using ZenreVex.Poker;
 using Brushes = System.Windows.Media.Brushes;
 using ObservableObject = Common.ObservableObject;
+using Range = ZenreVex.Common.Range;
 #endregion
 
 namespace ZenreVex.PopupHudEditor
