@@ -16,6 +16,18 @@ namespace ZenreVex.PopupHudEditor
         private ObservableCollection<TableSize> _lastTableSizes;
         private RelayCommand<TableSize> _addLastTableSizeCommand;
 
+        public AddTableDialogViewModel(IAddTable addTable)
+        {
+            _addTable = addTable;
+            _lastTablesMaxCount = 3;
+            LastTableSizes = new ObservableCollection<TableSize>(ConfigPopupHudEditor.I.LastAddedTableSizes);
+            TableSizeDialog = new TableSizeSelectionGridViewModel();
+            TableSizeDialog.TableSizeHasBeenChosen += TableSizeDialog_TableSizeHasBeenChosen;
+            AddLastTableSizeCommand = new RelayCommand<TableSize>(AddLastTableSize_AddLastTableSizeCommand);
+            AddFirstPreviousTableCommand = new RelayCommand(() => AddLastTableSize_AddLastTableSizeCommand(LastTableSizes[0]), () => LastTableSizes.Count > 0);
+            AddSecondPreviousTableCommand = new RelayCommand(() => AddLastTableSize_AddLastTableSizeCommand(LastTableSizes[1]), () => LastTableSizes.Count > 1);
+        }
+
         public ICommand AddFirstPreviousTableCommand
         {
             get => _addFirstPreviousTableCommand;

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using ProtoBuf;
+using ZenreVex.Common;
+
+namespace ZenreVex.PopupHudEditor
+{
+    /// <summary>
+    /// Settings the HUD and popup editor keeps between sessions. Stored as one file through
+    /// protobuf.
+    /// </summary>
+    [ProtoContract]
+    [Serializable]
+    public class ConfigPopupHudEditor : global::Common.SingleFileObject<ConfigPopupHudEditor>
+    {
+        private static ConfigPopupHudEditor config;
+
+        public static ConfigPopupHudEditor I
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return config ?? (config = new ConfigPopupHudEditor().Load());
+            }
+        }
+
+        /// <summary>
+        /// The table sizes last chosen in the add-table dialog, the latest first.
+        /// </summary>
+        [ProtoMember(1)]
+        public List<TableSize> LastAddedTableSizes = new List<TableSize>();
+    }
+}
