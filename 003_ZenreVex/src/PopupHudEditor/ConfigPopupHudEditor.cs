@@ -30,5 +30,11 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         [ProtoMember(1)]
         public List<TableSize> LastAddedTableSizes = new List<TableSize>();
+
+        /// <summary>
+        /// The hand history last set for the replayer's HUD preview.
+        /// </summary>
+        [ProtoMember(2)]
+        public string PreviewedHandHistory;
     }
 }

@@ -7,6 +7,8 @@ namespace ZenreVex.Properties
     {
         public static string AtLeastOne => "at least one";
         public static string All => "all";
+        public static string Ok => "OK";
+        public static string Cancel => "Cancel";
         public static string Not => "Not";
         public static string Initial => "Initial";
         public static string Dynamic => "Dynamic";
