@@ -21,6 +21,11 @@ namespace ZenreVex.PopupHudEditor
 		private bool mNeedClose;
 		private CreateTableCommandParameter mCreateTableCommandParameter;
 
+		public StatPageStartingDialogView()
+		{
+			InitializeComponent();
+		}
+
 		public CreateTableCommandParameter CreateTableCommandParameter
 		{
 			get => mCreateTableCommandParameter;
