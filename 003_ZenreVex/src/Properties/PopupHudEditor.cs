@@ -15,5 +15,6 @@ namespace ZenreVex.Properties
         public static string InitialStacksize => "Starting stack, BB";
         public static string WrongNamingRules => "Set a prefix, a suffix, or a text to replace and its replacement";
         public static string SelectFilterTemplate => "Select a filter template";
+        public static string EditorTitle => "HUD and popup editor";
     }
 }
