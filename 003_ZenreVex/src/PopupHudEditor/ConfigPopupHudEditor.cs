@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using Common;
 using ProtoBuf;
 using ZenreVex.Common;
+using ZenreVex.Model;
 
 namespace ZenreVex.PopupHudEditor
 {
@@ -36,5 +38,16 @@ namespace ZenreVex.PopupHudEditor
         /// </summary>
         [ProtoMember(2)]
         public string PreviewedHandHistory;
+
+        /// <summary>
+        /// The postflop diagram last added to a table, added again by the table's Add command.
+        /// </summary>
+        [ProtoMember(3)]
+        public PostflopDiagramDragInfo LastPostflopDiagramInfo = new PostflopDiagramDragInfo
+        {
+            Diagram = PostflopDiagramCellContent.Default.CloneByProto(),
+            Columns = 1,
+            Rows = 1
+        };
     }
 }

@@ -7,7 +7,7 @@ namespace ZenreVex.PopupHudEditor
     using System.Windows;
     using System.Windows.Documents;
     using System.Windows.Input;
-    using Common;
+    using global::Common;
     using ZenreVex.Analytics;
     using ZenreVex.Common;
     using ZenreVex.Common.UndoRedo.Zenmenia;
