@@ -23,11 +23,14 @@ namespace ZenreVex.Common
         public Point BoundsCenter => new Point(Bounds.X + Bounds.Width / 2, Bounds.Y + Bounds.Height / 2);
 
         /// <summary>
-        /// The margin that moves the item from where it was laid out to its current bounds.
+        /// The margin that moves the item from where it was laid out to its current bounds; the
+        /// opposite margins keep its slot size, as ChromePanel does while dragging.
         /// </summary>
         public Thickness GetMarginFromInitialBounds()
         {
-            return new Thickness(Bounds.X - InitialBounds.X, Bounds.Y - InitialBounds.Y, 0, 0);
+            double x = Bounds.X - InitialBounds.X;
+            double y = Bounds.Y - InitialBounds.Y;
+            return new Thickness(x, y, -x, -y);
         }
     }
 }
