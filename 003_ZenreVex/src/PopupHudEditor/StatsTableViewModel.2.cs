@@ -10,6 +10,7 @@ namespace ZenreVex.PopupHudEditor
     using global::Common;
     using ZenreVex.Analytics;
     using ZenreVex.Common;
+    using Buffer = ZenreVex.Common.Buffer;
     using ZenreVex.Common.UndoRedo.Zenmenia;
     using ZenreVex.Model;
     using ProtoBuf;
