@@ -44,8 +44,8 @@ namespace ZenreVex.PopupHudEditor
 			{
 				return;
 			}
-			// Indexed as [column][row] and sized from the current counts; a selected cell outside
-			// these counts would throw.
+			// Indexed as [column][row] and sized from the current counts; selected cells outside
+			// these counts are skipped (CanRemoveRow, CanRemoveColumn).
 			bool[][] selectionMap = new bool[this.ColumnsCount][];
 			for (int column = 0; column < this.ColumnsCount; column++)
 			{

@@ -231,6 +231,31 @@ namespace ZenreVex.PopupHudEditor
         private RelayCommand<StatsTableCellViewModel> createBadgeCommand;
         private RelayCommand<StatsTableCellViewModel> createColumnFilterCommand;
 
+        // The other parts still name some members by their obfuscated names; these declare them
+        // over the members they stand for. The event names stand for the events' delegates.
+        private Action<StatsTableCellViewModel> fph => PreviewCellDeleted ?? delegate { };
+        private Action<StatsTableCellViewModel> fpl => CellRemoved ?? delegate { };
+        private List<StatsTableCellViewModel> fpm { get => highlightedCells; set => highlightedCells = value; }
+        private int fpo => rowsCount;
+        private int fpp => columnsCount;
+        private Func<StatsTableCellViewModel, bool> fsx => CanRemoveRow;
+        private Func<StatsTableCellViewModel, bool> fsy => CanRemoveColumn;
+        private Action<StatsTableCellViewModel> fsz => IncreaseActualSize;
+        private EventHandler fta => AlignmentDialog_AlignmentChanged;
+
+        // Backing fields of the commands of StatsTableViewModel.2.cs, in its order.
+        private RelayCommand<StatsTableCellViewModel> fqr;
+        private RelayCommand<StatsTableCellViewModel> fqs;
+        private RelayCommand<StatsTableCellViewModel> fqt;
+        private RelayCommand<StatsTableCellViewModel> fqu;
+        private RelayCommand<StatsTableCellViewModel> fqv;
+        private RelayCommand<StatsTableCellViewModel> fqw;
+        private ICommand fqx;
+        private RelayCommand<StatsTableCellViewModel> fqy;
+        private RelayCommand<StatsTableCellViewModel> fqz;
+        private RelayCommand<StatsTableCellViewModel> fra;
+        private RelayCommand<StatsTableCellViewModel> frb;
+
         public override void SetModel(StatsTable model)
         {
             // Cells are appended to the existing collection, not replaced, so loading into a
