@@ -3,6 +3,9 @@ using System.Windows.Media;
 
 namespace Common
 {
+    /// <summary>
+    /// Places windows on the screen.
+    /// </summary>
     public static class WindowPositionHelper
     {
         /// <summary>
@@ -26,17 +29,19 @@ namespace Common
         }
 
         /// <summary>
-        /// Opens the window centred on the mouse pointer.
+        /// The window opens centred on the mouse pointer, kept inside the work area.
         /// </summary>
-        public static T SetOpenInCenterMouse<T>(T wnd) where T : Window
+        public static T SetOpenInCenterMouse<T>(this T wnd) where T : Window
         {
             wnd.WindowStartupLocation = WindowStartupLocation.Manual;
-            wnd.Loaded += (sender, args) =>
+            wnd.Loaded += (s, e) =>
             {
-                var mouse = MousePositionProvider.GetMousePositionOnScreen();
-                var dpi = VisualTreeHelper.GetDpi(wnd);
-                wnd.Left = mouse.X / dpi.DpiScaleX - wnd.ActualWidth / 2;
-                wnd.Top = mouse.Y / dpi.DpiScaleY - wnd.ActualHeight / 2;
+                Point mouse = MousePositionProvider.GetMousePositionOnScreen();
+                Matrix fromDevice = PresentationSource.FromVisual(wnd)?.CompositionTarget?.TransformFromDevice ?? Matrix.Identity;
+                mouse = fromDevice.Transform(mouse);
+                Rect area = SystemParameters.WorkArea;
+                wnd.Left = System.Math.Max(area.Left, System.Math.Min(mouse.X - wnd.ActualWidth / 2, area.Right - wnd.ActualWidth));
+                wnd.Top = System.Math.Max(area.Top, System.Math.Min(mouse.Y - wnd.ActualHeight / 2, area.Bottom - wnd.ActualHeight));
             };
             return wnd;
         }

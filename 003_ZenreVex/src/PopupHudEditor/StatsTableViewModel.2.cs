@@ -7,9 +7,10 @@ namespace ZenreVex.PopupHudEditor
     using System.Windows;
     using System.Windows.Documents;
     using System.Windows.Input;
-    using Common;
+    using global::Common;
     using ZenreVex.Analytics;
     using ZenreVex.Common;
+    using Buffer = ZenreVex.Common.Buffer;
     using ZenreVex.Common.UndoRedo.Zenmenia;
     using ZenreVex.Model;
     using ProtoBuf;
