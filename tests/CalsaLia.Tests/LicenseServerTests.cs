@@ -8,6 +8,7 @@ using Common;
 using LicenseServer;
 using ZenreVex;
 using ZenreVex.Common;
+using ZenreVex.Common.Providers;
 using ZenreVex.Config;
 using Xunit;
 
@@ -115,11 +116,23 @@ namespace CalsaLia.Tests
         }
 
         [Fact]
-        public async Task LicenceRequestIsRefused()
+        public async Task RegisteredSerialKeyIsKeptAndTheServerRefusesItsLicence()
         {
-            LicenseInfoAnswer answer = await _sender.RequestAsync(new LicenseInfoRequest());
+            Workflow.RegisterInstance(_sender);
+            var registration = new RegistrationDialogViewModel { SerialKey = Guid.NewGuid().ToString() };
+            try
+            {
+                await registration.Register();
 
-            Assert.False(answer.SubscriptionInfo(_sender.Decryptor).IsActive);
+                Assert.Equal(registration.SerialKey, SerialKeyProvider.SerialKey.ToString());
+                Assert.False(registration.Subscription.IsActive);
+            }
+            finally
+            {
+                File.Delete(SerialKeyProvider.FilePath);
+                ZenreVex.Model.LicenseProvider.LicenseInfoAnswer = null;
+                ZenreVex.Model.LicenseProvider.Decryptor = null;
+            }
         }
 
         [Fact]

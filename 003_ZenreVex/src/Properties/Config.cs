@@ -88,6 +88,8 @@ namespace ZenreVex.Properties
         public static string Server => "Server";
         public static string Port => "Port";
         public static string Databases => "Databases";
+        public static string SerialKey => "Serial key";
+        public static string Register => "Register";
         public static string User => "User";
         public static string Password => "Password";
         public static string Connect => "Connect";
