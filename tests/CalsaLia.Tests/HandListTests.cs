@@ -54,33 +54,15 @@ namespace CalsaLia.Tests
         public void ShowdownsOnlyKeepsTheHandsWhereThePlayersCardsAreKnown()
         {
             using var db = new TestDatabase();
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "calsalia-lasthands-" + Guid.NewGuid().ToString("N"))).FullName;
-            try
-            {
-                File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "pacific_cash.txt"), Path.Combine(dir, "pacific_cash.txt"));
-                ImportHelper.ImportLightFromFiles(HandsFromFilesProvider.GetHhFiles(dir), CancellationToken.None, new LightImportObserver(), DateTime.MinValue);
-                var unbuilt = new UnbuiltHandsProvider();
-                Workflow.RegisterInstance<IUnbuiltHandsProvider>(unbuilt);
-                TestDatabase.RegisterStatsBuildServices();
-                var cache = new PsdCache();
-                Workflow.RegisterInstance(cache);
-                var helper = new BuildStatsHelper(cache);
-                foreach (var hand in unbuilt.GetUnbuiltHands().ToList())
-                    helper.HandleHand(hand);
-                cache.FlushAllItems();
+            TestDatabase.ImportAndBuild("pacific_cash.txt");
 
-                var provider = new LastHandsProvider();
-                var bob = "Bob".ToNicknameRoom(Rooms.Pacific);
-                var hero = "Hero".ToNicknameRoom(Rooms.Pacific);
+            var provider = new LastHandsProvider();
+            var bob = "Bob".ToNicknameRoom(Rooms.Pacific);
+            var hero = "Hero".ToNicknameRoom(Rooms.Pacific);
 
-                Assert.Single(provider.GetLastHands(bob, 10));
-                Assert.Empty(provider.GetLastHandsKnownCards(bob, 10));
-                Assert.Equal("Hero", provider.GetLastHandsKnownCards(hero, 10).Single().GetPlayer("Hero").Nickname);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
+            Assert.Single(provider.GetLastHands(bob, 10));
+            Assert.Empty(provider.GetLastHandsKnownCards(bob, 10));
+            Assert.Equal("Hero", provider.GetLastHandsKnownCards(hero, 10).Single().GetPlayer("Hero").Nickname);
         }
     }
 }

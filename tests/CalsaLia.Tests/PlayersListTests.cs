@@ -15,31 +15,7 @@ namespace CalsaLia.Tests
         /// Imports both test hands and builds their statistics, as RangeResearchTests does: seven
         /// players with one cash hand each.
         /// </summary>
-        private static void ImportAndBuild()
-        {
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "calsalia-players-" + Guid.NewGuid().ToString("N"))).FullName;
-            try
-            {
-                foreach (var name in new[] { "pacific_cash.txt", "wpn_cash.txt" })
-                    File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", name), Path.Combine(dir, name));
-                ImportHelper.ImportLightFromFiles(HandsFromFilesProvider.GetHhFiles(dir), CancellationToken.None, new LightImportObserver(), DateTime.MinValue);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-
-            var unbuilt = new UnbuiltHandsProvider();
-            Workflow.RegisterInstance<IUnbuiltHandsProvider>(unbuilt);
-            TestDatabase.RegisterStatsBuildServices();
-            var cache = new PsdCache();
-            Workflow.RegisterInstance(cache);
-            var helper = new BuildStatsHelper(cache);
-            foreach (var hand in unbuilt.GetUnbuiltHands().ToList())
-                helper.HandleHand(hand);
-            cache.FlushAllItems();
-            unbuilt.SetHandsBuilt(helper.MaxImportedHandId);
-        }
+        private static void ImportAndBuild() => TestDatabase.ImportAndBuild("pacific_cash.txt", "wpn_cash.txt");
 
         /// <summary>
         /// The players list's data path without its WPF view (PlayersListViewModel.OnPlayersLoaded

@@ -21,31 +21,7 @@ namespace CalsaLia.Tests
         /// Hero calls from the big blind, Alice and Carol fold; in the WPN hand player3 raises,
         /// hero calls from the big blind and player1 folds.
         /// </summary>
-        private static void ImportAndBuild()
-        {
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "calsalia-ranges-" + Guid.NewGuid().ToString("N"))).FullName;
-            try
-            {
-                foreach (var name in new[] { "pacific_cash.txt", "wpn_cash.txt" })
-                    File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", name), Path.Combine(dir, name));
-                ImportHelper.ImportLightFromFiles(HandsFromFilesProvider.GetHhFiles(dir), CancellationToken.None, new LightImportObserver(), DateTime.MinValue);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
-
-            var unbuilt = new UnbuiltHandsProvider();
-            Workflow.RegisterInstance<IUnbuiltHandsProvider>(unbuilt);
-            TestDatabase.RegisterStatsBuildServices();
-            var cache = new PsdCache();
-            Workflow.RegisterInstance(cache);
-            var helper = new BuildStatsHelper(cache);
-            foreach (var hand in unbuilt.GetUnbuiltHands().ToList())
-                helper.HandleHand(hand);
-            cache.FlushAllItems();
-            unbuilt.SetHandsBuilt(helper.MaxImportedHandId);
-        }
+        private static void ImportAndBuild() => TestDatabase.ImportAndBuild("pacific_cash.txt", "wpn_cash.txt");
 
         private static RangeReport Report(int id, Range vpip, Range pfr, Rooms? room = null) => new RangeReport
         {

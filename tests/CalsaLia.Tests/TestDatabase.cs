@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using Common;
 using Npgsql;
 using ZenreVex.Config;
@@ -44,6 +47,35 @@ namespace CalsaLia.Tests
             Workflow.RegisterInstance(new FilterCheckProxyProvider());
             Workflow.RegisterInstance(new Repository<Filter>(new SaveLoadObjectProto(), "", ".flt", ""));
             Workflow.RegisterInstance(new Repository<FilterGroup>(new SaveLoadObjectProto(), "", ".fgr", ""));
+        }
+
+        /// <summary>
+        /// Imports the named hand histories of Data/ and builds their statistics.
+        /// </summary>
+        public static void ImportAndBuild(params string[] files)
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "calsalia-hands-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                foreach (var name in files)
+                    File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", name), Path.Combine(dir, name));
+                ImportHelper.ImportLightFromFiles(HandsFromFilesProvider.GetHhFiles(dir), CancellationToken.None, new LightImportObserver(), DateTime.MinValue);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+
+            var unbuilt = new UnbuiltHandsProvider();
+            Workflow.RegisterInstance<IUnbuiltHandsProvider>(unbuilt);
+            RegisterStatsBuildServices();
+            var cache = new PsdCache();
+            Workflow.RegisterInstance(cache);
+            var helper = new BuildStatsHelper(cache);
+            foreach (var hand in unbuilt.GetUnbuiltHands().ToList())
+                helper.HandleHand(hand);
+            cache.FlushAllItems();
+            unbuilt.SetHandsBuilt(helper.MaxImportedHandId);
         }
 
         public long Count(string sql)
