@@ -54,6 +54,9 @@ namespace CalsaLia.Tests
             // Cash mode keeps players with a cash hand; tournament mode with a hand minimum keeps none.
             Assert.All(players, x => Assert.True(x.HitsFilter(new PlayersCashFilter { MinHands = 1 })));
             Assert.DoesNotContain(players, x => x.HitsFilter(new PlayersTournametnsFilter { MinHands = 1 }));
+            // The base stats the import wrote: only the raisers and the callers in the big blind put money in.
+            Assert.Equal(new[] { "Bob", "Hero", "hero", "player3" },
+                players.Where(x => x.HitsFilter(new PlayersCashFilter { MinVpip = 50 })).Select(x => x.Nickname).OrderBy(x => x, StringComparer.Ordinal));
 
             var found = SearchHelper.SearchByContain("HER", repository.GetAllPlayers(), x => x.Player.Nickname, int.MaxValue);
             Assert.Equal(new[] { "Hero", "hero" }, found.Select(x => x.Player.Nickname).OrderBy(x => x, StringComparer.Ordinal));

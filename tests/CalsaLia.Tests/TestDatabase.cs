@@ -26,6 +26,7 @@ namespace CalsaLia.Tests
             config.IsUsingCustomServer = true;
             (config.Server, config.Port, config.User, config.Password, config.DatabaseName) = (Server.Server, Server.Port, Server.User, Server.Password, Name);
             ConnectionProvider.IConnectionProvider = config;
+            Workflow.RegisterInstance(new PlayersBaseStatsRepository());
             if (prepare)
             {
                 PgDatabaseHelper.CreateDatabase(Server, Name);
@@ -36,12 +37,11 @@ namespace CalsaLia.Tests
         public string Name { get; }
 
         /// <summary>
-        /// Registers what building statistics reads: base stats, tournament infos, filters and
-        /// filter groups.
+        /// Registers what building statistics reads besides the base stats the import fills:
+        /// tournament infos, filters and filter groups.
         /// </summary>
         public static void RegisterStatsBuildServices()
         {
-            Workflow.RegisterInstance(new PlayersBaseStatsRepository());
             Workflow.RegisterInstance(new TournamentInfoRepository());
             Workflow.RegisterInstance(new PreparedFiltersRepository());
             Workflow.RegisterInstance(new FilterCheckProxyProvider());

@@ -8,6 +8,7 @@ using Npgsql;
 using NpgsqlTypes;
 using ZenreVex.Database;
 using ZenreVex.ParseAndProcess;
+using ZenreVex.Poker;
 
 namespace ZenreVex.Import
 {
@@ -28,13 +29,17 @@ namespace ZenreVex.Import
         /// <summary>
         /// Imports the hand histories: a hand played before the date or that no parser reads is
         /// passed over, one the database holds is counted as a duplicate, any other is inserted.
-        /// Returns the number of hands put into the database.
+        /// Returns the number of hands put into the database. The players' base stats take in the
+        /// imported hands and are written to the players table.
         /// </summary>
         public static int ImportLightFromHh(IEnumerable<string> handHistories, CancellationToken cancellationToken,
             LightImportObserver observer, DateTime minDatePlayed)
         {
             var importedCount = 0;
             var checkDuplicates = new CheckDuplicates();
+            var baseStatsRepository = Workflow.Get<PlayersBaseStatsRepository>();
+            var players = new Dictionary<(string, Rooms), Player>();
+            var newPlayers = new HashSet<Player>();
 
             using (var connection = ConnectionProvider.OpenConnection())
             using (var command = new NpgsqlCommand("INSERT INTO hands (room_id, game_number, date_played, hand_history) VALUES (@roomId, @gamenumber, @datePlayed, @hh)", connection))
@@ -62,11 +67,14 @@ namespace ZenreVex.Import
                     datePlayed.Value = hand.DatePlayed;
                     hh.Value = handHistory;
                     command.ExecuteNonQuery();
+                    AddBaseStats(hand, baseStatsRepository, players, newPlayers);
 
                     importedCount++;
                     observer.OnHandImported();
                 }
             }
+
+            SavePlayers(players.Values, newPlayers);
 
             if (cancellationToken.IsCancellationRequested)
                 observer.OnStopped();
@@ -74,6 +82,68 @@ namespace ZenreVex.Import
                 observer.OnCompleted();
 
             return importedCount;
+        }
+
+        /// <summary>
+        /// Counts the hand into each dealt-in player's preflop base stats: VPIP when he called or
+        /// raised first, PFR when he raised, limp when he called first in an unopened pot.
+        /// </summary>
+        private static void AddBaseStats(Hand hand, PlayersBaseStatsRepository repository, Dictionary<(string, Rooms), Player> players, HashSet<Player> newPlayers)
+        {
+            hand.Process(null);
+            foreach (var playerInHand in hand.Players.Where(x => !x.IsSittingOut))
+            {
+                if (!players.TryGetValue((playerInHand.Nickname, hand.Room), out Player player))
+                {
+                    PlayerBaseStats stats = repository.Get(playerInHand.Nickname, hand.Room);
+                    player = new Player { Room = hand.Room, Nickname = playerInHand.Nickname, BaseStats = stats ?? new PlayerBaseStats() };
+                    players.Add((player.Nickname, player.Room), player);
+                    if (stats == null)
+                    {
+                        newPlayers.Add(player);
+                        repository.Set(player.Nickname, player.Room, player.BaseStats);
+                    }
+                }
+
+                lock (player.BaseStats)
+                {
+                    player.BaseStats.Hands++;
+                    if (playerInHand.PreflopActionRow == PreflopActionRows.None)
+                        continue;
+                    string actions = playerInHand.PreflopActionRow.ToString();
+                    player.BaseStats.VpipOpps++;
+                    if (actions[0] == 'R' || actions[0] == 'C')
+                        player.BaseStats.VpipCases++;
+                    if (actions.Contains('R'))
+                        player.BaseStats.PfrCases++;
+                    if (playerInHand.PreflopActionFacing == PreflopActionFacing.Unopened)
+                    {
+                        player.BaseStats.LimpOpps++;
+                        if (actions[0] == 'C')
+                            player.BaseStats.LimpCases++;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Inserts the players new to the players table and updates the others.
+        /// </summary>
+        private static void SavePlayers(IEnumerable<Player> players, HashSet<Player> newPlayers)
+        {
+            var insert = new InsertPlayersCash();
+            var update = new UpdatePlayersCash();
+            foreach (var player in players)
+            {
+                if (newPlayers.Contains(player))
+                    insert.Add(player);
+                else
+                    update.Add(player);
+            }
+
+            if (newPlayers.Count > 0)
+                insert.Execute();
+            update.Execute();
         }
 
         /// <summary>
