@@ -13,6 +13,11 @@ namespace ZenreVex
 		public void Initialize()
 		{
 			Workflow.RegisterInstance<IMultiEntityEditorService<Filter>>(new FilterEditorService());
+			Workflow.RegisterInstance<IMultiEntityEditorService<HudProfile>>(
+				new PopupEditorService<HudProfile>(x => x.Popup, (x, popup) => x.Popup = popup));
+			Workflow.RegisterInstance<IMultiEntityEditorService<PopupProfile>>(
+				new PopupEditorService<PopupProfile>(x => x.Popup, (x, popup) => x.Popup = popup));
+			Workflow.RegisterInstance<IMassCloneDialogService>(new MassCloneDialogService());
 		}
 	}
 }

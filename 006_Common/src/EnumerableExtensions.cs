@@ -91,6 +91,43 @@ namespace Common
             return new ObservableCollection<T>(items);
         }
 
+        public static ObservableCollection<TResult> ToObservableCollection<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        {
+            return new ObservableCollection<TResult>(items.Select(selector));
+        }
+
+        /// <summary>
+        /// The item with the smallest value, the first of equal ones; default when there are no
+        /// items.
+        /// </summary>
+        public static T WithMinValue<T, TValue>(this IEnumerable<T> items, Func<T, TValue> value)
+        {
+            return items.OrderBy(value).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The item with the largest value, the first of equal ones; default when there are no
+        /// items.
+        /// </summary>
+        public static T WithMaxValue<T, TValue>(this IEnumerable<T> items, Func<T, TValue> value)
+        {
+            return items.OrderByDescending(value).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The distinct values of the key over the items.
+        /// </summary>
+        public static IEnumerable<TKey> Distinct<T, TKey>(this IEnumerable<T> items, Func<T, TKey> key)
+        {
+            return items.Select(key).Distinct();
+        }
+
+        public static void AddIfNotContains<T>(this ICollection<T> items, T item)
+        {
+            if (!items.Contains(item))
+                items.Add(item);
+        }
+
         /// <summary>
         /// Puts the item at the index, taking any equal item out of the rest of the list, so the
         /// item stands in it once.

@@ -14,6 +14,35 @@ namespace Common
             return new Point(point.X + dx, point.Y + dy);
         }
 
+        /// <summary>
+        /// All four sides are zero or more.
+        /// </summary>
+        public static bool IsPositive(this Thickness thickness)
+        {
+            return thickness.Left >= 0 && thickness.Top >= 0 && thickness.Right >= 0 && thickness.Bottom >= 0;
+        }
+
+        public static Point Center(this Rect rect)
+        {
+            return new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2);
+        }
+
+        /// <summary>
+        /// The position and size rounded to two decimals, as they are stored.
+        /// </summary>
+        public static Rect Rounded(this Rect rect)
+        {
+            return new Rect(rect.X.Rounded(), rect.Y.Rounded(), rect.Width.Rounded(), rect.Height.Rounded());
+        }
+
+        /// <summary>
+        /// The two rectangles share some area; rectangles that only touch do not.
+        /// </summary>
+        public static bool OverlayedBy(this Rect rect, Rect other)
+        {
+            return rect.Left < other.Right && other.Left < rect.Right && rect.Top < other.Bottom && other.Top < rect.Bottom;
+        }
+
         public static Rect Shift(this Rect rect, double dx, double dy)
         {
             return new Rect(rect.X + dx, rect.Y + dy, rect.Width, rect.Height);

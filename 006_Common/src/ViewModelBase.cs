@@ -3,7 +3,7 @@ namespace Common
     /// <summary>
     /// A view model over a model object, placed in a tree of view models through Parent.
     /// </summary>
-    public abstract class ViewModelBase : ObservableObject
+    public abstract class ViewModelBase : ObservableObject, IHasParent
     {
         public object Parent { get; set; }
 

@@ -8,7 +8,7 @@ namespace Common
         /// <summary>
         /// The nearest parent of the given type, or null.
         /// </summary>
-        public static T FindParent<T>(ViewModelBase viewModel) where T : class
+        public static T FindParent<T>(this ViewModelBase viewModel) where T : class
         {
             object parent = viewModel.Parent;
             while (parent != null && !(parent is T))

@@ -19,6 +19,26 @@ namespace Common
         }
 
         /// <summary>
+        /// The ancestors in the visual tree whose DataContext is a T, nearest first.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<UIElement> FindParentsWithDataContext<T>(this DependencyObject element)
+        {
+            var parent = element is Visual ? VisualTreeHelper.GetParent(element) : null;
+            while (parent != null)
+            {
+                if (parent is UIElement uiElement && parent is FrameworkElement frameworkElement && frameworkElement.DataContext is T)
+                    yield return uiElement;
+                parent = parent is Visual ? VisualTreeHelper.GetParent(parent) : null;
+            }
+        }
+
+        public static void AlignToCenter(this FrameworkElement element)
+        {
+            element.HorizontalAlignment = HorizontalAlignment.Center;
+            element.VerticalAlignment = VerticalAlignment.Center;
+        }
+
+        /// <summary>
         /// The window the element is shown in; null when it is in none.
         /// </summary>
         public static Window FindParentWindow(this DependencyObject element)

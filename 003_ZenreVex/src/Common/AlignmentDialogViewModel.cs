@@ -18,6 +18,22 @@ namespace ZenreVex.Common
         public event EventHandler AlignmentChanged;
         public event EventHandler PreviewAlignmentChanged;
 
+        public AlignmentDialogViewModel()
+        {
+            PropertyChanged += ModelOnPropertyChanged;
+        }
+
+        /// <summary>
+        /// Starts on the given alignment without raising the events.
+        /// </summary>
+        public AlignmentDialogViewModel(VerticalAlignment vertical, HorizontalAlignment horizontal)
+        {
+            selectedVerticalAlignment = vertical;
+            selectedHorizontalAlignment = horizontal;
+            UpdateFlags(vertical, horizontal);
+            PropertyChanged += ModelOnPropertyChanged;
+        }
+
         /// <summary>
         /// Represents the currently selected vertical alignment
         /// </summary>

@@ -7,6 +7,35 @@ namespace ZenreVex.Common
 {
     public static class FontOptionsExtensions
     {
+        private static readonly DependencyProperty valueProperty = DependencyProperty.RegisterAttached(
+            "Value", typeof(object), typeof(FontOptionsExtensions), new PropertyMetadata(null, OnValueChanged));
+
+        extension(FontOptions)
+        {
+            /// <summary>
+            /// Attached to a text block or text box: the view model of the font options it is shown
+            /// in, bound as "FontOptions.Value" of a cell content.
+            /// </summary>
+            public static DependencyProperty ValueProperty => valueProperty;
+        }
+
+        private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            FontOptions font = (e.NewValue as global::Common.ViewModelBase<FontOptions>)?.GetModel();
+            if (font == null)
+                return;
+            if (d is TextBlock textBlock)
+            {
+                textBlock.WithFontOptions(font);
+            }
+            else if (d is Control control)
+            {
+                control.FontSize = font.FontSize;
+                if (font.Foreground != null)
+                    control.Foreground = (Brush)new BrushConverter().ConvertFromString(font.Foreground);
+            }
+        }
+
         /// <summary>
         /// Applies the font to the run and returns the run.
         /// </summary>

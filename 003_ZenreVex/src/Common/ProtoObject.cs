@@ -24,6 +24,7 @@ namespace ZenreVex.Common
     [ProtoBuf.ProtoInclude(115, typeof(ZenreVex.Model.NotesIconCellContent))]
     [ProtoBuf.ProtoInclude(116, typeof(ZenreVex.Model.BadgeCellContent))]
     [ProtoBuf.ProtoInclude(117, typeof(ZenreVex.Model.HandsCounterCellContent))]
+    [ProtoBuf.ProtoInclude(118, typeof(ZenreVex.Model.NicknameCellContent))]
     [Serializable]
     public class ProtoObject
     {

@@ -12,6 +12,11 @@ namespace ZenreVex.Common
             return new Thickness(left ? 1 : 0, top ? 1 : 0, right ? 1 : 0, bottom ? 1 : 0);
         }
 
+        public static SerializableThickness ToSerializableThickness(this Thickness thickness)
+        {
+            return new SerializableThickness(thickness.Left, thickness.Top, thickness.Right, thickness.Bottom);
+        }
+
         public static Thickness Multiply(this Thickness thickness, double factor)
         {
             return new Thickness(thickness.Left * factor, thickness.Top * factor, thickness.Right * factor, thickness.Bottom * factor);

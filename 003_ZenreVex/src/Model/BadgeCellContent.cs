@@ -11,5 +11,14 @@ namespace ZenreVex.Model
     {
         [ProtoMember(1)]
         public int BadgeId;
+
+        public BadgeCellContent()
+        {
+        }
+
+        public BadgeCellContent(Badge badge)
+        {
+            BadgeId = badge.Id;
+        }
     }
 }

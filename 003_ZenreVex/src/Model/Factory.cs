@@ -27,6 +27,16 @@ namespace ZenreVex.Model
             return entity.SaveEntity();
         }
 
+        /// <summary>
+        /// A new, empty entity under a new id, stored at once.
+        /// </summary>
+        public T CreateObject()
+        {
+            var entity = System.Activator.CreateInstance<T>();
+            entity.Id = ZenreVex.Poker.IdHelper.GenerateUniqueId();
+            return CreateObject(entity);
+        }
+
         public T CloneObject(T source)
         {
             return CloneObject(source.Name, source);

@@ -9,5 +9,10 @@ namespace ZenreVex.Model
     [ProtoContract]
     public class HandsCounterCellContent : ProtoObject
     {
+        /// <summary>
+        /// The filter whose hands are counted.
+        /// </summary>
+        [ProtoMember(1)]
+        public int FilterId;
     }
 }

@@ -15,6 +15,18 @@ namespace ZenreVex.Model
         public List<StatPage> StatPages = new List<StatPage>();
 
         /// <summary>
+        /// The popup's background colour, as "#AARRGGBB".
+        /// </summary>
+        [ProtoMember(2)]
+        public string Background;
+
+        [ProtoMember(3)]
+        public PopupTabsPlacement TabsPlacement;
+
+        [ProtoMember(4)]
+        public bool IsSmallerTabsSize;
+
+        /// <summary>
         /// The items of every page, and of the popups that items hold, depth first.
         /// </summary>
         public IEnumerable<StatPageItem> GetAllStatPageItems()

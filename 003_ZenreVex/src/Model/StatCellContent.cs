@@ -9,6 +9,8 @@ namespace ZenreVex.Model
     /// The content of a stats table cell that shows a stat.
     /// </summary>
     [ProtoContract]
+    [ProtoInclude(101, typeof(StatCellContent<Filter>))]
+    [ProtoInclude(102, typeof(StatCellContent<ExpressionStat>))]
     public class StatCellContent : ProtoObject
     {
         /// <summary>The id of the filter or expression stat shown.</summary>
@@ -37,6 +39,19 @@ namespace ZenreVex.Model
         public int AssignedPopupId;
     }
 
-    // SKELETON: the generic content of one entity, as the editors create it
-    public class StatCellContent<T> : StatCellContent { }
+    /// <summary>
+    /// The content of a cell that shows an entity of type T, as the editor creates it.
+    /// </summary>
+    [ProtoContract]
+    public class StatCellContent<T> : StatCellContent where T : MultiEntity
+    {
+        public StatCellContent()
+        {
+        }
+
+        public StatCellContent(T entity)
+        {
+            EntityId = entity.Id;
+        }
+    }
 }

@@ -48,6 +48,22 @@ namespace ZenreVex.Model
         [ProtoMember(16)]
         public DisplayOptions DisplayOptions;
 
+        /// <summary>
+        /// A cell as a new table has it; its padding is the one tables are sized by.
+        /// </summary>
+        public static StatsTableCell Default { get; } = new StatsTableCell();
+
+        public StatsTableCell()
+        {
+        }
+
+        public StatsTableCell(int column, int row, ProtoObject content)
+        {
+            Column = column;
+            Row = row;
+            Content = content;
+        }
+
         public bool IsTextual => TextContent != null;
 
         /// <summary>

@@ -8,6 +8,7 @@ namespace ZenreVex.Model
     /// Text shown in a stats table cell.
     /// </summary>
     [ProtoContract]
+    [ProtoInclude(101, typeof(CashWinRateCellContent))]
     public class TextCellContent : ProtoObject
     {
         [ProtoMember(1)]
@@ -19,5 +20,14 @@ namespace ZenreVex.Model
         /// <summary>The filter whose value picks the colour of the text; 0 for none.</summary>
         [ProtoMember(4)]
         public int ColorRangesDependancyId;
+
+        public TextCellContent()
+        {
+        }
+
+        public TextCellContent(string text)
+        {
+            Text = text;
+        }
     }
 }

@@ -105,6 +105,25 @@ namespace ZenreVex.PopupHudEditor
         private SelectableMultiEntityViewModel<Filter> _opportunitiesFilterDialog;
         public static List<Rooms> _allRoomsList;
         private RoomsDialogViewModel _roomsDialog;
+        private Color _backgroundSubColor;
+
+        public DisplayOptionsViewModel(DisplayOptions model) : base(model)
+        {
+        }
+
+        /// <summary>
+        /// A tint laid over the item's background, e.g. on the cells a postflop diagram dragged
+        /// over the table would take; the default colour shows none.
+        /// </summary>
+        public Color BackgroundSubColor
+        {
+            get => _backgroundSubColor;
+            set
+            {
+                _backgroundSubColor = value;
+                RaisePropertyChanged(nameof(BackgroundSubColor));
+            }
+        }
 
         /// <summary>
         /// The room list is built from RoomsHelper.AllRooms on first access and then reused by

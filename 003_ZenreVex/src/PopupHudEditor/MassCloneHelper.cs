@@ -107,6 +107,31 @@ namespace ZenreVex.PopupHudEditor
             return table;
         }
 
+        /// <summary>
+        /// Clones the table's selected cells and inserts the clones right of the selection, in as
+        /// many new columns as the selection spans, as one undo step for the caller's transaction.
+        /// </summary>
+        public void CloneSelectedCellsInserted(StatsTableViewModel table, MassCloneDialogResult dialogResult)
+        {
+            List<StatsTableCellViewModel> selected = table.SelectedCells.ToList();
+            if (selected.Count == 0)
+                return;
+
+            int firstColumn = selected.Min(x => x.Column);
+            int lastColumn = selected.Max(x => x.Column + x.ColumnSpan - 1);
+            int width = lastColumn - firstColumn + 1;
+            StatsTable clones = CloneCells(selected.Select(x => x.Cell).ToList(), dialogResult, false);
+
+            for (int i = 0; i < width; i++)
+                table.AddColumn(lastColumn + 1);
+
+            foreach (StatsTableCell clone in clones.Cells)
+            {
+                clone.Column += width;
+                table.ReplaceCell(new StatsTableCellViewModel(table, clone, table.UndoRedoManager));
+            }
+        }
+
         private static int GetFilterId(ProtoObject content)
         {
             if (content is StatCellContent<Filter> statContent)

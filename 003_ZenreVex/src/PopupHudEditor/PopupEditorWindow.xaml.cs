@@ -1,8 +1,8 @@
 namespace ZenreVex.PopupHudEditor
 {
 	/// <summary>
-	/// The HUD and popup editor window; its DataContext is the PopupViewModel of the profile being
-	/// edited, shown through the ContentControl.
+	/// The HUD and popup editor window; its DataContext is the EditorViewModel of the profile being
+	/// edited, whose popup the ContentControl shows.
 	/// </summary>
 	public partial class PopupEditorWindow
 	{

@@ -23,6 +23,11 @@ namespace ZenreVex.PopupHudEditor
 		private StatPageViewModel oldParentStatPage;
 		private StatPageViewModel newParentStatPage;
 
+		public StatPageItemDragObserver(StatPageItemViewModel dragedStatPageItem)
+		{
+			this.dragedStatPageItem = dragedStatPageItem;
+		}
+
 		public void OnDragCompleted()
 		{
 			if (newParentStatPage == null)

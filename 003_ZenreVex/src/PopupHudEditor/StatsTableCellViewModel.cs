@@ -59,6 +59,23 @@ namespace ZenreVex.PopupHudEditor
 
         #region Methods
 
+        public StatsTableCellViewModel(StatsTableCell model, StatsTableViewModel parentTable)
+            : this(parentTable, model, parentTable.UndoRedoManager, false)
+        {
+        }
+
+        /// <param name="applyDefaultFont">True for a cell the user adds: text without a font of its
+        /// own takes the default font as its own.</param>
+        public StatsTableCellViewModel(StatsTableViewModel parentTable, StatsTableCell model, UndoRedoManager undoRedoManager, bool applyDefaultFont = true)
+            : base(model, false, parentTable)
+        {
+            UndoRedoManager = undoRedoManager;
+            ParentTable = parentTable;
+            SetModel(model);
+            if (applyDefaultFont && model.Content is TextCellContent text && !(text is CashWinRateCellContent) && text.FontOptions == null)
+                Content = new TextCellContentViewModel(text, undoRedoManager, this, true);
+        }
+
         /// <summary>
         /// Copies position, spans, background, border, padding, content and the
         /// display-options-hidden flag from the model. Alignment and display options are not read

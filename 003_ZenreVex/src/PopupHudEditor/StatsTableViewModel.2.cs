@@ -8,6 +8,7 @@ namespace ZenreVex.PopupHudEditor
     using System.Windows.Documents;
     using System.Windows.Input;
     using global::Common;
+    using global::Common.ObjectCopier;
     using ZenreVex.Analytics;
     using ZenreVex.Common;
     using Buffer = ZenreVex.Common.Buffer;
@@ -319,7 +320,7 @@ namespace ZenreVex.PopupHudEditor
                     cellsData.ParentTable.UnmergeCells(cellsToClear);
 
                     // сбрасываем отступы и у стат выражений, которые после вырезания в новом месте, более не имеют значения (обнуляются в ViewModel)
-                    cellsToClear.Select(cell => cell.Content.ViewModel).OfType<IHasTemplatableFontOptionsViewModel>().ForEach(viewModel => viewModel.ResetPaddings());
+                    cellsToClear.Select(cell => cell.Content).OfType<IHasTemplatableFontOptionsViewModel>().ForEach(viewModel => viewModel.ResetPaddings());
 
                     // The cleared source cells lose focus so that later commands work on the
                     // pasted cells, not the emptied ones.

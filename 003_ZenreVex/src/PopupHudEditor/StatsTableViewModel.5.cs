@@ -26,14 +26,14 @@ namespace ZenreVex.PopupHudEditor
 				return;
 			}
 			this.HideDisplayOptionsMarkers(SelectedCells);
-			StatsTableDisplayOptions firstOptions = SelectedCells[0].DisplayOptions.GetModel();
+			DisplayOptions firstOptions = SelectedCells[0].DisplayOptions.GetModel();
 			if (!firstOptions.IsDefault())
 			{
 				// The marker shows only when every selected cell has the same non-default display
 				// options, and it goes on the top-right cell alone.
-				if (!SelectedCells.Any((StatsTableCellViewModel x) => !x.DisplayOptions.Model.IsEqual(firstOptions)))
+				if (!SelectedCells.Any((StatsTableCellViewModel x) => !x.DisplayOptions.Model.EqualsByReflection(firstOptions)))
 				{
-					this.GetTopRightCell(SelectedCells).IsDisplayOptionsMarkerShown = true;
+					GetTopRightCell(SelectedCells).IsDisplayOptionsMarkerShown = true;
 				}
 			}
 		}

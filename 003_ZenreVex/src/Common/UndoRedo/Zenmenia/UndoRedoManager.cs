@@ -34,6 +34,14 @@ namespace ZenreVex.Common.UndoRedo.Zenmenia
                 AddStep(new List<Action> { action });
         }
 
+        /// <summary>
+        /// Adds an operation of the two-parameter form; it is given no state object.
+        /// </summary>
+        public void Push<T>(Sujan.UndoRedoOperation<T> operation, T context, string name = null)
+        {
+            Push<T>(x => operation(x, null), context, name);
+        }
+
         public void StartTransaction(UndoTransaction transaction)
         {
             if (_openTransactions.Count == 0)

@@ -18,9 +18,18 @@ namespace ZenreVex.Common.UndoRedo.Zenmenia
             _undoRedoManager.StartTransaction(this);
         }
 
+        /// <summary>
+        /// A transaction that the caller opens and closes itself, through the manager's
+        /// StartTransaction and EndTransaction.
+        /// </summary>
+        public UndoTransaction(string name)
+        {
+            Name = name;
+        }
+
         public void Dispose()
         {
-            _undoRedoManager.EndTransaction(this);
+            _undoRedoManager?.EndTransaction(this);
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace ZenreVex.Analytics
+{
+    /// <summary>
+    /// The program features that the licence turns on.
+    /// </summary>
+    public enum Feature
+    {
+        HandsCounter
+    }
+}
