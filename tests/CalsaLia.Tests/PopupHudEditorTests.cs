@@ -1,6 +1,11 @@
+using System;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text.Json;
+using ClientServerCommon;
 using Common;
 using Common.ObjectCopier;
+using ZenreVex.Analytics;
 using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.Poker;
@@ -74,6 +79,65 @@ namespace CalsaLia.Tests
             formula.VerifyCommand.Execute(null);
             Assert.False(formula.IsVerified);
             Assert.Equal(ZenreVex.Properties.Config.ExpressionResultShouldBeBool, formula.Error);
+        }
+
+        // The contents a table cell stores (ProtoObject), as a saved profile holds them: each kind
+        // reads back as itself with the entity or filter it shows. (A whole table, and the editor's
+        // row, column and merge commands, use WPF types in their cells and are checked by
+        // building.)
+        [Fact]
+        public void CellContentsReadBackAsTheKindTheyWereStoredAs()
+        {
+            ProtoObject[] contents =
+            {
+                new StatCellContent<Filter>(new Filter { Id = 5 }),
+                new StatCellContent<ExpressionStat>(new ExpressionStat { Id = 6 }),
+                new HandsCounterCellContent { FilterId = 7 },
+                new CashWinRateCellContent { Text = "bb/100" },
+                new NicknameCellContent(),
+            };
+
+            ProtoObject[] loaded = contents.Select(x => x.CloneByProto<ProtoObject>()).ToArray();
+
+            Assert.Equal(contents.Select(x => x.GetType()), loaded.Select(x => x.GetType()));
+            Assert.Equal(5, ((StatCellContent)loaded[0]).EntityId);
+            Assert.Equal(6, ((StatCellContent)loaded[1]).EntityId);
+            Assert.Equal(7, ((HandsCounterCellContent)loaded[2]).FilterId);
+            Assert.Equal("bb/100", ((TextCellContent)loaded[3]).Text);
+        }
+
+        // The table's Add hands counter command is enabled by the stored licence answers only: an
+        // active trial, or an active subscription that has not ended.
+        [Fact]
+        public void HandsCounterNeedsAnActiveTrialOrAnUnexpiredSubscription()
+        {
+            var key = RandomNumberGenerator.GetBytes(32);
+            var iv = RandomNumberGenerator.GetBytes(16);
+            using var aes = Aes.Create();
+            aes.Key = key;
+            byte[] Encrypt(object info) => aes.EncryptCbc(JsonSerializer.SerializeToUtf8Bytes(info), iv);
+            try
+            {
+                LicenseProvider.Decryptor = new Decryptor(key, iv);
+                Assert.False(LicenseHelper.IsFeatureEnabled(Feature.HandsCounter));
+
+                LicenseProvider.TrialInfoAnswer = new TrialInfoAnswer { EncryptedTrialInfo = Encrypt(new TrialInfo { IsActive = false }) };
+                LicenseProvider.LicenseInfoAnswer = new LicenseInfoAnswer { EncryptedSubscriptionInfo = Encrypt(new SubscriptionInfo { IsActive = true, DateEnds = DateTime.Now.AddDays(-1) }) };
+                Assert.False(LicenseHelper.IsFeatureEnabled(Feature.HandsCounter));
+
+                LicenseProvider.LicenseInfoAnswer = new LicenseInfoAnswer { EncryptedSubscriptionInfo = Encrypt(new SubscriptionInfo { IsActive = true, DateEnds = DateTime.Now.AddDays(1) }) };
+                Assert.True(LicenseHelper.IsFeatureEnabled(Feature.HandsCounter));
+
+                LicenseProvider.LicenseInfoAnswer = null;
+                LicenseProvider.TrialInfoAnswer = new TrialInfoAnswer { EncryptedTrialInfo = Encrypt(new TrialInfo { IsActive = true }) };
+                Assert.True(LicenseHelper.IsFeatureEnabled(Feature.HandsCounter));
+            }
+            finally
+            {
+                LicenseProvider.Decryptor = null;
+                LicenseProvider.TrialInfoAnswer = null;
+                LicenseProvider.LicenseInfoAnswer = null;
+            }
         }
     }
 }

@@ -121,11 +121,11 @@ namespace ZenreVex.PopupHudEditor
                 {
                     if (value != null)
                     {
-                        GotFocusedCell(value);
+                        GotFocusedCell?.Invoke(value);
                     }
                     else
                     {
-                        LostFocusedCell(prevFocusedCell);
+                        LostFocusedCell?.Invoke(prevFocusedCell);
                     }
                 }
                 // Raised on every assignment, even when the same cell is set again.
