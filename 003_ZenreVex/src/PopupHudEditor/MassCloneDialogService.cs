@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.PopupHudEditor
 {
@@ -9,7 +10,14 @@ namespace ZenreVex.PopupHudEditor
     {
         public MassCloneDialogResult ShowDialog(List<int> filtersIds)
         {
-            var viewModel = new MassCloneDialogViewModel(filtersIds, new MassCloneDialogResult());
+            // Starts on no stack limit and any number of players, so nothing is changed until the
+            // user sets it.
+            var initialResult = new MassCloneDialogResult
+            {
+                EffStackOnFirstActionRange = new Range(0, double.PositiveInfinity),
+                PlayersCount = new Range(2, 10),
+            };
+            var viewModel = new MassCloneDialogViewModel(filtersIds, initialResult);
             var view = new MassCloneDialogView { DataContext = viewModel };
             view.InitializeComponent();
             return new DialogService().ShowOkCancelDialog(viewModel, view);

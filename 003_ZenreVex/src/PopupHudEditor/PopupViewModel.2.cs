@@ -23,6 +23,13 @@ namespace ZenreVex.PopupHudEditor
             };
             CreateCommands();
             SetModel(model);
+            // Loaded pages are followed as inserted ones are (InsertStatPage), so that selecting one
+            // selects it in the popup and RemoveStatPage can stop following it.
+            foreach (StatPageViewModel statPage in StatPages)
+            {
+                statPage.Selected += StatPageOnSelected;
+                statPage.Unselected += StatPageOnUnselected;
+            }
         }
     }
 }

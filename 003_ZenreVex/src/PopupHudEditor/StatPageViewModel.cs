@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows;
 using Common;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
@@ -13,7 +14,7 @@ namespace ZenreVex.PopupHudEditor
     /// One tab of a popup: the stat page and its items (tables, diagrams, nested popups, ...), with
     /// its own undo history.
     /// </summary>
-    public class StatPageViewModel : ViewModelBase<StatPage>, IParent, IMultipleFiltersContainer, IMassCloneable, ISelectable<StatPageViewModel>, ISelectable
+    public class StatPageViewModel : ViewModelBase<StatPage>, IParent, IMultipleFiltersContainer, IMassCloneable, ISelectable<StatPageViewModel>, ISelectable, IAddTable
     {
         public readonly UndoRedoManager UndoRedoManager;
 
@@ -27,7 +28,13 @@ namespace ZenreVex.PopupHudEditor
         {
             UndoRedoManager = undoRedoManager;
             SetModel(model);
+            AddTableDialog = new AddTableDialogViewModel(this);
         }
+
+        /// <summary>
+        /// Adds tables to the page in the sizes chosen in it.
+        /// </summary>
+        public AddTableDialogViewModel AddTableDialog { get; }
 
         public event Action<StatPageViewModel> Selected;
 
@@ -99,6 +106,23 @@ namespace ZenreVex.PopupHudEditor
             model.Title = Title;
             model.Items = StatPageItems.Select(x => x.GetModel()).ToList();
             return model;
+        }
+
+        /// <summary>
+        /// Adds a table of empty text cells at the page's top left, sized to its estimated size,
+        /// and selects it; one undo step.
+        /// </summary>
+        public void AddTable(int columns, int rows)
+        {
+            var table = new StatsTable { ColumnCount = columns, RowCount = rows };
+            for (int column = 0; column < columns; column++)
+            {
+                for (int row = 0; row < rows; row++)
+                    table.Cells.Add(new StatsTableCell(column, row, new TextCellContent()));
+            }
+            var item = new StatPageItem { Content = table };
+            item.Bounds = new Rect(new Point(2, 2), StatsTableViewModel.GetEstimatedTableSize(columns, rows));
+            AddItem(item.GetViewModel(UndoRedoManager, this), true).IsSelected = true;
         }
 
         public StatPageItemViewModel AddItem(StatPageItemViewModel item, bool pushUndo)

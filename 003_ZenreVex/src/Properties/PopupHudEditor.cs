@@ -36,5 +36,31 @@ namespace ZenreVex.Properties
         public static string WrongNamingRules => "Set a prefix, a suffix, or a text to replace and its replacement";
         public static string SelectFilterTemplate => "Select a filter template";
         public static string EditorTitle => "HUD and popup editor";
+        public static string AddTab => "Add tab";
+        public static string RemoveTab => "Remove tab";
+        public static string MassClonePage => "Mass-clone the tab";
+        public static string AddTable => "Add table";
+        public static string AddColumnLeft => "Add column left";
+        public static string AddColumnRight => "Add column right";
+        public static string DeleteColumns => "Delete columns";
+        public static string AddRowAbove => "Add row above";
+        public static string AddRowBelow => "Add row below";
+        public static string DeleteRows => "Delete rows";
+        public static string MergeCells => "Merge cells";
+        public static string UnmergeCells => "Unmerge cells";
+        public static string Copy => "Copy";
+        public static string Cut => "Cut";
+        public static string Paste => "Paste";
+        public static string Clear => "Clear";
+        public static string CopyStyle => "Copy style";
+        public static string PasteStyle => "Paste style";
+        public static string InsertFilter => "Insert filter";
+        public static string CreateFilter => "Create filter";
+        public static string InsertExpressionStat => "Insert expression stat";
+        public static string CreateExpressionStat => "Create expression stat";
+        public static string InsertBadge => "Insert badge";
+        public static string CreateBadge => "Create badge";
+        public static string Edit => "Edit";
+        public static string MassClone => "Mass-clone";
     }
 }
