@@ -20,9 +20,12 @@ namespace ZenreVex.PopupHudEditor
             this.setPopup = setPopup;
         }
 
+        /// <summary>
+        /// With no profile to open, a new one is made (and stored) to start from.
+        /// </summary>
         public void ShowEditor(T entity)
         {
-            CreateWindow(entity).Show();
+            CreateWindow(entity ?? Workflow.GetOrThrow<Factory<T>>().CreateObject()).Show();
         }
 
         /// <summary>

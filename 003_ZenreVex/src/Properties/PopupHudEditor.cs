@@ -42,9 +42,11 @@ namespace ZenreVex.Properties
         public static string AddTable => "Add table";
         public static string AddColumnLeft => "Add column left";
         public static string AddColumnRight => "Add column right";
+        public static string DeleteColumn => "Delete column";
         public static string DeleteColumns => "Delete columns";
         public static string AddRowAbove => "Add row above";
         public static string AddRowBelow => "Add row below";
+        public static string DeleteRow => "Delete row";
         public static string DeleteRows => "Delete rows";
         public static string MergeCells => "Merge cells";
         public static string UnmergeCells => "Unmerge cells";
