@@ -13,7 +13,7 @@ namespace ZenreVex.PopupHudEditor
     /// The table's construction, the commands' actions and checks that InitializeCommands names,
     /// editing and cloning the entities in cells, and the handlers of the cells' events.
     /// </summary>
-    public partial class StatsTableViewModel : IHasParent
+    public partial class StatsTableViewModel
     {
         /// <summary>
         /// Cells are added through AddCell, so the table follows their focus, selection, display
