@@ -15,7 +15,7 @@ namespace ZenreVex.PopupHudEditor
             /// <summary>
             /// A copy of the cell's model as it is now, sharing nothing with the cell.
             /// </summary>
-            public StatsTableCell Cell => cell.GetModel(new StatsTableCell()).CloneByProto();
+            public StatsTableCell Cell => cell.GetModel().CloneByProto();
 
             /// <summary>
             /// What the cell shows, as a copy of its model: default when it shows nothing.
