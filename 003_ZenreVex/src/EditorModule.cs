@@ -17,6 +17,8 @@ namespace ZenreVex
 				new PopupEditorService<HudProfile>(x => x.Popup, (x, popup) => x.Popup = popup));
 			Workflow.RegisterInstance<IMultiEntityEditorService<PopupProfile>>(
 				new PopupEditorService<PopupProfile>(x => x.Popup, (x, popup) => x.Popup = popup));
+			Workflow.RegisterInstance<IMultiEntityEditorService<ExpressionStat>>(new EntityEditorService<ExpressionStat>());
+			Workflow.RegisterInstance<IMultiEntityEditorService<Badge>>(new EntityEditorService<Badge>());
 			Workflow.RegisterInstance<IMassCloneDialogService>(new MassCloneDialogService());
 		}
 	}

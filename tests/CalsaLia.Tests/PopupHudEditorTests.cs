@@ -60,25 +60,31 @@ namespace CalsaLia.Tests
             Assert.Equal(Positions.CO, repository.GetById(source.Id).GetAllPlayerActions().Single().Positions);
         }
 
-        // StatisticalExpressionViewModel.VerifyCommand, which the expression stat and badge
-        // editors run on the formula written with filter names.
+        // An expression stat written in the editor a HUD-editor cell opens (EntityEditorService):
+        // its formula must check out as numeric before it can be saved, and is stored with the
+        // filter's id for its name.
         [Fact]
-        public void FormulaCheckAcceptsABooleanResultAndRejectsANumberWhereABooleanIsNeeded()
+        public void ExpressionStatIsSavedOnlyWithANumericFormulaAndKeepsItsFiltersById()
         {
             using var dir = new TempDirectory();
             RegisterFilters();
             OpenRaise();
-            var formula = new StatisticalExpressionViewModel(new StatisticalExpression("0", new int[0])) { ShouldBeBoolean = true };
+            var repository = new Repository<ExpressionStat>(new SaveLoadObjectProto(), PathsProvider.GetAbsoluteDir<ExpressionStat>(), PathsProvider.GetExtension<ExpressionStat>(), PathsProvider.BinDirectory);
+            Workflow.RegisterInstance(repository);
+            var editor = new EntityEditorViewModel<ExpressionStat>(new ExpressionStat { Id = 9 }) { Name = "Opens" };
 
-            formula.Value = "Cases(Open raise) > 2";
-            formula.VerifyCommand.Execute(null);
-            Assert.True(formula.IsVerified);
-            Assert.Equal(new[] { 5 }, formula.GetModel(new StatisticalExpression("", new int[0])).FiltersIds);
+            editor.Expression.Value = "Cases(Open raise) > 2";
+            editor.Expression.VerifyCommand.Execute(null);
+            Assert.False(editor.SaveCommand.CanExecute(null));
+            Assert.Equal(ZenreVex.Properties.Config.ExpressionResultShouldBeNumeric, editor.Expression.Error);
 
-            formula.Value = "Cases(Open raise) + 2";
-            formula.VerifyCommand.Execute(null);
-            Assert.False(formula.IsVerified);
-            Assert.Equal(ZenreVex.Properties.Config.ExpressionResultShouldBeBool, formula.Error);
+            editor.Expression.Value = "Cases(Open raise) + 2";
+            editor.Expression.VerifyCommand.Execute(null);
+            editor.SaveCommand.Execute(null);
+
+            var stored = repository.Load().ListObjects.Single();
+            Assert.Equal("Opens", stored.Name);
+            Assert.Equal(new[] { 5 }, stored.Expression.FiltersIds);
         }
 
         // The contents a table cell stores (ProtoObject), as a saved profile holds them: each kind

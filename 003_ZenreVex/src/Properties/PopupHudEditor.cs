@@ -64,5 +64,8 @@ namespace ZenreVex.Properties
         public static string CreateBadge => "Create badge";
         public static string Edit => "Edit";
         public static string MassClone => "Mass-clone";
+        public static string EntityName => "Name";
+        public static string Formula => "Formula";
+        public static string Verify => "Verify";
     }
 }
