@@ -12,11 +12,10 @@ namespace ZenreVex.Common
     public class AlignmentDialogViewModel : ObservableObject
     {
         /// <summary>
-        /// These events have no default handler, so raising them with no subscriber throws a
-        /// NullReferenceException.
+        /// These events start with an empty handler, so they can be raised with no subscriber.
         /// </summary>
-        public event EventHandler AlignmentChanged;
-        public event EventHandler PreviewAlignmentChanged;
+        public event EventHandler AlignmentChanged = delegate { };
+        public event EventHandler PreviewAlignmentChanged = delegate { };
 
         public AlignmentDialogViewModel()
         {
