@@ -179,8 +179,8 @@ namespace ZenreVex.Replayer
             if (hand == null)
                 return;
 
-            // Clearing Hands makes CanGoToNextHand false, so a pasted hand is not mixed with list
-            // navigation; CanGoToPreviousHand still depends only on CurrentHandIndex.
+            // Clearing Hands makes CanGoToNextHand and CanGoToPreviousHand false, so a pasted hand
+            // is not mixed with list navigation.
             Hands = null;
             // Here the second argument is the hero nickname, while the other call sites pass
             // supportURL in the same position.
@@ -254,7 +254,7 @@ namespace ZenreVex.Replayer
 
         private bool CanGoToPreviousHand()
         {
-            return CurrentHandIndex > 0;
+            return Hands != null && CurrentHandIndex > 0;
         }
     }
 }
