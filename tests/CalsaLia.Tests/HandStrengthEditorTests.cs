@@ -71,6 +71,20 @@ namespace CalsaLia.Tests
         }
 
         [Fact]
+        public void CheckingAHandValueInTheEmptyCardPutsItIntoTheFilterAndOpensANewEmptyCard()
+        {
+            var tab = Tab(null);
+            var panel = tab.ExpressionPanelPanel;
+
+            panel.Cards.Last().GetAllCells().Single().TurnHandValues.Single(x => x.Value == HandValues.TopPair).IsChecked = true;
+
+            Assert.Equal(2, panel.Cards.Count);
+            Assert.True(panel.Cards.Last().IsEmpty);
+            Assert.False(tab.IsDefault);
+            Assert.Equal(HandValues.TopPair, ((HandStrengthCardCell)tab.GetModel(new Filter()).HandStregth.Card.Items.Single()).TurnHandValueMask);
+        }
+
+        [Fact]
         public void AnEmptyExpressionIsStoredAsANewEmptyCard()
         {
             var tab = Tab(null);

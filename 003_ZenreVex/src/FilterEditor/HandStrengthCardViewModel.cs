@@ -178,6 +178,14 @@ namespace ZenreVex.FilterEditor
             }
         }
 
+        /// <summary>
+        /// A cell of the card asks for other hand values.
+        /// </summary>
+        public void OnCellChanged()
+        {
+            CardChanged(this);
+        }
+
         private void OnItemsChanged(ViewModelBase item)
         {
             CardChanged(this);
