@@ -85,8 +85,7 @@ namespace ZenreVex.Import
         }
 
         /// <summary>
-        /// Counts the hand into each dealt-in player's preflop base stats: VPIP when he called or
-        /// raised first, PFR when he raised, limp when he called first in an unopened pot.
+        /// Counts the hand into each dealt-in player's preflop base stats.
         /// </summary>
         private static void AddBaseStats(Hand hand, PlayersBaseStatsRepository repository, Dictionary<(string, Rooms), Player> players, HashSet<Player> newPlayers)
         {
@@ -108,20 +107,7 @@ namespace ZenreVex.Import
                 lock (player.BaseStats)
                 {
                     player.BaseStats.Hands++;
-                    if (playerInHand.PreflopActionRow == PreflopActionRows.None)
-                        continue;
-                    string actions = playerInHand.PreflopActionRow.ToString();
-                    player.BaseStats.VpipOpps++;
-                    if (actions[0] == 'R' || actions[0] == 'C')
-                        player.BaseStats.VpipCases++;
-                    if (actions.Contains('R'))
-                        player.BaseStats.PfrCases++;
-                    if (playerInHand.PreflopActionFacing == PreflopActionFacing.Unopened)
-                    {
-                        player.BaseStats.LimpOpps++;
-                        if (actions[0] == 'C')
-                            player.BaseStats.LimpCases++;
-                    }
+                    player.BaseStats.AddPreflop(playerInHand.PreflopActionRow, playerInHand.PreflopActionFacing);
                 }
             }
         }

@@ -86,38 +86,15 @@ namespace ZenreVex.RangeResearch
         }
 
         /// <summary>
-        /// Base stats over all the player's hands: VPIP counts the hands he acted in preflop and
-        /// put money in by a call or a raise, PFR those he raised in, and limp the hands he first
-        /// called in an unopened pot out of those he acted in an unopened pot.
+        /// Base stats over all the player's built hands, counted as PlayerBaseStats.AddPreflop does.
         /// </summary>
         private static bool HitsBaseStats(BaseStatsRange range, PlayersStatisticsData psd)
         {
-            int opps = 0, vpip = 0, pfr = 0, limpOpps = 0, limps = 0;
+            var stats = new PlayerBaseStats();
             foreach (var hand in psd.ReportHandDatas)
-            {
-                var row = hand.PreflopActionRow;
-                if (row == PreflopActionRows.None)
-                    continue;
-                var actions = row.ToString();
-                opps++;
-                if (actions[0] == 'R' || actions[0] == 'C')
-                    vpip++;
-                if (actions.Contains('R'))
-                    pfr++;
-                if (hand.PreflopActionFacing == PreflopActionFacing.Unopened)
-                {
-                    limpOpps++;
-                    if (actions[0] == 'C')
-                        limps++;
-                }
-            }
+                stats.AddPreflop(hand.PreflopActionRow, hand.PreflopActionFacing);
 
-            return range.Contains(Percent(vpip, opps), Percent(pfr, opps), Percent(limps, limpOpps), psd.TotalHandsCount);
-        }
-
-        private static double Percent(int cases, int opps)
-        {
-            return opps == 0 ? 0 : 100.0 * cases / opps;
+            return range.Contains(stats.Vpip, stats.Pfr, stats.Limp, psd.TotalHandsCount);
         }
     }
 }
