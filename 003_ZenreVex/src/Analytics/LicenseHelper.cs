@@ -1,4 +1,3 @@
-using System;
 using ZenreVex.Model;
 
 namespace ZenreVex.Analytics
@@ -12,14 +11,7 @@ namespace ZenreVex.Analytics
     {
         public static bool IsFeatureEnabled(Feature feature)
         {
-            if (LicenseProvider.Decryptor == null)
-                return false;
-
-            if (LicenseProvider.TrialInfoAnswer != null && LicenseProvider.TrialInfoAnswer.TrialInfo(LicenseProvider.Decryptor)?.IsActive == true)
-                return true;
-
-            var subscription = LicenseProvider.LicenseInfoAnswer?.SubscriptionInfo(LicenseProvider.Decryptor);
-            return subscription != null && subscription.IsActive && subscription.DateEnds > DateTime.Now;
+            return LicenseProvider.TrialInfo?.IsActive == true || LicenseProvider.IsActiveAndUnexpired(LicenseProvider.SubscriptionInfo);
         }
     }
 }

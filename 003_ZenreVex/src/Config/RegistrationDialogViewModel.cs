@@ -25,16 +25,12 @@ namespace ZenreVex.Config
         /// <summary>
         /// Null when no serial key was checked or the answer can't be read yet.
         /// </summary>
-        public SubscriptionInfo Subscription => LicenseProvider.LicenseInfoAnswer == null || LicenseProvider.Decryptor == null
-            ? null
-            : LicenseProvider.LicenseInfoAnswer.SubscriptionInfo(LicenseProvider.Decryptor);
+        public SubscriptionInfo Subscription => LicenseProvider.SubscriptionInfo;
 
         /// <summary>
         /// Null when no trial was asked for or the answer can't be read yet.
         /// </summary>
-        public TrialInfo Trial => LicenseProvider.TrialInfoAnswer == null || LicenseProvider.Decryptor == null
-            ? null
-            : LicenseProvider.TrialInfoAnswer.TrialInfo(LicenseProvider.Decryptor);
+        public TrialInfo Trial => LicenseProvider.TrialInfo;
 
         /// <summary>
         /// Keeps the key for the next starts and asks the licence server what it holds; the answer

@@ -10,8 +10,8 @@ namespace ZenreVex.Model
     public static class LicenseProvider
     {
         /// <summary>
-        /// Ids of the packs the licence server granted to the user. Nothing fills it yet, since no
-        /// licence answer is read at this stage, so no pack counts as purchased.
+        /// Ids of the packs the licence server granted to the user. The licence answer carries no
+        /// packs, so nothing fills it and no pack counts as purchased.
         /// </summary>
         private static readonly HashSet<string> _purchasedPacksIds = new HashSet<string>();
 
@@ -32,6 +32,21 @@ namespace ZenreVex.Model
         /// </summary>
         public static Decryptor Decryptor;
 
+        /// <summary>
+        /// The trial as the server's answer says; null with no answer or no key to read it.
+        /// </summary>
+        public static TrialInfo TrialInfo => Decryptor == null ? null : TrialInfoAnswer?.TrialInfo(Decryptor);
+
+        /// <summary>
+        /// The subscription as the server's answer says; null with no answer or no key to read it.
+        /// </summary>
+        public static SubscriptionInfo SubscriptionInfo => Decryptor == null ? null : LicenseInfoAnswer?.SubscriptionInfo(Decryptor);
+
+        public static bool IsActiveAndUnexpired(SubscriptionInfo subscriptionInfo)
+        {
+            return subscriptionInfo != null && subscriptionInfo.IsActive && subscriptionInfo.DateEnds > DateTime.Now;
+        }
+
         public static bool IsPackPurchased(string packId)
         {
             return packId != null && _purchasedPacksIds.Contains(packId);
@@ -48,7 +63,7 @@ namespace ZenreVex.Model
             if (trialInfo?.IsActive == true)
                 return true;
 
-            if (subscriptionInfo == null || subscriptionInfo.IsActive == false || subscriptionInfo.DateEnds <= DateTime.Now)
+            if (!IsActiveAndUnexpired(subscriptionInfo))
             {
                 return !(hand.IsTourney && hand.TournamentInfo.BuyIn * 100 > 1300 ||
                          !hand.IsTourney && hand.IsLimit && hand.BBAmount * 100 > 200 ||
