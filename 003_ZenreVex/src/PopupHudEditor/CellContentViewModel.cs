@@ -18,15 +18,5 @@ namespace ZenreVex.PopupHudEditor
         {
             UndoRedoManager = undoRedoManager;
         }
-
-        /// <summary>
-        /// The font of a content model that has one: its own, or the default font, which new
-        /// content takes as its own.
-        /// </summary>
-        protected static TemplatableViewModel<FontOptions, FontOptionsViewModel> CreateFontOptions(FontOptions font, UndoRedoManager undoRedoManager)
-        {
-            return new TemplatableViewModel<FontOptions, FontOptionsViewModel>(
-                new Templatable<FontOptions>(font ?? FontOptions.Default.Clone()), x => new FontOptionsViewModel(x), undoRedoManager);
-        }
     }
 }

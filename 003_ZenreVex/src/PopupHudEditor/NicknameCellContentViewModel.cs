@@ -15,7 +15,7 @@ namespace ZenreVex.PopupHudEditor
         {
             if (isNew && model.FontOptions == null)
                 model.FontOptions = global::ZenreVex.Common.FontOptions.Default.Clone();
-            FontOptions = CreateFontOptions(model.FontOptions, undoRedoManager);
+            FontOptions = FontOptionsViewModel.CreateTemplatable(model.FontOptions, undoRedoManager);
         }
 
         public TemplatableViewModel<FontOptions, FontOptionsViewModel> FontOptions { get; }

@@ -76,9 +76,7 @@ namespace ZenreVex.PopupHudEditor
         public override void SetModel(StatCellContent model)
         {
             EntityId = model.EntityId;
-            FontOptions = new TemplatableViewModel<FontOptions, FontOptionsViewModel>(
-                new Templatable<FontOptions>(model.FontOptions ?? global::ZenreVex.Common.FontOptions.Default.Clone()),
-                x => new FontOptionsViewModel(x), UndoRedoManager);
+            FontOptions = FontOptionsViewModel.CreateTemplatable(model.FontOptions, UndoRedoManager);
             HorizontalAlignment = model.HorizontalAlignment;
             VerticalAlignment = model.VerticalAlignment;
         }

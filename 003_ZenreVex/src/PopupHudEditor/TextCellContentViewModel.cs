@@ -112,9 +112,7 @@ namespace ZenreVex.PopupHudEditor
         {
             text = model.Text;
             RaisePropertyChanged(nameof(Text));
-            FontOptions = new TemplatableViewModel<FontOptions, FontOptionsViewModel>(
-                new Templatable<FontOptions>(model.FontOptions ?? global::ZenreVex.Common.FontOptions.Default.Clone()),
-                x => new FontOptionsViewModel(x), UndoRedoManager);
+            FontOptions = FontOptionsViewModel.CreateTemplatable(model.FontOptions, UndoRedoManager);
         }
 
         public override TextCellContent GetModel(TextCellContent model)
