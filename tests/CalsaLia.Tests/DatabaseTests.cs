@@ -81,36 +81,17 @@ namespace CalsaLia.Tests
         public void StatisticsAreBuiltFromTheImportedHandsAndCleared()
         {
             using var db = new TestDatabase();
-            var dir = HandsFolder();
-            try
-            {
-                Import(dir);
-                var unbuilt = new UnbuiltHandsProvider();
-                Workflow.RegisterInstance<IUnbuiltHandsProvider>(unbuilt);
-                TestDatabase.RegisterStatsBuildServices();
-                var cache = new PsdCache();
-                Workflow.RegisterInstance(cache);
-                var helper = new BuildStatsHelper(cache);
+            var (unbuilt, cache) = TestDatabase.ImportAndBuild("pacific_cash.txt", "wpn_cash.txt");
 
-                foreach (var hand in unbuilt.GetUnbuiltHands().ToList())
-                    helper.HandleHand(hand);
-                cache.FlushAllItems();
-                unbuilt.SetHandsBuilt(helper.MaxImportedHandId);
+            Assert.Equal(7, db.Count("SELECT count(*) FROM player_statistics"));
+            Assert.Equal(1, cache.GetPsd("Hero".ToNicknameRoom(Rooms.Pacific)).TotalHandsCount);
+            Assert.False(unbuilt.HasUnbuiltHands());
 
-                Assert.Equal(7, db.Count("SELECT count(*) FROM player_statistics"));
-                Assert.Equal(1, cache.GetPsd("Hero".ToNicknameRoom(Rooms.Pacific)).TotalHandsCount);
-                Assert.False(unbuilt.HasUnbuiltHands());
+            UnbuiltHandsProvider.ClearAllStatistics();
 
-                UnbuiltHandsProvider.ClearAllStatistics();
-
-                Assert.Equal(0, db.Count("SELECT count(*) FROM player_statistics"));
-                Assert.Null(cache.GetPsd("Hero".ToNicknameRoom(Rooms.Pacific)));
-                Assert.Equal(2, unbuilt.GetUnbuiltHandsCount());
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
+            Assert.Equal(0, db.Count("SELECT count(*) FROM player_statistics"));
+            Assert.Null(cache.GetPsd("Hero".ToNicknameRoom(Rooms.Pacific)));
+            Assert.Equal(2, unbuilt.GetUnbuiltHandsCount());
         }
 
         [Fact]

@@ -50,9 +50,10 @@ namespace CalsaLia.Tests
         }
 
         /// <summary>
-        /// Imports the named hand histories of Data/ and builds their statistics.
+        /// Imports the named hand histories of Data/ and builds their statistics; the hands' provider
+        /// and the statistics cache it used.
         /// </summary>
-        public static void ImportAndBuild(params string[] files)
+        public static (UnbuiltHandsProvider, PsdCache) ImportAndBuild(params string[] files)
         {
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "calsalia-hands-" + Guid.NewGuid().ToString("N"))).FullName;
             try
@@ -76,6 +77,7 @@ namespace CalsaLia.Tests
                 helper.HandleHand(hand);
             cache.FlushAllItems();
             unbuilt.SetHandsBuilt(helper.MaxImportedHandId);
+            return (unbuilt, cache);
         }
 
         public long Count(string sql)
