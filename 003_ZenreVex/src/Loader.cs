@@ -148,7 +148,7 @@ namespace ZenreVex
 
 		/// <summary>
 		/// Synchronous start-up path with no admin check, server connection or license lookup. It
-		/// starts the bundled server only if it is not already running.
+		/// starts the bundled server only if it is in use and not already running.
 		/// </summary>
 		public static void ComponentLoad()
 		{
@@ -156,7 +156,7 @@ namespace ZenreVex
 			LogSessions.OnStart();
 			new Common.CommonModule().Initialize();
 
-			if (!PgBundledServerHelper.IsServerActive(ConfigDbServer.I.DataDirectory, LogSessions.Database))
+			if (!ConfigDbServer.I.IsUsingCustomServer && !PgBundledServerHelper.IsServerActive(ConfigDbServer.I.DataDirectory, LogSessions.Database))
 			{
 				PgBundledServerHelper.StartServer(ConfigDbServer.I.DataDirectory, ConfigDbServer.I.BundledServerConnection.Port);
 			}

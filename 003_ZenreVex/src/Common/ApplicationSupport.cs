@@ -60,9 +60,9 @@ namespace ZenreVex.Common
             LogSessions.Main.EnterMethod("ApplicationHelper.ShutDownExecute");
 
             // Subscribers hear that the application is closing before the database server is
-            // stopped.
+            // stopped. A custom server is not the program's to stop.
             Workflow.EventAggregator?.GetEvent<ApplicationClosing>().Publish(null);
-            if (PgBundledServerHelper.IsServerActive(ConfigDbServer.I.DataDirectory, LogSessions.Database))
+            if (!ConfigDbServer.I.IsUsingCustomServer && PgBundledServerHelper.IsServerActive(ConfigDbServer.I.DataDirectory, LogSessions.Database))
             {
                 LogSessions.Database.LogMessage("Stopping bundled server");
                 PgBundledServerHelper.StopServer(ConfigDbServer.I.DataDirectory, LogSessions.Database);

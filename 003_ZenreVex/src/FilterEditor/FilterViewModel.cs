@@ -310,7 +310,8 @@ namespace ZenreVex.FilterEditor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveCommandSetup()
 		{
-			SaveCommand = new RelayCommand(SaveExecute);
+			// A filter blocked from editing by its pack's lock can't be saved.
+			SaveCommand = new RelayCommand(SaveExecute, () => !IsEditingBlocked);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

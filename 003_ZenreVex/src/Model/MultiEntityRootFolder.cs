@@ -13,6 +13,7 @@ namespace ZenreVex.Model
     public class MultiEntityRootFolder<T> : MultiEntityFolder<T> where T : MultiEntity
     {
         private readonly string _extension = PathsProvider.GetExtension<T>();
+        private readonly string _extensionLocked = PathsProvider.GetExtensionLocked<T>();
         private readonly ISaveLoadObjectService _saveLoadService = new SaveLoadObjectProto();
 
         /// <summary>
@@ -29,7 +30,8 @@ namespace ZenreVex.Model
         }
 
         /// <summary>
-        /// Reads the folders and the entity files anew; files that can't be read are left out.
+        /// Reads the folders and the entity files anew, the encrypted pack files among them; files
+        /// that can't be read are left out.
         /// </summary>
         public void LoadTree()
         {
@@ -73,9 +75,10 @@ namespace ZenreVex.Model
                 LoadFolder(subfolder);
             }
 
-            foreach (var file in Directory.GetFiles(folder.Path, "*" + _extension))
+            // The encrypted pack files hold the locked entities of their pack.
+            foreach (var file in Directory.GetFiles(folder.Path, "*" + _extension).Concat(Directory.GetFiles(folder.Path, "*" + _extensionLocked)))
             {
-                var entity = _saveLoadService.TryLoadObject<T>(file);
+                var entity = file.EndsWith(_extensionLocked) ? PacksProvider.TryLoadLocked<T>(file) : _saveLoadService.TryLoadObject<T>(file);
                 if (entity == null)
                     continue;
                 entity.PathDirectory = folder.Path;

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using ClientServerCommon;
 using Common;
 using ZenreVex.Common;
 
@@ -45,6 +48,22 @@ namespace ZenreVex.Model
             ModelModule.RemoveHighlyLockedMultiEntities<ExpressionStat>();
             ModelModule.RemoveHighlyLockedMultiEntities<HudProfile>();
             ModelModule.RemoveHighlyLockedMultiEntities<PopupProfile>();
+        }
+
+        /// <summary>
+        /// The entity of a pack file that LockConfig encrypted, or default when the file can't be
+        /// read.
+        /// </summary>
+        public static T TryLoadLocked<T>(string path)
+        {
+            try
+            {
+                return ProtoHelper.Deserialize<T>(SymmetricCryptHelper.Decrypt(File.ReadAllBytes(path), Key, IV));
+            }
+            catch (Exception)
+            {
+                return default(T);
+            }
         }
 
         private static IEnumerable<MultiEntity> GetEntities<T>() where T : MultiEntity

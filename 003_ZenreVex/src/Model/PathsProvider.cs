@@ -60,7 +60,12 @@ namespace ZenreVex.Model
         /// </summary>
         public static string GetExtensionLocked<T>()
         {
-            return ".l" + GetExtension<T>().Substring(1);
+            return GetExtensionLocked(GetExtension<T>());
+        }
+
+        public static string GetExtensionLocked(string extension)
+        {
+            return ".l" + extension.Substring(1);
         }
     }
 }

@@ -35,8 +35,9 @@ namespace ZenreVex.Model
 
         /// <summary>
         /// Reads every file with the extension in the directory, and in its subdirectories when
-        /// asked; files that can't be read are left out. Each entity's PathDirectory is the folder
-        /// of its file. A missing directory gives an empty repository.
+        /// asked, and the encrypted pack files with the locked extension; files that can't be read
+        /// are left out. Each entity's PathDirectory is the folder of its file. A missing directory
+        /// gives an empty repository.
         /// </summary>
         public Repository<T> Load(bool includeSubDirectories = false)
         {
@@ -45,9 +46,11 @@ namespace ZenreVex.Model
                 return this;
 
             var searchOption = includeSubDirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
-            foreach (var path in Directory.GetFiles(_directory, "*" + _extension, searchOption))
+            var lockedExtension = PathsProvider.GetExtensionLocked(_extension);
+            foreach (var path in Directory.GetFiles(_directory, "*" + _extension, searchOption)
+                         .Concat(Directory.GetFiles(_directory, "*" + lockedExtension, searchOption)))
             {
-                var entity = _saveLoadService.TryLoadObject<T>(path);
+                var entity = path.EndsWith(lockedExtension) ? PacksProvider.TryLoadLocked<T>(path) : _saveLoadService.TryLoadObject<T>(path);
                 if (entity == null)
                     continue;
                 entity.PathDirectory = Path.GetDirectoryName(path);

@@ -23,6 +23,14 @@ namespace ZenreVex.Properties
         public static string PreparingDatabase => "Preparing the database...";
         public static string Stopping => "Stopping...";
         public static string YouCantCangePlayerDuringImport => "You can't change the player during an import.";
+        public static string Import => "Import";
+        public static string ImportFromDirectory => "Import from a folder...";
+        public static string ImportFromFiles => "Import from files...";
+        public static string ImportFromSideDatabase => "Import from another tracker's database...";
+        public static string ClearStats => "Clear stats";
+        public static string Stop => "Stop";
+        public static string ImportCompleted => "Import completed.";
+        public static string ImportStopped => "Import stopped.";
         public static string AllTime => "All time";
         public static string LastMonth => "Last month";
         public static string LastMonths => "Last {0} months";
