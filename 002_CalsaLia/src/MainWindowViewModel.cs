@@ -36,7 +36,7 @@ namespace CalsaLia
             Content = new PlayersListView { DataContext = new PlayersListViewModel() }
         }.Show());
 
-        public ICommand OpenFilterEditorCommand => new RelayCommand(() => Workflow.Get<IMultiEntityEditorService<Filter>>().ShowEditor(new Filter()));
+        public ICommand OpenFilterEditorCommand => new RelayCommand(() => Workflow.Get<IMultiEntityEditorService<Filter>>().ShowEditor(Workflow.Get<Factory<Filter>>().CreateObject()));
 
         public ICommand OpenHudEditorCommand => new RelayCommand(() =>
             Workflow.Get<IMultiEntityEditorService<HudProfile>>().ShowEditor(Workflow.Get<Repository<HudProfile>>().ListObjects.FirstOrDefault()));

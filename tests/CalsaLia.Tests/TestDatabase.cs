@@ -50,8 +50,10 @@ namespace CalsaLia.Tests
         }
 
         /// <summary>
-        /// Imports the named hand histories of Data/ and builds their statistics; the hands' provider
-        /// and the statistics cache it used.
+        /// Imports the named hand histories of Data/ and builds their statistics with the build's
+        /// workers, in parallel as ImportHelper.BuildStats runs them, into one cache in place of the
+        /// program's per-thread caches and their saving manager, which log through WPF; the hands'
+        /// provider and the statistics cache it used.
         /// </summary>
         public static (UnbuiltHandsProvider, PsdCache) ImportAndBuild(params string[] files)
         {
@@ -72,11 +74,12 @@ namespace CalsaLia.Tests
             RegisterStatsBuildServices();
             var cache = new PsdCache();
             Workflow.RegisterInstance(cache);
-            var helper = new BuildStatsHelper(cache);
-            foreach (var hand in unbuilt.GetUnbuiltHands().ToList())
-                helper.HandleHand(hand);
-            cache.FlushAllItems();
-            unbuilt.SetHandsBuilt(helper.MaxImportedHandId);
+            using (var helpers = new ThreadLocal<BuildStatsHelper>(() => new BuildStatsHelper(cache), true))
+            {
+                ImportHelper.RunBuildStatsWorkers(unbuilt.GetUnbuiltHands(), helpers, CancellationToken.None, new BuildStatsWorkerObserver());
+                cache.FlushAllItems();
+                ImportHelper.SaveBuildProgress(helpers);
+            }
             return (unbuilt, cache);
         }
 

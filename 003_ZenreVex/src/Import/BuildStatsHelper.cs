@@ -198,11 +198,14 @@ namespace ZenreVex.Import
                 MaxImportedHandId = Math.Max(MaxImportedHandId, hand.IdInDatabase);
 
                 // A new hero name for the room is saved right away, so the config always holds the
-                // name from the latest hand.
-                if (hand.Heroname != null && hand.Heroname != ConfigHeronames.I.GetHeroname(hand.Room))
+                // name from the latest hand; one worker at a time writes the file.
+                lock (HandleHandLockObject)
                 {
-                    ConfigHeronames.I.SetHeroname(hand.Room, hand.Heroname);
-                    ConfigHeronames.I.Save();
+                    if (hand.Heroname != null && hand.Heroname != ConfigHeronames.I.GetHeroname(hand.Room))
+                    {
+                        ConfigHeronames.I.SetHeroname(hand.Room, hand.Heroname);
+                        ConfigHeronames.I.Save();
+                    }
                 }
 
                 if (hand.IsTourney && handHitsLicense)

@@ -143,6 +143,22 @@ namespace ZenreVex.Import
 
             using (var buildStatsHelpers = new ThreadLocal<BuildStatsHelper>(() => new BuildStatsHelper(new PsdPartialCache()), true))
             using (var savePlayersManager = new SavePlayersManager(buildStatsHelpers))
+            {
+                RunBuildStatsWorkers(hands, buildStatsHelpers, cancellationToken, observer);
+
+                savePlayersManager.WaitUntillSavePlayersFininshed();
+                savePlayersManager.SavePlayers();
+
+                SaveBuildProgress(buildStatsHelpers);
+            }
+        }
+
+        /// <summary>
+        /// The build's workers, one a processor, take the hands in turn and build each with the
+        /// BuildStatsHelper of their thread; returns when all have ended.
+        /// </summary>
+        public static void RunBuildStatsWorkers(IEnumerable<Hand> hands, ThreadLocal<BuildStatsHelper> buildStatsHelpers, CancellationToken cancellationToken, BuildStatsWorkerObserver observer)
+        {
             using (var enumerator = hands.GetEnumerator())
             {
                 var controller = new BuildStatsWorkerObserversController(observer);
@@ -158,17 +174,21 @@ namespace ZenreVex.Import
                 {
                     Task.WaitAll(workers.Select(x => Task.Factory.StartNew(x.Start, TaskCreationOptions.LongRunning)).ToArray());
                 }
-
-                savePlayersManager.WaitUntillSavePlayersFininshed();
-                savePlayersManager.SavePlayers();
-
-                foreach (var buildStatsHelper in buildStatsHelpers.Values)
-                    buildStatsHelper.SaveProgress();
-
-                var maxHandId = buildStatsHelpers.Values.Select(x => x.MaxImportedHandId).DefaultIfEmpty().Max();
-                if (maxHandId > 0)
-                    Workflow.Get<IUnbuiltHandsProvider>().SetHandsBuilt(maxHandId);
             }
+        }
+
+        /// <summary>
+        /// Adds the workers' built hands to the database's counter and marks the hands up to the
+        /// last one taken as built.
+        /// </summary>
+        public static void SaveBuildProgress(ThreadLocal<BuildStatsHelper> buildStatsHelpers)
+        {
+            foreach (var buildStatsHelper in buildStatsHelpers.Values)
+                buildStatsHelper.SaveProgress();
+
+            var maxHandId = buildStatsHelpers.Values.Select(x => x.MaxImportedHandId).DefaultIfEmpty().Max();
+            if (maxHandId > 0)
+                Workflow.Get<IUnbuiltHandsProvider>().SetHandsBuilt(maxHandId);
         }
 
         /// <summary>

@@ -1,9 +1,19 @@
+using System.Collections.Generic;
 using System.Linq;
 
 namespace ZenreVex.Model
 {
     public partial class ExpressionBuilder
     {
+        /// <summary>
+        /// Starts an empty formula.
+        /// </summary>
+        public ExpressionBuilder()
+        {
+            _expressionString = string.Empty;
+            _filtersIds = new List<int>();
+        }
+
         /// <summary>
         /// Goes on from the stat's formula and name.
         /// </summary>

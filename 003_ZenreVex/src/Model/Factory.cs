@@ -18,11 +18,13 @@ namespace ZenreVex.Model
         }
 
         /// <summary>
-        /// Stores the entity as a new one through its repository. It stays a base entity only
-        /// where creating base entities is allowed.
+        /// Stores the entity as a new one through its repository, under a new id when it has none
+        /// yet. It stays a base entity only where creating base entities is allowed.
         /// </summary>
         public T CreateObject(T entity)
         {
+            if (entity.Id == 0)
+                entity.Id = ZenreVex.Poker.IdHelper.GenerateUniqueId();
             entity.IsBase = entity.IsBase && _allowCreateBaseEntities;
             return entity.SaveEntity();
         }
@@ -32,9 +34,7 @@ namespace ZenreVex.Model
         /// </summary>
         public T CreateObject()
         {
-            var entity = System.Activator.CreateInstance<T>();
-            entity.Id = ZenreVex.Poker.IdHelper.GenerateUniqueId();
-            return CreateObject(entity);
+            return CreateObject(System.Activator.CreateInstance<T>());
         }
 
         public T CloneObject(T source)
@@ -44,7 +44,7 @@ namespace ZenreVex.Model
 
         /// <summary>
         /// A deep copy under the name, with id 0 as it is not stored yet; CreateObject stores it
-        /// once it has an id. Pack id and name are copied, so a copy of a locked entity stays
+        /// under a new id. Pack id and name are copied, so a copy of a locked entity stays
         /// locked.
         /// </summary>
         public T CloneObject(string name, T source)

@@ -38,11 +38,12 @@ namespace ZenreVex.Model
             LoadMultiEntitiesWithDialogs<ExpressionStat>();
             LoadMultiEntitiesWithDialogs<RangeReport>();
 
-            // Filter needs its factory registered here because the tree-based loader does not
+            // The four need their factories registered here because the tree-based loader does not
             // register one; both service keys resolve to the same instance.
-            var filterFactory = new FactoryWithDialogs<Filter>(new ObjectCopierProto(), GlobalConfig.AllowCreateBaseEntities);
-            Workflow.RegisterInstance<Factory<Filter>>(filterFactory);
-            Workflow.RegisterInstance<FactoryWithDialogs<Filter>>(filterFactory);
+            RegisterFactory<Filter>();
+            RegisterFactory<Badge>();
+            RegisterFactory<ExpressionStat>();
+            RegisterFactory<RangeReport>();
             LoadMultiEntitiesWithDialogs<PopupProfile>(
                 PathsProvider.GetRelativeDir<PopupProfile>(),
                 PathsProvider.PopupProfileExtension,
@@ -135,6 +136,14 @@ namespace ZenreVex.Model
                 PathsProvider.GetExtension<T>(),
                 typeof(T).Name,
                 includeSubDirectories);
+        }
+
+        private static void RegisterFactory<T>()
+            where T : MultiEntity
+        {
+            var factory = new FactoryWithDialogs<T>(new ObjectCopierProto(), GlobalConfig.AllowCreateBaseEntities);
+            Workflow.RegisterInstance<Factory<T>>(factory);
+            Workflow.RegisterInstance<FactoryWithDialogs<T>>(factory);
         }
 
         private void LoadMultiEntitiesWithDialogs<T>()

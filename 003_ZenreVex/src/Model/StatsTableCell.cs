@@ -15,8 +15,10 @@ namespace ZenreVex.Model
         public int Column;
         [ProtoMember(2)]
         public int Row;
-        [ProtoMember(3)]
-        public TextCellContent TextContent;
+        /// <summary>
+        /// The cell's content when it is text, as the editor puts it in Content; null otherwise.
+        /// </summary>
+        public TextCellContent TextContent => Content as TextCellContent;
         [ProtoMember(4)]
         public int? ContentFilterId;
         [ProtoMember(5)]
