@@ -26,7 +26,7 @@ namespace CalsaLia
     {
         public ImportViewModel Import { get; } = new ImportViewModel();
 
-        public ICommand OpenReportsCommand => new RelayCommand(() => new ReportsWindow { DataContext = new ReportsWindowViewModel() }.Show());
+        public ICommand OpenReportsCommand => new RelayCommand(() => new ReportsWindow().Show());
 
         public ICommand OpenPlayersListCommand => new RelayCommand(() => new MaterialWindow
         {

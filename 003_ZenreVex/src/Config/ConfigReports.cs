@@ -51,11 +51,11 @@ namespace ZenreVex.Config
         }
 
         /// <summary>
-        /// A report with no saved range shows all time.
+        /// A report with no saved range shows all time, ending now as the ranges the dialog applies do.
         /// </summary>
         public ReportDateRange GetDateRange(ReportTypes type, bool isTourney)
         {
-            return DateRanges.TryGetValue(Key(type, isTourney), out var dateRange) ? dateRange : new ReportDateRange { AllTime = true };
+            return DateRanges.TryGetValue(Key(type, isTourney), out var dateRange) ? dateRange : new ReportDateRange { AllTime = true, DateEnds = DateTime.Now };
         }
 
         public void SetReportFilter(ReportTypes type, bool isTourney, ReportFilter reportFilter)

@@ -9,6 +9,10 @@ namespace ZenreVex.DataView
     public class WinningsReportRow
     {
         public object Title { get; set; }
+        /// <summary>
+        /// The title as shown, through the report's title converter where it has one.
+        /// </summary>
+        public string TitleText { get; set; }
         public WinningsData WinningsData { get; set; }
         public List<ReportHandData> ReportHandDatas { get; set; }
     }

@@ -35,16 +35,22 @@ namespace ZenreVex.DataView
             }
         }
 
-        public WinningsReportViewModel(ReportTypes type, bool isTourney, IReportGroupPolicy groupPolicy, ICustomSorter sorter)
+        /// <summary>
+        /// Turns the row titles into their text where the group is no text of its own (stack size ranges).
+        /// </summary>
+        public IReportRowTitleConverter TitleConverter { get; }
+
+        public WinningsReportViewModel(ReportTypes type, bool isTourney, IReportGroupPolicy groupPolicy, ICustomSorter sorter, IReportRowTitleConverter titleConverter = null)
             : base(type, isTourney)
         {
             GroupPolicy = groupPolicy;
             Sorter = sorter;
+            TitleConverter = titleConverter;
         }
 
         /// <summary>
         /// The report of a type that groups hands by a policy, with its sorter where it has one;
-        /// null for the types that do not (multi-table, stack sizes, graphs and tournament lists).
+        /// null for the types that do not (multi-table, graphs and tournament lists).
         /// </summary>
         public static WinningsReportViewModel Create(ReportTypes type, bool isTourney)
         {
@@ -62,6 +68,8 @@ namespace ZenreVex.DataView
                     return new WinningsReportViewModel(type, isTourney, new BbAmountReportPolicy(), null);
                 case ReportTypes.FishCount:
                     return new WinningsReportViewModel(type, isTourney, new FishCountReportPolicy(), new FishCountReportSorter());
+                case ReportTypes.StackSizes:
+                    return new WinningsReportViewModel(type, isTourney, new StacksizeReportPolicy(), new StacksizeReportSorter(), new StacksizeReportRowTitleConverter());
             }
             return null;
         }
@@ -85,6 +93,8 @@ namespace ZenreVex.DataView
             {
                 var rows = GetRows(hands, IsTourney, GroupPolicy, Sorter, dateRange, filter, cts.Token);
                 if (cts.IsCancellationRequested) return;
+                foreach (var row in rows)
+                    row.TitleText = TitleConverter != null && TitleConverter.CanConvert(row.Title) ? TitleConverter.Convert(row.Title) : row.Title?.ToString();
                 IBigPotPolicy bigPotPolicy = IsTourney ? new BigPotPolicyTournaments() : new BitPotPolicyByPotSize();
                 BigPots = rows.SelectMany(x => x.ReportHandDatas).Where(x => bigPotPolicy.IsBigWin(x) || bigPotPolicy.IsBigLoss(x)).ToList();
                 RaisePropertyChanged(nameof(BigPots));
