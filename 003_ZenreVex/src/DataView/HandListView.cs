@@ -3,17 +3,20 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
+using Common;
 using ZenreVex.Common;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
+using ZenreVex.Replayer;
 
 namespace ZenreVex.DataView
 {
     /// <summary>
     /// A list of hands of a player, under the name of the filter or filter group they came from:
     /// for each hand its date, the player's cards, what he won in big blinds, and the note groups
-    /// that hold it.
+    /// that hold it. A hand opens in the replayer and can be dragged into a note.
     /// </summary>
     public class HandListView : UserControl
     {
@@ -26,10 +29,22 @@ namespace ZenreVex.DataView
             if (title != null)
                 list.Children.Add(new TextBlock { Text = title, FontSize = 14, FontWeight = FontWeights.SemiBold, Foreground = Brushes.White, Margin = new Thickness(0, 0, 0, 6) });
 
-            foreach (var hand in hands)
+            var handsList = hands.ToList();
+            foreach (var hand in handsList)
             {
                 var player = hand.GetPlayer(nickname);
-                var row = new Grid();
+                // A double click replays the list from the hand; a drag carries the hand, into a note.
+                var row = new Grid { Background = Brushes.Transparent };
+                row.MouseLeftButtonDown += (s, e) =>
+                {
+                    if (e.ClickCount == 2)
+                        Workflow.Get<ReplayerService>().ShowHands(handsList, handsList.IndexOf(hand));
+                };
+                row.MouseMove += (s, e) =>
+                {
+                    if (e.LeftButton == MouseButtonState.Pressed)
+                        DragDrop.DoDragDrop(row, new DragInfo().AddData(hand), DragDropEffects.Copy);
+                };
                 row.AddColumns(4);
                 row.AddChild(Cell(hand.DatePlayed.ToString("g", CultureInfo.CurrentCulture), "#FFB0B0B0"), 0, 0);
                 row.AddChild(Cell(player?.PocketCards?.ToString() ?? "--", "#FFFFFFFF"), 1, 0);

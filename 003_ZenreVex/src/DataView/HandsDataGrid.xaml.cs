@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
+using ZenreVex.Replayer;
 using System.Collections.Specialized;
 using System.Runtime.CompilerServices;
 
@@ -32,6 +34,18 @@ namespace ZenreVex.DataView
                 // The cast assumes the ItemsSource is an ObservableCollection of HandInTabsData.
                 ObjectExtentions.Cast<ObservableCollection<HandInTabsData>>(RootDataGrid.ItemsSource).CollectionChanged += UpdateLayout;
             }
+        }
+
+        /// <summary>
+        /// Replays the hands of the tab, from the one double-clicked.
+        /// </summary>
+        private void RootDataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            var selected = RootDataGrid.SelectedItem as HandInTabsData;
+            if (selected == null)
+                return;
+            var hands = RootDataGrid.Items.OfType<HandInTabsData>().Select(x => x.Hand).ToList();
+            Workflow.Get<ReplayerService>().ShowHands(hands, hands.IndexOf(selected.Hand));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

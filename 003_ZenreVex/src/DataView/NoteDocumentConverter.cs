@@ -35,6 +35,7 @@ namespace ZenreVex.DataView
 				{
 					continue;
 				}
+				hand.IdInDatabase = notedHand.HandId;
 				this.Add(flowDocument, notedHand.OffsetIndex, hand);
 			}
 			return flowDocument;
@@ -56,7 +57,8 @@ namespace ZenreVex.DataView
 					noteBoxData.NotedHands.Add(new NotedHand
 					{
 						Hh = (current2.Child as HandView).Hand.HH.ToString(),
-						OffsetIndex = doc.ContentStart.GetOffsetToPosition(current2.ContentStart)
+						OffsetIndex = doc.ContentStart.GetOffsetToPosition(current2.ContentStart),
+						HandId = (current2.Child as HandView).Hand.IdInDatabase
 					});
 					list.Add(new Tuple<Paragraph, Inline>(current, current2));
 				}

@@ -1,16 +1,19 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Documents;
 using ZenreVex.Database;
 using ZenreVex.DataModel;
 using ZenreVex.Import;
+using ZenreVex.Model;
 using ZenreVex.Poker;
 
 namespace ZenreVex.DataView
 {
     /// <summary>
-    /// The notes on a player, written in a note box that takes dropped hands; read from the
-    /// player's notes file when opened and saved there when closed after a change.
+    /// The notes on a player, written in a note box that takes hands dropped from his last hands
+    /// listed below it; read from the player's notes file when opened and saved there when closed
+    /// after a change.
     /// </summary>
     public partial class NotesWindow
     {
@@ -18,9 +21,15 @@ namespace ZenreVex.DataView
         private readonly NoteDocumentConverter _converter;
         private readonly PlayerNotes _notes;
 
-        public NotesWindow(NicknameRoom player)
+        /// <summary>
+        /// How many of the player's last hands are listed below the note.
+        /// </summary>
+        private const int LastHandsCount = 100;
+
+        public NotesWindow(NicknameRoom player, IEnumerable<NoteGroup> noteGroups)
         {
             InitializeComponent();
+            LastHands.Content = new LastHandsDialogView(player, LastHandsCount, noteGroups);
             Title = player.Nickname;
             NoteBox.Heroname = ConfigHeronames.I.GetHeroname(player.Room);
             _converter = new NoteDocumentConverter(NoteBox.Heroname);

@@ -22,12 +22,16 @@ namespace ZenreVex.DataView
                 return;
 
             context.PopupProfile = Workflow.Get<IProfileForGametypeProvider>().GetPopupProfile(gameTypeOption.GameType);
+            var notesProvider = Workflow.Get<PlayerNotesProvider>();
+            var notes = notesProvider.GetNotes(psd.Player);
             var data = new StatisticsViewData
             {
                 Psd = psd,
                 HandsCount = psd.GetGameTypeData(gameTypeOption.Id)?.HandsCount ?? 0,
                 GameTypeOption = gameTypeOption,
-                GameTypeStatData = psd.GetGameTypeStatData(gameTypeOption.Id)
+                GameTypeStatData = psd.GetGameTypeStatData(gameTypeOption.Id),
+                PlayerNotes = notes,
+                NoteGroups = notesProvider.GetNoteGroups(notes)
             };
 
             var window = WindowsPositionHelper.ReduceHeightToFitWorkingArea(new PopupWindow(5, 5)

@@ -180,6 +180,10 @@ namespace ZenreVex.Database
             Workflow.EventAggregator.GetEvent<PlayersListSortingByRequired>().Subscribe(OnPlayersListSortingByRequired);
             Workflow.EventAggregator.GetEvent<PlayerStatisticsChanged>().Subscribe(OnPlayerStatisticsChanged);
             Workflow.EventAggregator.GetEvent<StatisticsEventStreamCleared>().Subscribe(OnStatisticsEventStreamCleared);
+
+            // A list opened after start-up has loaded the players fills itself now.
+            if (_playersRepository.IsLoaded && _playersStatsRepository.IsLoaded)
+                OnPlayersLoaded(null);
         }
 
         public ICommand OpenPlayersPopupCommand { get; set; }
@@ -218,6 +222,17 @@ namespace ZenreVex.Database
                 StatisticsPopupService.ShowMainPopup(player.Nickname, player.Room, majorgameType, new StatisticsViewContext {IsOpenedFromPlayersList = true}, psd : psd);
             }
         );
+
+        /// <summary>
+        /// Opens the colour marker dialog of the player, which saves the marker chosen when it closes.
+        /// </summary>
+        public RelayCommand<PlayerInListViewModel> OpenColorMarkerDialogCommand => new RelayCommand<PlayerInListViewModel>(player =>
+            new ColorMarkerDialogView
+            {
+                Title = player.Nickname,
+                DataContext = new ColorMarkerDialogViewModel(player.HandsData.Player, null, Workflow.Get<IColorMarkersProvider>())
+            }.Show(),
+            canExecute: player => player != null);
 
         public ICommand SwitchToTrnyModeCommand => new RelayCommand(() =>
         {

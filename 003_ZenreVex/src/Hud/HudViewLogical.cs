@@ -44,6 +44,7 @@ namespace ZenreVex.Hud
 
             var hand = hudData.Hand;
             var psdCache = Workflow.Get<PsdCache>();
+            var notesProvider = Workflow.Get<PlayerNotesProvider>();
             var isReplayer = hudData.HandSource == HandSources.Replayer;
             var gameTypeId = hudData.GameTypeOption?.Id ?? 0;
 
@@ -51,6 +52,7 @@ namespace ZenreVex.Hud
             {
                 var nicknameRoom = player.Nickname.ToNicknameRoom(hand.Room);
                 var psd = psdCache?.GetPsd(nicknameRoom) ?? new PlayersStatisticsData { Player = nicknameRoom };
+                var notes = notesProvider.GetNotes(nicknameRoom);
                 var data = new StatisticsViewData
                 {
                     Psd = psd,
@@ -59,7 +61,9 @@ namespace ZenreVex.Hud
                     GameTypeStatData = new GameTypeStatData { Psd = psd, GameTypeId = gameTypeId },
                     CurrentHand = hand,
                     PlayerInHand = player,
-                    PlayerDynamicDisplayData = hudData.PlayerDynamicDisplayDatas?.FirstOrDefault(x => x.Player == nicknameRoom)
+                    PlayerDynamicDisplayData = hudData.PlayerDynamicDisplayDatas?.FirstOrDefault(x => x.Player == nicknameRoom),
+                    PlayerNotes = notes,
+                    NoteGroups = notesProvider.GetNoteGroups(notes)
                 };
                 var context = new StatisticsViewContext
                 {
