@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using Common;
 using ZenreVex.Database;
+using ZenreVex.DataModel;
 using ZenreVex.DataView;
 using ZenreVex.Import;
 using ZenreVex.Poker;
@@ -62,6 +63,54 @@ namespace CalsaLia.Tests
             Assert.Equal(new[] { ("100-150 bb", 1) }, cashStacks.Rows.Select(x => (x.TitleText, x.WinningsData.HandsCount)));
             var tourneyStacks = (WinningsReportViewModel)reports.TournamentReports.Single(x => x.Type == ReportTypes.StackSizes);
             Assert.Equal(new[] { ("0-10 bb", 1), ("30-50 bb", 1) }, tourneyStacks.Rows.Select(x => (x.TitleText, x.WinningsData.HandsCount)));
+        }
+
+        /// <summary>
+        /// The notes the notes window saves are what the HUD and the popup read for the notes icon,
+        /// with the hands put in the note as a note group that the last hands mark.
+        /// </summary>
+        [Fact]
+        public void TheNotesIconReadsThePlayersNotesAndTheHandsOfHisNote()
+        {
+            using var dir = new TempDirectory();
+            new DataViewModule().Initialize();
+            var player = new NicknameRoom { Nickname = "villain", Room = Rooms.Pacific };
+            new PlayerNotesSaveLoad().SaveNotes(new PlayerNotes
+            {
+                Player = player,
+                Notes = { "3-bets light" },
+                NoteBoxData = new NoteBoxData { NotedHands = { new NotedHand { Hh = "a", HandId = 12 }, new NotedHand { Hh = "pasted" }, new NotedHand { Hh = "b", HandId = 40 } } }
+            });
+
+            var provider = Workflow.Get<PlayerNotesProvider>();
+            var notes = provider.GetNotes(player);
+            Assert.Equal(new[] { "3-bets light" }, notes.Notes);
+            var group = Assert.Single(provider.GetNoteGroups(notes));
+            Assert.Equal(new[] { 12, 40 }, group.HandIds);
+
+            var stranger = provider.GetNotes(new NicknameRoom { Nickname = "stranger", Room = Rooms.Pacific });
+            Assert.Null(stranger);
+            Assert.Empty(provider.GetNoteGroups(stranger));
+        }
+
+        /// <summary>
+        /// A fresh install offers a fish and a regular marker in the dialog; the one chosen is kept
+        /// when the dialog closes and tells a regular from a fish.
+        /// </summary>
+        [Fact]
+        public void AColourMarkerShippedWithTheSettingsIsChosenInTheDialogAndMakesThePlayerARegular()
+        {
+            using var dir = new TempDirectory();
+            new DataViewModule().Initialize();
+            var player = new NicknameRoom { Nickname = "grinder", Room = Rooms.Pacific };
+
+            var dialog = new ColorMarkerDialogViewModel(player, null, Workflow.Get<IColorMarkersProvider>());
+            Assert.Equal(new[] { (false, "Fish"), (true, "Reg") }, dialog.AvailableColorMarkers.Select(x => (x.IsReg, x.Description)));
+            Assert.False(Workflow.Get<IRegHelper>().IsReg(player.Nickname, player.Room, null));
+            dialog.ColorMarker = dialog.AvailableColorMarkers.Single(x => x.IsReg);
+            dialog.OnParentWindowClosing();
+
+            Assert.True(Workflow.Get<IRegHelper>().IsReg(player.Nickname, player.Room, null));
         }
     }
 }
