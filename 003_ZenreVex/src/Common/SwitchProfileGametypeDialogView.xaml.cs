@@ -13,7 +13,7 @@ namespace ZenreVex.Common
         /// </summary>
         public SwitchProfileGametypeDialogView()
         {
-            // Loads the markup, which declares no content, so the view renders empty.
+            // Loads the markup: the HUD profiles and the game types, each a button that takes it.
             InitializeComponent();
         }
     }

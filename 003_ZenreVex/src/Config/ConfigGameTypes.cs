@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using ProtoBuf;
 using ZenreVex.Model;
+using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
 
 namespace ZenreVex.Config
@@ -23,7 +24,17 @@ namespace ZenreVex.Config
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return config ?? (config = new ConfigGameTypes().Load());
+                if (config == null)
+                {
+                    config = new ConfigGameTypes().Load();
+                    // A fresh install keeps cash and tournament hands apart.
+                    if (config.GameTypes.Count == 0)
+                    {
+                        config.GameTypes.Add(new GameTypeOption { Id = 1, GameType = new GameType { IsCash = true } });
+                        config.GameTypes.Add(new GameTypeOption { Id = 2, GameType = new GameType { IsTourney = true } });
+                    }
+                }
+                return config;
             }
         }
 
@@ -53,6 +64,14 @@ namespace ZenreVex.Config
         public int GetPopupProfileId(GameType gameType)
         {
             return GetGameTypeOption(gameType)?.PopupProfileId ?? 0;
+        }
+
+        /// <summary>
+        /// The first option whose game type the hand fits, or null when it fits none.
+        /// </summary>
+        public GameTypeOption GetGameTypeOption(Hand hand)
+        {
+            return GameTypes.FirstOrDefault(x => x.GameType.Fits(hand));
         }
 
         /// <summary>

@@ -148,6 +148,7 @@ namespace ZenreVex.DataView
                         (child.Margin.Top - oldMargin.Top) / gtaSize.Height);
                 }
 
+                ConfigHudDeltas.I.AddDelta(HudDeltaParams, delta);
                 Workflow.EventAggregator.GetEvent<StatPageItemMovedInHud>()
                     .Publish(new StatPageItemMovedInHudEventArgs { StatPageItemViewLogical = this, Delta = delta, });
             }

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using ProtoBuf;
 using ProtoBuf.Meta;
+using ZenreVex.Config;
 using ZenreVex.Model;
 
 namespace ZenreVex.Hud
@@ -49,6 +50,28 @@ namespace ZenreVex.Hud
         public Point GetDelta(HudDeltaParams pars)
         {
             return HudUserDeltas.FirstOrDefault(x => x.Hits(pars))?.Delta ?? new Point();
+        }
+
+        /// <summary>
+        /// Adds the move, as fractions of the table's width and height, to the delta the
+        /// parameters hit, or keeps it as a new one, and saves. With the replayer synchronized with
+        /// the tables a move on the replayer is kept as a table's, the only kind then hit.
+        /// </summary>
+        public void AddDelta(HudDeltaParams pars, Point delta)
+        {
+            var userDelta = HudUserDeltas.FirstOrDefault(x => x.Hits(pars));
+            if (userDelta == null)
+                HudUserDeltas.Add(userDelta = new HudUserDelta
+                {
+                    Room = pars.Room,
+                    GameType = pars.GameType,
+                    TableSize = pars.TableSize,
+                    SeatNmb = pars.SeatNmb,
+                    ElementGuid = pars.ElementGuid,
+                    IsReplayer = pars.IsReplayer && !ConfigReplayer.I.SynscronizeHUDWithRealGame
+                });
+            userDelta.Delta = new Point(userDelta.Delta.X + delta.X, userDelta.Delta.Y + delta.Y);
+            Save();
         }
     }
 }

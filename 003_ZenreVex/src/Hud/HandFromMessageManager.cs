@@ -69,9 +69,9 @@ namespace ZenreVex.Hud
                     TableHwnd = sequence.TableHwnd,
                     TableTitle = sequence.TableTitle,
                     SideSoftware = _sideSoftware,
-                    DynamicMessage = sequence,
-                    GameTypeOption = ConfigGameTypes.I.GameTypes.FirstOrDefault() ?? new GameTypeOption()
+                    DynamicMessage = sequence
                 };
+                hand.GameTypeOption = ConfigGameTypes.I.GetGameTypeOption(hand) ?? new GameTypeOption();
                 return hand;
             }
         }

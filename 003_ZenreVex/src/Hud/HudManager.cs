@@ -57,7 +57,7 @@ namespace ZenreVex.Hud
         public void OnPartyPokerDynamicHandReceived(Hand hand, int index)
         {
             hand.DynamicMessage.IndexOnTable = index;
-            hand.GameTypeOption = ConfigGameTypes.I.GameTypes.FirstOrDefault() ?? new GameTypeOption();
+            hand.GameTypeOption = ConfigGameTypes.I.GetGameTypeOption(hand) ?? new GameTypeOption();
 
             var tableHudManager = GetTableHudManager(hand.TableHwnd, Rooms.PartyPoker);
             AddTableWork(hand.TableHwnd, () => tableHudManager.HandleDynamicHand(hand));

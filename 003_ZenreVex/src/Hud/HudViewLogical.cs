@@ -97,6 +97,9 @@ namespace ZenreVex.Hud
                     AddLogicalChild(itemLogical);
                 }
             }
+
+            // The HUD's menu, at the top left corner of the table.
+            AddLogicalChild(new HudMenuLogical(tableHudManager, hudData.GameTypeOption) { Margin = new Thickness(ConfigHudGeneral.I.HudAreaGapX, ConfigHudGeneral.I.HudAreaGapY, 0, 0) });
         }
 
         public override FrameworkElement GetRootView()

@@ -137,6 +137,8 @@ namespace ZenreVex.Hud
             hudData = hand.IsInInitialState
               ? HudDataHelper.GetHudDataOnHandStart(hand, HandSources.Dynamic, hand.HeroPlayer, Log, null)
               : HudDataHelper.GetHudDataOnActionInHand(hand, HandSources.Dynamic, hand.HeroPlayer, Log, null);
+            if (hudData == null)
+              return;
             hudData.TableHudManager = this;
             if (!IsHudCreated)
               CreateHud(hudData);
@@ -379,17 +381,20 @@ namespace ZenreVex.Hud
 
     private void PerformHudActionsAfterProfileUpdate(GameTypeOption gameType, int profileId)
     {
-      // Needs at least one hand to have been shown before; _lastHudData is set only by CreateHud
-      // and the update methods. The last hand is rebuilt with the chosen game type and profile,
-      // keeping its source and preferred seat.
+      // Before the first hand is shown (_lastHudData is set only by CreateHud and the update
+      // methods) the choice waits for the next hand. The last hand is rebuilt with the chosen game
+      // type and profile, keeping its source and preferred seat; a game type with no profile
+      // chosen takes the one ProfileForGametypeProvider gives it.
+      if (_lastHudData == null)
+        return;
       if (_lastHudData.IsInitialHandState)
       {
         HudData hudData = HudDataHelper.GetHudDataOnHandStart(_lastHudData.Hand, _lastHudData.HandSource, _lastHudData.PlayerOnPrefferedSeat, Log, null);
         if (hudData == null)
           return;
         hudData.GameTypeOption = gameType;
-        hudData.HudProfile = profileId.GetEntity<HudProfile>();
-        hudData.HudPopupProxy = Workflow.Get<HudProfileProxyProvider>().GetProxy(profileId);
+        hudData.HudProfile = profileId.GetEntity<HudProfile>() ?? HudDataHelper.ProfileForGametypeProvider.GetHudProfile(gameType.GameType);
+        hudData.HudPopupProxy = Workflow.Get<HudProfileProxyProvider>().GetProxy(hudData.HudProfile.Id);
         hudData.TableHudManager = this;
         // Both branches use the new-hand path so the whole layout is rebuilt for the new profile.
         UpdateHudForNewHand(hudData);
@@ -400,8 +405,8 @@ namespace ZenreVex.Hud
         if (hudData == null)
           return;
         hudData.GameTypeOption = gameType;
-        hudData.HudProfile = profileId.GetEntity<HudProfile>();
-        hudData.HudPopupProxy = Workflow.Get<HudProfileProxyProvider>().GetProxy(profileId);
+        hudData.HudProfile = profileId.GetEntity<HudProfile>() ?? HudDataHelper.ProfileForGametypeProvider.GetHudProfile(gameType.GameType);
+        hudData.HudPopupProxy = Workflow.Get<HudProfileProxyProvider>().GetProxy(hudData.HudProfile.Id);
         hudData.TableHudManager = this;
         UpdateHudForNewHand(hudData);
       }

@@ -18,6 +18,9 @@ namespace ZenreVex.Import
     /// the statistics of the unbuilt hands into PsdCache and raises HandAutoImported for each
     /// hand built. It waits while a manual import runs, and tries files it could not read again.
     /// The folders are watched from its creation and again whenever ConfigAutoImport is saved.
+    /// Imported files are moved to the archive folder when EnableArchive is set, and while
+    /// EnableImportFromSideTracker is set the new hands of the other tracker's database are
+    /// imported the same way.
     /// </summary>
     public class AutoImportWorker
     {
@@ -26,15 +29,29 @@ namespace ZenreVex.Import
         /// </summary>
         private static readonly TimeSpan ImportDelay = TimeSpan.FromSeconds(1);
 
+        /// <summary>
+        /// How often the other tracker's database is read, and how far back before the last read:
+        /// a hand is dated by its start and written there at its end.
+        /// </summary>
+        private static readonly TimeSpan SideTrackerInterval = TimeSpan.FromSeconds(10);
+        private static readonly TimeSpan SideTrackerLookBack = TimeSpan.FromMinutes(10);
+
         private readonly object _locker = new object();
         private readonly object _importLocker = new object();
         private readonly List<FileSystemWatcher> _watchers = new List<FileSystemWatcher>();
         private readonly HashSet<string> _changedFiles = new HashSet<string>();
         private readonly Timer _importTimer;
+        private readonly Timer _sideTrackerTimer;
+
+        /// <summary>
+        /// The tracker may date hands in local time or in UTC, so the earlier of the two is taken.
+        /// </summary>
+        private DateTime _sideTrackerReadFrom = Min(DateTime.Now, DateTime.UtcNow) - SideTrackerLookBack;
 
         public AutoImportWorker()
         {
             _importTimer = new Timer(_ => ImportChangedFiles());
+            _sideTrackerTimer = new Timer(_ => ImportFromSideTracker(), null, SideTrackerInterval, SideTrackerInterval);
             WatchFolders(ConfigAutoImport.I);
             Workflow.EventAggregator.GetEvent<SingletonChanged<ConfigAutoImport>>().Subscribe(WatchFolders);
         }
@@ -100,7 +117,11 @@ namespace ZenreVex.Import
 
                 try
                 {
-                    Import(files.Where(File.Exists).ToList());
+                    var existingFiles = files.Where(File.Exists).ToList();
+                    ImportHelper.ImportLightFromFiles(existingFiles, CancellationToken.None, new LightImportObserver(), DateTime.MinValue);
+                    BuildStats();
+                    if (ConfigAutoImport.I.EnableArchive && !string.IsNullOrWhiteSpace(ConfigAutoImport.I.ArchiveDirectory))
+                        existingFiles.ForEach(Archive);
                 }
                 catch (IOException ex)
                 {
@@ -115,10 +136,63 @@ namespace ZenreVex.Import
             }
         }
 
-        private static void Import(List<string> files)
+        /// <summary>
+        /// Moves the file to the archive folder, under another name when one of its name is there;
+        /// a file of the archive folder itself stays.
+        /// </summary>
+        private static void Archive(string file)
         {
-            ImportHelper.ImportLightFromFiles(files, CancellationToken.None, new LightImportObserver(), DateTime.MinValue);
+            var archiveDirectory = Path.GetFullPath(ConfigAutoImport.I.ArchiveDirectory);
+            if (Path.GetDirectoryName(Path.GetFullPath(file)) == archiveDirectory.TrimEnd(Path.DirectorySeparatorChar))
+                return;
+            try
+            {
+                Directory.CreateDirectory(archiveDirectory);
+                var archived = Path.Combine(archiveDirectory, Path.GetFileName(file));
+                if (File.Exists(archived))
+                    archived = Path.Combine(archiveDirectory, $"{Path.GetFileNameWithoutExtension(file)}.{DateTime.Now:yyyyMMddHHmmssfff}{Path.GetExtension(file)}");
+                File.Move(file, archived);
+            }
+            catch (IOException ex)
+            {
+                // The poker client may still hold the file; it is moved after its next import.
+                LogSessions.AutoImport.LogException($"in AutoImportWorker.Archive {file}", ex);
+            }
+        }
 
+        /// <summary>
+        /// Imports the hands of the other tracker's database played since a while before the last
+        /// read; those already imported are passed over as duplicates.
+        /// </summary>
+        private void ImportFromSideTracker()
+        {
+            if (!ConfigAutoImport.I.EnableImportFromSideTracker)
+                return;
+            lock (_importLocker)
+            {
+                if (Workflow.Get<ImportStateProvider>().IsManualImportRunning)
+                    return;
+                try
+                {
+                    var readAt = Min(DateTime.Now, DateTime.UtcNow);
+                    ImportHelper.ImportLightFromHh(ConfigAutoImport.I.SideTrackerService.GetAllHands(_sideTrackerReadFrom), CancellationToken.None, new LightImportObserver(), DateTime.MinValue);
+                    BuildStats();
+                    _sideTrackerReadFrom = readAt - SideTrackerLookBack;
+                }
+                catch (Exception ex)
+                {
+                    LogSessions.AutoImport.LogExceptionUnique("in AutoImportWorker.ImportFromSideTracker", ex);
+                }
+            }
+        }
+
+        private static DateTime Min(DateTime a, DateTime b)
+        {
+            return a < b ? a : b;
+        }
+
+        private static void BuildStats()
+        {
             var unbuiltHandsProvider = Workflow.Get<IUnbuiltHandsProvider>();
             var buildStatsHelper = new BuildStatsHelper(Workflow.Get<PsdCache>());
             foreach (var hand in unbuiltHandsProvider.GetUnbuiltHands().ToList())

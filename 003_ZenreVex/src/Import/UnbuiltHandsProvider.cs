@@ -18,7 +18,7 @@ namespace ZenreVex.Import
     public class UnbuiltHandsProvider : IUnbuiltHandsProvider
     {
         /// <summary>
-        /// The game type of hands when none is configured.
+        /// The game type of hands that fit no configured one.
         /// </summary>
         private static readonly GameTypeOption AnyGameTypeOption = new GameTypeOption();
 
@@ -76,8 +76,7 @@ namespace ZenreVex.Import
         }
 
         /// <summary>
-        /// The hand as the build needs it: processed, with its id and game type. GameType holds no
-        /// criteria yet, so every configured option fits every hand and the first is taken.
+        /// The hand as the build needs it: processed, with its id and the first game type it fits.
         /// </summary>
         internal static Hand ToHand(HandHistoryFromDb handHistory)
         {
@@ -86,7 +85,7 @@ namespace ZenreVex.Import
                 return null;
 
             hand.IdInDatabase = handHistory.HhDatabaseId;
-            hand.GameTypeOption = ConfigGameTypes.I.GameTypes.FirstOrDefault() ?? AnyGameTypeOption;
+            hand.GameTypeOption = ConfigGameTypes.I.GetGameTypeOption(hand) ?? AnyGameTypeOption;
             hand.Process(RegHelperProvider.Current);
             return hand;
         }

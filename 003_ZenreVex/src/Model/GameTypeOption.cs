@@ -17,5 +17,13 @@ namespace ZenreVex.Model
         public int HudProfileId;
         [ProtoMember(4)]
         public int PopupProfileId;
+
+        /// <summary>
+        /// The game type, as the switch dialog lists it.
+        /// </summary>
+        public override string ToString()
+        {
+            return GameType.ToString();
+        }
     }
 }

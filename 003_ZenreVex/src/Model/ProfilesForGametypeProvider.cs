@@ -1,3 +1,5 @@
+using System.Linq;
+using Common;
 using ZenreVex.Common;
 using ZenreVex.Config;
 using ZenreVex.Poker;
@@ -6,13 +8,14 @@ namespace ZenreVex.Model
 {
     /// <summary>
     /// The profiles chosen for the game type in ConfigGameTypes; null when none is chosen or the
-    /// chosen one is not loaded.
+    /// chosen one is not loaded, but for the HUD profile, which then is the first one, the one the
+    /// HUD editor opens.
     /// </summary>
     public class ProfilesForGametypeProvider : IProfileForGametypeProvider
     {
         public HudProfile GetHudProfile(GameType hand)
         {
-            return ConfigGameTypes.I.GetHudProfileId(hand).GetEntity<HudProfile>();
+            return ConfigGameTypes.I.GetHudProfileId(hand).GetEntity<HudProfile>() ?? Workflow.Get<Repository<HudProfile>>()?.ListObjects.FirstOrDefault();
         }
 
         public PopupProfile GetPopupProfile(GameType hand)

@@ -1,5 +1,7 @@
+using System.Linq;
 using ProtoBuf;
 using ZenreVex.Common;
+using ZenreVex.ParseAndProcess;
 
 namespace ZenreVex.Poker
 {
@@ -44,6 +46,32 @@ namespace ZenreVex.Poker
         /// </summary>
         [ProtoMember(10)]
         public Range BBAmountRange = Range.ZeroToInf;
+
+        /// <summary>
+        /// The hand fits when it is what each flag set asks (a flag not set asks nothing) and its
+        /// players dealt in and big blind are in their ranges.
+        /// </summary>
+        public bool Fits(Hand hand)
+        {
+            return (!IsTourney || hand.IsTourney) && (!IsCash || !hand.IsTourney) &&
+                   (!IsNoLimit || !hand.IsLimit && !hand.IsPotLimit) && (!IsLimit || hand.IsLimit) &&
+                   (!IsPotLimit || hand.IsPotLimit) && (!IsNoLimitOrPotLimit || !hand.IsLimit) &&
+                   (!IsZoom || hand.IsZoom) && (!IsCap || hand.IsCap) &&
+                   PlayersInHandRange.Contains(hand.ActivePlayersCount) && BBAmountRange.Contains(hand.BBAmount);
+        }
+
+        /// <summary>
+        /// The flags set, e.g. "Cash, No limit"; the ranges are left out.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join(", ", new[]
+            {
+                (IsCash, Properties.Config.Cash), (IsTourney, Properties.Config.Tourney), (IsNoLimit, Properties.Config.NoLimit),
+                (IsLimit, Properties.Config.Limit), (IsPotLimit, Properties.Config.PotLimit), (IsNoLimitOrPotLimit, Properties.Config.NoLimitOrPotLimit),
+                (IsZoom, Properties.Config.Zoom), (IsCap, Properties.Config.Cap)
+            }.Where(x => x.Item1).Select(x => x.Item2));
+        }
 
         /// <summary>
         /// Game types are equal when they ask the same of a hand.

@@ -64,6 +64,8 @@ namespace ZenreVex.Properties
         public static string Cap => "Cap";
         public static string PlayersInHand => "Players in hand";
         public static string BBAmount => "Big blind";
+        public static string HudProfiles => "HUD profiles";
+        public static string SwitchProfileGametype => "HUD profile and game type";
         public static string Diagrams => "Diagrams";
         public static string PreflopDiagram => "Preflop diagram";
         public static string DisplayAlternativeRangeInHUD => "Alternative range in the HUD";
