@@ -89,7 +89,7 @@ namespace CalsaLia.Tests
         }
 
         // The stat-package builders: an expression stat started empty, and a cell found by the
-        // text the editor put in it.
+        // text the editor put in it, beside the stat it put in the next.
         [Fact]
         public void AnExpressionIsBuiltFromNothingAndTheCursorFindsACellByItsText()
         {
@@ -106,7 +106,7 @@ namespace CalsaLia.Tests
             Assert.Equal("Cases(5) / Opps(5) *  100", stat.Expression.Value);
             Assert.Equal(new[] { 5, 5 }, stat.Expression.FiltersIds);
             Assert.NotEqual(0, stat.Id);
-            Assert.Equal(1, cursor.X);
+            Assert.Equal((1, 5), (cursor.X, cursor.Cell.ContentFilterId));
         }
 
         // Three hands a room on two rooms, none of whose heroes is known yet: every worker meets a

@@ -19,10 +19,11 @@ namespace ZenreVex.Model
         /// The cell's content when it is text, as the editor puts it in Content; null otherwise.
         /// </summary>
         public TextCellContent TextContent => Content as TextCellContent;
-        [ProtoMember(4)]
-        public int? ContentFilterId;
-        [ProtoMember(5)]
-        public int? ContentExpressionStatId;
+        /// <summary>
+        /// The id of the filter or expression stat the cell shows, as the editor puts it in Content.
+        /// </summary>
+        public int? ContentFilterId => (Content as StatCellContent<Filter>)?.EntityId;
+        public int? ContentExpressionStatId => (Content as StatCellContent<ExpressionStat>)?.EntityId;
 
         [ProtoMember(6)]
         public bool IsDisplayOptionsHidden;
