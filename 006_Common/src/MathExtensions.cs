@@ -16,7 +16,7 @@ namespace Common
 
         public static bool IsAlmostEqual(this double value, double other, double epsilon = 1e-6)
         {
-            return Math.Abs(value - other) < epsilon;
+            return value == other || Math.Abs(value - other) < epsilon;
         }
     }
 }

@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using Common;
+using ZenreVex.Config;
+using ZenreVex.Database;
 using ZenreVex.DataModel;
+using ZenreVex.DataView;
 using ZenreVex.Model;
 using ZenreVex.ParseAndProcess;
 using ZenreVex.Poker;
+using Range = ZenreVex.Common.Range;
 
 namespace ZenreVex.Import
 {
@@ -26,13 +32,18 @@ namespace ZenreVex.Import
     /// its streets match.
     /// </para>
     /// <para>
-    /// Not checked, so a filter asking for one of them gives no opportunity: the hand options
-    /// ChipsumLeft and ChipsumRight, a hand strength card, stat ranges of actions, and the action
-    /// parameters that IsParameterChecked leaves out.
+    /// With IsStreetsOR each street is checked on its own and any one of them matching is
+    /// enough. A hand-strength card (HandAnylizerHs) decides the opportunity by its Opp and the
+    /// case by its Case. An action's stat ranges are asked, of the actor or of the villains left
+    /// in the hand, of the stats built so far (PsdCache). The hit action is measured by each of
+    /// the filter's bet sizing options (BetSizingHelper), and the filter's board groups the board
+    /// belongs to are noted; neither changes the opportunity or the case.
     /// </para>
     /// </summary>
     public class BuildStatsDataHelper
     {
+        private static readonly ConditionalWeakTable<HandStrengthCard, HandStrengthProxy> Proxies = new ConditionalWeakTable<HandStrengthCard, HandStrengthProxy>();
+
         private static readonly HashSet<ActionParameters> LeftParameters =
             new HashSet<ActionParameters>(Enum.GetValues<ActionParameters>().Where(x => x.ToString().EndsWith("Left")));
 
@@ -61,6 +72,7 @@ namespace ZenreVex.Import
             var filterGroups = filterGroupsToImport.Where(x => x.FilterCheckProxy.BaseFilter != null).ToList();
             var filters = filtersToImport.Where(x => x.BaseFilter != null).Select(x => x.BaseFilter).ToList();
             var result = new BuildStatsHandData();
+            var analyzer = new Lazy<HandAnylizerHs>(() => new HandAnylizerHs(hand));
 
             foreach (var player in hand.Players.Where(x => !x.IsSittingOut))
             {
@@ -72,13 +84,25 @@ namespace ZenreVex.Import
 
                 foreach (var filter in filters)
                 {
-                    var checkData = Check(hand, player, filter);
+                    var checkData = Check(hand, player, filter, analyzer);
                     if (!checkData.HitCaseOpp.Opp) continue;
+
+                    if (checkData.HitedAction != null)
+                        checkData.BetSizingData = filter.GetBetSizingOptions()
+                            .Select(x => new BetSizingCheckData
+                            {
+                                Id = x.IdShort, BetSizingOption = x,
+                                Case = BetSizingHelper.ActionHitCase(checkData.HitedAction, x, player),
+                                Opp = BetSizingHelper.ActionHitOpp(checkData.HitedAction, x, player, hand)
+                            })
+                            .Where(x => x.Case || x.Opp).ToList();
+                    if (filter.DependsOnBoard())
+                        checkData.HitedBoardGroups = HitBoardGroups(hand, filter);
 
                     if (filter.GroupsIds.Count > 0)
                     {
                         checkData.HitedGroups = filterGroups
-                            .Where(x => filter.GroupsIds.Contains(x.FilterGroup.Id) && Check(hand, player, x.FilterCheckProxy.BaseFilter).HitCaseOpp.Case)
+                            .Where(x => filter.GroupsIds.Contains(x.FilterGroup.Id) && Check(hand, player, x.FilterCheckProxy.BaseFilter, analyzer).HitCaseOpp.Case)
                             .Select(x => (int)x.ShortId)
                             .ToList();
                     }
@@ -92,21 +116,37 @@ namespace ZenreVex.Import
             return result;
         }
 
-        private static CheckFilterData Check(Hand hand, PlayerInHand player, Filter filter)
+        /// <summary>
+        /// With IsStreetsOR, the first street alone that gives the case, else the first that gives
+        /// the opportunity.
+        /// </summary>
+        private static CheckFilterData Check(Hand hand, PlayerInHand player, Filter filter, Lazy<HandAnylizerHs> analyzer)
+        {
+            var streets = filter.Streets.OrderBy(x => x.Street).ToList();
+            if (!filter.IsStreetsOR || streets.Count < 2)
+                return Check(hand, player, filter, analyzer, streets);
+
+            var results = streets.Select(x => Check(hand, player, filter, analyzer, new List<StreetFilterOptions> { x })).ToList();
+            return results.FirstOrDefault(x => x.HitCaseOpp.Case) ?? results.FirstOrDefault(x => x.HitCaseOpp.Opp) ?? results[0];
+        }
+
+        private static CheckFilterData Check(Hand hand, PlayerInHand player, Filter filter, Lazy<HandAnylizerHs> analyzer, List<StreetFilterOptions> streets)
         {
             var checkData = new CheckFilterData { Hand = hand, PlayerInHand = player, Filter = filter };
 
-            if (!HandOptionsMatch(hand, player, filter) || !HandStrengthMatches(player, filter))
+            if (!HandOptionsMatch(hand, player, filter))
+                return checkData;
+            var handStrength = HandStrengthMatches(player, filter, analyzer);
+            if (!handStrength.Opp)
                 return checkData;
 
-            var streets = filter.Streets.OrderBy(x => x.Street).ToList();
             var hitStreet = streets.LastOrDefault(x => x.ActionRows.Any(r => r.Actions.Any(a => a.IsPlayersAction)));
             var villains = new Dictionary<int, string>();
 
             if (hitStreet == null)
             {
                 checkData.HitCaseOpp.Opp = true;
-                checkData.HitCaseOpp.Case = streets.All(x => StreetMatches(hand, player, x, villains));
+                checkData.HitCaseOpp.Case = handStrength.Case && streets.All(x => StreetMatches(hand, player, x, villains));
                 checkData.HitCaseOpp.Hit = checkData.HitCaseOpp.Case;
                 return checkData;
             }
@@ -134,7 +174,7 @@ namespace ZenreVex.Import
                 var hitAction = row.Actions[hitIndex];
                 if (!ActionMatches(hitAction, action, hand, rowVillains, false)) continue;
 
-                var isCase = ActionMatches(hitAction, action, hand, rowVillains, true)
+                var isCase = handStrength.Case && ActionMatches(hitAction, action, hand, rowVillains, true)
                              && MatchActions(hand, player, streetData.Actions, actionIndex + 1, row.Actions, hitIndex + 1, row.Actions.Count, rowVillains) >= 0
                              && streets.SkipWhile(x => x != hitStreet).Skip(1).All(x => StreetMatches(hand, player, x, rowVillains));
 
@@ -259,7 +299,7 @@ namespace ZenreVex.Import
                 return false;
             if ((action.Player.Position & filterAction.Positions) == 0)
                 return false;
-            if (filterAction.StatRanges.Count > 0)
+            if (!StatRangesMatch(filterAction, action, hand))
                 return false;
 
             var isBoundVillain = filterAction.IsVillainsAction && filterAction.PlayerId != 0;
@@ -347,6 +387,22 @@ namespace ZenreVex.Import
                 case ActionParameters.BetSizeToEffStackRight:
                     metric = Divide(action.Amount, action.EffStacksize);
                     break;
+                case ActionParameters.EffStacksizeAmongVpipedInBBLeft:
+                case ActionParameters.EffStacksizeAmongVpipedInBBRight:
+                    metric = Divide(EffStacksizeAmongVpiped(hand, action), hand.BBAmount);
+                    break;
+                case ActionParameters.EffStacksizeAmongVpipedInMLeft:
+                case ActionParameters.EffStacksizeAmongVpipedInMRight:
+                    metric = Divide(EffStacksizeAmongVpiped(hand, action), hand.M);
+                    break;
+                case ActionParameters.IsInPositionToEveryone:
+                    return flag == action.VillainsLeftInHand.All(x => action.Player.Position.IsInPosition(hand.GetPlayer(x).Position, hand.ActivePlayersCount));
+                case ActionParameters.IsOutOfPositionToEveryone:
+                    return flag == action.VillainsLeftInHand.All(x => hand.GetPlayer(x).Position.IsInPosition(action.Player.Position, hand.ActivePlayersCount));
+                case ActionParameters.IsInPositionPostflopToAllVpiped:
+                    return flag == VpipedVillains(hand, action).All(x => action.Player.Position.IsInPosition(x.Player.Position, hand.ActivePlayersCount));
+                case ActionParameters.IsOutOfPositionPostflopToAllVpiped:
+                    return flag == VpipedVillains(hand, action).All(x => x.Player.Position.IsInPosition(action.Player.Position, hand.ActivePlayersCount));
                 case ActionParameters.IsFirstNonFoldActionOnStreet:
                     return flag == (action.PreviousNonFoldAction == null);
                 case ActionParameters.IsLastNonFoldActionOnStreet:
@@ -365,6 +421,8 @@ namespace ZenreVex.Import
                     return !flag || !action.IsAlmostAllin;
                 case ActionParameters.IsRaisePossible:
                     return flag == action.IsRaisePossible;
+                case ActionParameters.IsRaiseNotAllinPossible:
+                    return flag == (action.IsRaisePossible && action.PossibleRaiseAmountRange.Left < action.Stacksize);
                 case ActionParameters.IsCallAllinPossible:
                     return flag == (action.AmountToCall > 0 && action.AmountToCall >= action.Stacksize);
                 case ActionParameters.IsCallNotAllinPossible:
@@ -373,6 +431,10 @@ namespace ZenreVex.Import
                     return flag == action.Player.IsReg;
                 case ActionParameters.IsFish:
                     return flag == !action.Player.IsReg;
+                case ActionParameters.IsFishOrAtLeast2RegsLeft:
+                    return flag == (!action.Player.IsReg || action.VillainsLeftInHand.Any(x => hand.GetPlayer(x).IsReg));
+                case ActionParameters.ExcludeRegVsFish:
+                    return !flag || !action.Player.IsReg || action.VillainsLeftInHand.All(x => hand.GetPlayer(x).IsReg);
                 case ActionParameters.IsHeroByNickname:
                     return flag == (action.Nickname == hand.HeroPlayerByConfig?.Nickname);
                 case ActionParameters.IsNotHeroByNickname:
@@ -380,10 +442,28 @@ namespace ZenreVex.Import
                 case ActionParameters.IsHeroLeftInHand:
                     return flag == (hand.HeroPlayerByConfig != null && (action.Nickname == hand.HeroPlayerByConfig.Nickname || action.VillainsLeftInHand.Contains(hand.HeroPlayerByConfig.Nickname)));
                 default:
-                    return false;
+                    // PossibleCall/Raise/BetAmount…: the amounts the action could put in, in the
+                    // unit of the name, reach the Left bound and start below the Right one.
+                    var name = par.ToString();
+                    var possible = name.StartsWith("PossibleCall") ? new Range(action.AmountToCall, action.AmountToCall)
+                        : name.StartsWith("PossibleRaise") ? action.PossibleRaiseAmountRange : action.PossibleBetAmountRange;
+                    var divisor = name.Contains("InBB") ? hand.BBAmount : name.Contains("InM") ? hand.M : name.Contains("ToInitialPot") ? initialPot
+                        : name.Contains("ToPot") ? action.PotBeforeAction : action.PreviousNonFoldAction?.Amount ?? 0;
+                    metric = Divide(LeftParameters.Contains(par) ? possible.Right : possible.Left, divisor);
+                    break;
             }
 
             return LeftParameters.Contains(par) ? metric >= value : metric <= value;
+        }
+
+        /// <summary>
+        /// The smaller of the actor's stack and the largest stack of the villains who called or
+        /// raised preflop before him; his own stack when there is none.
+        /// </summary>
+        private static double EffStacksizeAmongVpiped(Hand hand, ActionInHand action)
+        {
+            var stacks = VpipedVillains(hand, action).Select(x => x.Stacksize - x.Amount).ToList();
+            return stacks.Count == 0 ? action.Stacksize : Math.Min(action.Stacksize, stacks.Max());
         }
 
         private static bool NoRaiseBefore(List<ActionInHand> street, int index)
@@ -412,6 +492,12 @@ namespace ZenreVex.Import
                     case HandOptionParameters.BBRight:
                     case HandOptionParameters.BBHiddenRight:
                         matches = hand.BBAmount <= value;
+                        break;
+                    case HandOptionParameters.ChipsumLeft:
+                        matches = hand.Chipsum >= value;
+                        break;
+                    case HandOptionParameters.ChipsumRight:
+                        matches = hand.Chipsum <= value;
                         break;
                     case HandOptionParameters.AnteLeft:
                         matches = hand.Ante >= value;
@@ -471,19 +557,78 @@ namespace ZenreVex.Import
         }
 
         /// <summary>
-        /// The player's starting hand has to be in the filter's preflop range unless it is full.
+        /// The player's starting hand has to be in the filter's preflop range unless it is full;
+        /// a hand-strength card then gives the case and opportunity of his known cards.
         /// </summary>
-        private static bool HandStrengthMatches(PlayerInHand player, Filter filter)
+        private static CaseOpp HandStrengthMatches(PlayerInHand player, Filter filter, Lazy<HandAnylizerHs> analyzer)
         {
             var handStrength = filter.HandStregth;
-            if (handStrength == null)
-                return true;
-            if (handStrength.Card != null && handStrength.Card.Items.Count > 0)
-                return false;
-            if (handStrength.PreflopRange == null || handStrength.IsFullPreflopRange)
+            var inRange = handStrength == null || handStrength.PreflopRange == null || handStrength.IsFullPreflopRange
+                          || player.IsCardsKnown && handStrength.PreflopRange[player.PocketCards.GetPreflopCellNmb()];
+            if (!inRange || handStrength?.Card == null || handStrength.Card.IsEmpty)
+                return new CaseOpp { Case = inRange, Opp = inRange };
+            if (!player.IsCardsKnown)
+                return new CaseOpp();
+
+            return analyzer.Value.CheckHandForFilter(Proxies.GetValue(handStrength.Card, HandStrengthProxy.FromCard), player.Nickname);
+        }
+
+        /// <summary>
+        /// The filter's board groups of ConfigBoardGroups whose board textures the hand's board
+        /// has, on each street a group asks for.
+        /// </summary>
+        private static List<int> HitBoardGroups(Hand hand, Filter filter)
+        {
+            var board = new Board(hand.BoardCards);
+            var mask = new HandHsMask
+            {
+                FlopBoardMask = board.IsEmptyOnStreet(Streets.Flop) ? 0 : BoardToMaskConverter.GetFlopMask(board),
+                TurnBoardMask = board.IsEmptyOnStreet(Streets.Turn) ? 0 : BoardToMaskConverter.GetTurnMask(board),
+                RiverBoardMask = board.IsEmptyOnStreet(Streets.River) ? 0 : BoardToMaskConverter.GetRiverMask(board)
+            };
+
+            return ConfigBoardGroups.I.BoardGroups
+                .Where(x => filter.BoardGroupsIds.Contains(x.Id) && HandAnylizerHs.CompareBoard(
+                    new HandStrengthCardCell { FlopBoardMask = x.FlopBoardMask, TurnBoardMask = x.TurnBoardMask, RiverBoardMask = x.RiverBoardMask }, mask))
+                .Select(x => x.Id).ToList();
+        }
+
+        /// <summary>
+        /// Each player the ranges are asked of, the actor or every villain left in the hand, has
+        /// at least MinOpportuniesCount opportunities of each range's filter in the hand's game
+        /// type, and its stat, in per cent, in the range.
+        /// </summary>
+        private static bool StatRangesMatch(ActionInFilter filterAction, ActionInHand action, Hand hand)
+        {
+            if (filterAction.StatRanges.Count == 0)
                 return true;
 
-            return player.IsCardsKnown && handStrength.PreflopRange[player.PocketCards.GetPreflopCellNmb()];
+            var players = filterAction.IsStatRangesAppliedToLeftVillains ? action.VillainsLeftInHand : new List<string> { action.Nickname };
+            return players.All(nickname =>
+            {
+                var psd = Workflow.Get<PsdCache>().GetPsd(nickname.ToNicknameRoom(hand.Room));
+                if (psd == null)
+                    return false;
+
+                lock (psd)
+                    return filterAction.StatRanges.All(x =>
+                    {
+                        var stat = psd.FilterStatDatas.GetValue(PlayersStatisticsData.GetKey(x.FilterId, hand.GameTypeOption.Id))?.StatData;
+                        var value = StatValueHelper.GetStatValue(stat?.Cases ?? 0, stat?.Opportunities ?? 0);
+                        return value.Value != null && value.Opps >= x.MinOpportuniesCount && x.Range.Contains(value.Value.Value);
+                    });
+            });
+        }
+
+        /// <summary>
+        /// The other players who called or raised preflop before the action, each by his last
+        /// action before it.
+        /// </summary>
+        private static List<ActionInHand> VpipedVillains(Hand hand, ActionInHand action)
+        {
+            var before = hand.GetAllActions().TakeWhile(x => x != action).ToList();
+            return before.Where(x => x.Street == Streets.Preflop && x.Nickname != action.Nickname && (x.Type == ActionTypes.Call || x.Type == ActionTypes.Raise || x.Type == ActionTypes.Bet))
+                .Select(x => x.Nickname).Distinct().Select(x => before.Last(a => a.Nickname == x)).ToList();
         }
 
         private static double Divide(double value, double divisor)
