@@ -453,7 +453,8 @@ namespace ZenreVex.Import
                     break;
             }
 
-            return LeftParameters.Contains(par) ? metric >= value : metric <= value;
+            // Within a thousandth, as BetSizingHelper measures: 0.30 / 0.10 is a little under 3.
+            return LeftParameters.Contains(par) ? metric >= value - 0.001 : metric <= value + 0.001;
         }
 
         /// <summary>
