@@ -93,7 +93,9 @@ namespace CalsaLia.Tests
             var wpnHero = "hero".ToNicknameRoom(Rooms.WinningPokerNetwork);
             var pacific = Stat(pacificHero, 21);
             Assert.Equal((1, 1), (pacific.Opportunities, pacific.Cases));
-            Assert.Equal((1, 1), (pacific.BetSizingDataSet.Items.Single().Opps, pacific.BetSizingDataSet.Items.Single().Cases));
+            var sizingId = repository.GetById(21).GetBetSizingOptions().Single().IdShort;
+            Assert.NotEqual(0, sizingId);
+            Assert.Equal((1, 1), (pacific.BetSizingDataSet.Items.Single(x => x.Id == sizingId).Opps, pacific.BetSizingDataSet.Items.Single().Cases));
             var wpn = Stat(wpnHero, 21);
             Assert.Equal((1, 0), (wpn.Opportunities, wpn.Cases));
             Assert.Equal((1, 0), (wpn.BetSizingDataSet.Items.Single().Opps, wpn.BetSizingDataSet.Items.Single().Cases));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using Range = ZenreVex.Common.Range;
@@ -18,11 +19,13 @@ namespace ZenreVex.Config
         }
 
         /// <summary>
-        /// Adds an option whose amount and stack ranges do not restrict yet.
+        /// Adds an option whose amount and stack ranges do not restrict yet, with an id of its own
+        /// in the bet sizing stats (0 is the id of no option).
         /// </summary>
         public override void OnAddNewItemExecute()
         {
-            AddItem(Create(new BetSizingOption { AmountRange = Range.ZeroToInf, StacksizeToXRange = Range.ZeroToInf }));
+            var id = (short)(Items.Select(x => (int)x.Model.IdShort).DefaultIfEmpty().Max() + 1);
+            AddItem(Create(new BetSizingOption { AmountRange = Range.ZeroToInf, StacksizeToXRange = Range.ZeroToInf, IdShort = id }));
         }
 
         private static BetSizingOptionViewModel Create(BetSizingOption option)
