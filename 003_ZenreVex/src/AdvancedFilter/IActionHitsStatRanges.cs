@@ -1,9 +1,8 @@
 namespace ZenreVex.AdvancedFilter
 {
     /// <summary>
-    /// Decides the stat ranges that filter actions ask of the acting players. No stat range is
-    /// checked yet: a filter action that asks for one matches no action, as in the statistics
-    /// build.
+    /// Decides the stat ranges that filter actions ask of the acting players. The HUD's hand
+    /// analyzer checks them as the statistics build does, in BuildStatsDataHelper.
     /// </summary>
     public interface IActionHitsStatRanges
     {

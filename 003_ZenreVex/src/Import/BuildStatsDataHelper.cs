@@ -35,9 +35,9 @@ namespace ZenreVex.Import
     /// With IsStreetsOR each street is checked on its own and any one of them matching is
     /// enough. A hand-strength card (HandAnylizerHs) decides the opportunity by its Opp and the
     /// case by its Case. An action's stat ranges are asked, of the actor or of the villains left
-    /// in the hand, of the stats built so far (PsdCache). The hit action is measured by each of
-    /// the filter's bet sizing options (BetSizingHelper), and the filter's board groups the board
-    /// belongs to are noted; neither changes the opportunity or the case.
+    /// in the hand, of their statistics in PsdCache. The hit action is measured by each of the
+    /// filter's bet sizing options (BetSizingHelper), which splits the stat, and the filter's
+    /// board groups the board belongs to are noted; neither changes the opportunity or the case.
     /// </para>
     /// </summary>
     public class BuildStatsDataHelper
@@ -92,7 +92,7 @@ namespace ZenreVex.Import
                             .Select(x => new BetSizingCheckData
                             {
                                 Id = x.IdShort, BetSizingOption = x,
-                                Case = BetSizingHelper.ActionHitCase(checkData.HitedAction, x, player),
+                                Case = checkData.HitCaseOpp.Case && BetSizingHelper.ActionHitCase(checkData.HitedAction, x, player),
                                 Opp = BetSizingHelper.ActionHitOpp(checkData.HitedAction, x, player, hand)
                             })
                             .Where(x => x.Case || x.Opp).ToList();
