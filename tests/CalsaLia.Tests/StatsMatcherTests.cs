@@ -40,7 +40,6 @@ namespace CalsaLia.Tests
         {
             using var dir = new TempDirectory();
             using var db = new TestDatabase();
-            TestDatabase.ImportAndBuild("pacific_cash.txt", "pacific_filter_hands.txt", "wpn_cash.txt");
             Workflow.RegisterInstance(NewRepository());
             Workflow.RegisterInstance(new Factory<Filter>(new ObjectCopierProto(), false));
 
@@ -82,12 +81,7 @@ namespace CalsaLia.Tests
                 IsStacksizeInBB = true,
                 PlayersCount = new Range(2, 10)
             });
-            UnbuiltHandsProvider.ClearAllStatistics();
-            var cache = Workflow.Get<PsdCache>();
-            var helper = new BuildStatsHelper(cache);
-            foreach (var hand in Workflow.Get<IUnbuiltHandsProvider>().GetUnbuiltHands().ToList())
-                helper.HandleHand(hand);
-            cache.FlushAllItems();
+            TestDatabase.ImportAndBuild("pacific_cash.txt", "pacific_filter_hands.txt", "wpn_cash.txt");
 
             var pacificHero = "Hero".ToNicknameRoom(Rooms.Pacific);
             var wpnHero = "hero".ToNicknameRoom(Rooms.WinningPokerNetwork);

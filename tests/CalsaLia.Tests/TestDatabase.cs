@@ -37,14 +37,14 @@ namespace CalsaLia.Tests
 
         /// <summary>
         /// Registers what building statistics reads besides the base stats the import fills:
-        /// tournament infos, filters and filter groups.
+        /// tournament infos, the filters saved in the program's folder and filter groups.
         /// </summary>
         public static void RegisterStatsBuildServices()
         {
             Workflow.RegisterInstance(new TournamentInfoRepository());
             Workflow.RegisterInstance(new PreparedFiltersRepository());
             Workflow.RegisterInstance(new FilterCheckProxyProvider());
-            Workflow.RegisterInstance(new Repository<Filter>(new SaveLoadObjectProto(), "", ".flt", ""));
+            Workflow.RegisterInstance(new Repository<Filter>(new SaveLoadObjectProto(), PathsProvider.GetAbsoluteDir<Filter>(), PathsProvider.GetExtension<Filter>(), PathsProvider.BinDirectory).Load());
             Workflow.RegisterInstance(new Repository<FilterGroup>(new SaveLoadObjectProto(), "", ".fgr", ""));
         }
 
