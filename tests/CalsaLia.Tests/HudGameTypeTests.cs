@@ -89,6 +89,18 @@ namespace CalsaLia.Tests
             FreshGameTypes();
         }
 
+        // The kinds the game type rule asks are in the table's name, before the player's.
+        [Fact]
+        public void AWpnTableTitleGivesTheKindsInItsName()
+        {
+            var helper = TableTitleDataHelperFactory.GeTableTitleDataHelper(Rooms.WinningPokerNetwork);
+            var cap = helper.GetData("Nickelodeon [NL] Cap (6 Max)");
+            var limit = helper.GetData("newsplash4 [NL] Fixed - Hero");
+
+            Assert.Equal(("Nickelodeon [NL] Cap (6 Max)", true, false), (cap.TableName, cap.IsCap, cap.IsLimit));
+            Assert.Equal(("newsplash4 [NL] Fixed", false, true), (limit.TableName, limit.IsCap, limit.IsLimit));
+        }
+
         [Fact]
         public void TheGameTypeRuleAsksOnlyWhatItsFlagsAndRangesSay()
         {

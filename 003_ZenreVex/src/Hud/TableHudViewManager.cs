@@ -359,14 +359,15 @@ namespace ZenreVex.Hud
 
             var res = new TableTitleData { TableTitle = tableTitle };
             // The name is everything before the first '-', so the player suffix is dropped; a name
-            // that itself holds '-' is cut short.
+            // that itself holds '-' is cut short. The kinds are looked for before the name is read
+            // past, in the name.
             new StringReader(tableTitle)
-                .ReadUntil('-', x => res.TableName = x.Trim())
                 .On("Cap", (r) => res.IsCap = true)
                 .On("Omaha", (r) => res.IsOmaha = true)
                 .On("Fixed", (r) => res.IsLimit = true)
                 .On("Pot Limit", (r) => res.IsPotLimit = true)
-                .On("Table ", _ => res.IsTourney = true);
+                .On("Table ", _ => res.IsTourney = true)
+                .ReadUntil('-', x => res.TableName = (x ?? tableTitle).Trim());
 
             res.IsHoldem = !res.IsOmaha;
             return res;
