@@ -73,6 +73,9 @@ namespace ZenreVex.DataView
                     MovingHelper.SetCondition(result, () => !ConfigHudGeneral.I.IsHudLocked);
                     MovingHelper.SetPublishBoolEventContinuosly(result, true);
                     MovingHelper.AddMovedHandler(result, OnStatPageItemMoved);
+                    // The moves are kept step by step and saved once the item is let go; the
+                    // release of a drag is marked handled.
+                    result.AddHandler(UIElement.MouseUpEvent, new MouseButtonEventHandler((s, e) => ConfigHudDeltas.I.Save()), true);
                 }
 
                 result.MouseLeftButtonDown += OnLeftMouseDown;

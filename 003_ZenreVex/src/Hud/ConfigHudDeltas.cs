@@ -54,7 +54,7 @@ namespace ZenreVex.Hud
 
         /// <summary>
         /// Adds the move, as fractions of the table's width and height, to the delta the
-        /// parameters hit, or keeps it as a new one, and saves. With the replayer synchronized with
+        /// parameters hit, or keeps it as a new one; the moved item saves when it is let go. With the replayer synchronized with
         /// the tables a move on the replayer is kept as a table's, the only kind then hit.
         /// </summary>
         public void AddDelta(HudDeltaParams pars, Point delta)
@@ -71,7 +71,6 @@ namespace ZenreVex.Hud
                     IsReplayer = pars.IsReplayer && !ConfigReplayer.I.SynscronizeHUDWithRealGame
                 });
             userDelta.Delta = new Point(userDelta.Delta.X + delta.X, userDelta.Delta.Y + delta.Y);
-            Save();
         }
     }
 }
