@@ -76,6 +76,26 @@ namespace CalsaLia.Tests
             FreshGameTypes();
         }
 
+        // A HUD item's popup shows the popup profile of the hand's game type; a game type with
+        // none chosen takes the first one.
+        [Fact]
+        public void EveryGameTypeGetsAPopupProfile()
+        {
+            using var dir = new TempDirectory();
+            var gameTypes = FreshGameTypes();
+            // As ModelModule registers them; its telemetry needs WPF.
+            Workflow.RegisterInstance(new Repository<PopupProfile>(new SaveLoadObjectProto(), PathsProvider.GetAbsoluteDir<PopupProfile>(), PathsProvider.PopupProfileExtension, PathsProvider.BinDirectory));
+            var factory = new PopupProfileFactory(new ObjectCopierProto(), false);
+            Workflow.RegisterInstance<IProfileForGametypeProvider>(new ProfilesForGametypeProvider());
+            var first = factory.CreateObject();
+            var second = factory.CreateObject();
+            gameTypes.GameTypes[1].PopupProfileId = second.Id;
+
+            var provider = Workflow.Get<IProfileForGametypeProvider>();
+            Assert.Equal((first.Id, second.Id), (provider.GetPopupProfile(gameTypes.GameTypes[0].GameType).Id, provider.GetPopupProfile(gameTypes.GameTypes[1].GameType).Id));
+            FreshGameTypes();
+        }
+
         [Fact]
         public void HandsOfFilesAreBuiltUnderTheGameTypeTheyFit()
         {

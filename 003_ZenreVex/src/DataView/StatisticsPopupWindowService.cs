@@ -24,6 +24,7 @@ namespace ZenreVex.DataView
             context.PopupProfile = Workflow.Get<IProfileForGametypeProvider>().GetPopupProfile(gameTypeOption.GameType);
             var notesProvider = Workflow.Get<PlayerNotesProvider>();
             var notes = notesProvider.GetNotes(psd.Player);
+            context.NoteGroups = notesProvider.GetNoteGroups(notes);
             var data = new StatisticsViewData
             {
                 Psd = psd,
@@ -31,7 +32,7 @@ namespace ZenreVex.DataView
                 GameTypeOption = gameTypeOption,
                 GameTypeStatData = psd.GetGameTypeStatData(gameTypeOption.Id),
                 PlayerNotes = notes,
-                NoteGroups = notesProvider.GetNoteGroups(notes)
+                NoteGroups = context.NoteGroups
             };
 
             var window = WindowsPositionHelper.ReduceHeightToFitWorkingArea(new PopupWindow(5, 5)

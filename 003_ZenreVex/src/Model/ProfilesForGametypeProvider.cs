@@ -7,9 +7,8 @@ using ZenreVex.Poker;
 namespace ZenreVex.Model
 {
     /// <summary>
-    /// The profiles chosen for the game type in ConfigGameTypes; null when none is chosen or the
-    /// chosen one is not loaded, but for the HUD profile, which then is the first one, the one the
-    /// HUD editor opens.
+    /// The profiles chosen for the game type in ConfigGameTypes; when none is chosen or the chosen
+    /// one is not loaded, the first one, the one its editor opens.
     /// </summary>
     public class ProfilesForGametypeProvider : IProfileForGametypeProvider
     {
@@ -20,7 +19,7 @@ namespace ZenreVex.Model
 
         public PopupProfile GetPopupProfile(GameType hand)
         {
-            return ConfigGameTypes.I.GetPopupProfileId(hand).GetEntity<PopupProfile>();
+            return ConfigGameTypes.I.GetPopupProfileId(hand).GetEntity<PopupProfile>() ?? Workflow.Get<Repository<PopupProfile>>()?.ListObjects.FirstOrDefault();
         }
     }
 }
