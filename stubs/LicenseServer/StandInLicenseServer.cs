@@ -34,6 +34,13 @@ namespace LicenseServer
 
         public string UpdateFilePath => Path.Combine(_updateFolder, "update.zip");
 
+        /// <summary>
+        /// The ports the listeners were given once started; port 0 asks for any free one.
+        /// </summary>
+        public int RequestPort => ((IPEndPoint)_requestListener.LocalEndpoint).Port;
+
+        public int FileRequestPort => ((IPEndPoint)_fileListener.LocalEndpoint).Port;
+
         public void Start()
         {
             _requestListener.Start();

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using ClientServerCommon;
 using Common;
@@ -16,7 +14,7 @@ namespace CalsaLia.Tests
 {
     /// <summary>
     /// The client's exchange with the licence server stand-in, started in-process on 127.0.0.1 at
-    /// free ports written to the program's setting.
+    /// the free ports its listeners were given, written to the program's setting.
     /// </summary>
     public class LicenseServerTests : IDisposable
     {
@@ -43,22 +41,13 @@ namespace CalsaLia.Tests
             public void OnDownloadCompleted() { }
         }
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         public LicenseServerTests()
         {
             ConfigLicenseServer.I.ServerIp = "127.0.0.1";
-            ConfigLicenseServer.I.RequestPort = FreePort();
-            ConfigLicenseServer.I.FileRequestPort = FreePort();
-            _server = new StandInLicenseServer(ServersProvider.ServerInfo.ServerIp, ServersProvider.ServerInfo.RequestPort, ServersProvider.ServerInfo.FileRequestPort, _directory.Path);
+            _server = new StandInLicenseServer(ServersProvider.ServerInfo.ServerIp, 0, 0, _directory.Path);
             _server.Start();
+            ConfigLicenseServer.I.RequestPort = _server.RequestPort;
+            ConfigLicenseServer.I.FileRequestPort = _server.FileRequestPort;
             _sender.RequestKeyUntilConnectedAsync(new StatusObserver()).Wait();
         }
 

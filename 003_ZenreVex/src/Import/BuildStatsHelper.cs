@@ -162,31 +162,33 @@ namespace ZenreVex.Import
                             }
 
                             // When this player is the configured hero, every other player at the
-                            // table also gets hero-versus-opponent data. This runs outside the psd
-                            // lock.
+                            // table also gets hero-versus-opponent data, changed under that
+                            // player's psd lock.
                             if (playerCheckData.Player.Nickname == hand.HeroPlayerByConfig?.Nickname)
                             {
                                 foreach (var playerNickname in
                                     hand.Players.Select(x => x.Nickname).NotEqual(hand.HeroPlayerByConfig.Nickname))
                                 {
                                     psd = PsdCache.GetItem(playerNickname.ToNicknameRoom(hand.Room));
-
-                                    foreach (var filterCheckProxyIdToCheckFilterData in
-                                        playerCheckData.FilterDatas.Where(x => x.Value.HitCaseOpp.Opp))
+                                    lock (psd)
                                     {
-                                        herofilterStatData = psd.GetHerosFilterStatDataOrCreate(
-                                            filterCheckProxyIdToCheckFilterData.Key,
-                                            hand.GameTypeOption.Id);
+                                        foreach (var filterCheckProxyIdToCheckFilterData in
+                                            playerCheckData.FilterDatas.Where(x => x.Value.HitCaseOpp.Opp))
+                                        {
+                                            herofilterStatData = psd.GetHerosFilterStatDataOrCreate(
+                                                filterCheckProxyIdToCheckFilterData.Key,
+                                                hand.GameTypeOption.Id);
 
-                                        // IsVsHero is true only when the opponent made the last
-                                        // non-fold action before the hit or was still in the hand.
-                                        psd.UpdateFilterStat(herofilterStatData, filterCheckProxyIdToCheckFilterData.Value.Do(x => x.IsVsHero = x.HitedAction != null && (x.HitedAction.PreviousNonFoldAction?.Nickname == playerNickname || x.HitedAction.VillainsLeftInHand.Contains(playerNickname))));
+                                            // IsVsHero is true only when the opponent made the last
+                                            // non-fold action before the hit or was still in the hand.
+                                            psd.UpdateFilterStat(herofilterStatData, filterCheckProxyIdToCheckFilterData.Value.Do(x => x.IsVsHero = x.HitedAction != null && (x.HitedAction.PreviousNonFoldAction?.Nickname == playerNickname || x.HitedAction.VillainsLeftInHand.Contains(playerNickname))));
 
-                                        if (updateCachedDatas)
-                                            psd.UpdateCachedHerosFilterStatData(filterCheckProxyIdToCheckFilterData.Key, hand.GameTypeOption.Id, filterCheckProxyIdToCheckFilterData.Value);
+                                            if (updateCachedDatas)
+                                                psd.UpdateCachedHerosFilterStatData(filterCheckProxyIdToCheckFilterData.Key, hand.GameTypeOption.Id, filterCheckProxyIdToCheckFilterData.Value);
+                                        }
+
+                                        psd.GetHerosGameTypeDateOrCreate(hand.GameTypeOption.Id).IncrementHandsCount().IncrementAmountWon(playerCheckData.AmountWon / hand.BBAmount);
                                     }
-
-                                    psd.GetHerosGameTypeDateOrCreate(hand.GameTypeOption.Id).IncrementHandsCount().IncrementAmountWon(playerCheckData.AmountWon / hand.BBAmount);
                                 }
                             }
                         }
