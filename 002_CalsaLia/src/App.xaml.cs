@@ -44,6 +44,7 @@ namespace CalsaLia
 				{
 					MessageBox.Show("32bit OS is not supported by this instanse. Please, download 32bit installer of CalsaLia");
 					ApplicationHelper.ShutDown();
+					return;
 				}
 
 				// Waits up to 5000 ms for another instance before refusing to start; return keeps
