@@ -117,16 +117,19 @@ namespace ZenreVex.Common
                 // Sender is null here, unlike the setters, which pass this.
                 this.PreviewAlignmentChanged(null, EventArgs.Empty);
 
-                // The comparisons avoid an extra setter call and its events when an axis already
-                // matches the flags.
-                if (this.SelectedVerticalAlignment != this.GetVerticalAlignment())
+                // Both axes are read before either setter rebuilds the flags. The comparisons avoid
+                // an extra setter call and its events when an axis already matches the flags.
+                var vertical = this.GetVerticalAlignment();
+                var horizontal = this.GetHorizontalAlignment();
+
+                if (this.SelectedVerticalAlignment != vertical)
                 {
-                    this.SelectedVerticalAlignment = this.GetVerticalAlignment();
+                    this.SelectedVerticalAlignment = vertical;
                 }
 
-                if (this.SelectedHorizontalAlignment != this.GetHorizontalAlignment())
+                if (this.SelectedHorizontalAlignment != horizontal)
                 {
-                    this.SelectedHorizontalAlignment = this.GetHorizontalAlignment();
+                    this.SelectedHorizontalAlignment = horizontal;
                 }
 
                 this.AlignmentChanged(null, EventArgs.Empty);
