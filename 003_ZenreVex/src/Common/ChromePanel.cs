@@ -173,9 +173,9 @@ namespace ZenreVex.Common
 		/// </param>
 		private void OnDragInitiated(object sender, RoutedEventArgs e)
 		{
-			// Ignores new drag starts while a drag is in progress, so dragInitiator and dragSlots
-			// stay bound to one item.
-			if (this.dragMode)
+			// Ignores new drag starts while a drag or its return animation is in progress, so
+			// dragInitiator and dragSlots stay bound to one item.
+			if (this.dragMode || this.dragFinishAnimating)
 			{
 				return;
 			}
@@ -295,7 +295,7 @@ namespace ZenreVex.Common
 					var draggedSlotRight = bounds.TopRight.X;
 					var draggedSlotLeft = bounds.X;
 
-					foreach (var anotherSlot in this.dragSlots.Where(x => !x.IsDragInitiatorSlot).ToList())
+					foreach (var anotherSlot in (deltaX > 0 ? this.dragSlots : Enumerable.Reverse(this.dragSlots)).Where(x => !x.IsDragInitiatorSlot).ToList())
 					{
 						if (deltaX > 0)
 						{
@@ -337,7 +337,7 @@ namespace ZenreVex.Common
 
 					var draggedSlotTop = bounds.Y;
 					var draggedSlotBottom = bounds.BottomRight.Y;
-					foreach (var anotherSlot in this.dragSlots.Where(x => !x.IsDragInitiatorSlot).ToList())
+					foreach (var anotherSlot in (deltaY > 0 ? this.dragSlots : Enumerable.Reverse(this.dragSlots)).Where(x => !x.IsDragInitiatorSlot).ToList())
 					{
 						if (deltaY > 0)
 						{
