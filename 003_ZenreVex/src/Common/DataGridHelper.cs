@@ -273,8 +273,12 @@ namespace ZenreVex.Common
                 if (dpd != null)
                 {
                     // The descriptor keeps a strong reference to the grid while this handler stays
-                    // attached, and it is never removed.
+                    // attached, so it is removed on Unloaded and attached again on Loaded.
                     dpd.AddValueChanged(element, OnItemsSourceChanged);
+                    element.Unloaded -= OnGridUnloaded;
+                    element.Unloaded += OnGridUnloaded;
+                    element.Loaded -= OnGridLoaded;
+                    element.Loaded += OnGridLoaded;
                 }
 
                 SetSubscribedOnItemsChanged(element, true);
@@ -285,6 +289,42 @@ namespace ZenreVex.Common
             if (e.OldValue != e.NewValue)
             {
                 DoSorting((DataGrid)obj, (string)e.NewValue);
+            }
+        }
+
+        private static void OnGridUnloaded(object sender, RoutedEventArgs e)
+        {
+            DataGrid element = (DataGrid)sender;
+            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(System.Windows.Controls.ItemsControl.ItemsSourceProperty, typeof(DataGrid));
+            if (dpd != null && GetSubscribedOnItemsChanged(element))
+            {
+                dpd.RemoveValueChanged(element, OnItemsSourceChanged);
+                SetSubscribedOnItemsChanged(element, false);
+                element.SetValue(UnloadedItemsSourceProperty, element.ItemsSource);
+            }
+        }
+
+        /// <summary>
+        /// The ItemsSource held when the listener was removed, so a change made while unloaded
+        /// still sorts again on Loaded.
+        /// </summary>
+        private static readonly DependencyProperty UnloadedItemsSourceProperty =
+              DependencyProperty.RegisterAttached("UnloadedItemsSource", typeof(object), typeof(DataGridHelper),
+              new PropertyMetadata(null));
+
+        private static void OnGridLoaded(object sender, RoutedEventArgs e)
+        {
+            DataGrid element = (DataGrid)sender;
+            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(System.Windows.Controls.ItemsControl.ItemsSourceProperty, typeof(DataGrid));
+            if (dpd != null && !GetSubscribedOnItemsChanged(element))
+            {
+                dpd.AddValueChanged(element, OnItemsSourceChanged);
+                SetSubscribedOnItemsChanged(element, true);
+                if (element.ItemsSource != element.GetValue(UnloadedItemsSourceProperty))
+                {
+                    OnItemsSourceChanged(element, EventArgs.Empty);
+                }
+                element.ClearValue(UnloadedItemsSourceProperty);
             }
         }
 
