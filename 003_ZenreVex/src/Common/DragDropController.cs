@@ -157,9 +157,12 @@ namespace ZenreVex.Common
 		{
 			FrameworkElement el = null;
 			
-			// The preview is moved before the dragInfo check, so it keeps following the mouse over
-			// every target.
-			Correct(e.GetPosition(dragWindow));
+			// The preview is moved before the target is asked, so it keeps following the mouse over
+			// every target; a drag not started here has no preview to move.
+			if (dragInfo != null)
+			{
+				Correct(e.GetPosition(dragWindow));
+			}
 			el = s as FrameworkElement;
 
 			if (dragInfo == null)
@@ -370,7 +373,7 @@ namespace ZenreVex.Common
 				// LEFT is 200 - 180 + 30 - 50 = 0.
 				double LEFT = dWPosition.X - offset.X + inDragWindowOffset.X - dragAdorner.ActualWidth / 2;
 
-				dragAdorner.SetPosition(LEFT, dWPosition.Y - offset.Y + dragWindowOffset.Y + 15);
+				dragAdorner.SetPosition(LEFT, dWPosition.Y - offset.Y + inDragWindowOffset.Y + 15);
 			}
 		}
 
