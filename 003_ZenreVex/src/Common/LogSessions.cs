@@ -75,9 +75,12 @@ namespace ZenreVex.Common
             // Every table, name-mask and player session follows the Hud flag, so HUD logging
             // switches on and off as one group.
             Hud.Active = ConfigLogging.I.EnableHudLogging;
-            tableNameMaskSessions.Values.ForEach(x => x.Active = ConfigLogging.I.EnableHudLogging);
-            tableSessions.Values.ForEach(x => x.Active = ConfigLogging.I.EnableHudLogging);
-            playerSessions.Values.ForEach(x => x.Active = ConfigLogging.I.EnableHudLogging);
+            lock (locker)
+            {
+                tableNameMaskSessions.Values.ForEach(x => x.Active = ConfigLogging.I.EnableHudLogging);
+                tableSessions.Values.ForEach(x => x.Active = ConfigLogging.I.EnableHudLogging);
+                playerSessions.Values.ForEach(x => x.Active = ConfigLogging.I.EnableHudLogging);
+            }
 
             AutoImport.Active = ConfigLogging.I.EnableAutoImportLogging;
             Database.Active = ConfigLogging.I.EnableDatabaseLogging;
@@ -108,20 +111,23 @@ namespace ZenreVex.Common
         {
             var key = new TableKey {Player = player, TableName = tableName};
 
-            SessionAdvanced session;
-            if (playerSessions.TryGetValue(key, out session))
+            lock (locker)
             {
+                SessionAdvanced session;
+                if (playerSessions.TryGetValue(key, out session))
+                {
+                    return session;
+                }
+
+                // The session name is the nickname and table name joined by a comma, for example
+                // "Bob,Table 5".
+                session = new SessionAdvanced(SiAuto.Si, player.Nickname + "," + tableName, Telemetric.Main);
+                // New sessions take the current Hud flag, since the options handler only updates
+                // sessions that already exist.
+                session.Active = ConfigLogging.I.EnableHudLogging;
+                playerSessions.Add(key, session);
                 return session;
             }
-
-            // The session name is the nickname and table name joined by a comma, for example
-            // "Bob,Table 5".
-            session = new SessionAdvanced(SiAuto.Si, player.Nickname + "," + tableName, Telemetric.Main);
-            // New sessions take the current Hud flag, since the options handler only updates
-            // sessions that already exist.
-            session.Active = ConfigLogging.I.EnableHudLogging;
-            playerSessions.Add(key, session);
-            return session;
         }
 
         /// <summary>
