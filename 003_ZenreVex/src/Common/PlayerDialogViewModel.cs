@@ -184,8 +184,8 @@ namespace ZenreVex.Common
 
         public IEnumerable<NicknameRoom> GetSelectedPlayers()
         {
-            // Null when the selection is not a players provider; callers must handle that.
-            return (SelectedObject as IPlayersProvider)?.GetPlayers();
+            // Null when nothing usable is selected; callers must handle that.
+            return SelectedPlayersProvider?.GetPlayers();
         }
 
         private bool CanSelectPlayer(NicknameRoom nicknameRoom)
