@@ -153,6 +153,8 @@ namespace ZenreVex.Common
                     continue;
 
                 column.Apply(gridColumn, Columns.Count, Items.SortDescriptions);
+                if (gridColumn.SortDirection.HasValue)
+                    Items.SortDescriptions.Add(new SortDescription(gridColumn.SortMemberPath, gridColumn.SortDirection.Value));
             }
         }
     }
