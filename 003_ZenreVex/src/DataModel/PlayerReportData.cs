@@ -11,9 +11,9 @@ namespace ZenreVex.DataModel
     public class PlayerReportData
     {
         [ProtoMember(1)]
-        public SortedSet<ReportHandData> CashDatas;
+        public SortedSet<ReportHandData> CashDatas = new SortedSet<ReportHandData>();
         [ProtoMember(2)]
-        public SortedSet<ReportHandData> TourneysDatas;
+        public SortedSet<ReportHandData> TourneysDatas = new SortedSet<ReportHandData>();
 
         /// <summary>
         /// Every Add method takes this lock, so merges from several threads do not interleave.
