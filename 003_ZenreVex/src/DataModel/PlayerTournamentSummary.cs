@@ -84,7 +84,7 @@ namespace ZenreVex.DataModel
                 return null;
 
             var totalMoneyInvested = this.TotalMoneyInvested(info);
-            return totalMoneyInvested.Value.ToDollar(info.Currency);
+            return totalMoneyInvested?.ToDollar(info.Currency);
         }
 
         /// <summary>
