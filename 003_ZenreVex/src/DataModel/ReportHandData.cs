@@ -670,10 +670,10 @@ namespace ZenreVex.DataModel
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public int CompareTo(ReportHandData other)
     {
-      // Records are ordered by Date only.
+      // Records are ordered by Date, then by HandId.
       int res = Date.CompareTo(other.Date);
       if (res == 0)
-        return 1;
+        return HandId.CompareTo(other.HandId);
       return res;
     }
 
