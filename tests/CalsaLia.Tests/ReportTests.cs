@@ -44,5 +44,13 @@ namespace CalsaLia.Tests
             rows.Sort(sorter.Compare);
             Assert.Equal(new object[] { Positions.BTN, Positions.MP, Positions.UTG }, rows.Select(x => x.Title));
         }
+
+        [Fact]
+        public void MergingStatDataWithoutCasesKeepsTheProfitAverageOfLaterMerges()
+        {
+            var merged = new StatData().AddData(new StatData());
+            merged.AddData(new StatData { Cases = 2, ActionProfitAverage = 3, ActionProfitDispersion = 1 });
+            Assert.Equal((3f, 1f), (merged.ActionProfitAverage, merged.ActionProfitDispersion));
+        }
     }
 }

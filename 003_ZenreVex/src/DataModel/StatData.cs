@@ -95,13 +95,16 @@ namespace ZenreVex.DataModel
                 }
             }
 
-            // The combined mean weights each side by its Cases. If both Cases are zero this
-            // divides 0 by 0, which gives NaN for float.
-            float newActionProfitAverage = ( statData.ActionProfitAverage * statData.Cases + this.ActionProfitAverage * this.Cases ) / ( statData.Cases + this.Cases );
-            // This must run before ActionProfitAverage and Cases are overwritten below, because
-            // the merge formula reads both sides' old averages and counts.
-            ActionProfitDispersion = GetMergedActionProfitDispersion( ActionProfitDispersion, ActionProfitAverage, Cases, statData.ActionProfitDispersion, statData.ActionProfitAverage, statData.Cases, newActionProfitAverage );
-            ActionProfitAverage = (float)newActionProfitAverage;
+            // The combined mean weights each side by its Cases. It is skipped when both Cases are
+            // zero, since 0 divided by 0 gives NaN for float.
+            if( statData.Cases + this.Cases != 0 )
+            {
+                float newActionProfitAverage = ( statData.ActionProfitAverage * statData.Cases + this.ActionProfitAverage * this.Cases ) / ( statData.Cases + this.Cases );
+                // This must run before ActionProfitAverage and Cases are overwritten below, because
+                // the merge formula reads both sides' old averages and counts.
+                ActionProfitDispersion = GetMergedActionProfitDispersion( ActionProfitDispersion, ActionProfitAverage, Cases, statData.ActionProfitDispersion, statData.ActionProfitAverage, statData.Cases, newActionProfitAverage );
+                ActionProfitAverage = (float)newActionProfitAverage;
+            }
             // Cases is added only after the average and dispersion are merged, since both formulas
             // use the counts from before the merge.
             this.Cases += statData.Cases;
