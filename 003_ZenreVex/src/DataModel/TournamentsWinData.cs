@@ -50,8 +50,7 @@ namespace ZenreVex.DataModel
         public Currencies Currency => ConfigCurrencies.I.MainCurrency;
 
         /// <summary>
-        /// Roi is NaN after dividing zero by zero, for example merging two empty instances; that is
-        /// shown as 0 percent.
+        /// A NaN Roi, as records stored by older versions may hold, is shown as 0 percent.
         /// </summary>
         public double RoiInPercents =>
             double.IsNaN(Roi) ? 0 : Roi * 100;
@@ -83,7 +82,8 @@ namespace ZenreVex.DataModel
             {
                 Prizes += bounty;
 
-                Roi = (Roi * CompletedTournamentsCount + bounty / buyIn) / CompletedTournamentsCount;
+                if (CompletedTournamentsCount > 0)
+                    Roi = (Roi * CompletedTournamentsCount + bounty / buyIn) / CompletedTournamentsCount;
             }
         }
 
@@ -93,7 +93,8 @@ namespace ZenreVex.DataModel
             {
                 BuyIns += buyIn;
 
-                Roi = (Roi * CompletedTournamentsCount - 1) / CompletedTournamentsCount;
+                if (CompletedTournamentsCount > 0)
+                    Roi = (Roi * CompletedTournamentsCount - 1) / CompletedTournamentsCount;
             }
         }
 
@@ -104,7 +105,8 @@ namespace ZenreVex.DataModel
                 Prizes += data.Prizes;
                 BuyIns += data.BuyIns;
 
-                Roi = (Roi * CompletedTournamentsCount + data.Roi * data.CompletedTournamentsCount) / (CompletedTournamentsCount + data.CompletedTournamentsCount);
+                if (CompletedTournamentsCount + data.CompletedTournamentsCount > 0)
+                    Roi = (Roi * CompletedTournamentsCount + data.Roi * data.CompletedTournamentsCount) / (CompletedTournamentsCount + data.CompletedTournamentsCount);
             }
             CompletedTournamentsCount += data.CompletedTournamentsCount;
             HandsCount += data.HandsCount;
