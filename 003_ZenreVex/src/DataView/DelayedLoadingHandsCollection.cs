@@ -33,17 +33,25 @@ namespace ZenreVex.DataView
     {
       if (handIds.Count > LoadedHandIndex + 1)
       {
+        int index = LoadedHandIndex + 1;
+        LoadedHandIndex = index;
         // The database read runs off the UI thread; the rest of the method resumes on the caller's
         // context.
-        var hand = await Task.Factory.StartNew(ConstructNextHand);
+        var hand = await Task.Factory.StartNew(() => HandsFromDatabaseProvider.GetHand(handIds[index]));
         // The hand is shown from the first known player in the same room who sat in it; if none
         // matches, player is null.
         var player = playersProvider.GetPlayers().FirstOrDefault(x => hand.Room == x.Room && hand.GetPlayer(x.Nickname) != null);
-        HandInTabsData data = new HandInTabsData(hand, player.Nickname);
-        Add(data);
-        // The index advances only after Add, so overlapping calls can read the same index and add
-        // one hand twice.
-        LoadedHandIndex = LoadedHandIndex + 1;
+        if (player != null)
+        {
+          HandInTabsData data = new HandInTabsData(hand, player.Nickname);
+          Add(data);
+        }
+        else
+        {
+          // No Add means no CollectionChanged to start the next load, so it is started here.
+          LoadNextHandAsync();
+        }
+        // The index advanced before the read, so overlapping calls each take a different hand.
       }
     }
 
