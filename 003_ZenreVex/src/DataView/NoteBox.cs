@@ -160,7 +160,17 @@ namespace ZenreVex.DataView
 		public void SetCaretAfterFirstBlock()
 		{
 			DispatcherHelper.Invoke(new Action(this.FocusForCaretAfterFirstBlock), System.Windows.Threading.DispatcherPriority.Input);
-			base.CaretPosition = base.Document.Blocks.FirstBlock.Cast<Paragraph>().Inlines.FirstInline.ContentEnd;
+			Paragraph paragraph = base.Document.Blocks.FirstBlock as Paragraph;
+			if (paragraph == null)
+			{
+				return;
+			}
+			if (paragraph.Inlines.FirstInline != null)
+			{
+				base.CaretPosition = paragraph.Inlines.FirstInline.ContentEnd;
+				return;
+			}
+			base.CaretPosition = paragraph.ContentEnd;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
