@@ -67,14 +67,14 @@ namespace ZenreVex.DataView
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RecreateCellsRenderData()
 		{
-			// The last cell's hand id is used as a marker: the cells are rebuilt only if some
-			// existing cell already holds that id. A null chain or an id of zero leaves the cells
+			// The last cell's hand id is used as a marker: the cells are rebuilt only if no
+			// existing cell holds that id yet. A null chain or an id of zero leaves the cells
 			// untouched.
 			int? lastHandId = statViewData.GameTypeStatData?.GetStatData(options.FilterId)
 									?.PreflopDiagramData?.PreflopCellDatas?.LastOrDefault()
 									.HandId;
 
-			if (lastHandId.HasValue && lastHandId.Value != 0 && Cells.Any(x => x.CallHands.Contains(lastHandId.Value) || x.RaiseHands.Contains(lastHandId.Value)))
+			if (lastHandId.HasValue && lastHandId.Value != 0 && !Cells.Any(x => x.CallHands.Contains(lastHandId.Value) || x.RaiseHands.Contains(lastHandId.Value)))
 			{
 				RequiresUpdate = true;
 				// The cells are cleared before they are rebuilt, because RecreateCellsRenderData2
