@@ -198,7 +198,7 @@ namespace ZenreVex.DataView
 			set
 			{
 				fishVpip = value;
-				RaisePropertyChanged("MaxFishVpip");
+				RaisePropertyChanged("FishVpip");
 			}
 		}
 
