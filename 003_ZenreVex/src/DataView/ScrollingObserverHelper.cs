@@ -39,7 +39,7 @@ namespace ZenreVex.DataView
                 {
                   // The observer is read at event time, so a later value of the property is used
                   // by the handler already attached.
-                  GetVerticalScrollingObserver(d).OnVerticalScroll(scrollViewer.ExtentHeight, scrollViewer.VerticalOffset,
+                  GetVerticalScrollingObserver(d)?.OnVerticalScroll(scrollViewer.ExtentHeight, scrollViewer.VerticalOffset,
                     scrollViewer.ViewportHeight);
                 }
               }
