@@ -15,9 +15,9 @@ namespace ZenreVex.DataView
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            StatisticsViewData data = (StatisticsViewData) values[0];
+            StatisticsViewData data = values[0] as StatisticsViewData;
 
-            StatisticsViewContext context = (StatisticsViewContext) values[1];
+            StatisticsViewContext context = values[1] as StatisticsViewContext;
 
             // A missing data or context yields null, so the binding shows nothing rather than a
             // partial popup.
