@@ -212,14 +212,21 @@ namespace ZenreVex.Database
                 LogSessions.UserActions.LogMessage("User opens main popup from players' list \"{0}\", {1}", player.Nickname, player.Room);
 
                 // The cache lookup runs on a pool thread; a player with no cached data throws, and
-                // this async lambda cannot surface that to its caller.
-                var psd = await Task.Factory.StartNew(() => Workflow.Get<PsdCache>().GetPsd(player.Nickname.ToNicknameRoom(player.Room)));
-                if (psd == null)
-                    throw new InvalidOperationException("no data on the player");
-                // Prefers the game type of the other mode, opposite to IsInCashMode, and only
-                // falls back to the current mode's type when that one is null.
-                var majorgameType = psd.GetMajorGameType(!IsInCashMode) ?? psd.GetMajorGameType(IsInCashMode);
-                StatisticsPopupService.ShowMainPopup(player.Nickname, player.Room, majorgameType, new StatisticsViewContext {IsOpenedFromPlayersList = true}, psd : psd);
+                // this async lambda cannot surface that to its caller, so it is logged here.
+                try
+                {
+                    var psd = await Task.Factory.StartNew(() => Workflow.Get<PsdCache>().GetPsd(player.Nickname.ToNicknameRoom(player.Room)));
+                    if (psd == null)
+                        throw new InvalidOperationException("no data on the player");
+                    // Prefers the game type of the other mode, opposite to IsInCashMode, and only
+                    // falls back to the current mode's type when that one is null.
+                    var majorgameType = psd.GetMajorGameType(!IsInCashMode) ?? psd.GetMajorGameType(IsInCashMode);
+                    StatisticsPopupService.ShowMainPopup(player.Nickname, player.Room, majorgameType, new StatisticsViewContext {IsOpenedFromPlayersList = true}, psd : psd);
+                }
+                catch (Exception ex)
+                {
+                    LogSessions.Main.LogException("Opening the main popup from the players' list", ex);
+                }
             }
         );
 
