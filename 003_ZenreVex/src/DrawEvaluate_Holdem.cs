@@ -230,7 +230,7 @@ namespace ZenreVex
                 //нет двухсторонеего стрита, есть только до туза включительно вверх или вниз
                 if (max == 14 || min == 1)
                 {
-                   gutShoutOut = max == 14 ? 14 : 1;
+                   gutShoutOut = max == 14 ? min - 1 : max + 1;
                    return 1; //gutsot
                 }
 

@@ -44,6 +44,19 @@ namespace CalsaLia.Tests
             Assert.False(gutshot.StraightDraw);
         }
 
+        // KQ on AJ9 and A9 on KQJ run J-Q-K-A and 9-J-Q-K, both filled only by a ten, and A2 on
+        // 34K is filled only by a five: gutshots, not straight draws.
+        [Fact]
+        public void GutshotsToBroadwayAndTheWheelNeedingOneRankAreNotStraightDraws()
+        {
+            foreach (var (hand, board) in new[] { ("KcQd", "AhJs9c"), ("Ac9d", "KhQsJc"), ("As2d", "3h4cKs") })
+            {
+                var draw = new DrawEvaluate_Holdem(hand.GetCards(), board.GetCards()).Evaluate();
+                Assert.True(draw.Gutshot, hand + board);
+                Assert.False(draw.StraightDraw, hand + board);
+            }
+        }
+
         [Fact]
         public void HandStrengthFilterMatchesThePlayersMadeHand()
         {
