@@ -754,7 +754,7 @@ namespace ZenreVex.FilterEditor
       set
       {
         isEffStacksizeInBB_ = value;
-        RaisePropertyChanged("IsEffStackOnFirstActionInBB");
+        RaisePropertyChanged("IsEffStacksizeInBB");
       }
     }
 
@@ -767,7 +767,7 @@ namespace ZenreVex.FilterEditor
       set
       {
         isEffStacksizeInM_ = value;
-        RaisePropertyChanged("IsInitialEffStacksizeInM");
+        RaisePropertyChanged("IsEffStacksizeInM");
       }
     }
 
@@ -780,7 +780,7 @@ namespace ZenreVex.FilterEditor
       set
       {
         effStacksizeRange_ = value;
-        RaisePropertyChanged("EffStackOnFirstActionRange");
+        RaisePropertyChanged("EffStacksizeRange");
       }
     }
 
@@ -793,7 +793,7 @@ namespace ZenreVex.FilterEditor
       set
       {
         isEffStacksizeAmongVpipedInBB_ = value;
-        RaisePropertyChanged("IsEffStackOnFirstActionAmongVpipedInBB");
+        RaisePropertyChanged("IsEffStacksizeAmongVpipedInBB");
       }
     }
 
@@ -806,7 +806,7 @@ namespace ZenreVex.FilterEditor
       set
       {
         isEffStacksizeAmongVpipedInM_ = value;
-        RaisePropertyChanged("IsEffStackOnFirstActionAmongVpipedInM");
+        RaisePropertyChanged("IsEffStacksizeAmongVpipedInM");
       }
     }
 
