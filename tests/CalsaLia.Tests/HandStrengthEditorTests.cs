@@ -84,6 +84,22 @@ namespace CalsaLia.Tests
             Assert.Equal(HandValues.TopPair, ((HandStrengthCardCell)tab.GetModel(new Filter()).HandStregth.Card.Items.Single()).TurnHandValueMask);
         }
 
+        // Undo as FilterViewModel.UndoExecute runs it, after a step that records none: the empty
+        // card opened for the next input stays.
+        [Fact]
+        public void UndoAfterCheckingAValueInTheEmptyCardKeepsTheNewEmptyCard()
+        {
+            var tab = Tab(null);
+            var panel = tab.ExpressionPanelPanel;
+            panel.Cards.Last().GetAllCells().Single().TurnHandValues.Single(x => x.Value == HandValues.TopPair).IsChecked = true;
+
+            if (tab.UndoRedoManager.HasUndoOperations)
+                tab.UndoRedoManager.Undo();
+
+            Assert.Equal(2, panel.Cards.Count);
+            Assert.True(panel.Cards.Last().IsEmpty);
+        }
+
         [Fact]
         public void AnEmptyExpressionIsStoredAsANewEmptyCard()
         {

@@ -334,7 +334,7 @@ namespace ZenreVex.FilterEditor
             if (!last.IsEmpty)
             {
                 // The empty card is given one cell so that it renders as an input slot.
-                AddCard(new HandStrengthCardViewModel(new HandStrengthCard() { Items = new List<ProtoObject>() { new HandStrengthCardCell() } }, undoRedo, this));
+                AddCard(new HandStrengthCardViewModel(new HandStrengthCard() { Items = new List<ProtoObject>() { new HandStrengthCardCell() } }, undoRedo, this), false);
             }
             else if (Cards.Count > 1 && Cards.PrevLast().IsEmpty)
             {
