@@ -101,9 +101,9 @@ namespace ZenreVex.FilterEditor
 			set
 			{
 				expressionPanelPanel = value;
-				// The raised name is "ExpressionPanel", not the property's own name, so bindings
-				// to ExpressionPanelPanel get no update from this setter.
-				RaisePropertyChanged("ExpressionPanel");
+				// The raised name is the property's own name, so bindings to ExpressionPanelPanel
+				// are updated by this setter.
+				RaisePropertyChanged("ExpressionPanelPanel");
 			}
 		}
 	}
