@@ -218,7 +218,7 @@ namespace ZenreVex.Hud
         private readonly FilterCheckProxyProvider _filterCheckProxyProvider;
         private SessionAdvanced _SessionAdvanced;
         private string Name;
-        public object _lockObject;
+        public object _lockObject = new object();
         public HudProfile HudProfile;
         public bool IsEditorsPreview = false;
         private ReplayerHandViewModel _currentReplayerHandViewModel;
