@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using System.Threading;
 using ClientServerCommon;
 using Common;
 using ZenreVex.Common;
@@ -415,8 +416,12 @@ namespace ZenreVex.Hud
     public void Dispose()
     {
       // Under the same lock as the hand handlers, so a hand already being handled finishes first
-      // and every later one sees _isDisposed and stops.
-      lock (_tableHudViewLocker)
+      // and every later one sees _isDisposed and stops. While waiting, a dispatcher thread keeps
+      // processing its queue so a handler that waits on it can finish.
+      Dispatcher currentDispatcher = Dispatcher.FromThread(Thread.CurrentThread);
+      while (!Monitor.TryEnter(_tableHudViewLocker, 10))
+        currentDispatcher?.Invoke(DispatcherPriority.Background, new Action(() => { }));
+      try
       {
         if (_isDisposed == true) 
           return;
@@ -424,6 +429,10 @@ namespace ZenreVex.Hud
         //logging
         if (Log != null)
           LogSessions.RemoveSession(Log);
+      }
+      finally
+      {
+        Monitor.Exit(_tableHudViewLocker);
       }
       // The view has to be released on the UI thread; the call is marshalled there only when this
       // thread is not STA, and waited on so that Dispose returns after cleanup.
