@@ -300,14 +300,17 @@ namespace ZenreVex.Hud
         #region IDisposable implementation
 
         /// <summary>
-        /// Event handlers stay attached here; they are removed only when the table window reports
-        /// closing.
+        /// Event handlers are removed here as well as when the table window reports closing.
         /// </summary>
         public void Dispose()
         {
             // Cleared first so later hand callbacks return early instead of touching released
             // objects.
             IsHudCreated = false;
+
+            HudBaseController.WindowSizeChanged -= OnTableWindowResized;
+            HudBaseController.WindowMoved -= OnTableWindowMoved;
+            HudBaseController.WindowClosed -= OnTableWindowClosed;
 
             if (HwndSource != null)
             {
@@ -380,12 +383,12 @@ namespace ZenreVex.Hud
         {
             // Winamax titles are: "GuerreTable6-3039347/Hold`em Nolimit/Winamax.fr", "PerroSalchicheroTable31-3173723/Omaha Pot Limit/Winamax.fr"
             var res = new TableTitleData { TableTitle = tableTitle };
-            // The name is the part before the first '/', e.g. "GuerreTable6-3039347"; IsHoldem is
-            // never set here.
+            // The name is the part before the first '/', e.g. "GuerreTable6-3039347".
             new StringReader(tableTitle)
                 .ReadUntil('/', x => res.TableName = x.Trim())
                 .On("Omaha", x => res.IsOmaha = true)
                 .On("Tournament", x => res.IsTourney = true);
+            res.IsHoldem = !res.IsOmaha;
             return res;
         }
     }
