@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Common;
 using ZenreVex.ParseAndProcess;
 
@@ -31,9 +32,8 @@ namespace ZenreVex.Import
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnItemHandled(Hand item)
         {
-            // Plain increment without Interlocked, so when several worker threads report through
-            // this observer at once, increments can be lost.
-            HandsProcessedCount++;
+            // Interlocked increment, so several worker threads can report through this observer at once.
+            Interlocked.Increment(ref HandsProcessedCount);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -99,7 +99,7 @@ namespace ZenreVex.Import
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnErrorInHand(Hand hand)
         {
-            ErrorsCount++;
+            Interlocked.Increment(ref ErrorsCount);
         }
     }
 }
