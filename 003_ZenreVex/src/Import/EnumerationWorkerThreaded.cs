@@ -35,15 +35,20 @@ namespace ZenreVex.Import
 
             // запускаме паралелни треда да работим всеки по отделно
             int i;
-            for (i = 0; i < this.threadsCount; i++)
+            lock (tasks)
             {
-                // Task starts are spaced 100 ms apart, so starting 4 threads blocks the caller for
-                // about 400 ms.
-                Thread.Sleep(100);
+                for (i = 0; i < this.threadsCount; i++)
+                {
+                    // Task starts are spaced 100 ms apart, so starting 4 threads blocks the caller for
+                    // about 400 ms.
+                    Thread.Sleep(100);
 
-                // The continuation runs after each task ends, whether it ended normally or through
-                // an exception from Handle.
-                tasks.Add(Task.Factory.StartNew(WorkerThread).ContinueWith(OnTaskCompleted));
+                    // The continuation runs after each task ends, whether it ended normally or through
+                    // an exception from Handle.
+                    var task = Task.Factory.StartNew(WorkerThread);
+                    tasks.Add(task);
+                    task.ContinueWith(OnTaskCompleted);
+                }
             }
             OnStarted();
         }
@@ -70,11 +75,16 @@ namespace ZenreVex.Import
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnTaskCompleted(Task task)
         {
-            // Continuations from different tasks can run concurrently on this List without a lock,
-            // so the empty check below is not guarded.
-            tasks.Remove(task);
+            // Continuations from different tasks can run concurrently, so the List is accessed
+            // under a lock.
+            bool empty;
+            lock (tasks)
+            {
+                tasks.Remove(task);
+                empty = tasks.Count == 0;
+            }
 
-            if (tasks.Count == 0)
+            if (empty)
             {
                 if (StopRequested)
                 {
