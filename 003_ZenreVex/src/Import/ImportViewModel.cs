@@ -592,7 +592,7 @@ namespace ZenreVex.Import
         /// Which start event fires depends on whether the database was empty before this import.
         /// The state is read before any hand is written.
         /// </summary>
-        private void StartLightImport(LightImportObserver lightImportObserver)
+        private async Task StartLightImport(LightImportObserver lightImportObserver)
         {
             if (IsDatabaseEmpty)
             {
@@ -615,9 +615,9 @@ namespace ZenreVex.Import
             lightImportObserver.CurrentOperationDescription = MainWindow.LoadingPlayersBaseStats;
             lightImportObserver.OnOperationChanged();
 
-            // This blocks the calling thread until the players' base stats have loaded, and the
+            // This waits off the calling thread until the players' base stats have loaded, and the
             // import waits for it. The progress text set just above stays visible during the wait.
-            Workflow.Get<PlayersBaseStatsRepository>().WaitLoadingPlayers();
+            await Task.Run(Workflow.Get<PlayersBaseStatsRepository>().WaitLoadingPlayers);
 
             lightImportObserver.CurrentOperationDescription = MainWindow.LoadingHandHistoriesIntoDb;
             lightImportObserver.OnOperationChanged();
@@ -630,7 +630,7 @@ namespace ZenreVex.Import
             DateTime minDatePlayed, CancellationToken cancellationToken)
         {
             var lightImportObserver = new LightImportObserver();
-            StartLightImport(lightImportObserver);
+            await StartLightImport(lightImportObserver);
 
             var iSideTrackerDbService =
                 await Task.Factory.StartNew(delegate
@@ -670,7 +670,7 @@ namespace ZenreVex.Import
             else
             {
                 var lightImportObserver = new LightImportObserver();
-                StartLightImport(lightImportObserver);
+                await StartLightImport(lightImportObserver);
 
                 lightImportObserver.FilesToImportCount = files.Count();
                 // Progress becomes measurable once the file count is known. Counting enumerates
