@@ -1,10 +1,12 @@
 using System.IO;
 using System.Linq;
 using Common;
+using Common.ObjectCopier;
 using LockConfig;
 using ZenreVex.Common;
 using ZenreVex.Common.UndoRedo.Zenmenia;
 using ZenreVex.Model;
+using ZenreVex.Poker;
 using Xunit;
 
 namespace CalsaLia.Tests
@@ -40,6 +42,27 @@ namespace CalsaLia.Tests
             var locked = LockConfigHelper.GetEncryptedFileName<Filter>(source, "/out/Pack[me_p1]/Filters");
 
             Assert.Equal("/out/Pack[me_p1]/Filters" + Path.DirectorySeparatorChar + "sub" + Path.DirectorySeparatorChar + "12.lflt", locked);
+        }
+
+        // Raise1stTo3Bet clones each filter and writes the clone's id in place of the filter's;
+        // with filters 12 and 123, each reference must end up on its own clone.
+        [Fact]
+        public void ThreeBetExpressionPutsEachClonesIdInPlaceOfItsOwnFilterOnly()
+        {
+            using var dir = new TempDirectory();
+            var repository = new Repository<Filter>(new SaveLoadObjectProto(), PathsProvider.GetAbsoluteDir<Filter>(), PathsProvider.GetExtension<Filter>(), PathsProvider.BinDirectory);
+            Workflow.RegisterInstance(repository);
+            Workflow.RegisterInstance(new Factory<Filter>(new ObjectCopierProto(), false));
+            foreach (var id in new[] { 12, 123 })
+            {
+                var filter = new Filter { Id = id, Name = "Raised 1st " + id };
+                filter.GetOrCreateStreetOptions(Streets.Preflop);
+                repository.Save(filter);
+            }
+
+            var expression = new ExpressionBuilder().Name("Raised 1st").Cases(12).Divide.Opps(123).Raise1stTo3Bet().Build();
+
+            Assert.Equal($"Cases({expression.FiltersIds[0]}) / Opps({expression.FiltersIds[1]})", expression.Value);
         }
 
         [Fact]

@@ -257,9 +257,8 @@ namespace ZenreVex.Model
                 var f = fId.GetEntityOrThrow<Filter>();
                 var f2 = Filter.Clone(f).Raised1stTo3Bet().Build();
                 list.Add(f2.Id);
-                // Replace works on plain text, so an id that is a substring of another id (e.g. 12
-                // inside 123) is also rewritten.
-                _expressionString = _expressionString.Replace(f.Id.ToString(), f2.Id.ToString());
+                // Only whole ids in parentheses are rewritten, so 12 does not match inside (123).
+                _expressionString = _expressionString.Replace(string.Format("({0})", f.Id), string.Format("({0})", f2.Id));
             }
 
             _filtersIds = list;
@@ -276,12 +275,12 @@ namespace ZenreVex.Model
                 var f2 = Filter.Clone(f).CallRaiseToCall3Bet().Build();
                 list.Add(f2.Id);
 
-                _expressionString = _expressionString.Replace(f.Id.ToString(), f2.Id.ToString());
+                _expressionString = _expressionString.Replace(string.Format("({0})", f.Id), string.Format("({0})", f2.Id));
             }
 
             _filtersIds = list;
-            // Same id substitution as Raise1stTo3Bet, with the same substring rule; the name must
-            // already be set.
+            // Same id substitution as Raise1stTo3Bet, matching whole ids in parentheses; the name
+            // must already be set.
             return ChangeName(x => x.Replace("Called Raise", "Called 3Bet"));
         }
     }
