@@ -116,6 +116,8 @@ namespace CalsaLia.Tests
             Assert.Equal(0.05, new StringReader("$0.05").ReadDouble(), 6);
             Assert.Equal(2.5, new StringReader("(2,5)").ReadDouble(), 6);
             Assert.Equal(12.05, new StringReader("12.05").ReadDouble(), 6);
+            Assert.Equal(1.005, new StringReader("1.005").ReadDouble(), 6);
+            Assert.Equal(1, new StringReader("(1.0)").ReadDouble(), 6);
         }
     }
 

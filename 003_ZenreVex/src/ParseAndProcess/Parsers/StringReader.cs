@@ -420,7 +420,7 @@ namespace ZenreVex.ParseAndProcess.Parsers {
                     // as the running value is 0 after one digit, so a fraction that starts with
                     // '0' stops after that single zero.
                     int fracPart = Skip(1).ReadIntFromCurrent(false).Value;
-                    if (fracPart == 0) {
+                    while (fracPart == 0 && HasCurrent && Current.IsDigit()) {
                         zeroes++;
                         fracPart = ReadIntFromCurrent(false).Value;
                     }
@@ -429,8 +429,8 @@ namespace ZenreVex.ParseAndProcess.Parsers {
                         // Worked example: "12.05" gives intPart 12, then fracPart reads "0" and
                         // stops, counts one zero, and the second read gives 5; 5 / 10^(floor(log10
                         // 5) + 1 + 1) = 5 / 100 = 0.05, so 12.05. With "12.5", fracPart 5 gives 5
-                        // / 10 = 12.5. Only one leading zero of the fraction is counted, so
-                        // "1.005" reads its second zero as a value of 0 and returns 1.
+                        // / 10 = 12.5. Each leading zero of the fraction is counted, so
+                        // "1.005" gives 5 / 10^3 = 0.005, so 1.005.
                         return intPart + fracPart / Math.Pow(10, Math.Floor(Math.Log10(fracPart) + 1 + zeroes));
                     }
                 }
@@ -443,7 +443,7 @@ namespace ZenreVex.ParseAndProcess.Parsers {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ContainsNext(string s, int maxCharsToCheck) {
-            return Stroke.IndexOf(s, Index, maxCharsToCheck, StringComparison.Ordinal) != -1;
+            return Stroke.IndexOf(s, Index, Math.Min(maxCharsToCheck, Stroke.Length - Index), StringComparison.Ordinal) != -1;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -553,12 +553,12 @@ namespace ZenreVex.ParseAndProcess.Parsers {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Card ReadCardTenAsDigit() {
             Card card;
-            // A ten written as "10" is read with 'T' as rank and the suit after the '0', but the
-            // cursor only moves two chars, so it is left on the suit char. No bounds checks are
+            // A ten written as "10" is read with 'T' as rank and the suit after the '0', and the
+            // cursor moves three chars, past the suit char. No bounds checks are
             // made here.
             if (Current == '1') {
                 if (Card.TryParse('T', NextNext, out card)) {
-                    Index += 2;
+                    Index += 3;
                     return card;
                 }
 
