@@ -13,7 +13,7 @@ namespace ZenreVex.ParseAndProcess
     public class StringTriggersSet
     {
         private char[] TriggerFirstChars;
-        private bool HaveToCheckFirstChars;
+        private bool HaveToCheckFirstChars = true;
         private StringTrigger CurrentTrigger;
 
         private List<StringTrigger> Triggers;
