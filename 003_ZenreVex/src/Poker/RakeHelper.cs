@@ -33,7 +33,7 @@ namespace ZenreVex.Poker
     [MethodImpl( MethodImplOptions.NoInlining )]
     public static double GetRakeApprox( double pot )
     {
-      return GetRakeApprox( pot, 0 );
+      return GetRakeApprox( pot, pot );
     }
 
     private static double rakeRate;
