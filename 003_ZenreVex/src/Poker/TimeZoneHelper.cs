@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 
 namespace ZenreVex.Poker
 {
@@ -9,10 +10,10 @@ namespace ZenreVex.Poker
     [MethodImpl( MethodImplOptions.NoInlining)]
     public static string ReplaceTimeZoneAbbr( string dateStr )
     {
-      // Each key is replaced as a plain case-sensitive substring, in dictionary enumeration order.
-      // Each step works on the previous result, so a short key such as "ET" also matches inside
+      // Each key is replaced case-sensitively where no letter touches it, in dictionary enumeration order.
+      // Each step works on the previous result, so a short key such as "ET" does not match inside
       // longer text like "CET".
-      return timeZoneOffsets.Aggregate( dateStr, (current, kv) => current.Replace( kv.Key, kv.Value ) );
+      return timeZoneOffsets.Aggregate( dateStr, (current, kv) => Regex.Replace( current, "(?<![A-Za-z])" + Regex.Escape( kv.Key ) + "(?![A-Za-z])", kv.Value ) );
     }
 
     private static readonly Dictionary<string, string> timeZoneOffsets;
