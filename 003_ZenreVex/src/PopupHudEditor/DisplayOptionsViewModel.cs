@@ -154,11 +154,13 @@ namespace ZenreVex.PopupHudEditor
             {
                 StacksizeRange = new RangeViewModel(model.InitialStacksizeInBBRange, Range.ZeroToInfInstance, null, null);
                 IsStacksizeInBB = true;
+                IsStacksizeInM = false;
             }
             else
             {
                 StacksizeRange = new RangeViewModel(model.InitialStacksizeInMRange, Range.ZeroToInfInstance, null, null);
                 IsStacksizeInM = true;
+                IsStacksizeInBB = false;
             }
 
             // Same unit rule as the stack size: the BB range applies unless the M range is
@@ -167,11 +169,13 @@ namespace ZenreVex.PopupHudEditor
             {
                 EffStacksizeRange = new RangeViewModel(model.EffInitialStacksizeInBBRange, Range.ZeroToInfInstance, null, null);
                 IsInitialEffStacksizeInBB = true;
+                IsInitialEffStacksizeInM = false;
             }
             else
             {
                 EffStacksizeRange = new RangeViewModel(model.EffInitialStacksizeInMRange, Range.ZeroToInfInstance, null, null);
                 IsInitialEffStacksizeInM = true;
+                IsInitialEffStacksizeInBB = false;
             }
 
             // Same unit rule: the BB range applies unless the M range is bounded.
@@ -179,11 +183,13 @@ namespace ZenreVex.PopupHudEditor
             {
                 EffStackVsHeroRange = new RangeViewModel(model.EffInitialStackVsHeroInBB, Range.ZeroToInfInstance, null, null);
                 IsEffStackVsHeroInBB = true;
+                IsEffStackVsHeroInM = false;
             }
             else
             {
                 EffStackVsHeroRange = new RangeViewModel(model.EffInitialStackVsHeroInM, Range.ZeroToInfInstance, null, null);
                 IsEffStackVsHeroInM = true;
+                IsEffStackVsHeroInBB = false;
             }
 
             // Same unit rule for hero's stack: the BB range applies unless the M range is bounded.
@@ -191,11 +197,13 @@ namespace ZenreVex.PopupHudEditor
             {
                 HerosStacksizeRange = new RangeViewModel(model.HerosInitialStacksizeInBBRange, Range.ZeroToInfInstance, null, null);
                 IsHerosStacksizeInBB = true;
+                IsHerosStacksizeInM = false;
             }
             else
             {
                 HerosStacksizeRange = new RangeViewModel(model.HerosInitialStacksizeInMRange, Range.ZeroToInfInstance, null, null);
                 IsHerosStacksizeInM = true;
+                IsHerosStacksizeInBB = false;
             }
 
             // Same unit rule: the BB range applies unless the M range is bounded.
@@ -203,11 +211,13 @@ namespace ZenreVex.PopupHudEditor
             {
                 EffStackAmongNextPlayersRange = new RangeViewModel(model.EffInitialStackAmongNextPlayersInBB, Range.ZeroToInfInstance, null, null);
                 IsEffStackAmongNextPlayersInBB = true;
+                IsEffStackAmongNextPlayersInM = false;
             }
             else
             {
                 EffStackAmongNextPlayersRange = new RangeViewModel(model.EffInitialStackAmongNextPlayersInM, Range.ZeroToInfInstance, null, null);
                 IsEffStackAmongNextPlayersInM = true;
+                IsEffStackAmongNextPlayersInBB = false;
             }
 
             // Unlike the ranges above, this one keeps a single range plus an explicit unit flag. M
