@@ -124,7 +124,7 @@ namespace ZenreVex.PopupHudEditor
 				// that one to win.
 				if (currentStatPageOutline.Contains(dragedItemCenter) && popupViewModel.SelectedStatPage != null &&
 					popupViewModel.SelectedStatPage.StatPageItems
-						.Where(x => x.Content is PopupViewModel).All(x => !x.Bounds.GetModel().Contains(dragedItemCenter)))
+						.Where(x => x.Content is PopupViewModel).All(x => !x.GetVisibleBoundsRelativeToRoot().Contains(dragedItemCenter)))
 				{
 					popupViewModel.SelectedStatPage.WantsReceiveItem = true;
 					newParentStatPage = popupViewModel.SelectedStatPage;
