@@ -245,6 +245,7 @@ namespace ZenreVex.PopupHudEditor
 
             DragObserver.OnDragStarted();
             PreviewDragBounds = Bounds.GetModel();
+            IsBoundsNan = false;
 
             if (double.IsNaN(Bounds.Width) || double.IsNaN(Bounds.Height))
             {
