@@ -45,9 +45,10 @@ namespace ZenreVex.PopupHudEditor
             this.MinHeight = this.ViewModel.MinHeight;
             ((global::Common.ObservableObject)this.ViewModel).PropertyChanged += this.OnViewModelPropertyChanged;
             this.ViewModel.Background.ValueChanged += this.OnBackgroundValueChanged;
-            // The unload handler detaches the two subscriptions made just above. Those
-            // subscriptions are only made once, during initialization.
+            // The unload handler detaches the two subscriptions made just above. The load
+            // handler makes them again when the cell is loaded.
             this.Unloaded += this.OnUnloaded;
+            this.Loaded += this.OnLoaded;
             global::ZenreVex.Common.DragDropController.SetIsDropTarget(this, true);
             this.AllowDrop = true;
             this.contentPresenter = new global::System.Windows.Controls.ContentPresenter();
@@ -128,7 +129,10 @@ namespace ZenreVex.PopupHudEditor
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdatePadding()
         {
-            this.contentPresenter.Margin = this.ViewModel.Padding;
+            if (this.contentPresenter != null)
+            {
+                this.contentPresenter.Margin = this.ViewModel.Padding;
+            }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UpdateDisplayOptionsMarker()
@@ -158,6 +162,7 @@ namespace ZenreVex.PopupHudEditor
                 if (this.contentPresenter == null)
                 {
                     this.contentPresenter = new global::System.Windows.Controls.ContentPresenter();
+                    this.contentPresenter.Margin = this.ViewModel.Padding;
                     this.Children.Add(this.contentPresenter);
                 }
                 this.contentPresenter.Content = content;
@@ -343,6 +348,14 @@ namespace ZenreVex.PopupHudEditor
         {
             ((global::Common.ObservableObject)this.ViewModel).PropertyChanged -= this.OnViewModelPropertyChanged;
             this.ViewModel.Background.ValueChanged -= this.OnBackgroundValueChanged;
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OnLoaded(object sender, global::System.Windows.RoutedEventArgs e)
+        {
+            ((global::Common.ObservableObject)this.ViewModel).PropertyChanged -= this.OnViewModelPropertyChanged;
+            this.ViewModel.Background.ValueChanged -= this.OnBackgroundValueChanged;
+            ((global::Common.ObservableObject)this.ViewModel).PropertyChanged += this.OnViewModelPropertyChanged;
+            this.ViewModel.Background.ValueChanged += this.OnBackgroundValueChanged;
         }
     }
 }
