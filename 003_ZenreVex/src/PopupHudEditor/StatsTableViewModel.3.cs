@@ -112,12 +112,12 @@ namespace ZenreVex.PopupHudEditor
                 // added.
                 while ((endRow + 1) > RowsCount)
                 {
-                    AddRow(RowsCount - 1);
+                    AddRow(RowsCount);
                 }
 
                 while ((endColumn + 1) > ColumnsCount)
                 {
-                    AddColumn(ColumnsCount - 1);
+                    AddColumn(ColumnsCount);
                 }
 
                 foreach (StatsTableCell cell in cells)
@@ -232,21 +232,24 @@ namespace ZenreVex.PopupHudEditor
                 // If a cell extends into deleted columns - skip it
                 Cells.Where(x => indexes.Contains(x.Column)).ToList().ForEach(RemoveCell);
 
-                // Sorting is ascending, and each DeleteColumn call below shifts later columns
-                // left, so indexes after the first no longer point at the originally chosen
-                // columns.
-                indexes.SortBy((i) => i);
+                // Sorting is descending, so shifting the columns right of one index never moves
+                // a column that is still to be handled.
+                indexes.Sort((a, b) => b.CompareTo(a));
 
                 // Decrement the span of wide cells intersecting rows
                 var wideCells = GetWideCells();
                 foreach (int index in indexes)
                 {
-                    wideCells.Where(x => x.Column < index && (x.Column + x.ColumnSpan) >= index)
+                    wideCells.Where(x => x.Column < index && (x.Column + x.ColumnSpan - 1) >= index)
                     .ForEach(cell => cell.DecrementColumnSpan());
                 }
-                // Each DeleteColumn call again changes the count, removes cells and shifts
-                // columns, on top of the work already done above.
-                indexes.ForEach((i) => DeleteColumn(i));
+                // The count, cells and spans were handled above; only the columns right of each
+                // deleted index are shifted here.
+                indexes.ForEach((i) =>
+                {
+                    UndoRedoManager.Push(ctx => ctx.undoListCols(), this, "");
+                    ShiftCells(i + 1, 0, -1, 0);
+                });
             }
         }
         #endregion
@@ -330,18 +333,22 @@ namespace ZenreVex.PopupHudEditor
                 // If cell extends other rows - skip it
                 Cells.Where(x => indexes.Contains(x.Row)).ToList().ForEach(RemoveCell);
 
-                // The note on DeleteColumns applies here too: ascending order with successive
-                // DeleteRow shifts.
-                indexes.SortBy((i) => i);
+                // As in DeleteColumns, sorting is descending so each shift leaves the rows still
+                // to be handled in place.
+                indexes.Sort((a, b) => b.CompareTo(a));
 
                 // Decrement the span of wide cells intersecting rows
                 var wideCells = GetWideCells();
                 foreach (int index in indexes)
                 {
-                    wideCells.Where(x => x.Row < index && (x.Row + x.RowSpan) >= index)
+                    wideCells.Where(x => x.Row < index && (x.Row + x.RowSpan - 1) >= index)
                     .ForEach(cell => cell.DecrementRowSpan());
                 }
-                indexes.ForEach((i) => DeleteRow(i));
+                indexes.ForEach((i) =>
+                {
+                    UndoRedoManager.Push(ctx => ctx.undoListRows(), this, "");
+                    ShiftCells(0, i + 1, 0, -1);
+                });
             }
         }
         #endregion
