@@ -129,9 +129,9 @@ namespace ZenreVex.PopupHudEditor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public StatsTableCellViewModel MergeCells(List<StatsTableCellViewModel> cells)
         {
-            // The ordering key weights ColumnSpan by RowsCount; the minimum is taken as the
+            // The ordering key weights Column by RowsCount; the minimum is taken as the
             // top-left cell and survives the merge.
-            var topLeftCell = cells.WithMinValue((cell) => cell.Column + cell.ColumnSpan * RowsCount + cell.Row + cell.RowSpan);
+            var topLeftCell = cells.WithMinValue((cell) => cell.Column * RowsCount + cell.Row);
 
             // Cells that do not form a rectangle are left unchanged, but the chosen top-left cell
             // is still returned.
@@ -141,7 +141,7 @@ namespace ZenreVex.PopupHudEditor
                 // the whole merge.
                 using (var t = new UndoTransaction(UndoRedoManager, "Merge cells"))
                 {
-                    var downRightCell = cells.WithMaxValue(x => x.Column + x.ColumnSpan * RowsCount + x.Row + x.RowSpan);
+                    var downRightCell = cells.WithMaxValue(x => (x.Column + x.ColumnSpan - 1) * RowsCount + x.Row + x.RowSpan - 1);
                     // Span runs from the top-left column to the last column of the bottom-right
                     // cell. Example: top-left at column 1, bottom-right at column 3 with span 2
                     // gives 3 - 1 + 1 + 1 = 4... that is (3 + 2 - 1) - 1 + 1 = 4.
