@@ -84,7 +84,7 @@ namespace ZenreVex.PopupHudEditor {
         /// HighlightedCells during the loop.
         /// </summary>
         public void UnhighlightAllCells() {
-            HighlightedCells.ToList().ForEach(x => x.IsSelected = false);
+            HighlightedCells.ToList().ForEach(x => x.IsHighLighted = false);
         }
 
         /// <summary>
@@ -269,11 +269,11 @@ namespace ZenreVex.PopupHudEditor {
         }
 
         private bool CanPasteStyle() {
-            return FocusedCell != null && FocusedCell.HasStyle();
+            return FocusedCell != null && ZenreVex.Common.Buffer.HasData<CellStyle>();
         }
 
         private bool CanClearCellContent() {
-            return SelectedCells.Count > 0 && ZenreVex.Common.Buffer.HasData<CellStyle>();
+            return SelectedCells.Count > 0;
         }
 
         private void AddClearCellContent() {
