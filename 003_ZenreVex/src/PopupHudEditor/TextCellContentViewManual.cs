@@ -35,6 +35,7 @@ namespace ZenreVex.PopupHudEditor
         {
             base.OnInitialized(e1);
             Unloaded += CharCellContentViewManual_Unloaded;
+            Loaded += CharCellContentViewManual_Loaded;
             Background = Brushes.Transparent;
             // The model must already be the DataContext here, or Model is null and this throws.
             if (!Model.IsInEditMode)
@@ -94,6 +95,12 @@ namespace ZenreVex.PopupHudEditor
             }
             if (e.PropertyName == "IsInEditMode")
                 IsInEditModeChanged(Model.IsInEditMode);
+        }
+
+        private void CharCellContentViewManual_Loaded(object sender, RoutedEventArgs e)
+        {
+            Model.PropertyChanged -= ModelOnPropertyChanged;
+            Model.PropertyChanged += ModelOnPropertyChanged;
         }
 
         private void CharCellContentViewManual_Unloaded(object sender, RoutedEventArgs e)
