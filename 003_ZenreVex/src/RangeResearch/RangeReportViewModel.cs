@@ -97,7 +97,7 @@ namespace ZenreVex.RangeResearch
                 GameType = ConfigGameTypes.I.GameTypes.FirstOrDefault();
             }
 
-            PopupProfile = model.PopupProfileId.GetEntity<PopupProfile>() ?? Workflow.Get<Repository<PopupProfile>>().ListObjects.FirstOrDefault();
+            PopupProfile = model.PopupProfileId.GetEntity<PopupProfile>();
             Room = model.Room ?? Rooms.ANY;
 
             // A stored header lets the summary text be shown without rebuilding the report.
@@ -362,8 +362,7 @@ namespace ZenreVex.RangeResearch
                 // A profile chosen on this screen takes precedence over the one configured for the
                 // game type.
                 PopupProfile popupProfile = PopupProfile
-                                           ?? ConfigGameTypes.I.GetPopupProfileId(this.GameType.GameType).
-                                               GetEntity<PopupProfile>();
+                                           ?? Workflow.Get<IProfileForGametypeProvider>().GetPopupProfile(this.GameType.GameType);
 
                 if (popupProfile == null)
                 {
