@@ -38,6 +38,11 @@ namespace ZenreVex
                     }
                 }
 
+                if (totalNumberOfBytesRead < updateSize)
+                {
+                    throw new IOException("Connection closed before the whole update was received.");
+                }
+
                 observer.OnDownloadCompleted();
             }
         }

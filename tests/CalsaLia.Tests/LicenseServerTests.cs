@@ -138,5 +138,30 @@ namespace CalsaLia.Tests
             Assert.Equal(update, File.ReadAllBytes("update.zip"));
             Assert.Equal(update.Length, observer.Received);
         }
+
+        [Fact]
+        public async Task UpdateHelperFailsWhenTheConnectionClosesBeforeTheWholeUpdate()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            ConfigLicenseServer.I.FileRequestPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            var serving = Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                {
+                    stream.ReadWithLengthPrefix();
+                    // The length of a 5000-byte update, then only 100 bytes of it.
+                    stream.Write(BitConverter.GetBytes(5000), 0, 4);
+                    stream.Write(new byte[100], 0, 100);
+                }
+            });
+            Workflow.RegisterInstance(_sender);
+            var observer = new DownloadObserver();
+
+            await Assert.ThrowsAnyAsync<IOException>(() => UpdateHelper.DownloadUpdateAsync(observer));
+            listener.Stop();
+            await serving;
+        }
     }
 }
