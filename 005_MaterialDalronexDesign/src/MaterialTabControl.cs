@@ -130,7 +130,7 @@ namespace MaterialDalronexDesign
         {
             if (IsLoaded && IsContentSwitchAnimated && currentSelectedIndex != -1)
             {
-                if (this.SelectedIndex == -1) return;
+                if (this.SelectedIndex == -1) { base.OnSelectionChanged(e); currentSelectedIndex = this.SelectedIndex; return; }
                 // Picks the slide direction from the index change. For example, going from tab 1
                 // to tab 3 gives 1 - 3 < 0, so shiftX is 50. The old content slides from 0 to -50
                 // and then the new content comes in from 100 to 0. Going back to a lower index
@@ -192,7 +192,7 @@ namespace MaterialDalronexDesign
                 selectedTabItem.LayoutTransform = new TranslateTransform(-150, 0);
                 // When the tab is not being moved, a new tab grows in first and the marker follows
                 // once the growth ends. When it is being moved, only the marker animates.
-                if (!this.GetIsMovingItem())
+                if (!this.GetIsMovingItem() && EnableTabCreationAnimation)
                     selectedTabItem.Loaded += (s, e1) => ShowTab(selectedTabItem, () => AnimateSelectionMarker());
                 else selectedTabItem.Loaded += (a, b) => AnimateSelectionMarker();
             }
