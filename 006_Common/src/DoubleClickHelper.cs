@@ -70,28 +70,33 @@ namespace Common
 				typeof(DoubleClickHelper),
 				new PropertyMetadata(false, (a, b) =>
 				{
-					// Enabled only ever adds a handler: switching it to false does not remove it,
-					// and each false-to-true change adds one more, so a double-click can run the
-					// command more than once.
+					// Switching Enabled to true adds the handler and switching it to false removes
+					// it, so a double-click runs the command once.
 					if (a is FrameworkElement el)
+					{
+						el.PreviewMouseLeftButtonDown -= OnPreviewMouseLeftButtonDown;
 						if ((bool)b.NewValue)
-							el.PreviewMouseLeftButtonDown += (s, e1) =>
-							{
-								var command = GetCommand(el);
-
-								// Uses the preview event so the double-click is seen before child
-								// controls can handle it; marking it handled stops the normal
-								// mouse-down routing.
-								if (command != null && e1.ClickCount == 2)
-								{
-									command.Execute(GetCommandParameter(el));
-									// The observer hears only after the command has run, and only
-									// when a command is set.
-									GetDoubleClickObserver(el)?.OnDoubleClick();
-									e1.Handled = true;
-								}
-							};
+							el.PreviewMouseLeftButtonDown += OnPreviewMouseLeftButtonDown;
+					}
 				}));
+
+		private static void OnPreviewMouseLeftButtonDown(object s, MouseButtonEventArgs e1)
+		{
+			var el = (DependencyObject)s;
+			var command = GetCommand(el);
+
+			// Uses the preview event so the double-click is seen before child
+			// controls can handle it; marking it handled stops the normal
+			// mouse-down routing.
+			if (command != null && e1.ClickCount == 2)
+			{
+				command.Execute(GetCommandParameter(el));
+				// The observer hears only after the command has run, and only
+				// when a command is set.
+				GetDoubleClickObserver(el)?.OnDoubleClick();
+				e1.Handled = true;
+			}
+		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static bool GetEnabled(DependencyObject obj)
