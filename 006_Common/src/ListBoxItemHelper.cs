@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Common
 {
@@ -19,18 +20,23 @@ namespace Common
         }
 
         /// <summary>
-        /// Each assignment adds another GotFocus handler. The handler looks up the observer when
-        /// the event fires, so the current observer receives the DataContext.
+        /// At most one GotFocus handler is attached, and none while the observer is null. The handler
+        /// looks up the observer when the event fires, so the current observer receives the DataContext.
         /// </summary>
         static void ItemFocusedObserverChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var el = d as FrameworkElement;
             // GotFocus bubbles, so focus moving to a child inside the item also reports the item's
             // DataContext.
-            el.GotFocus += (s, e1) =>
-            {
-                GetItemFocusedObserver(el).OnItemFocused(el.DataContext);
-            };
+            el.GotFocus -= OnItemGotFocus;
+            if (e.NewValue != null)
+                el.GotFocus += OnItemGotFocus;
+        }
+
+        private static void OnItemGotFocus(object sender, RoutedEventArgs e)
+        {
+            var el = (FrameworkElement)sender;
+            GetItemFocusedObserver(el)?.OnItemFocused(el.DataContext);
         }
 
         public static readonly DependencyProperty MouseClickOnItemObserverProperty =
@@ -47,18 +53,23 @@ namespace Common
         }
 
         /// <summary>
-        /// Like the focus observer, every assignment adds one more handler. The handler reads the
-        /// observer at click time.
+        /// Like the focus observer, at most one handler is attached, and none while the observer is
+        /// null. The handler reads the observer at click time.
         /// </summary>
         static void MouseClickOnItemObserverChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var el = d as FrameworkElement;
             // The preview event tunnels before the item or its children handle the press, so the
             // observer hears of clicks that child controls would otherwise swallow.
-            el.PreviewMouseLeftButtonDown += (s, e1) =>
-            {
-                GetMouseClickOnItemObserver(el).OnMouseClickOnItem(el.DataContext);
-            };
+            el.PreviewMouseLeftButtonDown -= OnItemPreviewMouseLeftButtonDown;
+            if (e.NewValue != null)
+                el.PreviewMouseLeftButtonDown += OnItemPreviewMouseLeftButtonDown;
+        }
+
+        private static void OnItemPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            var el = (FrameworkElement)sender;
+            GetMouseClickOnItemObserver(el)?.OnMouseClickOnItem(el.DataContext);
         }
     }
 }
