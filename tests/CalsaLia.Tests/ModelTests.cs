@@ -44,10 +44,11 @@ namespace CalsaLia.Tests
             Assert.Equal("/out/Pack[me_p1]/Filters" + Path.DirectorySeparatorChar + "sub" + Path.DirectorySeparatorChar + "12.lflt", locked);
         }
 
-        // Raise1stTo3Bet clones each filter and writes the clone's id in place of the filter's;
-        // with filters 12 and 123, each reference must end up on its own clone.
+        // Raise1stTo3Bet clones each filter and writes the clone's id in place of the filter's, and
+        // the expression editor shows each id as its filter's name; with filters 12 and 123, each
+        // reference must end up on its own clone and its own name.
         [Fact]
-        public void ThreeBetExpressionPutsEachClonesIdInPlaceOfItsOwnFilterOnly()
+        public void FilterIdsOfExpressionsAreReplacedWholeWhenClonedOrShownByName()
         {
             using var dir = new TempDirectory();
             var repository = new Repository<Filter>(new SaveLoadObjectProto(), PathsProvider.GetAbsoluteDir<Filter>(), PathsProvider.GetExtension<Filter>(), PathsProvider.BinDirectory);
@@ -63,6 +64,7 @@ namespace CalsaLia.Tests
             var expression = new ExpressionBuilder().Name("Raised 1st").Cases(12).Divide.Opps(123).Raise1stTo3Bet().Build();
 
             Assert.Equal($"Cases({expression.FiltersIds[0]}) / Opps({expression.FiltersIds[1]})", expression.Value);
+            Assert.Equal("Cases(Raised 1st 12) / Opps(Raised 1st 123)", new StatisticalExpressionViewModel(new StatisticalExpression("Cases(12) / Opps(123)", new[] { 12, 123 })).Value);
         }
 
         [Fact]

@@ -26,9 +26,9 @@ namespace ZenreVex.Common
             Value = model.Value;
             foreach (var filterId in model.FiltersIds)
             {
-                // Each filter id in the stored text is shown as its filter name, or stays as the
-                // id text when no filter or no name is found.
-                Value = Value.Replace(filterId.ToString(), MultyEntityExtensions.GetFilter(filterId)?.Name ?? filterId.ToString());
+                // Each whole filter id in parentheses is shown as its filter name, or stays as the
+                // id text when no filter or no name is found, so 12 does not match inside (123).
+                Value = Value.Replace(string.Format("({0})", filterId), string.Format("({0})", MultyEntityExtensions.GetFilter(filterId)?.Name ?? filterId.ToString()));
             }
         }
         public override StatisticalExpression GetModel(StatisticalExpression model)
