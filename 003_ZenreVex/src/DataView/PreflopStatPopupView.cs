@@ -14,11 +14,11 @@ namespace ZenreVex.DataView
         public PreflopStatPopupView(StatCellContent statCellContent, StatisticsViewData data, StatisticsViewContext context)
             : base(statCellContent, data, context)
         {
-            ves();
+            AddPreflopDiagram();
             AddBetSizing();
         }
 
-        private void ves()
+        private void AddPreflopDiagram()
         {
             var options = new PreflopDiagramOptions
             {

@@ -17,13 +17,13 @@ namespace ZenreVex.DataView
 {
     public class StatsTableViewLogical : GridLogical
     {
-        private readonly StatisticsViewData vus;
-        private readonly StatisticsViewContext vut;
-        private StatsTable vuu;
+        private readonly StatisticsViewData data;
+        private readonly StatisticsViewContext context;
+        private StatsTable statTable;
         public StatsTable StatTable
         {
-            get { return vuu; }
-            set { vuu = value; }
+            get { return statTable; }
+            set { statTable = value; }
         }
 
         public const double MinColumnWidth = 15;
@@ -33,9 +33,9 @@ namespace ZenreVex.DataView
 
         public StatsTableViewLogical(StatsTable statTable, StatisticsViewData data, StatisticsViewContext context)
         {
-            vuu = statTable;
-            vus = data;
-            vut = context;
+            this.statTable = statTable;
+            this.data = data;
+            this.context = context;
             ShownCells = new Dictionary<StatsTableCell, FrameworkElementLogical>();
             NotShownCells = new List<StatsTableCell>();
             for (var i = 0; i < statTable.ColumnCount; i++)
@@ -62,9 +62,9 @@ namespace ZenreVex.DataView
         {
             // A HUD without table mode uses StackingGrid; the minimum sizes of 15 and 10 apply
             // only outside the HUD.
-            var panel = vut.IsHud && !StatTable.DisplayAsTableInHud ? new StackingGrid() : new Grid();
-            Columns.ForEach(x => panel.ColumnDefinitions.Add(x.ToColumnDefinition().WithMinWidth(vut.IsHud ? 0 : MinColumnWidth)));
-            Rows.ForEach(x => panel.RowDefinitions.Add(x.ToRowDefinition().WithMinHeight(vut.IsHud ? 0 : MinRowHeight)));
+            var panel = context.IsHud && !StatTable.DisplayAsTableInHud ? new StackingGrid() : new Grid();
+            Columns.ForEach(x => panel.ColumnDefinitions.Add(x.ToColumnDefinition().WithMinWidth(context.IsHud ? 0 : MinColumnWidth)));
+            Rows.ForEach(x => panel.RowDefinitions.Add(x.ToRowDefinition().WithMinHeight(context.IsHud ? 0 : MinRowHeight)));
             return panel;
         }
 
@@ -126,7 +126,7 @@ namespace ZenreVex.DataView
 
         private void AddCellView(StatsTableCell cell)
         {
-            var contentView = GetContentLogicalView(cell, vus, vut);
+            var contentView = GetContentLogicalView(cell, data, context);
             var bl = new BorderLogical(contentView)
             {
                 Background = cell.Background?.Value?.Background ?? "Transparent",
@@ -190,18 +190,18 @@ namespace ZenreVex.DataView
                     // the replayer with HideHudIfFolded for a player still in the hand, and only
                     // if it also passes both the dynamic and the initial option checks.
                     if (cell.DisplayOptions.HasDynamicOpitons()
-                        || (vut.IsReplayer && ConfigHudGeneral.I.HideHudIfFolded && !displayData.IsFolded))
+                        || (context.IsReplayer && ConfigHudGeneral.I.HideHudIfFolded && !displayData.IsFolded))
                     {
                         if (DisplayOptionsHelper.HitsDynamicOptions(cell.DisplayOptions, displayData)
-                            && DisplayOptionsHelper.HitsInitialOptions(vus.CurrentHand, vus.PlayerInHand, vus.CurrentHand.HeroPlayer, cell.DisplayOptions,
-                                vus.HandsCount, !vus.IsReg, vus.GameTypeStatData, cell.ContentFilterId ?? 0))
+                            && DisplayOptionsHelper.HitsInitialOptions(data.CurrentHand, data.PlayerInHand, data.CurrentHand.HeroPlayer, cell.DisplayOptions,
+                                data.HandsCount, !data.IsReg, data.GameTypeStatData, cell.ContentFilterId ?? 0))
                         {
                             cellsToAdd.Add(cell);
                         }
                     }
                     continue;
                 }
-                else if (!vut.IsReplayer || !ConfigHudGeneral.I.HideHudIfFolded || displayData.IsFolded)
+                else if (!context.IsReplayer || !ConfigHudGeneral.I.HideHudIfFolded || displayData.IsFolded)
                 {
                     continue;
                 }
@@ -249,7 +249,7 @@ namespace ZenreVex.DataView
             {
                 Children.Remove(cell.Value);
                 ShownCells.Remove(cell.Key);
-                if (vut.IsReplayer)
+                if (context.IsReplayer)
                     NotShownCells.Add(cell.Key);
             }
 
@@ -263,7 +263,7 @@ namespace ZenreVex.DataView
         /// </summary>
         public FrameworkElementLogical GetContentLogicalView(StatsTableCell cell, StatisticsViewData data, StatisticsViewContext context)
         {
-            if (cell.Content is NicknameCellContent && !vut.IsRangeResearchReport)
+            if (cell.Content is NicknameCellContent && !context.IsRangeResearchReport)
                 return new NicknameCellContentViewLogical((NicknameCellContent)cell.Content, data, context)
                 {
                     Margin = GetPadding(cell)
@@ -297,7 +297,7 @@ namespace ZenreVex.DataView
             if (cell.Content is BadgeCellContent)
                 return new BadgeCellContentViewLogical(cell.Content as BadgeCellContent, data.Player, data.GameTypeOption, context, data)
                     .SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
-            if (cell.Content is PostflopDiagramCellContent && !vut.IsRestrictionsApllied)
+            if (cell.Content is PostflopDiagramCellContent && !context.IsRestrictionsApllied)
                 return new PostflopDiagramViewLogical((PostflopDiagramCellContent)cell.Content, data.Clone().WithStatData(
                     data.GameTypeStatData != null ? data.GameTypeStatData.GetStatData(((PostflopDiagramCellContent)cell.Content).FilterId) : null), context)
                 {
@@ -306,9 +306,9 @@ namespace ZenreVex.DataView
                     MinWidth = cell.ColumnSpan * 25,
                     MinHeight = cell.RowSpan * MinColumnWidth
                 }.SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
-            if (cell.Content is NotesIconCellContent && !vut.IsRangeResearchReport)
+            if (cell.Content is NotesIconCellContent && !context.IsRangeResearchReport)
                 return new NotesIconViewLogical(data, context).SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
-            if (cell.Content is HandsCounterCellContent && !vut.IsRangeResearchReport)
+            if (cell.Content is HandsCounterCellContent && !context.IsRangeResearchReport)
                 return new HandsCounterViewLogical((HandsCounterCellContent)cell.Content, data.Player, context)
                     .SetColumnRow(cell.Column, cell.Row, cell.ColumnSpan, cell.RowSpan);
             return new GridLogical();
@@ -319,7 +319,7 @@ namespace ZenreVex.DataView
             var grid = GetPanel();
             // Only table-in-HUD mode wraps the grid in a ClippingBorder, so child add, remove and
             // enumeration must unwrap it to reach the Grid.
-            if (vut.IsHud && StatTable.DisplayAsTableInHud)
+            if (context.IsHud && StatTable.DisplayAsTableInHud)
                 return new ClippingBorder() { CornerRadius = new CornerRadius(2), Child = (Grid)grid };
             return grid;
         }
@@ -379,7 +379,7 @@ namespace ZenreVex.DataView
         {
             // The custom gap uses GapBetweenStatsY for the left edge as well, and sets the top 3
             // lower. Example: a gap of 5 gives Thickness(5, 2, 0, 0).
-            if (ConfigHudGeneral.I.CustomGapBetweenStats && vut.IsHud)
+            if (ConfigHudGeneral.I.CustomGapBetweenStats && context.IsHud)
                 return new Thickness(ConfigHudGeneral.I.GapBetweenStatsY, ConfigHudGeneral.I.GapBetweenStatsY - 3, 0, 0);
             return cell.Padding.ToThickness();
         }

@@ -147,9 +147,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> InsertFilterCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqr; }
+            get { return insertFilterCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqr = value; }
+            set { insertFilterCommand = value; }
         }
 
         /// <summary>
@@ -158,9 +158,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> InsertBadgeCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqs; }
+            get { return insertBadgeCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqs = value; }
+            set { insertBadgeCommand = value; }
         }
 
         /// <summary>
@@ -169,9 +169,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> InsertExpressionStatCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqt; }
+            get { return insertExpressionStatCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqt = value; }
+            set { insertExpressionStatCommand = value; }
         }
 
         /// <summary>
@@ -180,9 +180,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> CloneCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqu; }
+            get { return cloneCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqu = value; }
+            set { cloneCommand = value; }
         }
 
         /// <summary>
@@ -191,9 +191,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> CloneAndReplaceCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqv; }
+            get { return cloneAndReplaceCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqv = value; }
+            set { cloneAndReplaceCommand = value; }
         }
 
         /// <summary>
@@ -202,9 +202,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> EditCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqw; }
+            get { return editCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqw = value; }
+            set { editCommand = value; }
         }
 
         /// <summary>
@@ -213,9 +213,9 @@ namespace ZenreVex.PopupHudEditor
         public ICommand AddPostflopDiagramCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqx; }
+            get { return addPostflopDiagramCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqx = value; }
+            set { addPostflopDiagramCommand = value; }
         }
 
         /// <summary>
@@ -225,9 +225,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> AddNotesIconCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqy; }
+            get { return addNotesIconCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqy = value; }
+            set { addNotesIconCommand = value; }
         }
 
         /// <summary>
@@ -237,9 +237,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> AddNicknameCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fqz; }
+            get { return addNicknameCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fqz = value; }
+            set { addNicknameCommand = value; }
         }
 
         /// <summary>
@@ -249,9 +249,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> AddCashWinRateCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return fra; }
+            get { return addCashWinRateCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { fra = value; }
+            set { addCashWinRateCommand = value; }
         }
 
         /// <summary>
@@ -260,9 +260,9 @@ namespace ZenreVex.PopupHudEditor
         public RelayCommand<StatsTableCellViewModel> AddHandsCounterCommand
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return frb; }
+            get { return addHandsCounterCommand; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { frb = value; }
+            set { addHandsCounterCommand = value; }
         }
 
         /// <summary>

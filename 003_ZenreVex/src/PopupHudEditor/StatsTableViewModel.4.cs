@@ -24,7 +24,7 @@ namespace ZenreVex.PopupHudEditor
 
             // Redo for this removal re-inserts the same instance at the captured index, so the
             // index must be read before Cells.Remove shifts the list.
-            fph(cell);
+            PreviewCellDeleted?.Invoke(cell);
 
             cell.IsSelected = false;
 
@@ -41,7 +41,7 @@ namespace ZenreVex.PopupHudEditor
 
             cell.IsHighLightedChanged -= OnCellIsHighLightedChanged;
             HighlightedCells.RemoveIfExists(cell);
-            fpm.RemoveIfExists(cell);
+            highlightedCells.RemoveIfExists(cell);
 
             // Undo is pushed after the cell leaves every collection, so undoing restores it to its
             // original position with handlers re-attached by InsertCell.
@@ -55,7 +55,7 @@ namespace ZenreVex.PopupHudEditor
                                     }),
                 this);
 
-            fpl(cell);
+            CellRemoved?.Invoke(cell);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -121,7 +121,7 @@ namespace ZenreVex.PopupHudEditor
             Cells.Insert(index, cell);
             cell.Parent = this;
 
-            fpl(cell);
+            CellRemoved?.Invoke(cell);
 
             return cell;
         }
@@ -349,7 +349,7 @@ namespace ZenreVex.PopupHudEditor
         {
             // The previous count is captured before assignment so undo restores the old value, not
             // the new one.
-            var buf = fpp;
+            var buf = columnsCount;
             UndoRedoManager.Push(new UndoRedoOperation<StatsTableViewModel>(
                 (target, obj) =>
                 {
@@ -362,7 +362,7 @@ namespace ZenreVex.PopupHudEditor
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetRowsCount(int count)
         {
-            var buf = fpo;
+            var buf = rowsCount;
             UndoRedoManager.Push(new UndoRedoOperation<StatsTableViewModel>(
                (target, obj) =>
                {

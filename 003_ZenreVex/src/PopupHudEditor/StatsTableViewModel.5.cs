@@ -51,11 +51,11 @@ namespace ZenreVex.PopupHudEditor
 			{
 				selectionMap[column] = new bool[this.RowsCount];
 			}
-			foreach (StatsTableCellViewModel cell in this.SelectedCells.Where(this.fsx))
+			foreach (StatsTableCellViewModel cell in this.SelectedCells.Where(this.CanRemoveRow))
 			{
 				selectionMap[cell.Column][cell.Row] = true;
 			}
-			foreach (StatsTableCellViewModel cell in this.SelectedCells.Where(this.fsy))
+			foreach (StatsTableCellViewModel cell in this.SelectedCells.Where(this.CanRemoveColumn))
 			{
 				int row = cell.Row;
 				int column = cell.Column;
@@ -155,7 +155,7 @@ namespace ZenreVex.PopupHudEditor
 		{
 			this.ActualHeight = 0.0;
 			this.ActualWidth = 0.0;
-			this.Cells.ForEach(this.fsz);
+			this.Cells.ForEach(this.IncreaseActualSize);
 		}
 
 		public Rect GetColumnBounds(int column)
@@ -331,7 +331,7 @@ namespace ZenreVex.PopupHudEditor
 		private void RecreateAlignmentDialog()
 		{
 			this.AlignmentDialog = new AlignmentDialogViewModel();
-			this.AlignmentDialog.AlignmentChanged += new EventHandler(this.fta);
+			this.AlignmentDialog.AlignmentChanged += this.AlignmentDialog_AlignmentChanged;
 		}
 
 		public bool OnDragOver(PostflopDiagramDragInfo dragInfo)
@@ -344,11 +344,11 @@ namespace ZenreVex.PopupHudEditor
 			});
 			// Only cells highlighted on the previous pass but not this one lose their tint, so
 			// cells that stay under the drag are not reset and painted again on every move.
-			this.fpm.Where((StatsTableCellViewModel x) => !cellsToHighlight.Contains(x)).ForEach(delegate(StatsTableCellViewModel cell)
+			this.highlightedCells.Where((StatsTableCellViewModel x) => !cellsToHighlight.Contains(x)).ForEach(delegate(StatsTableCellViewModel cell)
 			{
 				cell.DisplayOptions.BackgroundSubColor = default(Color);
 			});
-			this.fpm = cellsToHighlight;
+			this.highlightedCells = cellsToHighlight;
 			return true;
 		}
 
@@ -379,7 +379,7 @@ namespace ZenreVex.PopupHudEditor
 				cell.SetContent(new PostflopDiagramCellContentViewModel(dragInfo.Diagram, cell, this.UndoRedoManager, true));
 				// Cells highlighted during the drag are released here; their background tint is
 				// not reset in this method.
-				this.fpm.ForEach(delegate(StatsTableCellViewModel x)
+				this.highlightedCells.ForEach(delegate(StatsTableCellViewModel x)
 				{
 					x.CollapseDragAndResizeMarkers();
 				});

@@ -231,30 +231,18 @@ namespace ZenreVex.PopupHudEditor
         private RelayCommand<StatsTableCellViewModel> createBadgeCommand;
         private RelayCommand<StatsTableCellViewModel> createColumnFilterCommand;
 
-        // The other parts still name some members by their obfuscated names; these declare them
-        // over the members they stand for. The event names stand for the events' delegates.
-        private Action<StatsTableCellViewModel> fph => PreviewCellDeleted ?? delegate { };
-        private Action<StatsTableCellViewModel> fpl => CellRemoved ?? delegate { };
-        private List<StatsTableCellViewModel> fpm { get => highlightedCells; set => highlightedCells = value; }
-        private int fpo => rowsCount;
-        private int fpp => columnsCount;
-        private Func<StatsTableCellViewModel, bool> fsx => CanRemoveRow;
-        private Func<StatsTableCellViewModel, bool> fsy => CanRemoveColumn;
-        private Action<StatsTableCellViewModel> fsz => IncreaseActualSize;
-        private EventHandler fta => AlignmentDialog_AlignmentChanged;
-
         // Backing fields of the commands of StatsTableViewModel.2.cs, in its order.
-        private RelayCommand<StatsTableCellViewModel> fqr;
-        private RelayCommand<StatsTableCellViewModel> fqs;
-        private RelayCommand<StatsTableCellViewModel> fqt;
-        private RelayCommand<StatsTableCellViewModel> fqu;
-        private RelayCommand<StatsTableCellViewModel> fqv;
-        private RelayCommand<StatsTableCellViewModel> fqw;
-        private ICommand fqx;
-        private RelayCommand<StatsTableCellViewModel> fqy;
-        private RelayCommand<StatsTableCellViewModel> fqz;
-        private RelayCommand<StatsTableCellViewModel> fra;
-        private RelayCommand<StatsTableCellViewModel> frb;
+        private RelayCommand<StatsTableCellViewModel> insertFilterCommand;
+        private RelayCommand<StatsTableCellViewModel> insertBadgeCommand;
+        private RelayCommand<StatsTableCellViewModel> insertExpressionStatCommand;
+        private RelayCommand<StatsTableCellViewModel> cloneCommand;
+        private RelayCommand<StatsTableCellViewModel> cloneAndReplaceCommand;
+        private RelayCommand<StatsTableCellViewModel> editCommand;
+        private ICommand addPostflopDiagramCommand;
+        private RelayCommand<StatsTableCellViewModel> addNotesIconCommand;
+        private RelayCommand<StatsTableCellViewModel> addNicknameCommand;
+        private RelayCommand<StatsTableCellViewModel> addCashWinRateCommand;
+        private RelayCommand<StatsTableCellViewModel> addHandsCounterCommand;
 
         public override void SetModel(StatsTable model)
         {

@@ -9,22 +9,22 @@ namespace CalsaLia.Common
   /// </summary>
   public class MultiLangDescriptionAttribute : Attribute
   {
-    private string bl;
-    private string bm;
-    private string bn;
-    private string bo;
+    private string engDes;
+    private string rusDes;
+    private string engDetailedDesPrefix;
+    private string rusDetailedDesPrevix;
 
     public string EngDes
     {
       [MethodImpl]
       get
       {
-        return bl;
+        return engDes;
       }
       [MethodImpl]
       set
       {
-        bl = value;
+        engDes = value;
       }
     }
 
@@ -33,12 +33,12 @@ namespace CalsaLia.Common
       [MethodImpl]
       get
       {
-        return bm;
+        return rusDes;
       }
       [MethodImpl]
       set
       {
-        bm = value;
+        rusDes = value;
       }
     }
 
@@ -47,12 +47,12 @@ namespace CalsaLia.Common
       [MethodImpl]
       get
       {
-        return bn;
+        return engDetailedDesPrefix;
       }
       [MethodImpl]
       set
       {
-        bn = value;
+        engDetailedDesPrefix = value;
       }
     }
 
@@ -61,12 +61,12 @@ namespace CalsaLia.Common
       [MethodImpl]
       get
       {
-        return bo;
+        return rusDetailedDesPrevix;
       }
       [MethodImpl]
       set
       {
-        bo = value;
+        rusDetailedDesPrevix = value;
       }
     }
   }
