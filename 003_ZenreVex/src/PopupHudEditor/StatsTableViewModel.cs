@@ -231,7 +231,7 @@ namespace ZenreVex.PopupHudEditor
         private RelayCommand<StatsTableCellViewModel> createBadgeCommand;
         private RelayCommand<StatsTableCellViewModel> createColumnFilterCommand;
 
-        // Backing fields of the commands of StatsTableViewModel.2.cs, in its order.
+        // Backing fields of the commands of StatsTableViewModel.ContentCommands.cs, in its order.
         private RelayCommand<StatsTableCellViewModel> insertFilterCommand;
         private RelayCommand<StatsTableCellViewModel> insertBadgeCommand;
         private RelayCommand<StatsTableCellViewModel> insertExpressionStatCommand;
