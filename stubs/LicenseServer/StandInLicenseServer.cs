@@ -1,5 +1,5 @@
 // Stand-in for the vendor's licence and update server, which cannot be had. It speaks the
-// protocol of the client code (003_ZenreVex/src/ClientServerCommon): it gives its open key, answers
+// protocol of the client code (ZenreVex/src/ClientServerCommon): it gives its open key, answers
 // a version request with the client's own version and no update required, a trial request with no
 // active trial, and ALWAYS refuses a licence (no active subscription). On the file port it serves
 // update.zip from its own update folder when one is there. It grants nothing.
