@@ -37,7 +37,7 @@ namespace ZenreVex.DataView
         LoadedHandIndex = index;
         // The database read runs off the UI thread; the rest of the method resumes on the caller's
         // context.
-        var hand = await Task.Factory.StartNew(() => HandsFromDatabaseProvider.GetHand(handIds[index]));
+        var hand = await Task.Factory.StartNew(() => ConstructNextHand(index));
         // The hand is shown from the first known player in the same room who sat in it; if none
         // matches, player is null.
         var player = playersProvider.GetPlayers().FirstOrDefault(x => hand.Room == x.Room && hand.GetPlayer(x.Nickname) != null);
@@ -55,9 +55,9 @@ namespace ZenreVex.DataView
       }
     }
 
-    private Hand ConstructNextHand()
+    private Hand ConstructNextHand(int index)
     {
-      return HandsFromDatabaseProvider.GetHand(handIds[LoadedHandIndex + 1]);
+      return HandsFromDatabaseProvider.GetHand(handIds[index]);
     }
   }
 }
