@@ -21,11 +21,15 @@ namespace CalsaLia.Tests
             // An old 2.0 note file: the conversion saves its notes in the current layout.
             new SaveLoadObjectXML().SaveObject(Path.Combine(Directory.CreateDirectory(dir.Path + "\\Notes").FullName, "villain.h2nnote"),
                 new PlayerNotes { Player = player, Notes = { "calls too wide", "never bluffs river" } });
+            // A note file that cannot be read is kept, not deleted with its notes unsaved.
+            var unreadable = Path.Combine(dir.Path + "\\Notes", "broken.h2nnote");
+            File.WriteAllText(unreadable, "not a note");
 
             NotesConverter.ConvertAllNotes();
 
             var notes = new PlayerNotesSaveLoad().LoadNotes(player);
             Assert.Equal(new[] { "calls too wide", "never bluffs river" }, notes.Notes);
+            Assert.True(File.Exists(unreadable));
         }
 
         [Fact]

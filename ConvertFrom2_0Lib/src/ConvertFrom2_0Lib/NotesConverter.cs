@@ -20,15 +20,13 @@ namespace ConvertFrom2_0Lib
       for (int i = 0; i < files.Length; i++)
       {
         string filename = files[i];
-        // Files that fail to load yield null and are skipped.
+        // Files that fail to load yield null and are skipped, and stay where they are.
         PlayerNotes objectFromFile = new SaveLoadObjectXML().TryLoadObject<PlayerNotes>(filename);
         if (objectFromFile != null)
         {
           new PlayerNotesSaveLoad().SaveNotes(objectFromFile);
+          File.Delete(filename);
         }
-        // Every note file is deleted, even when it could not be loaded, so unreadable notes are
-        // lost.
-        File.Delete(filename);
       }
     }
   }
