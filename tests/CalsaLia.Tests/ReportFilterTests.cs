@@ -25,6 +25,8 @@ namespace CalsaLia.Tests
             Assert.True(range.Hits(new DateTime(2026, 3, 5, 23, 59, 0)));
             Assert.False(range.Hits(new DateTime(2026, 3, 6)));
             Assert.False(range.Hits(new DateTime(2026, 2, 28, 23, 59, 0)));
+            // A period that covers the whole range overlaps it.
+            Assert.True(range.Intersects(new DateTime(2026, 2, 1), new DateTime(2026, 4, 1)));
         }
 
         [Fact]

@@ -68,8 +68,9 @@ namespace ZenreVex.DataView
         {
             var dr = GetDateRange();
             if (dr == null) return true;
-            // Counts as overlapping when either endpoint falls inside the range.
-            return dr.Contains(dateStart) ? true : dr.Contains(dateEnd);
+            // Counts as overlapping when either endpoint falls inside the range, or when the
+            // period starts before the range and ends at or after its end.
+            return dr.Contains(dateStart) ? true : dr.Contains(dateEnd) || dateStart < dr.StartDate && dateEnd >= dr.EndDate;
         }
 
         /// <summary>
