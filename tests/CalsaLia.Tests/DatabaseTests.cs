@@ -99,12 +99,19 @@ namespace CalsaLia.Tests
         {
             using var db = new TestDatabase();
             var player = "Bob".ToNicknameRoom(Rooms.Pacific);
-            new PsdCache().SavePsd(new ZenreVex.DataModel.PlayersStatisticsData { Player = player, TotalHandsCount = 2 });
+            var start = new DateTime(2026, 3, 1, 20, 0, 0);
+            var saved = new ZenreVex.DataModel.PlayersStatisticsData { Player = player, TotalHandsCount = 2 };
+            saved.TournamentSummaries.Summaries.Add(7, new ZenreVex.DataModel.PlayerTournamentSummary { TournamentId = 7, DateStart = start, DateEnd = start.AddHours(1) });
+            new PsdCache().SavePsd(saved);
+            // The part saved apart knows the tournament only from a rebuy, with no start date.
+            var partial = new ZenreVex.DataModel.PlayersStatisticsData { Player = player, TotalHandsCount = 3, IsPartial = true };
+            partial.TournamentSummaries.IncrementRebuys(7, 1);
             using (var copy = new SavePsdCachePartialCopyIn())
-                copy.Write(new ZenreVex.DataModel.PlayersStatisticsData { Player = player, TotalHandsCount = 3, IsPartial = true });
+                copy.Write(partial);
 
             var cache = new PsdCache();
             Assert.Equal(5, cache.GetPsd(player).TotalHandsCount);
+            Assert.Equal(start, cache.GetPsd(player).TournamentSummaries.GetSummary(7).DateStart);
             cache.SavePsd(cache.GetPsd(player));
             Assert.Equal(5, new PsdCache().GetPsd(player).TotalHandsCount);
         }

@@ -96,7 +96,11 @@ namespace ZenreVex.DataModel
             if (summary.TournamentId != this.TournamentId)
                 throw new InvalidOperationException($"Trying to union two {nameof(PlayerTournamentSummary)} with different {nameof(TournamentId)} : {this.TournamentId}, {summary.TournamentId}");
 
-            this.DateStart = DateTimeHelper.Min(this.DateStart, summary.DateStart);
+            // An unset start date, as in a record made from a rebuy or a result alone, is the
+            // default DateTime, which would always win Min; the other record's start is kept.
+            this.DateStart = this.DateStart == default(DateTime) || summary.DateStart == default(DateTime)
+                ? DateTimeHelper.Max(this.DateStart, summary.DateStart)
+                : DateTimeHelper.Min(this.DateStart, summary.DateStart);
             this.DateEnd = DateTimeHelper.Max(this.DateEnd, summary.DateEnd);
             this.Prize += summary.Prize;
             this.Place += summary.Place;
