@@ -57,9 +57,12 @@ namespace ZenreVex.Database
         public void Reset()
         {
             // Clear alone would leave no rooms and make later lookups throw; InitRooms restores
-            // them.
-            cashedGamenumbers.Clear();
-            InitRooms();
+            // them. The lock keeps a check on another import thread from reading meanwhile.
+            lock (lockObject)
+            {
+                cashedGamenumbers.Clear();
+                InitRooms();
+            }
         }
 
         #endregion
@@ -128,8 +131,11 @@ namespace ZenreVex.Database
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ClearCache()
         {
-            cashedGamenumbers.Clear();
-            InitRooms();
+            lock (lockObject)
+            {
+                cashedGamenumbers.Clear();
+                InitRooms();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
