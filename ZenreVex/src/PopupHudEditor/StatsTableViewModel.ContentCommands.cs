@@ -287,14 +287,12 @@ namespace ZenreVex.PopupHudEditor
             // transaction.
             using (new UndoTransaction(UndoRedoManager, "PasteExecute"))
             {
-                // The cells are pasted before the source is cleared. When cutting and pasting
-                // inside the same table, the pasted region can overlap the source cells. Those
-                // overlapping cells are then cleared again after the paste.
-                PasteCells(cellsData.Cells);
-
+                // The source is cleared before the cells are pasted. When cutting and pasting
+                // inside the same table, the pasted region can overlap the source cells, and rows
+                // inserted by the paste can move them; clearing first keeps the pasted content.
+                var cellsToClear = new List<StatsTableCellViewModel>();
                 if (cellsData.ToCut)
                 {
-                    var cellsToClear = new List<StatsTableCellViewModel>();
                     foreach (var cell in cellsData.Cells)
                     {
                         // Copied cells store coordinates relative to the top-left cell of the
@@ -321,7 +319,12 @@ namespace ZenreVex.PopupHudEditor
 
                     // сбрасываем отступы и у стат выражений, которые после вырезания в новом месте, более не имеют значения (обнуляются в ViewModel)
                     cellsToClear.Select(cell => cell.Content).OfType<IHasTemplatableFontOptionsViewModel>().ForEach(viewModel => viewModel.ResetPaddings());
+                }
 
+                PasteCells(cellsData.Cells);
+
+                if (cellsData.ToCut)
+                {
                     // The cleared source cells lose focus so that later commands work on the
                     // pasted cells, not the emptied ones.
                     cellsToClear.ForEach(cell => cell.IsFocused = false);
