@@ -162,8 +162,11 @@ namespace ZenreVex.Replayer
                 new HandHistoryDialogViewModel() { HandHistory = ConfigPopupHudEditor.I.PreviewedHandHistory },
                 new OkCancelDialogView(new HandHistoryDialogView()));
 
-            // A blank or cancelled dialog result still overwrites the saved preview history, then
-            // leaves the current hand unchanged.
+            // A cancelled dialog gives null and leaves the saved preview history as it is. A blank
+            // one, which the user cleared, clears the saved history and leaves the current hand
+            // unchanged.
+            if (handHistory == null)
+                return;
             if (string.IsNullOrWhiteSpace(handHistory))
             {
                 ConfigPopupHudEditor.I.PreviewedHandHistory = handHistory;
