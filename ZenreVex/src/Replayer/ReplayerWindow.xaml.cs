@@ -47,16 +47,16 @@ namespace ZenreVex.Replayer
 
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
-            // When the width changes, the width is recomputed from the height; otherwise the
-            // height is derived from the width. With ratio 1.6, chrome 40 and margin 10, a height
-            // of 500 gives a width of 460*1.6+20 = 756. The ratio is known only once the window is
-            // loaded, and the first layout comes before that.
+            // When the width changes, the height is derived from the new width; otherwise the
+            // width is recomputed from the new height. With ratio 1.6, chrome 40 and margin 10, a
+            // height of 500 gives a width of 460*1.6+20 = 756. The ratio is known only once the
+            // window is loaded, and the first layout comes before that.
             if (!IsLoaded)
                 return;
             if (sizeInfo.WidthChanged)
-                Width = (sizeInfo.NewSize.Height - relativeHeight) * relativeWidth + relativeLeft * 2;
-            else
                 Height = relativeHeight + (sizeInfo.NewSize.Width - relativeLeft * 2) / relativeWidth;
+            else
+                Width = (sizeInfo.NewSize.Height - relativeHeight) * relativeWidth + relativeLeft * 2;
         }
 
         public ReplayerWindow(bool isPopupReplayer)
